@@ -1,0 +1,43 @@
+/*
+ * Wraps a Scaleform movie, keeps the most recently created instance in a static field, and
+ * forwards gate open and close requests to the ActionScript object passed in through Interop.
+ */
+using UnityEngine;
+using Scaleform;
+using A;
+
+namespace A
+{
+	public sealed class XF : Movie
+	{
+		protected Value sf = null;
+		
+		public static  XF instance;
+		
+		public XF(SFManager man, SFMovieCreationParams param) : base(man, param)
+		{			
+			SFMgr = man;
+			SetFocus(true);
+			
+			instance = this;
+		}
+
+		public void Interop (Value obj) 
+		{
+			sf = obj;		
+		}
+		
+		/// <summary>
+		/// Interop must have run first, because sf starts as null.
+		/// </summary>
+		public void MethodToInvoke()
+		{
+			Value actRet = sf.Invoke("openGate",new Value(0));
+		}
+
+		public void CloseGate()
+		{
+			Value actRet = sf.Invoke("closeGate",new Value(0));
+		}
+	}
+}

@@ -1,0 +1,197 @@
+using UnityEngine;
+
+public class BuildParameters : ScriptableObject {
+	public string version;
+
+	public ThemeSet[] themes;
+
+	public string idThreeHints;
+	public string idTenHints;
+	public string idHundredHints;
+	public string idUnlimitedHints;
+	public string idPackToken;
+	public string idEgyptPackUnlock;
+	public string idAztecPackUnlock;
+	public string idAztecThemeUnlock;
+
+	public int levelsPerPack = 24;
+	public int challengeLevelsPerPack = 4;
+	public int normalLevelsPerPack { 
+		get { return levelsPerPack - challengeLevelsPerPack; }	
+	}
+
+	public int starsToUnlockPack = 45;
+
+	private static BuildParameters m_instance = null;
+
+	public static BuildParameters instance {
+		get {
+			if ( BuildParameters.m_instance == null ) {
+				BuildParameters.m_instance = Resources.Load( "BuildParameters", typeof( BuildParameters ) ) as BuildParameters;
+			}
+
+			return BuildParameters.m_instance;
+		}
+	}
+		
+	public int totalLevels() {
+		return ThemeSelect.parameterSet.totalPacks * levelsPerPack;
+	}
+
+	public int totalLevels( ThemeSelect.ThemeId theme ) {
+		return totalPacks( theme ) * levelsPerPack;
+	}
+
+	public int normalTotalLevels() {
+		return ThemeSelect.parameterSet.totalPacks * normalLevelsPerPack;
+	}
+
+	public int normalTotalLevels( ThemeSelect.ThemeId theme ) {
+		return totalPacks( theme ) * normalLevelsPerPack;
+	}
+
+	public int totalPacks() {
+		return ThemeSelect.parameterSet.totalPacks;
+	}
+	
+	public int totalNormalPacks() {
+		return ThemeSelect.parameterSet.totalNormalPacks;
+	}
+	
+	public int futureTotalPacks() {
+		return ThemeSelect.parameterSet.futureTotalPacks;
+	}
+
+	public int futureTotalNormalPacks() {
+		return ThemeSelect.parameterSet.futureTotalNormalPacks;
+	}
+	
+	public int totalPacks( ThemeSelect.ThemeId theme ) {
+		if ( (int)theme >= themes.Length ) return 0;
+		return themes[(int)theme].totalPacks;
+	}
+	
+	public int totalChallengeLevels( bool includeNormalLevels = true ) {
+		
+		if ( includeNormalLevels ) {
+			return 3 * levelsPerPack;
+		} else {
+			return 3 * normalLevelsPerPack;
+		}
+	}
+
+	public bool isChallengePack( int packIndex ) {
+		return packIndex == 5;
+	}
+
+	public bool levelInPack( int packIndex, int levelIndex ) {
+		return ( isChallengePack ( packIndex ) ) ? true : ( levelIndex > normalLevelsPerPack );
+	}
+
+	public bool IsPlayingLevel() {
+
+		return ( levelInPack( PackSelect.GetSelectedPack(), LevelSelect.GetSelectedLevel() ) && UISwitchManager.instance.IsPlayingLevel() );
+	}
+
+	public int levelIndexInCurrentPack( int packIndex, int levelIndex ) {
+
+		if ( !isChallengePack( packIndex ) ) return ( packIndex - 1 ) * challengeLevelsPerPack + levelIndex - normalLevelsPerPack;
+		else return 4 * challengeLevelsPerPack + levelIndex;
+	}
+
+	public int getHintsGranted( int packIndex, int levelIndex ) {
+		if ( packIndex < 1 || isChallengePack( packIndex ) || levelIndex <= normalLevelsPerPack ) return 0;
+
+		return ( packIndex - 1 ) * challengeLevelsPerPack * 18 + ( levelIndex - normalLevelsPerPack ) * 18 - 3;
+	}
+
+	// Return true if the pack and level are defined valid in the game.
+	public bool isValidLevelSelection( int pack, int level ) {
+		ThemeSet set = ThemeSelect.parameterSet;
+		if ( set.totalNormalPacks == set.totalPacks ) {
+			if ( pack == set.totalPacks && !levelInPack( pack, level ) )
+				return level < normalLevelsPerPack;
+		}
+
+		return ( ( pack - 1 ) * levelsPerPack + level < totalLevels() );
+	}
+
+
+	public int IncrementWithClamp( ref int packIndex, ref int levelIndex ) {		
+		
+		if ( !isValidLevelSelection( packIndex, levelIndex ) ) return -1;
+
+		if ( !levelInPack( packIndex, levelIndex ) || isChallengePack( packIndex ) ) {
+			
+			// Overflow levelIndex onto packIndex
+			levelIndex++;
+			if ( levelIndex > normalLevelsPerPack ) {
+				if ( !isChallengePack( packIndex ) ) {
+					packIndex++;
+					levelIndex = 1;
+				}
+			}
+		} else {
+
+			// skip incomplete challenge levels
+			PlayerProfile pp = ProfileManager.instance.playerProfile;
+			levelIndex = 1;
+			while ( levelIndex <= levelsPerPack && ( pp.GetLevelBestRoute( levelIndex ) == -2 || pp.IsLevelCorrupt( levelIndex ) ) ) {
+				levelIndex++;
+			}
+
+			// We are totally finished with challengeLevels
+			if ( levelIndex > levelsPerPack ) return -1;
+		}		
+
+		return 0;
+	}
+
+	public Material getLevelLightMat( GameLight.LightType light ) {
+		int l = (int)light;
+		if ( (l & 32 ) == 32 ) l = 10;
+		if ( l == 16 ) l = 9;
+		return ThemeSelect.artSet.targetMaterials[l];
+	}
+
+	// We snap 16 to 9 bound by the array ThemeSet.targetMaterials and ThemeSet.lightParticles
+	public Material getLightCavityMat( GameLight.LightType light ) {
+		int l = (int)light;
+		if ( (l & 32 ) == 32 ) l = 10;
+		if ( l == 16 ) l = 9;
+		return ThemeSelect.artSet.lightParticles[l];
+	}
+	public Material getTintLensMat( GameLight.LightType light ) {
+		switch ( light ) {
+		case GameLight.LightType.Ghost:
+			return ThemeSelect.artSet.tintLensGhost;
+		case GameLight.LightType.Red:
+			return ThemeSelect.artSet.tintLensRed;
+		case GameLight.LightType.Green:
+			return ThemeSelect.artSet.tintLensGreen;
+		case GameLight.LightType.Blue:
+			return ThemeSelect.artSet.tintLensBlue;
+		case GameLight.LightType.Absorber:
+			return ThemeSelect.artSet.tintLensAbsorber;
+		}
+		return null;
+	}
+
+	public Material getLevelTotemMat( GameLight.LightType light ) {
+
+		// Convert out of range light parameter handles
+		int l = (int)light;
+		if ( ( l & 32 ) == 32 ) l = 10;
+		if ( l == 16 ) l = 9;
+
+		return ThemeSelect.artSet.totemMaterials[l];
+	}
+
+	public Texture2D getLevelLookup() {
+		return ThemeSelect.artSet.lookupTexture;
+	}
+
+	public Material getHeaderMaterial() {
+		return ThemeSelect.parameterSet.fillLevelMaterial;
+	}
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+//This class takes care of displaying all of the required text on the end of level "Congratulations" screen
+public class ChallengePackImage : MonoBehaviour 
+{
+	//The variables reperesent the individual labels
+	public ShadowLabel pharaohLabel;
+	public ShadowLabel tombLabel;
+	
+	public ShadowLabel elLabel;
+	public ShadowLabel doradoLabel;
+		
+	public GameObject egypt;
+	public GameObject aztec;
+	
+	void Awake()
+	{		
+		//Fetch the game parameters
+		GameParameters gameParams = GameParameters.instance;
+		
+		//Use the LanguageManager to retrieve the text for the labels
+		pharaohLabel.TextString = LanguageManager.instance.GetString("ChallengePack_Name1", gameParams.levelTextSheet + "_Egypt");	
+		tombLabel.TextString = LanguageManager.instance.GetString("ChallengePack_Name2", gameParams.levelTextSheet + "_Egypt");;	
+		
+		elLabel.TextString = LanguageManager.instance.GetString("ChallengePack_Name1", gameParams.levelTextSheet + "_Aztec");;	
+		doradoLabel.TextString = LanguageManager.instance.GetString("ChallengePack_Name2", gameParams.levelTextSheet + "_Aztec");;	
+	}
+	
+	public void Init(ThemeSelect.ThemeType _theme)
+	{		
+		egypt.SetActive(false);
+		aztec.SetActive(false);
+		
+		switch(_theme)
+		{
+		case ThemeSelect.ThemeType.Egypt:
+		case ThemeSelect.ThemeType.Lite:
+			egypt.SetActive(true);
+			break;
+			
+		case ThemeSelect.ThemeType.Aztec:
+			aztec.SetActive(true);
+			break;
+		}		
+	}
+}

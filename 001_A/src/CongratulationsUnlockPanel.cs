@@ -1,0 +1,40 @@
+using UnityEngine;
+
+//This class takes care of displaying all of the required text on the end of level "Congratulations" screen
+public class CongratulationsUnlockPanel : MonoBehaviour 
+{
+	//The variables reperesent the individual labels
+	public ChallengePackImage challengePack;
+	
+	public ShadowLabel congratsLabel;	
+	public ShadowLabel unlockLabel;
+    public ShadowLabel challengeLabel;
+	public ShadowLabel shareLabel;
+	
+	void Awake()
+	{
+		transform.localPosition = new Vector3(0.0f, 0.0f, transform.localPosition.z);
+		challengePack.Init(ThemeSelect.GetTheme());
+	
+		//Use the LanguageManager to retrieve the text for the labels
+		congratsLabel.TextString = LanguageManager.instance.GetString("Congrat_Levels_Congratulations");
+		challengeLabel.TextString = LanguageManager.instance.GetString("Congrat_Unlock_GreaterChallenge");
+		shareLabel.TextString = LanguageManager.instance.GetString("Congrat_Share");
+	}
+	
+	void OnEnable()
+	{
+		ThemeSelect.ThemeType theme = ThemeSelect.GetTheme();
+		if(theme == ThemeSelect.ThemeType.None)
+		{
+			return;
+		}
+		
+		//Set the challenge pack
+		challengePack.Init(ThemeSelect.GetTheme());
+		
+		//Set the unlock label
+		string unlockString = LanguageManager.instance.GetString("Congrat_YouHaveUnlocked", GameParameters.instance.levelTextSheet + "_" + theme.ToString());							
+		unlockLabel.TextString = unlockString;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DeveloperMenuManager : MonoBehaviour {
+    public UIPanel developerMenuPanel;
+
+    public DeveloperMenu developerMenu;
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+
+//Base class for all level objects
+public class LevelObject : MonoBehaviour
+{
+	//State of the level object
+	public enum QG
+	{
+		NoAction = 0,
+		Lose,
+		Win,
+		FinishBreak,
+		FinalWin,
+	}
+	
+	protected Animator animator;
+	protected GameObject finishGlow;
+	protected QG state;
+	
+	protected virtual void Start()
+	{
+		animator = GetComponentInChildren<Animator>();
+		
+		Transform finishGlowTransform = transform.FindChild("finishing_glow");
+		if(finishGlowTransform != null)
+		{
+			finishGlow = finishGlowTransform.gameObject;
+		}
+		
+		if(finishGlow != null)
+		{
+			finishGlow.SetActive(false);
+		}
+	}
+	
+	//Win
+	public virtual void Win()
+	{
+		state = QG.Win;
+		if(finishGlow != null)
+		{
+			finishGlow.SetActive(true);
+		}
+	}
+	
+	//Lose
+	public virtual void Lose()
+	{
+		state = QG.Lose;
+		if(finishGlow != null)
+		{
+			finishGlow.SetActive(false);
+		}
+	}
+	
+	public virtual void MarkFinish()
+	{
+		state = QG.FinishBreak;
+		
+		if(finishGlow != null)
+		{
+			finishGlow.SetActive(LevelManager.instance.WinningPuzzleVisible());
+		}
+	}
+	
+	public virtual void MarkComplete()
+	{
+		if(LevelManager.instance.WinningPuzzleVisible())
+		{
+			state = QG.FinalWin;
+		}
+	}
+	
+	public virtual void ObjectDeviceStart(){}
+	
+	public virtual void ObjectDeviceFinish(){}
+	
+	public virtual bool ObjectDeviceAgent()
+	{
+		return false;
+	}
+}

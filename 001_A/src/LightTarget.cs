@@ -1,0 +1,611 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LightTarget : LevelObject
+{
+    public float activationDelay = 0f;
+    public Vector2 snoringOffset;
+    AudioSource activateSoundSource;
+    AudioSource chargeSoundSource;
+    AudioSource refreshSource;
+    public bool doThriller;
+
+    [HideInInspector] public float activationTime = -1;
+    float litTime = -1;
+
+    protected List<KeyValuePair<Light2D, Light2D.LightEvent>> illuminatedTriggers = new List<KeyValuePair<Light2D, Light2D.LightEvent>>();
+
+    public enum TargetType
+    {
+        Target,
+        Antitarget,
+        Star,
+        Switch,
+        ChargingMob,
+        Angel,
+        Walker,
+        Sponge,
+        GhostObject,
+    }
+    public TargetType type;
+
+    public enum Outcome
+    {
+        Normal,
+        Lose,
+        Win,
+    }
+
+    [SerializeField]
+	[HideInInspector]
+	protected GameLight.NG _desiredColour;
+	public GameLight.NG desiredColour
+	{
+		get { return _desiredColour; }
+		set
+		{
+            _desiredColour = value;
+			if (IsTarget() || IsStar())
+			{
+				Renderer r = gameObject.GetComponentInChildren<Renderer>();
+				if (r != null)
+				{
+					r.sharedMaterial = BuildParameters.instance.targetBaseMaterials[_desiredColour];
+				}
+			}
+		}
+	}
+
+    float illuminatedTimer = 0f;
+
+    protected ParticleSystem target_part;
+    protected ParticleSystem antitarget_snoring_particle;
+    protected ParticleSystem active_part;
+    protected GameObject antitarget_caution;
+    protected GameObject star_glow;
+    
+    bool illuminated = false;
+    bool wasIlluminated = false;
+    protected bool hasGhostLight = false;
+    protected GameLight.NG illuminatedColour = GameLight.NG.None;
+    Switch _switch;
+    ChargingMob mob;
+    Sponge sponge;
+    FollowingMob mob2;
+
+	// Use this for initialization
+	protected override void Start ()
+    {
+        base.Start();
+        Light2D.RegisterEventListener(LightEventType.OnEnter, IlluminateDown);
+        Light2D.RegisterEventListener(LightEventType.OnExit, IlluminateUp);
+
+        illuminatedTimer = Time.time + UnityEngine.Random.Range(30.0f, 40.0f);
+
+        if (IsStar())
+        {
+            star_glow = LightParticleFactory.CreateParticle(transform, GameParameters.instance.starIlluminated, Vector3.zero).gameObject;
+            star_glow.SetActive(false);
+        }
+
+        if (IsTarget())
+        {
+            if (desiredColour == GameLight.NG.Ghost)
+            {
+                target_part = LightParticleFactory.CreateParticle(transform, GameParameters.instance.lightGhostParticle, Vector3.zero);
+            }
+            else
+            {
+                target_part = LightParticleFactory.CreateParticle(transform, GameParameters.instance.lightParticle, Vector3.zero);
+            }
+            
+            target_part.renderer.sharedMaterial = BuildParameters.instance.targetIlluminatedMaterials[_desiredColour];
+            target_part.gameObject.SetActive(false);
+        }
+
+        if (IsAntiTarget() || IsStar())
+        {
+            for(int i=0; i<transform.childCount; i++)
+            {
+                GameObject _gameObject = transform.GetChild(i).gameObject;
+                if (antitarget_caution == null)
+                {
+                    if (_gameObject.name == "caution")
+                    {
+                        antitarget_caution = _gameObject;
+                        antitarget_caution.SetActive(false);
+                    }
+                }
+                if (_gameObject.name == "flash")
+                {
+                    star_glow = _gameObject;
+                    star_glow.SetActive(false);
+                }
+            }
+            antitarget_snoring_particle = LightParticleFactory.CreateParticle(transform, GameParameters.instance.snoring, new Vector3(snoringOffset.x, snoringOffset.y, 0.0f));
+        }
+
+        if (IsSwitch())
+        {
+            // create particle, turn off, get switch
+            // turn on / off particle whenever switch called
+            active_part = LightParticleFactory.CreateParticle(transform, GameParameters.instance.switchActive, new Vector3(0, 0, 0.1f));
+            active_part.gameObject.SetActive(false);
+
+            _switch = GetComponent<Switch>();
+        }
+
+        if (IsChargingMob())
+        {
+            mob = GetComponent<ChargingMob>();
+        }
+
+        if (IsSponge())
+        {
+            sponge = GetComponent<Sponge>();
+            for(int i=0; i<transform.childCount; i++)
+            {
+                GameObject _gameObject = transform.GetChild(i).gameObject;
+                if(_gameObject.name == "flash")
+                {
+                    star_glow = _gameObject;
+                    star_glow.SetActive(false);
+                }
+            }
+        }
+
+        if (IsAngelMob() || IsWalkerMob())
+        {
+            mob2 = GetComponent<FollowingMob>();
+        }
+
+		desiredColour = desiredColour;
+	}
+
+    void OnDestroy()
+    {
+        Light2D.UnregisterEventListener(LightEventType.OnEnter, IlluminateDown);
+        Light2D.UnregisterEventListener(LightEventType.OnExit, IlluminateUp);
+    }
+
+    public GameLight.NG IlluminatedColour { get { return illuminatedColour; } }
+
+	// Update is called once per frame
+	void Update ()
+    {
+        bool nowIlluminated = CheckTimer();
+        Outcome outcome = Outcome.Normal;
+
+        if (animator != null)
+        {
+            if (animator.IsInTransition(0))
+                return;
+
+            if (state == LevelObject.ObjectState.Lose && !IsStar())
+            {
+                //Antitarget Thriller animation
+                if (IsAntiTarget())
+                {
+                    doThriller = UnityEngine.Random.Range(0.0f, 1.0f) < 0.2f;
+
+                    animator.SetBool("Thriller", doThriller);
+                    if (nowIlluminated)
+                    {
+                        if (GetCurrentState() == "ILLUMINATED")
+                        {
+                            animator.SetTrigger("Lose");
+                            outcome = Outcome.Lose;
+                        }
+                    }
+                }
+                else
+                {
+                    animator.SetTrigger("Lose");
+                }
+            }
+            else if (state == LevelObject.ObjectState.Win && !IsAntiTarget() && !IsStar())
+            {
+                animator.SetTrigger("Win");
+                outcome = Outcome.Win;
+            }
+            else if (state == LevelObject.ObjectState.FinishBreak && !IsStar())
+            {
+                animator.SetTrigger("FinishBreak");
+                nowIlluminated = false;
+            }
+            else if (state == LevelObject.ObjectState.FinalWin && IsAntiTarget())
+            {
+                animator.SetTrigger("FinalWin");
+                outcome = Outcome.Win;
+            }
+            else if (illuminated != nowIlluminated)
+            {
+                animator.SetTrigger(nowIlluminated ? "Illuminate" : "Deactivate");
+            }
+            else if (IsAntiTarget())
+            {
+                //forced random check
+                if (Time.time >= illuminatedTimer)
+                {
+                    if (animator.GetCurrentAnimatorStateInfo(0).nameHash == InactiveStateHash())
+                    {
+                        animator.SetTrigger("IdleBreak1");
+                        illuminatedTimer = Time.time + UnityEngine.Random.Range(30.0f, 40.0f);
+                    }
+                }
+            }
+
+            if (IsAntiTarget())
+            {
+                animator.SetBool("hasGhostLight", hasGhostLight);
+                if (hasGhostLight)
+                {
+                    if (antitarget_snoring_particle.isPlaying)
+                    {
+                        antitarget_snoring_particle.Stop();
+                    }
+                }
+                else
+                {
+                    if (antitarget_snoring_particle.isStopped)
+                    {
+                        antitarget_snoring_particle.Play();
+                    }
+                }
+            }
+        }
+
+        // if our state was updated due to a win/loss,
+        // or if our illumination state changed, notify
+        if ((outcome != Outcome.Normal) || (illuminated != nowIlluminated))
+        {
+            UpdateTargetStatus(nowIlluminated, outcome);
+        }
+
+		illuminated = nowIlluminated;
+		state = LevelObject.ObjectState.NoAction;
+
+		// We don't change things straight away, only after a delay - so we keep track of it here
+		if (activationDelay > 0)
+		{
+			if (CheckIlluminatedTimer() && !wasIlluminated)
+			{
+				if (IsTarget())
+				{
+					LevelManager.instance.IncreaseActiveTargets(this);
+				}
+				else if (IsAntiTarget())
+				{
+					LevelManager.instance.IncreaseActiveAntiTargets(this);
+				}
+			}
+		}
+        wasIlluminated = CheckIlluminatedTimer();
+
+        if(IsAntiTarget())
+        {
+            if(animator.GetCurrentAnimatorStateInfo(0).nameHash == ThrillerStateHash())
+            {
+                AchievementManager.ReportAchievement("thriller");
+            }
+        }
+	}
+
+	void UpdateTargetStatus(bool lit, Outcome outcome)
+	{
+        if (target_part != null)
+        {
+            target_part.gameObject.SetActive(lit);
+        }
+
+        if (antitarget_snoring_particle != null)
+        {
+            antitarget_snoring_particle.gameObject.SetActive(!lit && outcome == Outcome.Normal);
+        }
+
+        if (antitarget_caution != null)
+        {
+            antitarget_caution.SetActive(lit && outcome == Outcome.Normal);
+        }
+
+        if (star_glow != null)
+        {
+            star_glow.SetActive(lit);
+        }
+
+        if (active_part != null)
+        {
+            active_part.gameObject.SetActive(lit);
+        }
+	}
+
+    public bool IsStar() { return type == LightTarget.TargetType.Star; }
+    public bool IsTarget() { return type == LightTarget.TargetType.Target; }
+    public bool IsAntiTarget() { return type == LightTarget.TargetType.Antitarget; }
+    public bool IsSwitch() { return type == LightTarget.TargetType.Switch; }
+    public bool IsChargingMob() { return type == LightTarget.TargetType.ChargingMob; }
+    public bool IsSponge() { return type == LightTarget.TargetType.Sponge; }
+    public bool IsAngelMob() { return type == LightTarget.TargetType.Angel; }
+    public bool IsWalkerMob() { return type == LightTarget.TargetType.Walker; }
+
+    public int InactiveStateHash()
+    {
+        switch (type)
+        {
+            case LightTarget.TargetType.Target:
+                return Animator.StringToHash("Base Layer.target_inactive");
+            case LightTarget.TargetType.Antitarget:
+                return Animator.StringToHash("Base Layer.antitarget_inactive");
+            case LightTarget.TargetType.Star:
+                return Animator.StringToHash("Base Layer.star_inactive");
+            default:
+                return 0;
+        }
+    }
+
+    public int IlluminatedStateHash()
+    {
+        switch (type)
+        {
+            case LightTarget.TargetType.Antitarget:
+                return Animator.StringToHash("Base Layer.antitarget_charging");
+            case LightTarget.TargetType.Star:
+                return Animator.StringToHash("Base Layer.star_active");
+            default:
+                return 0;
+        }
+    }
+
+    public int ThrillerStateHash()
+    {
+        if (type == LightTarget.TargetType.Antitarget)
+            return Animator.StringToHash("Base Layer.antitarget_active_thiller_loop");
+        return 0;
+    }
+
+    public string GetCurrentState()
+    {
+        int nameHash = animator.GetCurrentAnimatorStateInfo(0).nameHash;
+
+        if (nameHash == InactiveStateHash())
+            return "INACTIVE";
+        else if (nameHash == IlluminatedStateHash())
+            return "ILLUMINATED";
+        return "ERROR";
+    }
+
+    public string GetNextState()
+    {
+        int nameHash = animator.GetNextAnimatorStateInfo(0).nameHash;
+
+        if (nameHash == InactiveStateHash())
+            return "INACTIVE";
+        else if (nameHash == IlluminatedStateHash())
+            return "ILLUMINATED";
+        return "ERROR";
+    }
+
+    public bool CheckTimer()
+    {
+        return litTime != -1;
+    }
+
+    bool CheckIlluminatedTimer()
+    {
+        if (litTime != -1)
+        {
+            return (Time.time >= litTime + activationDelay);            
+        }
+        return false;
+    }
+
+    protected virtual GameLight.NG OnEnter(Light2D source, Light2D.LightEvent eventData)
+    {
+		if (source.gameObject.tag != "MistLight")
+		{
+			illuminatedTriggers.Add(new KeyValuePair<Light2D, Light2D.LightEvent>(source, eventData));
+		}
+        return RecalculateLight();
+    }
+
+    protected virtual GameLight.NG OnExit(Light2D source, Light2D.LightEvent eventData)
+    {
+        bool value = illuminatedTriggers.Remove(new KeyValuePair<Light2D, Light2D.LightEvent>(source, eventData));
+        return RecalculateLight();
+    }
+
+    protected GameLight.NG RecalculateLight()
+    {
+        int combo = 0;
+
+        foreach (KeyValuePair<Light2D, Light2D.LightEvent> kvp in illuminatedTriggers)
+        {
+            if (kvp.Key == null)
+                continue;
+
+            if (kvp.Value.colourProjectingLight == null)
+                continue;
+
+            GameLight.NG colour = GameLight.NG.None;
+            Lens lens = kvp.Value.colourProjectingLight.GetComponent<Lens>();
+            GameLight light = kvp.Value.colourProjectingLight.GetComponent<GameLight>();
+            if (light == null)
+                light = kvp.Key.GetComponent<GameLight>();
+
+            if (light != null)
+                colour = light.colour;
+
+            if (lens != null)
+                colour = lens.overrideColour;
+
+			combo |= (int)colour;
+        }
+
+        return (GameLight.NG)combo;
+    }
+
+
+    void IlluminateDown(Light2D source, Light2D.LightEvent eventData)
+    {
+        if ((eventData.objectInLight != this.gameObject) || Globals.isShuttingDown)
+        {
+            return;
+        }
+        TutorialManager.instance.AddTutorialEvent(TutorialEvent.Type.ObjectLit);
+        illuminatedColour = OnEnter(source, eventData);
+        HandleCombine(1);
+    }
+
+    void IlluminateUp(Light2D source, Light2D.LightEvent eventData)
+    {
+        if ((eventData.objectInLight != this.gameObject) || Globals.isShuttingDown)
+        {
+            return;
+        }
+        illuminatedColour = OnExit(source, eventData);
+        TutorialManager.instance.AddTutorialEvent(TutorialEvent.Type.ObjectUnlit);
+        HandleCombine(-1);
+    }
+
+    void HandleCombine(int sender)
+    {
+        if (Globals.isShuttingDown)
+            return;
+        LevelManager level = LevelManager.instance;
+        bool timer = CheckIlluminatedTimer();
+        bool isSet = CheckTimer();
+        bool wasInactive = hasGhostLight;
+
+        hasGhostLight = ((illuminatedColour & GameLight.NG.Ghost) == GameLight.NG.Ghost) || 
+                        ((illuminatedColour & GameLight.NG.Absorber) == GameLight.NG.Absorber);
+        if((desiredColour == GameLight.NG.Ghost) &&
+            ((illuminatedColour & GameLight.NG.Ghost) == GameLight.NG.Ghost))
+        {
+            //can't mix light but ghost still counts
+            illuminatedColour = GameLight.NG.Ghost;
+        }
+        if ((desiredColour == GameLight.NG.Any && illuminatedColour != GameLight.NG.None && illuminatedColour <= GameLight.NG.Colour) ||
+            illuminatedColour == desiredColour)
+        {
+			if (!isSet)
+            {
+                litTime = Time.time;
+
+                if (IsStar())
+                {
+                    level.IncreaseLitStars(this);
+                }
+                else if (IsSwitch())
+                {
+                    _switch.Activate(true);
+                }
+                else if (IsAntiTarget())
+                {
+                    level.antiTargetsLit++;
+                    activateSoundSource = AudioManager.instance.PlaySound(gameObject, ThemeSelect.CurrentTheme().sfxSet.antiActivateAlert);
+                    chargeSoundSource = AudioManager.instance.PlaySound(gameObject, ThemeSelect.CurrentTheme().sfxSet.antiChargeUp);
+                    TutorialManager.instance.AddTutorialEvent(TutorialEvent.Type.AntiTargetLit);
+                }
+                else if (IsTarget())
+                {
+                    refreshSource = AudioManager.instance.PlaySound(gameObject, GameParameters.instance.targetActivate);
+                    TutorialManager.instance.AddTutorialEvent(TutorialEvent.Type.TargetLit);
+                }
+                else if(IsChargingMob())
+                {
+                    mob.Unlock();
+                    level.IncreaseChargingMobLit(mob);
+                }
+                else if(IsAngelMob())
+                {
+                    mob2.Activate();
+                }
+                else if(IsWalkerMob())
+                {
+                    mob2.Deactivate();
+                    level.IncreaseWalkerMobLit(mob2);
+                }
+            }
+        }
+        else
+        {
+            if (timer)
+            {
+                if (IsStar())
+                {
+                    level.DecreaseLitStars(this);
+                }
+                else if (IsSwitch())
+                {
+                    _switch.Activate(false);
+                }
+                else if (IsTarget())
+                {
+                    level.DecreaseActiveTargets(this);
+                    AudioManager.instance.StopSound(refreshSource);
+                    AudioSource source = AudioManager.instance.PlaySound(gameObject, GameParameters.instance.targetDeactivate);
+                }
+                else if (IsAntiTarget())
+                {
+                    level.DecreaseActiveAntiTargets(this);
+                }
+                else if(IsChargingMob())
+                {
+                    mob.Lock();
+                    level.IncreaseChargingMobUnlit(mob);
+                }
+                else if(IsAngelMob())
+                {
+                    mob2.Deactivate();
+                }
+                else if(IsWalkerMob())
+                {
+                    mob2.Activate();
+                    level.IncreaseWalkerMobUnlit(mob2);
+                }
+            }
+            AudioManager.instance.StopSound(activateSoundSource);
+            if (!IsAntiTarget())
+            {
+                AudioManager.instance.StopSound(chargeSoundSource);
+            }
+            else
+            {
+                AudioClipFade fader = gameObject.AddComponent<AudioClipFade>();
+                fader.clipSound = chargeSoundSource;
+                fader.clipFade = true;
+                chargeSoundSource = null;
+            }
+            litTime = -1;
+        }
+        if (hasGhostLight && !wasInactive)
+        {
+            LevelManager.instance.antiTargetsDeactivated++;
+        }
+        if(wasInactive && !hasGhostLight)
+        {
+            LevelManager.instance.antiTargetsDeactivated--;
+        }
+        if (IsSponge())
+        {
+            if(sponge != null)
+            {
+                if(sponge.IsInteracting())
+                {
+                    litTime = Time.time;
+                }
+                else if(sender < 0)
+                {
+                    litTime = -1;
+                }
+            }
+        }
+    }
+
+	public void CheckLighting()	// Forced recalculation and recombination of light
+	{
+		illuminatedColour = RecalculateLight();
+	    HandleCombine(1);
+	}
+}

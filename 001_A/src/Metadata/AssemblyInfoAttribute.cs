@@ -1,0 +1,10 @@
+using System;
+
+namespace Metadata {
+    internal class AssemblyInfoAttribute : Attribute
+    {
+        public AssemblyInfoAttribute(string str)
+        {
+        }
+    }
+}

@@ -1,0 +1,204 @@
+using UnityEngine;
+using System.Collections;
+
+public class PackIcon : MonoBehaviour
+{
+	public ShadowLabel packLabel;
+	public string packKey;
+	public StarsUnlocked starsUnlocked;
+	public UISprite greyedOut;
+	public UISprite comingSoon;
+	public ShadowLabel starsToUnlock;
+	public ShadowLabel toUnlockLabel;
+	public GameObject chainParticle;
+	public GameObject chainLocked;
+	public GameObject chainComingSoon;
+	public GameObject cost;
+	public ShadowLabel costLabel;
+	public UISprite animatedSprite;
+	public Animator spriteAnimator;
+
+	bool comingSoonPack;
+	
+	void Awake()
+	{
+		toUnlockLabel.SetText(Localize.Get("Menu_ToUnlock"));
+	}
+
+	public void SetPackInfo(string spriteName, RuntimeAnimatorController animatorController)
+	{
+		int packNumber = PackSelect.GetPackNumber(packKey);
+		
+		comingSoonPack = packNumber > BuildParameters.instance.G();
+		
+		bool unlocked = false;
+		bool challengePack = BuildParameters.instance.F(packNumber);
+		
+		animatedSprite.spriteName = spriteName;
+		spriteAnimator.runtimeAnimatorController = animatorController;
+		
+		packLabel.SetText(Localize.Get( ThemeSelect.E().ToString()+"_"+packKey));
+		
+		if(!comingSoonPack)
+		{
+			PlayerProfile playerProfile = ProfileManager.instance.playerProfile;
+			
+			int maximumStarsNumber = playerProfile.G(packNumber, true);
+			int totalStars = playerProfile.G();
+			int packCost = PlayerProfile.awv(packNumber);
+			int latestUnlockedPack = playerProfile.I();
+			unlocked = playerProfile.H(packNumber);
+			
+			if(totalStars >= packCost && latestUnlockedPack < packCost)
+			{	
+				if(!PackSelect.packUnlocking)
+				{
+					PackSelect.packKeySelected = packKey;
+					PackSelect.packUnlocking = true;
+				}
+					unlocked = false;
+					float delay = GetComponent<TransitionTween>().E();
+					StartCoroutine(DelayUnlock(delay));
+						
+			}
+				
+		
+			starsToUnlock.SetText(PlayerProfile.awv(packNumber).ToString());
+			starsUnlocked.SetStars(maximumStarsNumber,3*BuildParameters.instance.levelsPerPack);
+		}
+		
+		string packType = ( challengePack ? "episode_challenge_enabled" : "episode_enabled");
+		
+		GetComponent<UISprite>().spriteName = packType;
+		GetComponent<UIButton>().normalSprite = packType;
+			
+		greyedOut.spriteName = ( challengePack ? "episode_challenge_enabled" : "episode_disabled");
+		chainLocked.GetComponent<UISprite>().spriteName = ( challengePack ? "theme_challenge_lock" : "theme_lock");
+			
+		greyedOut.gameObject.SetActive(!unlocked && !comingSoonPack);
+		chainLocked.SetActive(!unlocked && !comingSoonPack);
+		starsUnlocked.gameObject.SetActive(unlocked && !comingSoonPack);
+		comingSoon.gameObject.SetActive(comingSoonPack);
+
+		comingSoon.GetComponent<UISprite>().spriteName = packType;
+		chainComingSoon.GetComponent<UISprite>().spriteName = (challengePack ? "theme_challenge_lock" : "theme_lock");
+			
+		// Cost
+		bool costAvailable = false;
+		if (Unibiller.Initialised && packNumber > 1)
+		{
+			PurchasableItem item = null;
+			if (ThemeSelect.E() == ThemeSelect.DJ.Egypt)
+				item = Unibiller.GetPurchasableItemById(BuildParameters.instance.idEgyptPackUnlock + packNumber.ToString());
+			else if (ThemeSelect.E() == ThemeSelect.DJ.Aztec)
+				item = Unibiller.GetPurchasableItemById(BuildParameters.instance.idAztecPackUnlock + packNumber.ToString());
+
+			if (item != null)
+			{
+				if (!string.IsNullOrEmpty(item.localizedPriceString))
+				{
+					costAvailable = true;
+				}
+			}
+		}
+		toUnlockLabel.gameObject.SetActive(!unlocked && costAvailable);
+		costAvailable = false;
+		cost.SetActive(!unlocked && costAvailable);
+		costLabel.gameObject.SetActive(!unlocked && costAvailable);
+		costLabel.SetText(Localize.Get("Menu_UnlockEarly"));
+	}
+	
+	void OnClick()
+	{
+		PlayerProfile playerProfile = ProfileManager.instance.playerProfile;
+		
+		int packNumber = PackSelect.GetPackNumber(packKey);
+		
+		if(playerProfile.H(packNumber) && !comingSoonPack)
+		{
+			PackSelect.packKeySelected = packKey;
+			UISwitchManager.instance.SwitchScene(BuildParameters.instance.F(packNumber) ? UISwitchManager.Scene.PackChallengeSelect : UISwitchManager.Scene.LevelSelect);
+		}
+		else if(comingSoonPack)
+		{
+			Globals.instance.notificationManager.E(Localize.Get("Menu_ComingSoonToAztec"));
+		}
+		else if (packNumber > 1 && !playerProfile.themeAztecUnlocked && ThemeSelect.E() == ThemeSelect.DJ.Aztec)
+		{
+			Globals.instance.notificationManager.E(Localize.Get("Menu_PurchaseToAccess"));
+		}
+		else if (Unibiller.Initialised)
+		{
+			PurchasableItem earlyPackItem = null;
+			if (ThemeSelect.E() == ThemeSelect.DJ.Egypt)
+				earlyPackItem = Unibiller.GetPurchasableItemById(BuildParameters.instance.idEgyptPackUnlock + packNumber.ToString());
+			else if (ThemeSelect.E() == ThemeSelect.DJ.Aztec)
+				earlyPackItem = Unibiller.GetPurchasableItemById(BuildParameters.instance.idAztecPackUnlock + packNumber.ToString());
+
+			string unlockTitle = Localize.Get("Unlock_Title");
+			string unlockSubTitle = Localize.Get("Unlock_SubTitle");
+			string unlockPrompt = Localize.Get("Unlock_Prompt");
+			int packCost = (int)PlayerProfile.awv(packNumber);
+			int totalStars = (int)playerProfile.G();
+			int starsNeeded = packCost - totalStars;
+
+			if (earlyPackItem != null && !string.IsNullOrEmpty(earlyPackItem.localizedPriceString))
+			{
+				unlockPrompt = unlockPrompt.Replace("PRICE_STRING", earlyPackItem.localizedPriceString);
+				Globals.instance.notificationManager.E(unlockTitle, unlockSubTitle, unlockPrompt, starsNeeded, OnEarlyYes, OnEarlyNo);
+			}
+		}
+	}
+
+	public void OnEarlyYes()
+	{
+		int packNumber = PackSelect.GetPackNumber(packKey);
+		string productString;
+		if (ThemeSelect.E() == ThemeSelect.DJ.Egypt)
+			productString = BuildParameters.instance.idEgyptPackUnlock + packNumber.ToString();
+		else if (ThemeSelect.E() == ThemeSelect.DJ.Aztec)
+			productString = BuildParameters.instance.idAztecPackUnlock + packNumber.ToString();
+		else
+			return;
+
+		Unibiller.initiatePurchase(productString, string.Empty);
+	}
+
+	public void OnEarlyNo()
+	{
+	}
+	
+	public void Unlock()
+	{
+		StartCoroutine(DelayUnlock());
+	}
+
+	IEnumerator DelayUnlock(float delay = 0)
+	{
+		if(delay>0)
+			yield return new WaitForSeconds(delay);
+		AudioSource unlockSound = AudioManager.instance.E(gameObject,GameParameters.instance.packUnlocked);
+
+		UITweener pauseMenuTweenerComponent = greyedOut.GetComponent<UITweener>();
+		pauseMenuTweenerComponent.enabled = true;
+		
+		pauseMenuTweenerComponent.ResetToBeginning();
+		pauseMenuTweenerComponent.PlayForward();
+		
+		chainParticle.SetActive(true);
+		chainLocked.SetActive(false);
+		
+		yield return new WaitForSeconds(0.3f);
+
+
+		SetPackInfo(animatedSprite.spriteName, spriteAnimator.runtimeAnimatorController);
+
+		yield return new WaitForSeconds(0.3f);
+		
+		chainParticle.SetActive(false);
+
+
+	}
+
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SplashScreen : MonoBehaviour {
+    public void OnClick(){
+        Application.LoadLevel( "Egypt_01" );
+        gameObject.SetActive( false );
+    }
+}
