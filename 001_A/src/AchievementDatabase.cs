@@ -49,7 +49,7 @@ public class AchievementDatabase : ScriptableObject
 				{
 					// Lite-theme entries are left out of the index. A later entry with the same
 					// composed id overwrites an earlier one.
-					if (a.theme == ThemeSelect.DJ.Lite)
+					if (a.theme == ThemeSelect.ThemeId.Lite)
 						continue;
 					_id2data[a.id] = a;
 				}
@@ -112,7 +112,7 @@ public class AchievementDatabase : ScriptableObject
 		}
 		
 		public string _id;
-		public ThemeSelect.DJ theme;
+		public ThemeSelect.ThemeId theme;
 		public string google_id;
 		public bool completed = false;
 		public bool ignore = false;

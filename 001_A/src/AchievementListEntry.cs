@@ -15,7 +15,7 @@ public class AchievementListEntry : MonoBehaviour {
 		
 		greyBackground.enabled = locked;
 		icon.spriteName = locked ? "achievement_locked" : data.id;
-		titleLabel.SetText(TextDB.instance.GetText(data.id, fileName));
-		descriptionLabel.SetText(TextDB.instance.GetText(locked ? data.id + "_pre" : data.id + "_post", fileName));
+		titleLabel.SetText(LocalizationSettings.GetText(data.id, fileName));
+		descriptionLabel.SetText(LocalizationSettings.GetText(locked ? data.id + "_pre" : data.id + "_post", fileName));
 	}
 }

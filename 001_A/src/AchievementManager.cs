@@ -30,7 +30,7 @@ public class AchievementManager : MonoBehaviour
 		{
 			if (_instance == null)
 			{
-				_instance = EZGUI.Singleton.Create<AchievementManager>();
+				_instance = GeneralUtils.FindOrCreateInstance<AchievementManager>();
 			}
 			return _instance;			
 		}
@@ -71,7 +71,7 @@ public class AchievementManager : MonoBehaviour
 		// including inactive ones.
 		UISwitchManager.instance.
 			optionsMenuPanel.GetComponentsInChildren<OptionsMenu>(true)[0].
-			SetAuthenticationToggleForce(success, true);
+			SetupSignOut(success, true);
 		
 		if (success) 
 		{
@@ -113,6 +113,18 @@ public class AchievementManager : MonoBehaviour
 		return ProfileManager.instance.playerProfile.cancelledAuthentication;
 	}
 	
+	// The list can be shown once the sign-in attempt has ended: signed in, or failed or cancelled.
+	public static bool IsAchievementManagerReady()
+	{
+		return IsAuthenticated() || CancelledAuthentication();
+	}
+	
+	// Game Center is Apple's service; this Google Play build has none.
+	public static bool GameCenterAvailable()
+	{
+		return false;
+	}
+	
 	
 	public static void Unlock(string achievementId)
 	{
@@ -123,7 +135,7 @@ public class AchievementManager : MonoBehaviour
 		AchievementDatabase.AchievementData ad = AchievementDatabase.instance.id2data[achievementId];
 		// Theme None unlocks under any theme; otherwise only the current theme's achievements
 		// unlock.
-		if ((ad.theme == ThemeSelect.DJ.None) || (ad.theme == ThemeSelect.GetCurrentTheme()))
+		if ((ad.theme == ThemeSelect.ThemeId.None) || (ad.theme == ThemeSelect.GetTheme()))
 		{
 			if (!ad.completed)
 			{
@@ -134,7 +146,7 @@ public class AchievementManager : MonoBehaviour
 				{
 					GameParameters gp = GameParameters.instance;
 					
-					Globals.instance.notificationManager.AddMessage(LocalizationManager.instance.GetText("Achievement_Unlocked")+"\n"+LocalizationManager.instance.GetText(achievementId, gp.achievementSheet), 3.0f, OnAchievementDisplay);
+					Globals.instance.notificationManager.AddNotificationTop(LocalizationSettings.GetText("Achievement_Unlocked")+"\n"+LocalizationSettings.GetText(achievementId, gp.achievementSheet), 3.0f, OnAchievementDisplay);
 				}
 				Social.ReportProgress (achievementId, 100.0f, delegate(bool success) 
 					{
@@ -156,7 +168,7 @@ public class AchievementManager : MonoBehaviour
 	public static void OnAchievementDisplay()
 	{
 		GameParameters gp = GameParameters.instance;
-		AudioManager.instance.PlayClipAsSFX2D(gp.achievementUnlocked);
+		AudioManager.instance.PlayOneShot(null, gp.achievementUnlocked);
 	}
 	
 	public static void ResetAllAchievements()

@@ -12,7 +12,7 @@ public class AchievementMenu : MonoBehaviour {
 	void Awake()
 	{
 		transform.parent.localPosition = Vector3.zero;
-		titleLabel.SetText(TextDB.instance.GetText("Achievements_Title"));
+		titleLabel.SetText(LocalizationSettings.GetText("Achievements_Title"));
 	}
 	
 	void OnEnable()
@@ -31,7 +31,7 @@ public class AchievementMenu : MonoBehaviour {
 		
 		if (!AchievementManager.IsAchievementManagerReady()) {
 			AchievementManager.onAchievementsLoaded += Display;
-			AchievementManager.instance.LoadAchievements();
+			AchievementManager.instance.Authenticate();
 			return;
 		}
 			
@@ -76,7 +76,7 @@ public class AchievementMenu : MonoBehaviour {
 	{
 		bool check = true;
 		if (!data.ignore) {
-			check = ThemeSelect.CurrentTheme() == ThemeSelect.Theme.Lite ^ data.theme == ThemeSelect.Theme.Lite;
+			check = ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Lite ^ data.theme == ThemeSelect.ThemeId.Lite;
 		}
 		return check;
 	}

@@ -7,8 +7,8 @@ public class AchievementTrigger : MonoBehaviour {
 	void Update() {
 		#region Touch
 		if (UISwitchManager.instance.currentScene != UISwitchManager.Scene.PlayingLevel) return;
-		foreach (InputManager.InputStruct touch in InputManager.GetTouches()) {
-			if (!touch.IsValid())
+		foreach (A.CI.AI touch in A.CI.E()) {
+			if (!touch.E())
 				continue;
 			
 			if (Camera.main == null) break;
@@ -20,13 +20,13 @@ public class AchievementTrigger : MonoBehaviour {
 			
 			if (GetComponent<BoxCollider2D>().OverlapPoint(hit.point)) {
 
-				int packSelect = PackSelect.CurrentPackSelect();
+				int packSelect = PackSelect.GetSelectedPackNumber();
 				if (fourMasters && packSelect != -1) {
 					ProfileManager.instance.playerProfile.fourMasters |= 1 << (packSelect & 31);
 					if (ProfileManager.instance.playerProfile.fourMasters == 0x1e)
 					AchievementManager.Unlock("the_4_masters");
 				} else {
-					int levelSelect = LevelSelect.CurrentLevelSelect();
+					int levelSelect = LevelSelect.GetSelectedLevel();
 					AchievementManager.Unlock("setdressing_" + packSelect.ToString() + "_" + levelSelect.ToString());
 				}
 			}

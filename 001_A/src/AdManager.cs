@@ -26,7 +26,7 @@ public class AdManager : MonoBehaviour
 		{
 			if (_instance == null)
 			{
-				_instance = EZGUI.Singleton.Create<AdManager>();
+				_instance = GeneralUtils.FindOrCreateInstance<AdManager>();
 			}
 			return _instance;	
 		}
@@ -87,6 +87,11 @@ public class AdManager : MonoBehaviour
 	{
 	}
 
+	// No banner network is wired in, so there is no banner to show or hide.
+	public void ShowBanner(bool show)
+	{
+	}
+
 	public void PlayVideoAd()
 	{
 		// The outcome arrives through onAdStartEvent and onAdEndEvent.
@@ -118,7 +123,7 @@ public class AdManager : MonoBehaviour
 
 	private void onAdStartEvent()
 	{
-		MusicController.instance.MuteMusic();
+		MusicController.instance.PauseMusic();
 	}
 	
 	private void onAdEndEvent()
@@ -126,7 +131,7 @@ public class AdManager : MonoBehaviour
 		// A hint is given on every ad end, whether or not the video was watched through, since
 		// onVideoViewEvent ignores its values.
 		Globals.instance.hintMenu.GiveFreeHint();
-		MusicController.instance.UnmuteMusic();
+		MusicController.instance.ResumeMusic();
 	}
 	
 	private void onCachedAdAvailableEvent()

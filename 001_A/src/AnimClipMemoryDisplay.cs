@@ -20,12 +20,12 @@ public partial class AnimClipMemoryDisplay : BaseDebugDisplay {
         }
     }
 
-    override protected void UpdateDisplay() {
+    override protected void Display() {
         string str = BuildString(true, 20).ToString();
-        average_text.text = str;
+        _label.text = str;
     }
 
-    override public string GetInfo() {
+    override public string GetWidestDisplayString() {
         string str = BuildString(false, 100).ToString();
         return str;
     }

@@ -24,6 +24,7 @@ public class AudioClipData : ScriptableObject
 		GhostDeactivation,
 		Sponge,
 		Switches,
+		AlwaysOverlap,
 	}
 	
 	public AudioCategory category;

@@ -76,7 +76,7 @@ public class AudioClipFade : MonoBehaviour
 				
 				if (elapsed > after_fade_duration)
 				{
-					AudioManager.instance.Destroy(_clipSound);
+					AudioManager.instance.RemoveAudioSource(_clipSound);
 					_clipSound = null;
 					Object.Destroy(this);
 				} else

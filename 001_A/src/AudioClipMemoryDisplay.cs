@@ -22,12 +22,12 @@ public class AudioClipMemoryDisplay : BaseDebugDisplay {
         }
     }
 
-    override protected void UpdateDisplay() {
+    override protected void Display() {
         string str = BuildString(true, 20).ToString();
-        average_text.text = str;
+        _label.text = str;
     }
 
-    override public string GetInfo() {
+    override public string GetWidestDisplayString() {
         string str = BuildString(false).ToString();
         return str;
     }
@@ -52,7 +52,7 @@ public class AudioClipMemoryDisplay : BaseDebugDisplay {
 
         foreach (SortHandle sh in SortHandles) {
             outString.AppendFormat("\n{0}  {6}{1:X}{7} {2} {3} ch, {4}Hz {5}",
-                                   FormatUtility.GetFormattedBytes(sh.sizeInBytes),
+                                   Extensions.ConvertBytesToHumanReadableString(sh.sizeInBytes),
                                    sh.instanceID,
                                    sh.objName,
                                    sh.channels,

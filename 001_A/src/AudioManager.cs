@@ -177,7 +177,7 @@ public class AudioManager : MonoBehaviour
 		source.minDistance = 150;
 		source.maxDistance = 1500; // ( game is so small at the moment )
 
-		AudioClipData.AudioClipDatum adatum = datum.GetDatum();
+		AudioClipData.AudioClipDatum adatum = datum.GetRandom();
 		source.clip = adatum.clip;
 		source.volume = adatum.volume * sfxVolume;
 		return adatum;

@@ -32,7 +32,7 @@ public class BackButton : MonoBehaviour {
             uism.SwitchScene(UISwitchManager.Scene.OptionsMenuAdvanced, false);
             break;
         case UISwitchManager.Scene.HintMenu:
-            uism.hintPanel.GetComponentInChildren<HintMenu>().Dismiss();
+            uism.hintPanel.GetComponentInChildren<HintMenu>().OnBack();
             break;
 		case UISwitchManager.Scene.LevelSelect:
 		case UISwitchManager.Scene.LevelSelectChallengePack:

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BackgroundSwitch : MonoBehaviour
 {
-	public ThemeSelect.ThemeType thisTheme = ThemeSelect.ThemeType.None;
+	public ThemeSelect.ThemeId thisTheme = ThemeSelect.ThemeId.None;
 	public bool canSubAnimatiorPlay = false;
 	
 	[HideInInspector] public Animator animator = null;		// hide the field in inspector as we wont really use it

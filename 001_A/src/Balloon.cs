@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 [RequireComponent(typeof(Rigidbody2D))]
 public class Balloon : MonoBehaviour {
-	List<KeyValuePair<Light2D,Light2D.LE>> lights = new List<KeyValuePair<Light2D, Light2D.LE>>();
+	List<KeyValuePair<Light2D,Light2D.LightDataClass>> lights = new List<KeyValuePair<Light2D, Light2D.LightDataClass>>();
 
 	public enum GG{
 		GROW,SHRINK
@@ -24,8 +24,8 @@ public class Balloon : MonoBehaviour {
 	float originalMass;
 	
 	void Start () {
-		Light2D.RegisterEventListener(Light2D.EXG.OnEnter, OnLightEnter);
-		Light2D.RegisterEventListener(Light2D.EXG.OnExit, OnLightExit);	
+		Light2D.AddEvent(eventStayExit.onEnter, OnLightEnter);
+		Light2D.AddEvent(eventStayExit.OnExit, OnLightExit);	
 		
 		curve = GameParameters.instance.BalloonChargeCurve;
 		delay = GameParameters.instance.BalloonChargeDelay;
@@ -39,8 +39,8 @@ public class Balloon : MonoBehaviour {
 	}
 
 	void OnDestroy() {
-		Light2D.UnregisterEventListener(Light2D.EXG.OnEnter, OnLightEnter);
-		Light2D.UnregisterEventListener(Light2D.EXG.OnExit, OnLightExit);		
+		Light2D.removeEvent(eventStayExit.onEnter, OnLightEnter);
+		Light2D.removeEvent(eventStayExit.OnExit, OnLightExit);		
 	}
 		
 	void Update() {
@@ -60,7 +60,7 @@ public class Balloon : MonoBehaviour {
 	}
 	
 	
-	void OnLightEnter(Light2D light, Light2D.LE le) {
+	void OnLightEnter(Light2D light, Light2D.LightDataClass le) {
 		if(le.objectInLight!=gameObject || Globals.isShuttingDown){
 			return;
 		}
@@ -69,7 +69,7 @@ public class Balloon : MonoBehaviour {
 		CheckLightState();
 	}
 
-	void OnLightExit(Light2D light, Light2D.LE le) {
+	void OnLightExit(Light2D light, Light2D.LightDataClass le) {
 		if(le.objectInLight!=gameObject || Globals.isShuttingDown){
 			return;
 		}
@@ -140,7 +140,7 @@ public class Balloon : MonoBehaviour {
 	}
 
 	void CreateDrag() {
-		if(DragManager.instance.GetActiveItem() == gameObject) {
+		if(DragManager.instance.GetActiveGameObject() == gameObject) {
 			rigidbody2D.mass = originalMass;
 		}else{
 			rigidbody2D.mass = 1000000;
@@ -174,18 +174,18 @@ public class Balloon : MonoBehaviour {
 		return showcolour || showposcolour;
 	}
 	
-	void EnlightenedEnter(Light2D light, Light2D.LE le) {
-		lights.Add(new KeyValuePair<Light2D, Light2D.LE>(light, le));
+	void EnlightenedEnter(Light2D light, Light2D.LightDataClass le) {
+		lights.Add(new KeyValuePair<Light2D, Light2D.LightDataClass>(light, le));
 	}
 	
-	void EnlightenedExit(Light2D light, Light2D.LE le) {			
-		bool kek = lights.Remove(new KeyValuePair<Light2D, Light2D.LE>(light, le));
+	void EnlightenedExit(Light2D light, Light2D.LightDataClass le) {			
+		bool kek = lights.Remove(new KeyValuePair<Light2D, Light2D.LightDataClass>(light, le));
 	}
 	
 	GameLight.NG ReturnLightPolarities()
 	{		
 		int colour = (int)GameLight.NG.None;
-		foreach(KeyValuePair<Light2D, Light2D.LE> sl in lights) {
+		foreach(KeyValuePair<Light2D, Light2D.LightDataClass> sl in lights) {
 			if(sl.Key == null || sl.Value.colourProjectingLight == null) {
 				continue;
 			}

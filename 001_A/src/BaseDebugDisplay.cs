@@ -23,7 +23,7 @@ public abstract class BaseDebugDisplay : MonoBehaviour {
 	void Start() {
 		if (!_label) {
 			UICamera cam = UICamera.FindCameraForLayer(LayerMask.NameToLayer("NGUI"));
-			_label = Futile.PF.AddChild<UILabel>(cam.gameObject);
+			_label = NGUITools.AddChild<UILabel>(cam.gameObject);
 			_label.transform.localPosition = new Vector3(-1100, 700, 0);
 			_label.depth                   = 0;
 			_label.pivot                   = UIWidget.Pivot.TopLeft;

@@ -20,6 +20,7 @@ public class BillingManager : MonoBehaviour {
 
 	protected void Start() {
 		if ( BillingManager.instance == this ) {
+			OnBoughtClassified += onBought;
 			Unibiller.onBillerReady += onBillerReady;
 			Unibiller.onPurchaseCancelled += onPurchaseCancelled;
 			Unibiller.onPurchaseComplete += onPurchaseComplete;
@@ -58,6 +59,28 @@ public class BillingManager : MonoBehaviour {
 		Debug.Log( string.Format( "Purchase of item {0} completed", item.Id  ) );
 	}
 
+	// A completed purchase is credited here: bought hints go into the stock, unlimited hints and the
+	// Aztec theme set their flags, and a bought pack is unlocked in the profile and on the pack screen.
+	private void onBought( string id ) {
+		PlayerProfile pp = ProfileManager.instance.playerProfile;
+		BuildParameters bp = BuildParameters.instance;
+		if ( id == bp.idThreeHints ) pp.availableHints += 3;
+		else if ( id == bp.idTenHints ) pp.availableHints += 10;
+		else if ( id == bp.idHundredHints ) pp.availableHints += 100;
+		else if ( id == bp.idUnlimitedHints ) pp.unlimitedHints = true;
+		else if ( id == bp.idAztecThemeUnlock ) {
+			pp.themeAztecUnlocked = true;
+			ThemeSelect.profileLoaded = false;
+		} else {
+			bool egypt = id.StartsWith( bp.idEgyptPackUnlock );
+			int pack = int.Parse( id.Substring( ( egypt ? bp.idEgyptPackUnlock : bp.idAztecPackUnlock ).Length ) );
+			pp.UnlockPack( pack, egypt ? ThemeSelect.ThemeId.Egypt : ThemeSelect.ThemeId.Aztec );
+			PackSelect packSelect = UISwitchManager.instance.packSelectPanel.GetComponentInChildren<PackSelect>();
+			if ( packSelect != null ) packSelect.UnlockPurchasedPack( pack );
+		}
+		ProfileManager.instance.SaveAllPlayerProfiles();
+	}
+
 	private void onPurchaseFailed( PurchasableItem item ) {
 		purchaseInProcess = false;
 		Debug.LogWarning( string.Format( "Purchase of item {0} failed", item.Id  ) );
@@ -84,6 +107,6 @@ public class BillingManager : MonoBehaviour {
 		if ( Unibiller.GetPurchaseCount( BuildParameters.instance.idAztecPackUnlock + "4" ) > 0 ) pp.UnlockPack( 4, ThemeSelect.ThemeId.Aztec );
 		if ( Unibiller.GetPurchaseCount( BuildParameters.instance.idAztecPackUnlock + "5" ) > 0 ) pp.UnlockPack( 5, ThemeSelect.ThemeId.Aztec );
 	
-		UISwitchManager.instance.optionsMenuAdvancedPanel.GetComponentInChildren<OptionsMenuAdvanced>().UpdateRestoreCount();
+		UISwitchManager.instance.optionsMenuAdvancedPanel.GetComponentInChildren<OptionsMenuAdvanced>().OnRestoreComplete();
 	}
 }

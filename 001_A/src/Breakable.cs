@@ -14,7 +14,7 @@ public class Breakable : LevelObject {
 	protected override void Start () {
 		base.Start ();
 
-		debris = Insta.Instantiate(transform, GameParameters.instance.debris, Vector3.zero).gameObject;
+		debris = Extensions.SpawnParticleEffect(transform, GameParameters.instance.debris, Vector3.zero).gameObject;
 		debris.SetActive(false);
 		breakTime = debris.particleSystem.duration;
 		

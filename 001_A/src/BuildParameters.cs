@@ -35,7 +35,7 @@ public class BuildParameters : ScriptableObject {
 	}
 		
 	public int totalLevels() {
-		return ThemeSelect.parameterSet.totalPacks * levelsPerPack;
+		return ThemeSelect.GetThemeSet().totalPacks * levelsPerPack;
 	}
 
 	public int totalLevels( ThemeSelect.ThemeId theme ) {
@@ -43,7 +43,7 @@ public class BuildParameters : ScriptableObject {
 	}
 
 	public int normalTotalLevels() {
-		return ThemeSelect.parameterSet.totalPacks * normalLevelsPerPack;
+		return ThemeSelect.GetThemeSet().totalPacks * normalLevelsPerPack;
 	}
 
 	public int normalTotalLevels( ThemeSelect.ThemeId theme ) {
@@ -51,19 +51,19 @@ public class BuildParameters : ScriptableObject {
 	}
 
 	public int totalPacks() {
-		return ThemeSelect.parameterSet.totalPacks;
+		return ThemeSelect.GetThemeSet().totalPacks;
 	}
 	
 	public int totalNormalPacks() {
-		return ThemeSelect.parameterSet.totalNormalPacks;
+		return ThemeSelect.GetThemeSet().totalNormalPacks;
 	}
 	
 	public int futureTotalPacks() {
-		return ThemeSelect.parameterSet.futureTotalPacks;
+		return ThemeSelect.GetThemeSet().futureTotalPacks;
 	}
 
 	public int futureTotalNormalPacks() {
-		return ThemeSelect.parameterSet.futureTotalNormalPacks;
+		return ThemeSelect.GetThemeSet().futureTotalNormalPacks;
 	}
 	
 	public int totalPacks( ThemeSelect.ThemeId theme ) {
@@ -90,7 +90,7 @@ public class BuildParameters : ScriptableObject {
 
 	public bool IsPlayingLevel() {
 
-		return ( levelInPack( PackSelect.GetSelectedPack(), LevelSelect.GetSelectedLevel() ) && UISwitchManager.instance.IsPlayingLevel() );
+		return ( levelInPack( PackSelect.GetSelectedPackNumber(), LevelSelect.GetSelectedLevel() ) && UISwitchManager.instance.IsPlayingLevel() );
 	}
 
 	public int levelIndexInCurrentPack( int packIndex, int levelIndex ) {
@@ -107,7 +107,7 @@ public class BuildParameters : ScriptableObject {
 
 	// Return true if the pack and level are defined valid in the game.
 	public bool isValidLevelSelection( int pack, int level ) {
-		ThemeSet set = ThemeSelect.parameterSet;
+		ThemeSet set = ThemeSelect.GetThemeSet();
 		if ( set.totalNormalPacks == set.totalPacks ) {
 			if ( pack == set.totalPacks && !levelInPack( pack, level ) )
 				return level < normalLevelsPerPack;
@@ -147,51 +147,51 @@ public class BuildParameters : ScriptableObject {
 		return 0;
 	}
 
-	public Material getLevelLightMat( GameLight.LightType light ) {
+	public Material getLevelLightMat( GameLight.NG light ) {
 		int l = (int)light;
 		if ( (l & 32 ) == 32 ) l = 10;
 		if ( l == 16 ) l = 9;
-		return ThemeSelect.artSet.targetMaterials[l];
+		return ThemeSelect.GetColourMode().targetMaterials[l];
 	}
 
 	// We snap 16 to 9 bound by the array ThemeSet.targetMaterials and ThemeSet.lightParticles
-	public Material getLightCavityMat( GameLight.LightType light ) {
+	public Material getLightCavityMat( GameLight.NG light ) {
 		int l = (int)light;
 		if ( (l & 32 ) == 32 ) l = 10;
 		if ( l == 16 ) l = 9;
-		return ThemeSelect.artSet.lightParticles[l];
+		return ThemeSelect.GetColourMode().lightParticles[l];
 	}
-	public Material getTintLensMat( GameLight.LightType light ) {
+	public Material getTintLensMat( GameLight.NG light ) {
 		switch ( light ) {
-		case GameLight.LightType.Ghost:
-			return ThemeSelect.artSet.tintLensGhost;
-		case GameLight.LightType.Red:
-			return ThemeSelect.artSet.tintLensRed;
-		case GameLight.LightType.Green:
-			return ThemeSelect.artSet.tintLensGreen;
-		case GameLight.LightType.Blue:
-			return ThemeSelect.artSet.tintLensBlue;
-		case GameLight.LightType.Absorber:
-			return ThemeSelect.artSet.tintLensAbsorber;
+		case GameLight.NG.Ghost:
+			return ThemeSelect.GetColourMode().tintLensGhost;
+		case GameLight.NG.Red:
+			return ThemeSelect.GetColourMode().tintLensRed;
+		case GameLight.NG.Green:
+			return ThemeSelect.GetColourMode().tintLensGreen;
+		case GameLight.NG.Blue:
+			return ThemeSelect.GetColourMode().tintLensBlue;
+		case GameLight.NG.Absorber:
+			return ThemeSelect.GetColourMode().tintLensAbsorber;
 		}
 		return null;
 	}
 
-	public Material getLevelTotemMat( GameLight.LightType light ) {
+	public Material getLevelTotemMat( GameLight.NG light ) {
 
 		// Convert out of range light parameter handles
 		int l = (int)light;
 		if ( ( l & 32 ) == 32 ) l = 10;
 		if ( l == 16 ) l = 9;
 
-		return ThemeSelect.artSet.totemMaterials[l];
+		return ThemeSelect.GetColourMode().totemMaterials[l];
 	}
 
 	public Texture2D getLevelLookup() {
-		return ThemeSelect.artSet.lookupTexture;
+		return ThemeSelect.GetColourMode().lookupTexture;
 	}
 
 	public Material getHeaderMaterial() {
-		return ThemeSelect.parameterSet.fillLevelMaterial;
+		return ThemeSelect.GetThemeSet().fillLevelMaterial;
 	}
 }

@@ -15,7 +15,7 @@ public class BuyFullGame : MonoBehaviour {
 		// fetch the strings from the language database and apply
 		foreach (var label in continueButton.GetComponentsInChildren<ShadowLabel>(true))
 		{
-			label.TextString = LanguageManager.instance.GetString("Menu_KeepPlaying");
+			label.SetText(LocalizationSettings.GetText("Menu_KeepPlaying"));
 		}
 	}
 	

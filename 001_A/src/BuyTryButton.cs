@@ -13,8 +13,8 @@ public class BuyTryButton : MonoBehaviour
 	void Awake()
 	{
 		string textKey = (type == Button.Buy) ? "Menu_Buy" : "Menu_Try";
-		string text = LanguageManager.instance.GetString(textKey);
-		GetComponentsInChildren<ShadowLabel>()[0].TextString = text;
+		string text = LocalizationSettings.GetText(textKey);
+		GetComponentsInChildren<ShadowLabel>()[0].SetText(text);
 	
 		GetComponent<TweenPosition>().enabled = false;
 	}
@@ -31,7 +31,7 @@ public class BuyTryButton : MonoBehaviour
 		{
 			// The only type this can be is Try
 			ThemeIcon theme = gameObject.GetComponentsInParent<ThemeIcon>()[0];
-			theme.OnTry();
+			theme.SelectTheme();
 		}
 	}
 	

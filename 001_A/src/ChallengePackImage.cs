@@ -19,26 +19,26 @@ public class ChallengePackImage : MonoBehaviour
 		GameParameters gameParams = GameParameters.instance;
 		
 		//Use the LanguageManager to retrieve the text for the labels
-		pharaohLabel.TextString = LanguageManager.instance.GetString("ChallengePack_Name1", gameParams.levelTextSheet + "_Egypt");	
-		tombLabel.TextString = LanguageManager.instance.GetString("ChallengePack_Name2", gameParams.levelTextSheet + "_Egypt");;	
+		pharaohLabel.SetText(LocalizationSettings.GetText("ChallengePack_Name1", gameParams.levelTextSheet + "_Egypt"));	
+		tombLabel.SetText(LocalizationSettings.GetText("ChallengePack_Name2", gameParams.levelTextSheet + "_Egypt"));;	
 		
-		elLabel.TextString = LanguageManager.instance.GetString("ChallengePack_Name1", gameParams.levelTextSheet + "_Aztec");;	
-		doradoLabel.TextString = LanguageManager.instance.GetString("ChallengePack_Name2", gameParams.levelTextSheet + "_Aztec");;	
+		elLabel.SetText(LocalizationSettings.GetText("ChallengePack_Name1", gameParams.levelTextSheet + "_Aztec"));;	
+		doradoLabel.SetText(LocalizationSettings.GetText("ChallengePack_Name2", gameParams.levelTextSheet + "_Aztec"));;	
 	}
 	
-	public void Init(ThemeSelect.ThemeType _theme)
+	public void Init(ThemeSelect.ThemeId _theme)
 	{		
 		egypt.SetActive(false);
 		aztec.SetActive(false);
 		
 		switch(_theme)
 		{
-		case ThemeSelect.ThemeType.Egypt:
-		case ThemeSelect.ThemeType.Lite:
+		case ThemeSelect.ThemeId.Egypt:
+		case ThemeSelect.ThemeId.Lite:
 			egypt.SetActive(true);
 			break;
 			
-		case ThemeSelect.ThemeType.Aztec:
+		case ThemeSelect.ThemeId.Aztec:
 			aztec.SetActive(true);
 			break;
 		}		

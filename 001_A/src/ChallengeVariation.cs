@@ -8,7 +8,7 @@ public class ChallengeVariation : MonoBehaviour
 	void OnEnable()
 	{
 		//Determine whether should be using the trial sprite
-		bool trial = BuildParameters.instance.MustBuy();
+		bool trial = BuildParameters.instance.IsPlayingLevel();
 		
 		//Get the Sprite of this object
 		UISprite sprite = GetComponent<UISprite>();

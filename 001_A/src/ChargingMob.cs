@@ -14,6 +14,9 @@ public class ChargingMob : LightTarget {
 	public ParticleSystem activeLoop;
 
 	public ParticleSystem stunnedSlide;
+	public ParticleSystem waitingOn;
+	public GameObject moveToTargetSound;
+	public GameObject moveToTargetParticle;
 
 	AudioSource audio_wakeup;
 	AudioSource audio_move;
@@ -30,12 +33,12 @@ public class ChargingMob : LightTarget {
 	float stunnedTimer = -1;
 
 	Vector2 refResult = Vector2.zero;
-	Vector2[] corners = ArrayHelper.Array<Vector2>(4);
+	Vector2[] corners = new Vector2[4];
 
 	void Start () {
 		base.Start();
 
-		type = LGT.ChargingMob;
+		type = TargetType.ChargingMob;
 		chargeState = IG.SLEEPING;
 		previousState = chargeState;
 
@@ -56,12 +59,12 @@ public class ChargingMob : LightTarget {
 		if(LevelManager.instance.levelEndedCompletely) {
 			rigidbody2D.velocity = Vector2.zero;
 			
-			if(levelCompleteState == QG.FinalWin) {
+			if(state == QG.FinalWin) {
 				animator.SetTrigger("Win");
-			}else if (levelCompleteState == QG.Lose) {
+			}else if (state == QG.Lose) {
 				animator.SetTrigger("Lose");
 			}
-			levelCompleteState = QG.NoAction;
+			state = QG.NoAction;
 			
 			waitingOn.gameObject.SetActive(false);
 			stunned.gameObject.SetActive(false);
@@ -76,16 +79,16 @@ public class ChargingMob : LightTarget {
 				chargeState = IG.ACTIVATING;
 				LevelManager.instance.chargersWoke++;
 				
-				int lightSelect = Random.Range(0, wakingUpLights.Count);
-				var target = wakingUpLights[lightSelect].Value.objectProjectingLight;
+				int lightSelect = Random.Range(0, illuminatedTriggers.Count);
+				var target = illuminatedTriggers[lightSelect].Value.objectProjectingLight;
 				if(target == null) {
-					target = wakingUpLights[lightSelect].Value.colourProjectingLight;
+					target = illuminatedTriggers[lightSelect].Value.colourProjectingLight;
 				}
 				targetPos = target.transform.position;
 				var trans = targetPos -(Vector2)transform.position;
 				moveVector = trans.normalized;
 
-				audio_move = AudioManager.instance.PlaySFX(gameObject, ThemeSelect.GetTheme().sfxSet.chargerMove);
+				audio_move = AudioManager.instance.PlayOneShotLoop(gameObject, ThemeSelect.GetThemeSet().sfxSet.chargerMove);
 			}
 		}
 
@@ -107,7 +110,7 @@ public class ChargingMob : LightTarget {
 				stunnedTimer = -1;
 				chargeState = IG.SLEEPING;
 				stunnedSlide.gameObject.SetActive(false);
-				if(IsIlluminated()) {
+				if(CheckTimer()) {
 					GetWokenUp();
 					
 					wakingAfterStun = true;
@@ -115,7 +118,7 @@ public class ChargingMob : LightTarget {
 			}
 		}
 
-		animator.SetBool("illuminated", IsIlluminated());
+		animator.SetBool("illuminated", CheckTimer());
 		animator.SetBool("stunned", chargeState==IG.STUNNED);
 		animator.SetBool("charging", chargeState == IG.CHARGING || chargeState == IG.ACTIVATING);
 		animator.SetBool("hasGhostLight", hasGhostLight);
@@ -129,8 +132,8 @@ public class ChargingMob : LightTarget {
 		}
 
 		if(previousState != chargeState) {
-			moveToTargetSound.SetActive(IsIlluminated () && chargeState == IG.WAKING);
-			moveToTargetParticle.SetActive(IsIlluminated () && chargeState == IG.WAKING);
+			moveToTargetSound.SetActive(CheckTimer () && chargeState == IG.WAKING);
+			moveToTargetParticle.SetActive(CheckTimer () && chargeState == IG.WAKING);
 			waitingOn.gameObject.SetActive(chargeState==IG.SLEEPING);
 			stunned.gameObject.SetActive(chargeState==IG.STUNNED);
 			wakingUp.gameObject.SetActive(chargeState==IG.WAKING && !wakingAfterStun);
@@ -209,7 +212,7 @@ public class ChargingMob : LightTarget {
 	public void GetWokenUp() {
 		if(chargeState == IG.SLEEPING) { 
 			chargeState = IG.WAKING;
-			audio_wakeup = AudioManager.instance.PlaySFXOneShot(gameObject, ThemeSelect.GetTheme().sfxSet.chargerWake);
+			audio_wakeup = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.chargerWake);
 			
 			if(wakeupTimer == -1) {
 				wakeupTimer = Time.time + GameParameters.instance.ChargingMobWakeDelay;
@@ -281,9 +284,9 @@ public class ChargingMob : LightTarget {
 			chargeState = IG.STUNNED;
 			stunnedTimer = Time.time + GameParameters.instance.ChargingMobStunDelay;
 
-			AudioManager.instance.PlaySFX(audio_move);
+			AudioManager.instance.RemoveAudioSource(audio_move);
 			if(audio_stunned == null) {
-				AudioManager.instance.PlaySFXOneShot(gameObject, ThemeSelect.GetTheme().sfxSet.chargerStun);
+				AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.chargerStun);
 			}
 		}
 	}
@@ -301,15 +304,15 @@ public class ChargingMob : LightTarget {
 			if(gl != null) {
 				if(gl.colour == GameLight.NG.Ghost) {
 					if(chargeState == IG.CHARGING) {
-						AchievementManager.AddProgress("charger_ghost_collide");
+						AchievementManager.Unlock("charger_ghost_collide");
 					}
 				}
 			}
 
 			if(l2 != null) {
 				if(!hasGhostLight || chargeState == IG.CHARGING) {
-					LevelManager.instance.NotifyLight(gameObject);
-					AudioManager.instance.PlaySFX(audio_move);
+					LevelManager.instance.ChargingWin(gameObject);
+					AudioManager.instance.RemoveAudioSource(audio_move);
 					chargeState = IG.STUNNED;
 				}
 			}
@@ -327,11 +330,11 @@ public class ChargingMob : LightTarget {
 				}
 			}
 			if(cm != null) {
-				AchievementManager.AddProgress("charger_crash");
+				AchievementManager.Unlock("charger_crash");
 				isHeadon = false;
 			}
 			if(go.tag == "GhostObject") {
-				AchievementManager.AddProgress("charger_ghostobject_collide");
+				AchievementManager.Unlock("charger_ghostobject_collide");
 			}
 		}
 
@@ -339,9 +342,9 @@ public class ChargingMob : LightTarget {
 			chargeState = IG.STUNNED;
 			stunnedTimer = Time.time + GameParameters.instance.ChargingMobStunDelay;
 
-			AudioManager.instance.PlaySFX(audio_move);
+			AudioManager.instance.RemoveAudioSource(audio_move);
 			if(audio_stunned == null) {
-				AudioManager.instance.PlaySFXOneShot(gameObject, ThemeSelect.GetTheme().sfxSet.chargerStun);
+				AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.chargerStun);
 			}
 		}
 

@@ -15,7 +15,7 @@ public class ColourBlindTutorial : MonoBehaviour {
 	void OnDisable()
 	{
 		if (status == 0) {
-			Globals.instance.notificationManager.DismissNotification();
+			Globals.instance.notificationManager.HideTop();
 			Globals.instance.notificationManager.notificationTop.optionsButton.SetActive(false);
 		}
 	}
@@ -25,14 +25,14 @@ public class ColourBlindTutorial : MonoBehaviour {
 		if (animStartTime + animDuration < Time.time) {
 			if (status == -1) {
 				status = 0;
-				Globals.instance.notificationManager.DisplayNotification(TextDB.instance.GetText("Notification_ColourBlind"), 0.0f, null);
+				Globals.instance.notificationManager.ShowTop(LocalizationSettings.GetText("Notification_ColourBlind"), 0.0f, null);
 				Globals.instance.notificationManager.notificationTop.optionsButton.SetActive(true);
 			}
 		}
 		
 		if (status == 0) {
-			if (LevelManager.instance.IsLaser()) {
-				Globals.instance.notificationManager.DismissNotification();
+			if (LevelManager.instance.levelOutcomeReached()) {
+				Globals.instance.notificationManager.HideTop();
 				Globals.instance.notificationManager.notificationTop.optionsButton.SetActive(false);
 				status = 1;
 			}

@@ -18,25 +18,25 @@ public class CongratulationsChampionPanel : MonoBehaviour
 		transform.localPosition = new Vector3(0.0f, 0.0f, transform.localPosition.z);
 	
 		//Use the LanguageManager to retrieve the text for the labels
-		amazingLabel.TextString = LanguageManager.instance.GetString("Congrat_Amazing_Amazing");
-		aztecLabel.TextString = LanguageManager.instance.GetString("AztecPack_Name1");
-		ruinsLabel.TextString = LanguageManager.instance.GetString("AztecPack_Name2");
-		closingLineLabel.TextString = LanguageManager.instance.GetString("Congrat_Amazing_ClosingLine");
-		shareLabel.TextString = LanguageManager.instance.GetString("Congrat_Share");
+		amazingLabel.SetText(LocalizationSettings.GetText("Congrat_Amazing_Amazing"));
+		aztecLabel.SetText(LocalizationSettings.GetText("AztecPack_Name1"));
+		ruinsLabel.SetText(LocalizationSettings.GetText("AztecPack_Name2"));
+		closingLineLabel.SetText(LocalizationSettings.GetText("Congrat_Amazing_ClosingLine"));
+		shareLabel.SetText(LocalizationSettings.GetText("Congrat_Share"));
 	}
 	
 	void OnEnable()
 	{		
-		ThemeSelect.ThemeType theme = ThemeSelect.GetTheme();
-		if(theme == ThemeSelect.ThemeType.None)
+		ThemeSelect.ThemeId theme = ThemeSelect.GetTheme();
+		if(theme == ThemeSelect.ThemeId.None)
 		{
 			return;
 		}
 		
-		bool aztec = theme == ThemeSelect.ThemeType.Aztec;
+		bool aztec = theme == ThemeSelect.ThemeId.Aztec;
 		
-		string themeName = LanguageManager.instance.GetString("Congrat_ThemeName", GameParameters.instance.levelTextSheet + "_" + theme.ToString());							
-		threeStarLabel.TextString = LanguageManager.instance.GetString("Congrat_Amazing_Stars").Replace("THEME_NAME", themeName);
+		string themeName = LocalizationSettings.GetText("Congrat_ThemeName", GameParameters.instance.levelTextSheet + "_" + theme.ToString());							
+		threeStarLabel.SetText(LocalizationSettings.GetText("Congrat_Amazing_Stars").Replace("THEME_NAME", themeName));
 		
 		aztecLabel.transform.parent.gameObject.SetActive(!aztec);
         closingLineLabel.gameObject.SetActive(!aztec);

@@ -16,14 +16,14 @@ public class CongratulationsLevelsPanel : MonoBehaviour
 		transform.localPosition = new Vector3(0.0f, 0.0f, transform.localPosition.z);
 	
 		//Use the LanguageManager to retrieve the text for the labels
-		congratsLabel.TextString = LanguageManager.instance.GetString("Congrat_Levels_Congratulations");
-		shareLabel.TextString = LanguageManager.instance.GetString("Congrat_Share");
+		congratsLabel.SetText(LocalizationSettings.GetText("Congrat_Levels_Congratulations"));
+		shareLabel.SetText(LocalizationSettings.GetText("Congrat_Share"));
 	}
 	
 	void OnEnable()
 	{	
-		ThemeSelect.ThemeType theme = ThemeSelect.GetTheme();
-		if(theme == ThemeSelect.ThemeType.None)
+		ThemeSelect.ThemeId theme = ThemeSelect.GetTheme();
+		if(theme == ThemeSelect.ThemeId.None)
 		{
 			return;
 		}
@@ -33,10 +33,10 @@ public class CongratulationsLevelsPanel : MonoBehaviour
 		//Set the challenge pack
 		challengePack.Init(theme);
 		
-		string starsString = LanguageManager.instance.GetString("Congrat_GetReadyForChallenge", GameParameters.instance.levelTextSheet + "_" + theme.ToString());							
-		starsLabel.TextString = starsString;
+		string starsString = LocalizationSettings.GetText("Congrat_GetReadyForChallenge", GameParameters.instance.levelTextSheet + "_" + theme.ToString());							
+		starsLabel.SetText(starsString);
 		
-		string levelString = LanguageManager.instance.GetString("Congrat_Levels_Levels");
-		levelLabel.TextString = levelString.Replace("COUNT", ((buildParams.GetPackCount() * buildParams.normalLevelsPerPack).ToString()));
+		string levelString = LocalizationSettings.GetText("Congrat_Levels_Levels");
+		levelLabel.SetText(levelString.Replace("COUNT", ((buildParams.totalPacks() * buildParams.normalLevelsPerPack).ToString())));
 	}
 }

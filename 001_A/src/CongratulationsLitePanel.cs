@@ -16,10 +16,10 @@ public class CongratulationsLitePanel : MonoBehaviour
 		transform.localPosition = new Vector3(0.0f, 0.0f, transform.localPosition.z);
 	
 		//Use the LanguageManager to retrieve the text for the labels
-		congratsLabel.TextString = LanguageManager.instance.GetString("Congrat_Levels_Congratulations");
-		levelLabel.TextString = LanguageManager.instance.GetString("Congrat_Lite_Levels");		
-		wantMoreLabel.TextString = LanguageManager.instance.GetString("Congrat_Lite_Want_More");
-		buyLabel.TextString = LanguageManager.instance.GetString("Congrat_Lite_Buy_Full_Game");
-		shareLabel.TextString = LanguageManager.instance.GetString("Congrat_Share");
+		congratsLabel.SetText(LocalizationSettings.GetText("Congrat_Levels_Congratulations"));
+		levelLabel.SetText(LocalizationSettings.GetText("Congrat_Lite_Levels"));		
+		wantMoreLabel.SetText(LocalizationSettings.GetText("Congrat_Lite_Want_More"));
+		buyLabel.SetText(LocalizationSettings.GetText("Congrat_Lite_Buy_Full_Game"));
+		shareLabel.SetText(LocalizationSettings.GetText("Congrat_Share"));
 	}
 }

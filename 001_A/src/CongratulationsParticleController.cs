@@ -26,7 +26,7 @@ public class CongratulationsParticleController : MonoBehaviour
 							
 			// wait until just before explosion to play sound				
 			yield return new WaitForSeconds(_fireworkRocket.startDelay);			
-			AudioSource audioRocket = AudioManager.instance.playAudio(gameObject, GameParameters.instance.fireworkLaunch);										
+			AudioSource audioRocket = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.fireworkLaunch);										
 		}			
 		
 		//Wait until the firework has exploded
@@ -36,7 +36,7 @@ public class CongratulationsParticleController : MonoBehaviour
 		}while(_fireworkRocket.IsAlive(false));
 		
 		// play the sound of firework exploding
-		AudioSource audio = AudioManager.instance.playAudio(gameObject, GameParameters.instance.fireworkExplode);
+		AudioSource audio = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.fireworkExplode);
 		
 		//Wait until all of the stars have expired
 		do

@@ -17,15 +17,15 @@ public class CongratulationsUnlockPanel : MonoBehaviour
 		challengePack.Init(ThemeSelect.GetTheme());
 	
 		//Use the LanguageManager to retrieve the text for the labels
-		congratsLabel.TextString = LanguageManager.instance.GetString("Congrat_Levels_Congratulations");
-		challengeLabel.TextString = LanguageManager.instance.GetString("Congrat_Unlock_GreaterChallenge");
-		shareLabel.TextString = LanguageManager.instance.GetString("Congrat_Share");
+		congratsLabel.SetText(LocalizationSettings.GetText("Congrat_Levels_Congratulations"));
+		challengeLabel.SetText(LocalizationSettings.GetText("Congrat_Unlock_GreaterChallenge"));
+		shareLabel.SetText(LocalizationSettings.GetText("Congrat_Share"));
 	}
 	
 	void OnEnable()
 	{
-		ThemeSelect.ThemeType theme = ThemeSelect.GetTheme();
-		if(theme == ThemeSelect.ThemeType.None)
+		ThemeSelect.ThemeId theme = ThemeSelect.GetTheme();
+		if(theme == ThemeSelect.ThemeId.None)
 		{
 			return;
 		}
@@ -34,7 +34,7 @@ public class CongratulationsUnlockPanel : MonoBehaviour
 		challengePack.Init(ThemeSelect.GetTheme());
 		
 		//Set the unlock label
-		string unlockString = LanguageManager.instance.GetString("Congrat_YouHaveUnlocked", GameParameters.instance.levelTextSheet + "_" + theme.ToString());							
-		unlockLabel.TextString = unlockString;
+		string unlockString = LocalizationSettings.GetText("Congrat_YouHaveUnlocked", GameParameters.instance.levelTextSheet + "_" + theme.ToString());							
+		unlockLabel.SetText(unlockString);
     }
 }

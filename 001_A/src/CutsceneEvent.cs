@@ -20,9 +20,9 @@ public class CutsceneEvent : MonoBehaviour
 
 						
         //If the user touches the screen, skip the cutscene
-        if (DragDropSupport.GetTouches().Length > 0)
+        if (A.CI.E().Length > 0)
         {
-            if (DragDropSupport.GetTouches()[0].phase != TouchPhase.Canceled)
+            if (A.CI.E()[0].phase != TouchPhase.Canceled)
             {
                 LoadLevel();
             }
@@ -32,9 +32,9 @@ public class CutsceneEvent : MonoBehaviour
 	private void LoadLevel()
 	{
 		var theme = ThemeSelect.GetTheme();
-		int packNumber = PackSelect.GetSelectedPack();
+		int packNumber = PackSelect.GetSelectedPackNumber();
 		int levelNumber = LevelSelect.GetSelectedLevel();
-		string levelToLoad = LevelDatabase.instance.Get(theme, packNumber, levelNumber);
+		string levelToLoad = LevelDatabase.instance.GetLevel(theme, packNumber, levelNumber);
 		Debug.Log("Loading level: " + levelToLoad);
 		UISwitchManager.instance.ClearSceneStack();
 		UISwitchManager.instance.SetStateCutscene(false);

@@ -18,7 +18,7 @@ public class DeveloperMenu : MonoBehaviour {
     }
 
     public void UpdatePerformanceLabel() {
-        if (GameParameters.instance.lightDetail == Light2D.ObstructionEngine.Rays_200) {
+        if (GameParameters.instance.lightDetail == Light2D.LightDetailLevel.Rays_200) {
             performanceLabel.text = "Performance: Low";
         }
         else {

@@ -8,7 +8,7 @@ public class DragManager:MonoBehaviour{
 	public static DragManager instance{
 		get{
 			if(_instance == null){
-				_instance = GlobalUtils.E<DragManager>();
+				_instance = GeneralUtils.FindOrCreateInstance<DragManager>();
 			}
 			return _instance;
 		}
@@ -17,13 +17,13 @@ public class DragManager:MonoBehaviour{
 	public LayerMask noPlacementLayer;
 	private DraggableScript selected;
 	private List<DraggableScript> draggables = new List<DraggableScript>();
-	public GameObject E(){
+	public GameObject GetActiveGameObject(){
 		if(selected!=null){
 			return selected.gameObject;
 		}
 		return null;
 	}
-	public void E(DraggableScript draggable = null){
+	public void DeselectObject(DraggableScript draggable = null){
 		if(draggable!=null){
 			if(draggable!=selected&&draggable!=rotating){
 				return;
@@ -74,7 +74,7 @@ public class DragManager:MonoBehaviour{
 		bool playDragSound = false;
 		bool playRotateSound = false;
 		int lightsMoved = 0;
-		foreach(Touch touch in GlobalUtils.Touches()){
+		foreach(A.CI.AI touch in A.CI.E()){
 			if(!touch.E()){
 				continue;
 			}
@@ -103,7 +103,7 @@ public class DragManager:MonoBehaviour{
 				foreach(DraggableScript draggable in draggables){
 					Light2D light = draggable.GetComponent<Light2D>();
 					if(light!=null){
-						light.E();
+						light.AnimateRadius();
 					}
 				}
 				refreshLights = false;
@@ -177,11 +177,11 @@ public class DragManager:MonoBehaviour{
 				continue;
 			}
 			selected = null;
-			HintManager.instance.F(null);
+			HintManager.instance.SetActiveHint(null);
 		}
 		if(lightsMoved > 0){
-			if(lightsMoved >= AchievementDatabase.E("lights_moved")){
-				AchievementManager.E("lights_moved");
+			if(lightsMoved >= AchievementDatabase.GetParameter1("lights_moved")){
+				AchievementManager.Unlock("lights_moved");
 			}
 		}
 		if(rotating!=null){
@@ -276,18 +276,18 @@ public class DragManager:MonoBehaviour{
 		}
 		if(selected!=null){
 			if(playDragSound&&!soundPlayed){
-				AudioSource dragSource = AudioManager.instance.E(selected.gameObject,GameParameters.instance.objectDragging);
+				AudioSource dragSource = AudioManager.instance.PlayOneShot(selected.gameObject,GameParameters.instance.objectDragging);
 				soundPlayed = true;
 			}
 		}
 		if(selected!=null){
 			if(playRotateSound&&!soundPlayed){
-				AudioSource rotateSource = AudioManager.instance.E(selected.gameObject,GameParameters.instance.objectRotate);
+				AudioSource rotateSource = AudioManager.instance.PlayOneShot(selected.gameObject,GameParameters.instance.objectRotate);
 				soundPlayed = true;
 			}
 		}
 		if(selected!=null){
-			HintManager.instance.F(selected.hint);
+			HintManager.instance.SetActiveHint(selected.hint);
 		}
 	}
 	void OnLevelWasLoaded(){
@@ -299,12 +299,12 @@ public class DragManager:MonoBehaviour{
 		rotating = null;
 		refreshLights = true;
 	}
-	public void F(DraggableScript draggable){
+	public void ReleaseObject(DraggableScript draggable){
 		if(!draggables.Contains(draggable)){
 			draggables.Add(draggable);
 		}
 	}
-	public void G(DraggableScript draggable){
+	public void FocusObject(DraggableScript draggable){
 		bool removed = draggables.Remove(draggable);
 	}
 	private sealed class Drag{

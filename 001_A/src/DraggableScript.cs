@@ -12,7 +12,7 @@ public class DraggableScript : MonoBehaviour{
 		}
 	}
 	void Start(){
-		DragManager.instance.F(this);
+		DragManager.instance.ReleaseObject(this);
 		targetPosition = base.transform.position;
 		_rigidBody2D = base.GetComponent<Rigidbody2D>();
 		hint = base.GetComponent<HintScript>();
@@ -43,9 +43,9 @@ public class DraggableScript : MonoBehaviour{
 		}
 	}
 	private bool scattering = false;
-	public void G(){
-		if(DragManager.instance.E()==base.gameObject){
-			DragManager.instance.E(null);
+	public void MobPushed(){
+		if(DragManager.instance.GetActiveGameObject()==base.gameObject){
+			DragManager.instance.DeselectObject(null);
 		}
 		if(rotateable){
 			base.transform.localRotation = Quaternion.Euler(0,0,Random.Range(0f,360f));

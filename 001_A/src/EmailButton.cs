@@ -8,8 +8,8 @@ public class EmailButton : MonoBehaviour
 		string recipient = "support@studio.example";
 		
 		//Fetch the subject from the language manager and escape stray symbols and the gaps between the words
-		string subject = Escape(LanguageManager.instance.GetString("Email_subject"));
-		string body = Escape(LanguageManager.instance.GetString("Email_body"));
+		string subject = Escape(LocalizationSettings.GetText("Email_subject"));
+		string body = Escape(LocalizationSettings.GetText("Email_body"));
 		
 		Application.OpenURL("mailto:" + recipient + "?subject=" + subject + "&body=" + body);
 	}

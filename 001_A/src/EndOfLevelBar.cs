@@ -26,7 +26,7 @@ public class EndOfLevelBar : MonoBehaviour
     {
 		if(star == null)
 		{
-			star = PrefabHelper.InstantiateChild(transform.parent.FindChild("BabyHolder"), GameParameters.instance.endOfLevelBarStar, Vector3.zero).gameObject;
+			star = Extensions.SpawnParticleEffect(transform.parent.FindChild("BabyHolder"), GameParameters.instance.endOfLevelBarStar, Vector3.zero).gameObject;
 			star.layer = LayerMask.NameToLayer("NGUI");
 			star.transform.localScale = Vector3.one;
 			star.particleSystem.loop = true;
@@ -42,7 +42,7 @@ public class EndOfLevelBar : MonoBehaviour
 	    pharaohAnimator.gameObject.SetActive(false);
 	
 	    //Set the active character
-	    bool pharaohActive = BuildParameters.instance.MustBuy();
+	    bool pharaohActive = BuildParameters.instance.IsPlayingLevel();
 	    animator = (pharaohActive) ? pharaohAnimator : babyAnimator;
     }
 
@@ -58,11 +58,11 @@ public class EndOfLevelBar : MonoBehaviour
 		//Start time is negative when the level is not running
 		//Time until the end of level bar starts progressing
 		//If the level has not started disable, the progress bar
-        if (LevelManager.instance.GetLevelStartTime() < 0)
+        if (LevelManager.instance.findEndOfLevelSuccessTime() < 0)
         {
             if(renderer.enabled)
 			{
-				TutorialManager.instance.TriggerEvent(TutorialEvent.EventType.ProgressBarHidden);
+				TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.ProgressBarHidden);
 			}
 			renderer.enabled = false;
             background.SetActive(false);
@@ -70,11 +70,11 @@ public class EndOfLevelBar : MonoBehaviour
 			star.SetActive(false);
             if (sound0 != null || sound1 != null)
             {
-                AudioManager.instance.StopExecution(sound0);
+                AudioManager.instance.RemoveAudioSource(sound0);
                 sound0 = null;
-                AudioManager.instance.StopExecution(sound1);
+                AudioManager.instance.RemoveAudioSource(sound1);
                 sound1 = null;
-             	AudioSource cutSound = AudioManager.instance.playAudio(gameObject, GameParameters.instance.endOfLevelCut);
+             	AudioSource cutSound = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.endOfLevelCut);
             }
         }
         else 
@@ -83,7 +83,7 @@ public class EndOfLevelBar : MonoBehaviour
 			if(LevelManager.instance.levelEndedCompletely)
 			{
 				// success	              
-				if(LevelManager.instance.DidLevelSucceed())
+				if(!LevelManager.instance.mainGoalsLeft())
 				{
                     renderer.material.SetFloat("_Cutoff", 0.0f);
                     renderer.material.SetColor("_Color", finalColour);
@@ -95,17 +95,17 @@ public class EndOfLevelBar : MonoBehaviour
 					// play and release sounds
 					if(sound0 != null)
 					{
-						AudioManager.instance.StopExecution( sound0);
+						AudioManager.instance.RemoveAudioSource( sound0);
 						sound0 = null;
 					}
 					if(sound1 != null)
 					{
-						AudioManager.instance.StopExecution( sound1);
+						AudioManager.instance.RemoveAudioSource( sound1);
 						sound1 = null;
 					}
 					// play success sound
 					if(sound2 == null && victoryPlayed == false) {
-						sound2 = AudioManager.instance.playAudio(null, ThemeSelect.GetInstance().sfxSet.endOfLevelVictory);					
+						sound2 = AudioManager.instance.PlayOneShot(null, ThemeSelect.GetThemeSet().sfxSet.endOfLevelVictory);					
 						victoryPlayed = true;
 					}
 					
@@ -131,10 +131,10 @@ public class EndOfLevelBar : MonoBehaviour
 					}
 				}
 			}
-			else if(!LevelManager.instance.IsLevelFinished())
+			else if(!LevelManager.instance.mainGoalsLeft())
 			{
 				//Loading the start and end times from the game parameters 
-				float limitedTimeStart = Mathf.Max(LevelManager.instance.GetLevelStartTime(),timeStart);
+				float limitedTimeStart = Mathf.Max(LevelManager.instance.findEndOfLevelSuccessTime(),timeStart);
 				limitedTimeStart = Mathf.Max(limitedTimeStart,DragManager.instance.lastTouchTime);
 				
 				// Saving it in variable to avoid reference in float
@@ -150,7 +150,7 @@ public class EndOfLevelBar : MonoBehaviour
 				{
 					if(!renderer.enabled)
 					{
-						TutorialManager.instance.TriggerEvent(TutorialEvent.EventType.ProgressBarDisplayed);
+						TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.ProgressBarDisplayed);
 					}
 				}
 				renderer.enabled = visible;
@@ -158,7 +158,7 @@ public class EndOfLevelBar : MonoBehaviour
 				if((!animator.gameObject.activeInHierarchy))
 	            {
 	                animator.gameObject.SetActive(true);
-					babyAnimator.renderer.material = LevelManager.instance.GetBabyMaterial();
+					babyAnimator.renderer.material = LevelManager.instance.GetActivatedTargetMaterial();
 	            }
 				
 				// animate character if appropriate
@@ -175,13 +175,13 @@ public class EndOfLevelBar : MonoBehaviour
 				if(sound1 == null && fillDuration > 0.0f)
 				{
 					//Loop
-					sound0 = AudioManager.instance.playAudioLoop(gameObject, GameParameters.instance.endOfLevelLoop);
+					sound0 = AudioManager.instance.PlayOneShotLoop(gameObject, GameParameters.instance.endOfLevelLoop);
 					// Bubbling
-					sound1 = AudioManager.instance.playAudio(gameObject, ThemeSelect.GetInstance().sfxSet.endOfLevelStart);
+					sound1 = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.endOfLevelStart);
 				}
 				else if(sound1 && fillDuration <= 0.0f)
 				{
-					AudioManager.instance.StopExecution( sound1);
+					AudioManager.instance.RemoveAudioSource( sound1);
 					sound1 = null;
 				}
 			}

@@ -92,7 +92,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		// Starting tweens for star trail animation
 		for (int i = 0; i < starTrails.Length; i++)
 		{
-			starTrails[i] = Utility.E(transform, starTrailPrefab, Vector3.zero).gameObject;
+			starTrails[i] = Extensions.SpawnParticleEffect(transform, starTrailPrefab, Vector3.zero).gameObject;
 			starTrails[i].layer = LayerMask.NameToLayer("NGUI");
 			starTrails[i].transform.localScale = 100 * Vector3.one;
 			starTrails[i].particleSystem.loop = false;
@@ -129,13 +129,13 @@ public class EndOfLevelMenu : MonoBehaviour
 		GameParameters parameters = GameParameters.instance;
 		LevelManager manager = LevelManager.instance;
 
-		if (manager.avw())
+		if (manager.mainGoalsLeft())
 		{
 			Debug.LogError("EndOfLevelMenu enabled without having completed the level.");
 			return;
 		}
 
-		System.TimeSpan completedTime = manager.avu();
+		System.TimeSpan completedTime = manager.TimeSinceLevelStart();
 		
 		// Animation states
 		shouldSkipAnimation = false;
@@ -159,32 +159,32 @@ public class EndOfLevelMenu : MonoBehaviour
 		gotoLevelTweener.ResetToBeginning();
 		gotoLevelTweener.enabled = false;
 		
-		babyRenderer.material = manager.avx();
+		babyRenderer.material = manager.GetActivatedTargetMaterial();
 		
 		// Pack titles
-		int packDifficulty = PackSelect.E();
-		int levelIndex = LevelSelect.E();
+		int packDifficulty = PackSelect.GetSelectedPackNumber();
+		int levelIndex = LevelSelect.GetSelectedLevel();
 		
 		bool isChallengeLevel = (manager.starsToNextChallengeLevel < 100);
 
-		titleLabel.E(parameters.E(ThemeSelect.E(), packDifficulty, levelIndex));
+		titleLabel.SetText(parameters.GetLocalisedLevelNumberString(ThemeSelect.GetTheme(), packDifficulty, levelIndex));
 
 		// Time, Moves
-		timeLabel.E(string.Format("{0} {1:D1}:{2:D2}", LocalizationController.F("Menu_Time"), completedTime.Minutes, completedTime.Seconds));
-		movesLabel.E(LocalizationController.F("Menu_Moves") + " " + manager.movesTaken);
+		timeLabel.SetText(string.Format("{0} {1:D1}:{2:D2}", LocalizationSettings.GetText("Menu_Time"), completedTime.Minutes, completedTime.Seconds));
+		movesLabel.SetText(LocalizationSettings.GetText("Menu_Moves") + " " + manager.movesTaken);
 		
 		// Level Name (depending on whether this is a challenge level).
-		nameLabel.E(LocalizationController.atu(Bootstrap.internalNameStatic, parameters.F(Bootstrap.internalThemeStatic)));
+		nameLabel.SetText(LocalizationSettings.GetText(Bootstrap.internalNameStatic, parameters.GetThemeTextSheetName(Bootstrap.internalThemeStatic)));
 		
 		// Next challenge level string
 		int level, pack;
 		level = manager.nextChallengeLevelUnlocked;
 		pack = manager.nextChallengeLevelUnlockedInPack;
-		string challengeLevelString = parameters.E(pack, level);
+		string challengeLevelString = parameters.GetLevelNumberString(pack, level);
 
-		challengeLevelToUnlock.E(LocalizationController.F("Unlock_SubTitle") + " " + challengeLevelString);
+		challengeLevelToUnlock.SetText(LocalizationSettings.GetText("Unlock_SubTitle") + " " + challengeLevelString);
 		
-		challengeLevelStars.E(manager.starsToNextChallengeLevel.ToString());
+		challengeLevelStars.SetText(manager.starsToNextChallengeLevel.ToString());
 		
 		unlockLevel.SetActive(false);
 		
@@ -205,9 +205,9 @@ public class EndOfLevelMenu : MonoBehaviour
 		nextButton.transform.localPosition = new Vector3(nextButtonXPosition[buttonPositionIndex], nextButton.transform.localPosition.y,nextButton.transform.localPosition.z);
 
 		gotoLevelButton.gameObject.SetActive(isChallengeLevel);
-		gotoLevelButton.E(pack, level);
+		gotoLevelButton.SetLevel(pack, level);
 
-		bool isTrialLevel = buildParameters.E(packDifficulty, levelIndex);
+		bool isTrialLevel = buildParameters.levelInPack(packDifficulty, levelIndex);
 				
 		leftBorder.gameObject.SetActive(isTrialLevel);
 		rightBorder.gameObject.SetActive(isTrialLevel);
@@ -223,7 +223,7 @@ public class EndOfLevelMenu : MonoBehaviour
 			newStarTrail.SetActive(false);
 		}
 		
-		int starCount = manager.G();
+		int starCount = manager.StarsEarned();
 		babyAnimator.SetInteger("StarCount",starCount);
 		
 		for (int i = 0; i < stars.Length; i++)
@@ -239,16 +239,16 @@ public class EndOfLevelMenu : MonoBehaviour
 		// Music control
 		MusicController musicController = MusicController.instance;
 		AudioManager audioManager = AudioManager.instance;
-		musicController.endOfLevelMusic = audioManager.E(null, (isTrialLevel) ? ThemeSelect.axn().musicSet.winMusicTrial : ThemeSelect.axn().musicSet.winMusic);
+		musicController.endOfLevelMusic = audioManager.PlayOneShot(null, (isTrialLevel) ? ThemeSelect.GetThemeSet().musicSet.winMusicTrial : ThemeSelect.GetThemeSet().musicSet.winMusic);
 		isPlayingEndMusic = (MusicController.instance.endOfLevelMusic != null);
 	}
 	
 	private void Update()
 	{
-        MusicController.instance.musicState = isPlayingEndMusic ? MusicController.JH.MUSIC_ENDLEVEL : MusicController.JH.MUSIC_MENU;
+        MusicController.instance.musicState = isPlayingEndMusic ? MusicController.MusicState.MUSIC_ENDOFLEVEL : MusicController.MusicState.MUSIC_MENU;
 
         // Screen touched
-        var touches = TouchManager.E();
+        var touches = A.CI.E();
         if (!shouldSkipAnimation && touches.Length > 0 && touches[0].phase == TouchPhase.Began)
         {
             shouldSkipAnimation = true;
@@ -280,7 +280,7 @@ public class EndOfLevelMenu : MonoBehaviour
 			starTween.ResetToBeginning();
 			starTween.PlayForward();
 			
-			AudioSource audioSource = AudioManager.instance.E(null, GameParameters.instance.starTrailStart);
+			AudioSource audioSource = AudioManager.instance.PlayOneShot(null, GameParameters.instance.starTrailStart);
 			
 			if (!shouldSkipAnimation)
 			{
@@ -291,7 +291,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		yield return null;
 	}
 
-	public void E()
+	public void ShowNotEnoughStars()
 	{
 		unlockLevel.SetActive(true);
 
@@ -307,7 +307,7 @@ public class EndOfLevelMenu : MonoBehaviour
 	{	
 		// Trigger the level location tween (give it a nudge)
 		LevelManager manager = LevelManager.instance;
-		gotoLevelButton.E(manager.newStars);
+		gotoLevelButton.SetStarsEarned(manager.newStars);
 	}
 	
 	public void OnBackground()
@@ -349,7 +349,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		
 		// Prep star stage
 		int iLoop = 0;
-		int jLoop = LevelManager.instance.G();
+		int jLoop = LevelManager.instance.StarsEarned();
 		for (; iLoop < jLoop; iLoop++)
 		{
 			StartCoroutine(stars[iLoop].E(iLoop, iLoop * 0.5f));
@@ -384,7 +384,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		
 		gotoLevelTransitioned = true;
 
-		AudioSource source = AudioManager.instance.E(null, GameParameters.instance.targetActivate);
+		AudioSource source = AudioManager.instance.PlayOneShot(null, GameParameters.instance.targetActivate);
 
 		if (LevelManager.instance.starsToNextChallengeLevel < 100)
 		{
@@ -462,21 +462,21 @@ public class EndOfLevelMenu : MonoBehaviour
 
         LevelManager manager = LevelManager.instance;
 
-		System.TimeSpan completedTime = manager.avu();
+		System.TimeSpan completedTime = manager.TimeSinceLevelStart();
 
-		int packDifficulty = PackSelect.E();
+		int packDifficulty = PackSelect.GetSelectedPackNumber();
 
         // Achievements
 
-        if (profile.lastDayPlayed != Utility.axq())
+        if (profile.lastDayPlayed != Extensions.DayOffsetFromSystemTimeInSeconds())
         {
-            if (profile.lastDayPlayed == Utility.axq() - 1)
+            if (profile.lastDayPlayed == Extensions.DayOffsetFromSystemTimeInSeconds() - 1)
             {
                 // Play on consecutive days
                 profile.consecutiveDaysPlayed++;
-                if (profile.consecutiveDaysPlayed >= AchievementDatabase.E("consecutive_days_played"))
+                if (profile.consecutiveDaysPlayed >= AchievementDatabase.GetParameter1("consecutive_days_played"))
                 {
-                    AchievementManager.E("consecutive_days_played");
+                    AchievementManager.Unlock("consecutive_days_played");
                 }
             }
             else
@@ -486,14 +486,14 @@ public class EndOfLevelMenu : MonoBehaviour
             }
 
             // Update the last day played to today
-            profile.lastDayPlayed = Utility.axq();
+            profile.lastDayPlayed = Extensions.DayOffsetFromSystemTimeInSeconds();
         }
 
 		// Moves over 9000
 		profile.movesTaken += manager.movesTaken;
 		if (profile.movesTaken > 9000)
 		{
-			AchievementManager.E("over_9000");
+			AchievementManager.Unlock("over_9000");
 		}
 		
 		// Complete a pack
@@ -501,55 +501,55 @@ public class EndOfLevelMenu : MonoBehaviour
 		{
 			// Get the appropriate achievement
 			StringBuilder achievementID = new StringBuilder();
-			achievementID.Append(ThemeSelect.E().ToString().ToLowerInvariant());
+			achievementID.Append(ThemeSelect.GetTheme().ToString().ToLowerInvariant());
 			achievementID.Append("_pack_");
 			achievementID.Append(packDifficulty.ToString());
 			achievementID.Append("_complete");
 
-			AchievementManager.E(achievementID.ToString());
+			AchievementManager.Unlock(achievementID.ToString());
 		}
 
 		// 3 Stars on a pack
-		bool isBonusPack = buildParameters.F(packDifficulty);
+		bool isBonusPack = buildParameters.isChallengePack(packDifficulty);
 		if (!isBonusPack)
 		{
-			if (profile.G(packDifficulty, false) == buildParameters.E(false))
+			if (profile.G(packDifficulty, false) == buildParameters.totalChallengeLevels(false))
 			{
 				StringBuilder achievementID = new StringBuilder();
-				achievementID.Append(ThemeSelect.E().ToString().ToLowerInvariant());
+				achievementID.Append(ThemeSelect.GetTheme().ToString().ToLowerInvariant());
 				achievementID.Append("_pack_");
 				achievementID.Append(packDifficulty.ToString());
 				achievementID.Append("_threestar");
 
-				AchievementManager.E(achievementID.ToString());
+				AchievementManager.Unlock(achievementID.ToString());
 			}
 		}
 
 		// Master stars on a pack
-		if (profile.G(packDifficulty, true) == buildParameters.E(true))
+		if (profile.G(packDifficulty, true) == buildParameters.totalChallengeLevels(true))
 		{
 			// Get the appropriate achievement
 			StringBuilder achievementID = new StringBuilder();
-			achievementID.Append(ThemeSelect.E().ToString().ToLowerInvariant());
+			achievementID.Append(ThemeSelect.GetTheme().ToString().ToLowerInvariant());
 			achievementID.Append("_pack_");
 			achievementID.Append(packDifficulty.ToString());
 			achievementID.Append("_master");
 
-			AchievementManager.E(achievementID.ToString());
+			AchievementManager.Unlock(achievementID.ToString());
 		}
 		
 		// Complete a level super-duper slowly
-		if (completedTime.TotalSeconds >= AchievementDatabase.E("long_time_in_level"))
+		if (completedTime.TotalSeconds >= AchievementDatabase.GetParameter1("long_time_in_level"))
 		{
-			AchievementManager.E("long_time_in_level");
+			AchievementManager.Unlock("long_time_in_level");
 		}
 
 		// Complete the level super quickly
-		if (manager.E() >= 2)
+		if (manager.StarsEarned() >= 2)
 		{
-			if (completedTime.TotalSeconds < AchievementDatabase.E("short_time_in_level"))
+			if (completedTime.TotalSeconds < AchievementDatabase.GetParameter1("short_time_in_level"))
 			{
-				AchievementManager.E("short_time_in_level");
+				AchievementManager.Unlock("short_time_in_level");
 			}
 		}
 
@@ -591,9 +591,9 @@ public class EndOfLevelMenu : MonoBehaviour
 						// Complete the level super quickly
 						case 0:
 						{
-							if (completedTime.TotalSeconds < AchievementDatabase.E(achievementData.id))
+							if (completedTime.TotalSeconds < AchievementDatabase.GetParameter1(achievementData.id))
 							{
-								AchievementManager.E(achievementData.id);
+								AchievementManager.Unlock(achievementData.id);
 							}
 							break;
 						}
@@ -603,9 +603,9 @@ public class EndOfLevelMenu : MonoBehaviour
 						// Complete the level using an optimum number of moves
 						case 1:
 						{
-							if (manager.movesTaken <= AchievementDatabase.E(achievementData.id))
+							if (manager.movesTaken <= AchievementDatabase.GetParameter1(achievementData.id))
 							{
-								AchievementManager.E(achievementData.id);
+								AchievementManager.Unlock(achievementData.id);
 							}
 							break;
 						}
@@ -613,159 +613,159 @@ public class EndOfLevelMenu : MonoBehaviour
 						// Complete the level with the player in a particular state
 						case 2:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.avz() <= AchievementDatabase.E(achievementData.id))
+								if (manager.NumberOfLightsOnInLevel() <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 3:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.switchesActivated <= AchievementDatabase.E(achievementData.id))
+								if (manager.switchesActivated <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 4:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.pressurePadsActive <= AchievementDatabase.E(achievementData.id))
+								if (manager.pressurePadsActive <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 5:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.antiTargetsLit <= AchievementDatabase.E(achievementData.id))
+								if (manager.antiTargetsLit <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 6:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.objectsRotated <= AchievementDatabase.E(achievementData.id))
+								if (manager.objectsRotated <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 7:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.movesTaken <= AchievementDatabase.E(achievementData.id))
+								if (manager.movesTaken <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 8:
 						{
-							if (manager.chargersWoke <= AchievementDatabase.E(achievementData.id))
+							if (manager.chargersWoke <= AchievementDatabase.GetParameter1(achievementData.id))
 							{
-								AchievementManager.E(achievementData.id);
+								AchievementManager.Unlock(achievementData.id);
 							}
 							break;
 						}
 						case 9:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.chargersCharged <= AchievementDatabase.E(achievementData.id))
+								if (manager.chargersCharged <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 10:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.boxMovesTaken <= AchievementDatabase.E(achievementData.id))
+								if (manager.boxMovesTaken <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 11:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.mirrorsMoved <= AchievementDatabase.E(achievementData.id))
+								if (manager.mirrorsMoved <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 12:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.antiTargetsDeactivated <= AchievementDatabase.E(achievementData.id))
+								if (manager.antiTargetsDeactivated <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 13:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.antiTargetsDeactivated == AchievementDatabase.E(achievementData.id))
+								if (manager.antiTargetsDeactivated == AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 14:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.antiTargetsLit == AchievementDatabase.E(achievementData.id))
+								if (manager.antiTargetsLit == AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
 						}
 						case 15:
 						{
-							if (manager.G() == 3 && !manager.spongeCleared)
+							if (manager.StarsEarned() == 3 && !manager.spongeCleared)
 							{
-								AchievementManager.E(achievementData.id);
+								AchievementManager.Unlock(achievementData.id);
 							}
 							break;
 						}
 						case 16:
 						{
-							if (manager.G() == 3)
+							if (manager.StarsEarned() == 3)
 							{
-								if (manager.movesTaken <= AchievementDatabase.E(achievementData.id))
+								if (manager.movesTaken <= AchievementDatabase.GetParameter1(achievementData.id))
 								{
-									AchievementManager.E(achievementData.id);
+									AchievementManager.Unlock(achievementData.id);
 								}
 							}
 							break;
@@ -775,6 +775,6 @@ public class EndOfLevelMenu : MonoBehaviour
 			}
 		}
 
-		ProfileManager.instance.E();
+		ProfileManager.instance.SaveAllPlayerProfiles();
 	}
 }

@@ -21,7 +21,7 @@ public class EndOfLevelStar : MonoBehaviour
 
     public void Start()
     {
-        this.endOfLevelMenu = A.PF.FindInParents<EndOfLevelMenu>(this.gameObject);
+        this.endOfLevelMenu = NGUITools.FindInParents<EndOfLevelMenu>(this.gameObject);
     }
 
     public void E()
@@ -51,12 +51,12 @@ public class EndOfLevelStar : MonoBehaviour
     public void StarLanded()
     {
         UnityEngine.GameObject gameObject = null;
-        AudioSource audioSource = AudioManager.instance.E(gameObject, ThemeSelect.axn().sfxSet.starsUI[this._starIndex]);
+        AudioSource audioSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.starsUI[this._starIndex]);
         this.starParticles.SetActive(true);
         this.glow.gameObject.SetActive(true);
         LevelManager instance = LevelManager.instance;
-        int num = instance.G();
-        // Fires only for the index one below G's result (a result of 3 triggers on index 2), and
+        int num = instance.StarsEarned();
+        // Fires only for the index one below StarsEarned's result (a result of 3 triggers on index 2), and
         // only while starsToNextChallengeLevel is under 100.
         if (this._starIndex == num - 1 && instance.starsToNextChallengeLevel < 100)
         {

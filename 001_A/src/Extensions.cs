@@ -172,7 +172,7 @@ static public class Extensions {
 
 		for (int i = 0; i < 4; i++) {
 		    // Add an ice cube
-		    UISprite iceCube        = Futile.PF.AddWidget<UISprite>(parentObject);
+		    UISprite iceCube        = NGUITools.AddWidget<UISprite>(parentObject);
 		    iceCube.atlas           = atlas;
 		    iceCube.spriteName      = sprite.spriteName;
 

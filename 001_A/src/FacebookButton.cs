@@ -64,15 +64,15 @@ public class FacebookButton : MonoBehaviour
             return;
         }
         Globals.instance.postingSocialSharing = false;
-        Globals.instance.notificationManager.E();
-        Globals.instance.notificationManager.F(A.QE.F("Share_failed"));
+        Globals.instance.notificationManager.HideTop();
+        Globals.instance.notificationManager.ShowModal(LocalizationSettings.GetText("Share_failed"));
         FacebookCombo.logout();
     }
 
     private void OnPostCompleted(string error, object result)
     {
         Globals.instance.postingSocialSharing = false;
-        Globals.instance.notificationManager.E();
+        Globals.instance.notificationManager.HideTop();
         if (!string.IsNullOrEmpty(error))
         {
             FacebookCombo.logout();
@@ -85,13 +85,13 @@ public class FacebookButton : MonoBehaviour
             }
             else
             {
-                Globals.instance.notificationManager.E(error);
+                Globals.instance.notificationManager.ShowModal(error);
                 Debug.LogError("Error " + error);
             }
         }
         else
         {
-            Globals.instance.notificationManager.E(A.QE.F("Share_posted"), 1f, null);
+            Globals.instance.notificationManager.ShowTop(LocalizationSettings.GetText("Share_posted"), 1f, null);
             Debug.Log(result);
         }
     }
@@ -101,7 +101,7 @@ public class FacebookButton : MonoBehaviour
         if (error != null)
         {
             this.postAfterLogin = false;
-            Globals.instance.notificationManager.E(error.ToString());
+            Globals.instance.notificationManager.ShowModal(error.ToString());
             Debug.LogError("Login Error " + error);
         }
         else
@@ -125,48 +125,48 @@ public class FacebookButton : MonoBehaviour
     private void PostMessage()
     {
         Globals.instance.postingSocialSharing = true;
-        Globals.instance.notificationManager.E(A.QE.F("Share_login"), 0f, null);
+        Globals.instance.notificationManager.ShowTop(LocalizationSettings.GetText("Share_login"), 0f, null);
         string text = string.Empty;
         PlayerProfile playerProfile = ProfileManager.instance.playerProfile;
-        int currentStars = playerProfile.G();
-        string id = ThemeSelect.E().ToString();
+        int currentStars = playerProfile.GetEarnedStarsTotal();
+        string id = ThemeSelect.GetTheme().ToString();
         // Keys join a prefix with the theme id's string, so PACK_SCREEN reads Facebook_message_
         // followed by that id; a type matching no case posts empty text.
         switch (this.messageType)
         {
             case FacebookButton.RI.PACK_SCREEN:
-                text = A.QE.F("Facebook_message_" + id);
-                // STAR_COUNT is replaced by the number that playerProfile.G() returned.
+                text = LocalizationSettings.GetText("Facebook_message_" + id);
+                // STAR_COUNT is replaced by the number that playerProfile.GetEarnedStarsTotal() returned.
                 text = text.Replace("STAR_COUNT", currentStars.ToString());
                 break;
             case FacebookButton.RI.WIN_LEVELS_SCREEN:
-                text = A.QE.F("Facebook_message_win_" + id);
+                text = LocalizationSettings.GetText("Facebook_message_win_" + id);
                 break;
             case FacebookButton.RI.WIN_UNLOCK_SCREEN:
-                text = A.QE.F("Facebook_message_unlock_" + id);
+                text = LocalizationSettings.GetText("Facebook_message_unlock_" + id);
                 break;
             case FacebookButton.RI.WIN_CHAMPION_SCREEN:
-                text = A.QE.F("Facebook_message_champion_" + id);
+                text = LocalizationSettings.GetText("Facebook_message_champion_" + id);
                 break;
             case FacebookButton.RI.WHATS_NEW:
-                text = A.QE.F("Facebook_whats_new");
+                text = LocalizationSettings.GetText("Facebook_whats_new");
                 break;
             case FacebookButton.RI.SHARE_UNLOCK:
                 if (ProfileManager.instance.playerProfile.shareLevelsUnlocked)
                 {
-                    text = A.QE.F("Facebook_share_unlocked");
+                    text = LocalizationSettings.GetText("Facebook_share_unlocked");
                 }
                 else
                 {
-                    text = A.QE.F("Facebook_share_unlock");
+                    text = LocalizationSettings.GetText("Facebook_share_unlock");
                 }
                 break;
             case FacebookButton.RI.WIN_LITE:
-                text = A.QE.F("Facebook_win_lite");
+                text = LocalizationSettings.GetText("Facebook_win_lite");
                 break;
         }
-        Facebook.instance.postMessageWithLink(text, "https://play.google.com/store/apps/details?id=com.rennovo.lightinthedark", A.QE.F("Facebook_link_name"), new Action<string, object>(this.OnPostCompleted));
-        A.YB.API.Design.E("sharing:screenshot:facebook");
+        Facebook.instance.postMessageWithLink(text, "https://play.google.com/store/apps/details?id=com.rennovo.lightinthedark", LocalizationSettings.GetText("Facebook_link_name"), new Action<string, object>(this.OnPostCompleted));
+        Analytics.LogDesignEvent("sharing:screenshot:facebook");
     }
 
     /// <summary>

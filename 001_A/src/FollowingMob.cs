@@ -30,11 +30,11 @@ public class FollowingMob : LightTarget{
 		if(circle!=null){
 			arriveRadius = circle.radius;
 		}
-		if(type==RG.Walker){
+		if(type==TargetType.Walker){
 			wakeDelay = GameParameters.instance.WalkerMobWakeDelay;
 			targetNearestLight = true;
 			useStoredTarget = false;
-		}else if(type==RG.Angel){
+		}else if(type==TargetType.Angel){
 			wakeDelay = GameParameters.instance.WeepingAngelMobWakeDelay;
 			targetNearestLight = false;
 			useStoredTarget = true;
@@ -70,7 +70,7 @@ public class FollowingMob : LightTarget{
 		if(coll.collider!=null){
 			Light2D light = coll.collider.GetComponent<Light2D>();
 			if(light!=null){
-				LevelManager.instance.E(base.gameObject);
+				LevelManager.instance.ChargingWin(base.gameObject);
 				state = FollowingMob.MobState.MOVING;
 			}
 		}
@@ -112,14 +112,14 @@ public class FollowingMob : LightTarget{
 		Vector2 steering = seek+avoid;
 		base.rigidbody2D.velocity = Vector2.ClampMagnitude(velocity + steering*Time.fixedDeltaTime,velocityMax);
 	}
-	public void P(){
+	public override void Activate(){
 		if(state!=FollowingMob.MobState.SLEEPING){
 			return;
 		}
 		state = FollowingMob.MobState.WAKING;
 		wakeTime = Time.time+wakeDelay;
 	}
-	public void Q(){
+	public override void Deactivate(){
 		if(state!=FollowingMob.MobState.WAKING&&state!=FollowingMob.MobState.MOVING){
 			return;
 		}
@@ -130,13 +130,13 @@ public class FollowingMob : LightTarget{
 		if(!targetNearestLight){
 			return;
 		}
-		if(wk.Count > 0){
-			GameObject source = wk[0].Value.objectProjectingLight;
+		if(illuminatedTriggers.Count > 0){
+			GameObject source = illuminatedTriggers[0].Value.objectProjectingLight;
 			if(source==null){
-				source = wk[0].Value.colourProjectingLight;
+				source = illuminatedTriggers[0].Value.colourProjectingLight;
 			}
 			target = source.transform;
-			foreach(KeyValuePair<Light2D,Light2D.LE> entry in wk){
+			foreach(KeyValuePair<Light2D,Light2D.LightDataClass> entry in illuminatedTriggers){
 				GameObject candidate = entry.Value.objectProjectingLight;
 				if(candidate==null){
 					candidate = entry.Value.colourProjectingLight;
@@ -148,18 +148,18 @@ public class FollowingMob : LightTarget{
 			targetPosition = (Vector2)target.position;
 		}
 	}
-	protected override GameLight.NG E(Light2D light,Light2D.LE info){
-		GameLight.NG result = base.E(light,info);
+	protected override GameLight.NG OnEnter(Light2D light,Light2D.LightDataClass info){
+		GameLight.NG result = base.OnEnter(light,info);
 		R();
 		return result;
 	}
-	protected override GameLight.NG F(Light2D light,Light2D.LE info){
-		GameLight.NG result = base.F(light,info);
+	protected override GameLight.NG OnExit(Light2D light,Light2D.LightDataClass info){
+		GameLight.NG result = base.OnExit(light,info);
 		if(!targetNearestLight){
 			if(info.objectProjectingLight!=null){
 				target = info.objectProjectingLight.transform;
 			}else{
-				target = light.lg;
+				target = light.lightTransform;
 			}
 			targetPosition = (Vector2)target.position;
 		}else{

@@ -25,71 +25,71 @@ public class GameLight : LevelObject{
 		base.Start();
 		nextIdleBreakTime = Time.time + Random.Range(20f, 40f);
 		if(colour == GameLight.NG.Ghost){
-			lightParticle = GlobalUtils.E(base.transform,GameParameters.instance.lightGhostParticle,Vector3.zero);
+			lightParticle = Extensions.SpawnParticleEffect(base.transform,GameParameters.instance.lightGhostParticle,Vector3.zero);
 		}else{
-			lightParticle = GlobalUtils.E(base.transform,GameParameters.instance.lightParticle,Vector3.zero);
+			lightParticle = Extensions.SpawnParticleEffect(base.transform,GameParameters.instance.lightParticle,Vector3.zero);
 		}
-		Q();
-		snoringParticle = GlobalUtils.E(base.transform,GameParameters.instance.snoring,new Vector3(snoringOffset.x,snoringOffset.y,0));
+		UpdateColour();
+		snoringParticle = Extensions.SpawnParticleEffect(base.transform,GameParameters.instance.snoring,new Vector3(snoringOffset.x,snoringOffset.y,0));
 		snoringParticle.gameObject.SetActive(false);
 	}
 	void Update(){
-		if(we!=null){
-			if(wg==LevelObject.QG.Lose){
-				we.SetTrigger("Lose");
-			}else if(wg==LevelObject.QG.Win){
-				we.SetTrigger("Win");
-			}else if(wg==LevelObject.QG.FinishBreak){
-				we.SetTrigger("FinishBreak");
+		if(animator!=null){
+			if(state==LevelObject.QG.Lose){
+				animator.SetTrigger("Lose");
+			}else if(state==LevelObject.QG.Win){
+				animator.SetTrigger("Win");
+			}else if(state==LevelObject.QG.FinishBreak){
+				animator.SetTrigger("FinishBreak");
 			}
 		}
-		if(wg==default(LevelObject.QG)){
+		if(state==default(LevelObject.QG)){
 			if(Time.time >= nextIdleBreakTime){
-				if(we.GetCurrentAnimatorStateInfo(0).nameHash == Animator.StringToHash("Base Layer.idol_idle")){
-					we.SetTrigger("IdleBreak1");
+				if(animator.GetCurrentAnimatorStateInfo(0).nameHash == Animator.StringToHash("Base Layer.idol_idle")){
+					animator.SetTrigger("IdleBreak1");
 					nextIdleBreakTime = Time.time + Random.Range(20f, 40f);
 				}
 			}
 		}
-		wg = LevelObject.QG.NoAction;
+		state = LevelObject.QG.NoAction;
 	}
 	public void O(){
 		GetComponent<Light2D>().enabled = true;
 		lightParticle.gameObject.SetActive(true);
 		snoringParticle.gameObject.SetActive(false);
-		we.SetInteger("State",0);
+		animator.SetInteger("State",0);
 	}
 	public void P(){
 		GetComponent<Light2D>().enabled = false;
 		lightParticle.gameObject.SetActive(false);
 		snoringParticle.gameObject.SetActive(true);
-		we.SetInteger("State",1);
+		animator.SetInteger("State",1);
 	}
-	public override void G(){
-		if(I()){
+	public override void Activate(){
+		if(IsActivated()){
 			return;
 		}
 		O();
 	}
-	public override void H(){
-		if(!I()){
+	public override void Deactivate(){
+		if(!IsActivated()){
 			return;
 		}
 		P();
 	}
-	public override bool I(){
-		return we.GetInteger("State") != 1;
+	public override bool IsActivated(){
+		return animator.GetInteger("State") != 1;
 	}
 	private ParticleSystem lightParticle;
 	private ParticleSystem snoringParticle;
-	public void Q(){
+	public void UpdateColour(){
 		if(lightParticle!=null){
 			if(colour==GameLight.NG.None){
 				lightParticle.Stop();
 			}else{
 				lightParticle.Play();
 			}
-			lightParticle.renderer.sharedMaterial = BuildParameters.instance.F(colour);
+			lightParticle.renderer.sharedMaterial = BuildParameters.instance.getLightCavityMat(colour);
 		}
 	}
 }

@@ -13,7 +13,7 @@ public class GameParameters : ScriptableObject {
 	public GameObject lightMeshPrefab;
 	public GameObject lightMeshPrefabAbsorber;
 	public int     maxReflections = 3;
-	public Light2D.OE lightDetail = Light2D.OE.Rays_500;
+	public Light2D.LightDetailLevel lightDetail = Light2D.LightDetailLevel.Rays_500;
 
 	public float   EndOfLevelSuccessDelay = 2;
 	public float   EndOfLevelFailureDelay = 2;
@@ -115,17 +115,17 @@ public class GameParameters : ScriptableObject {
 	}
 
 	public string GetLevelNumberString( int pack, int lvl ) { 
-		if( BuildParameters.instance.IsChallengeLevel(pack, lvl) )
-			return string.Format( "{0} {1}", A.QE.F( "Challenge_level_name" ), BuildParameters.instance.GetChallengeLevelNumber(pack, lvl));
+		if( BuildParameters.instance.levelInPack(pack, lvl) )
+			return string.Format( "{0} {1}", LocalizationSettings.GetText( "Challenge_level_name" ), BuildParameters.instance.levelIndexInCurrentPack(pack, lvl));
 		return string.Format("{0} - {1}", pack, lvl);
 	}
 
-	public string GetLocalisedLevelNumberString( ThemeSelect.DJ themeName, int pack, int lvl ) { 
-		string start =  A.QE.F( "Theme_" + themeName.ToString() );
+	public string GetLocalisedLevelNumberString( ThemeSelect.ThemeId themeName, int pack, int lvl ) { 
+		string start =  LocalizationSettings.GetText( "Theme_" + themeName.ToString() );
 		return start + " " + GetLevelNumberString(pack, lvl);
 	}
 
-	public string GetThemeTextSheetName( ThemeSelect.DJ theme ) { 
+	public string GetThemeTextSheetName( ThemeSelect.ThemeId theme ) { 
 		return levelTextSheet + "_" + theme.ToString();
 	}
 

@@ -85,7 +85,7 @@ public class GhostObject : MonoBehaviour
 		{
 			particle = GameParameters.instance.ghostObjectParticle;
 		}
-		partInstance = TransformUtils.InstantiateParticleAsChild(transform, particle, Vector3.zero);
+		partInstance = Extensions.SpawnParticleEffect(transform, particle, Vector3.zero);
 		
 		//Start not active
 		timer = (startActive) ? 0f : fadeTime;
@@ -190,7 +190,7 @@ public class GhostObject : MonoBehaviour
 		rendering.SetSolid();
 		SetCollision(true);
 		SetDryUp();
-		AudioManager.instance.PlaySound(gameObject, ThemeSelect.instance().sfxSet.ghostObjectActivate);
+		AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.ghostObjectActivate);
 		
 	}
 	
@@ -206,7 +206,7 @@ public class GhostObject : MonoBehaviour
 		rendering.SetGhost();
 		SetCollision(false);
 		SetHydrate();
-		AudioManager.instance.PlaySound(gameObject, ThemeSelect.instance().sfxSet.ghostObjectDeactivate);
+		AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.ghostObjectDeactivate);
 	}
 	
 	void PlayParticleEffect(ParticleSystem PS)

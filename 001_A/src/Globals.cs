@@ -25,6 +25,8 @@ public class Globals : MonoBehaviour {
 	public HintMenu					hintMenu;
 	public NotificationManager 		notificationManager;
 
+	public delegate void delegateNotificationTutorial(TutorialEvent.Type type, int levelType);
+
 	private void OnApplicationQuit() { 
 		isShuttingDown = true;
 	}

@@ -54,7 +54,7 @@ public class GotoLevelButton : MonoBehaviour
 	{
 		// The trial fill material is assigned on every enable before UpdateFill writes its cutoff
 		// into it.
-		fillLevel.renderer.material = BuildParameters.instance.GetTrialFillMaterial();
+		fillLevel.renderer.material = BuildParameters.instance.getHeaderMaterial();
 		
 		// Starts the shown count at starsToNextChallengeLevel plus newStars, the same base that
 		// SetStarsEarned subtracts from.
@@ -67,10 +67,10 @@ public class GotoLevelButton : MonoBehaviour
 		packNumber = pack;
 		levelNumber = level;
 		
-		string playText = Localization.instance.Get("Menu_Play") + "\n" + Localization.instance.Get("Challenge_level_name");
-		tap2PlayLabel.SetStr(playText);
+		string playText = LocalizationSettings.GetText("Menu_Play") + "\n" + LocalizationSettings.GetText("Challenge_level_name");
+		tap2PlayLabel.SetText(playText);
 		
-		levelNumberLabel.SetStr(BuildParameters.instance.GetChallengeLevelNumber(packNumber, levelNumber).ToString());
+		levelNumberLabel.SetText(BuildParameters.instance.levelIndexInCurrentPack(packNumber, levelNumber).ToString());
 		
 		GetComponent<UISprite>().spriteName = "button_trial_inactive";
 		GetComponent<UIButton>().normalSprite = "button_trial_inactive";
@@ -84,7 +84,7 @@ public class GotoLevelButton : MonoBehaviour
 		LevelManager levelManagerRef = LevelManager.instance;
 		
 		displayedStars = levelManagerRef.starsToNextChallengeLevel + levelManagerRef.newStars;
-		starCount.SetStr(displayedStars.ToString());
+		starCount.SetText(displayedStars.ToString());
 		
 		// With zero earned the target equals the shown count, so no countdown runs until
 		// SetStarsEarned is called with a real amount.
@@ -105,7 +105,7 @@ public class GotoLevelButton : MonoBehaviour
 		// A remaining count of zero or below means the level is open.
 		if (LevelManager.instance.starsToNextChallengeLevel <= 0)
 		{
-			string levelName = LevelDatabase.instance.GetLevelFileName(ThemeSelect.GetTheme(), packNumber, levelNumber);
+			string levelName = LevelDatabase.instance.GetLevel(ThemeSelect.GetTheme(), packNumber, levelNumber);
 			
 			if (string.IsNullOrEmpty(levelName))
 			{
@@ -159,7 +159,7 @@ public class GotoLevelButton : MonoBehaviour
 			displayedStars--;
 			lastStarUpdateTime = Time.time;
 			
-			starCount.SetStr(displayedStars.ToString());
+			starCount.SetText(displayedStars.ToString());
 			UpdateFill(displayedStars);
 			
 			starTween.enabled = true;
@@ -171,7 +171,7 @@ public class GotoLevelButton : MonoBehaviour
 			if (playFillSound)
 			{
 				playFillSound = false;
-				AudioManager.instance.PlaySound(null, ThemeSelect.GetThemeSettings().sfxSet.trialButtonFill[displayedStars - targetStars]);
+				AudioManager.instance.PlayOneShot(null, ThemeSelect.GetThemeSet().sfxSet.trialButtonFill[displayedStars - targetStars]);
 			}
 			
 			// Unlock fires only when the shown count lands exactly on zero.
@@ -193,7 +193,7 @@ public class GotoLevelButton : MonoBehaviour
 		starCountContainer.SetActive(false);
 		glowContainer.SetActive(true);
 		
-		AudioManager.instance.PlaySound(null, ThemeSelect.GetThemeSettings().sfxSet.trialButtonUnlocked);
+		AudioManager.instance.PlayOneShot(null, ThemeSelect.GetThemeSet().sfxSet.trialButtonUnlocked);
 		
 		particles.SetActive(true);
 	}

@@ -1,6 +1,6 @@
 /*
  * Fills a summary panel each time it is enabled. It shows the level's localized name when one is
- * set, the elapsed time, the moves taken, and as many active star objects as the time score.
+ * set, the elapsed time, the moves taken, and as many active star objects as stars earned.
  */
 using UnityEngine;
 
@@ -17,7 +17,7 @@ public class HintLabel : MonoBehaviour
 		void OnEnable ()
 		{
 				if (!string.IsNullOrEmpty(Bootstrap.internalNameStatic)) {
-					levelLabel.SetStr (Localization.instance.Get (Bootstrap.internalNameStatic, GameParameters.instance.GetLevelSheet (Bootstrap.internalThemeStatic)));
+					levelLabel.SetText (LocalizationSettings.GetText (Bootstrap.internalNameStatic, GameParameters.instance.GetThemeTextSheetName (Bootstrap.internalThemeStatic)));
 				}
 		
 				LevelManager levelManagerRef = LevelManager.instance;
@@ -26,12 +26,12 @@ public class HintLabel : MonoBehaviour
 		
 				// Elapsed time is scaled time since the level started, shown as minutes and
 				// seconds; 125 seconds shows as 2:05.
-				timeLabel.SetStr (string.Format ("{0} {1:D1}:{2:D2}", Localization.instance.Get ("Menu_Time"), timeInTimeSpanFormat.Minutes, timeInTimeSpanFormat.Seconds));
+				timeLabel.SetText (string.Format ("{0} {1:D1}:{2:D2}", LocalizationSettings.GetText ("Menu_Time"), timeInTimeSpanFormat.Minutes, timeInTimeSpanFormat.Seconds));
 		
-				movesLabel.SetStr (Localization.instance.Get ("Menu_Moves") + " " + levelManagerRef.movesTaken.ToString ());
+				movesLabel.SetText (LocalizationSettings.GetText ("Menu_Moves") + " " + levelManagerRef.movesTaken.ToString ());
 		
 				// Time Star
-				int numStars = levelManagerRef.TimeScore ();
+				int numStars = levelManagerRef.StarsEarned ();
 				int i;
 					
 				for (i = 0; i < numStars; i++) {

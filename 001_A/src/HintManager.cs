@@ -55,7 +55,7 @@ public class HintManager : MonoBehaviour {
 		if(UISwitchManager.instance.currentScene == UISwitchManager.Scene.HintSelect) {
 			CheckHintSelectTouch();
 		}
-		else if(DragManager.instance.GetDragTarget() == null) {
+		else if(DragManager.instance.GetActiveGameObject() == null) {
 			CheckHintTouch();
 		}
 		else {
@@ -94,7 +94,7 @@ public class HintManager : MonoBehaviour {
 		}
 
 		if(selectHint != null) {
-			if(selectHint.showHint() && !selectHint.isActive()) {
+			if(selectHint.HasHints() && !selectHint.Hidden()) {
 				activeHint = selectHint;
 			}
 		}
@@ -139,10 +139,10 @@ public class HintManager : MonoBehaviour {
 		}		
 
 		if(selectHint != null) {
-			if(selectHint.isEnabled()) {
-				if(selectHint.showHint()) {
-					if(selectHint.isActive()) {
-						selectHint.ActivateHint();
+			if(selectHint.HintVisible()) {
+				if(selectHint.HasHints()) {
+					if(selectHint.Hidden()) {
+						selectHint.ShowHints();
 						FadeArrows();
 						UISwitchManager.instance.PopScene(false, UISwitchManager.Scene.None);
 					}
@@ -159,7 +159,7 @@ public class HintManager : MonoBehaviour {
 		
 		oldHintsUsed.Clear();
 		foreach(HintScript hint in hints) {
-			oldHintsUsed.Add(hint.isActive());
+			oldHintsUsed.Add(hint.Hidden());
 		}
 
 		if(Application.loadedLevelName != "EmptyBackground")
@@ -229,19 +229,19 @@ public class HintManager : MonoBehaviour {
 		
 		if(previousLevel == Application.loadedLevel && oldHintsUsed.Count >= hints.Count) {
 			if(oldHintsUsed[hints.Count-1] == false)
-				hint.ActivateHint();
+				hint.ShowHints();
 		}
 	}
 	
 	public void CreateArrows() {
 		foreach(HintScript hint in hints) {
-			hint.CreateArrows(hintArrowsPrefab);
+			hint.ShowOverride(hintArrowsPrefab);
 		}
 	}
 
 	public void FadeArrows() {
 		foreach(HintScript hint in hints) {
-			hint.FadeArrows();
+			hint.HideOverride();
 		}
 	}
 	
@@ -250,7 +250,7 @@ public class HintManager : MonoBehaviour {
 			return;
 
 		foreach(HintScript h in hints) {
-			h.SetHintActive(h == hint);
+			h.Highlight(h == hint);
 		}
 	}
 	
@@ -261,8 +261,8 @@ public class HintManager : MonoBehaviour {
 	public int getHintsUsed() {
 		int hintsUsed = 0;
 		foreach(HintScript hint in hints) {
-			if(hint.showHint()) {
-				if(hint.isActive())
+			if(hint.HasHints()) {
+				if(hint.Hidden())
 					hintsUsed++;
 			}
 		}

@@ -73,16 +73,16 @@ public class HintMenu : MonoBehaviour
 		// it.
 		playerProfileRef.unlimitedHints = false;
 					
-		title.SetStr(Localization.instance.Get("Hints_Title"));
-		noFreeButtonLabel.SetStr(Localization.instance.Get("Hints_No_Free"));
-		noUseButtonLabel.SetStr(Localization.instance.Get("Hints_No_Use"));
-		noBuyButtonLabel.SetStr(Localization.instance.Get("Hints_No_Buy"));
-		freeButtonLabel.SetStr(Localization.instance.Get("Hints_Free"));
-		useButtonLabel.SetStr(Localization.instance.Get("Hints_Use"));
-		buyButtonLabel.SetStr(Localization.instance.Get("Hints_Buy"));
-		descriptionLabel.SetStr(Localization.instance.Get("Hints_Description"));
-		incentivePrompt.SetStr(Localization.instance.Get("Hints_Incentive"));
-		tutorialLabel.SetStr(Localization.instance.Get("Hints_Tutorial"));
+		title.SetText(LocalizationSettings.GetText("Hints_Title"));
+		noFreeButtonLabel.SetText(LocalizationSettings.GetText("Hints_No_Free"));
+		noUseButtonLabel.SetText(LocalizationSettings.GetText("Hints_No_Use"));
+		noBuyButtonLabel.SetText(LocalizationSettings.GetText("Hints_No_Buy"));
+		freeButtonLabel.SetText(LocalizationSettings.GetText("Hints_Free"));
+		useButtonLabel.SetText(LocalizationSettings.GetText("Hints_Use"));
+		buyButtonLabel.SetText(LocalizationSettings.GetText("Hints_Buy"));
+		descriptionLabel.SetText(LocalizationSettings.GetText("Hints_Description"));
+		incentivePrompt.SetText(LocalizationSettings.GetText("Hints_Incentive"));
+		tutorialLabel.SetText(LocalizationSettings.GetText("Hints_Tutorial"));
 		RefreshButtons();
 		RefreshShopLabels();
 	}
@@ -121,7 +121,7 @@ public class HintMenu : MonoBehaviour
 		{
 			hintOptions.SetActive(true);
 			buyOptions.SetActive(false);
-			title.SetStr(Localization.instance.Get("Hints_Title"));
+			title.SetText(LocalizationSettings.GetText("Hints_Title"));
 			RefreshButtons();
 			numScreensShown--;
 		}
@@ -152,7 +152,7 @@ public class HintMenu : MonoBehaviour
 		hintOptions.SetActive(false);
 		buyOptions.SetActive(true);
 		
-		title.SetStr(Localization.instance.Get("Hints_Buy_Title"));
+		title.SetText(LocalizationSettings.GetText("Hints_Buy_Title"));
 	}
 	
 	public void OnUse()
@@ -177,7 +177,7 @@ public class HintMenu : MonoBehaviour
 				// Take away a hint.
 				playerProfileRef.availableHints--;
 					
-				ProfileManager.instance.Save();
+				ProfileManager.instance.SaveAllPlayerProfiles();
 			}
 		}
 		
@@ -200,7 +200,7 @@ public class HintMenu : MonoBehaviour
 		Analytics.LogDesignEvent("hintUsed:purchased:moves", (float)LevelManager.instance.movesTaken);
 		
 		// A first-time use is judged by whether the selected level has been played before.
-		if (!playerProfileRef.HasBeenPlayed(LevelSelect.levelSelected))
+		if (!playerProfileRef.LevelCompleted(LevelSelect.levelSelected))
 		{
 			Analytics.LogDesignEvent("hintUsed:purchased:firstTime");
 		}
@@ -209,7 +209,7 @@ public class HintMenu : MonoBehaviour
 	public void OnFree()
 	{
 		// OnYes and OnNo are the confirmation's callbacks; OnNo does nothing.
-		Globals.instance.notificationManager.ShowTwoButtonNotification(Localization.instance.Get ("Hints_Watch_Video"), OnYes, OnNo);
+		Globals.instance.notificationManager.ShowYesNoModal(LocalizationSettings.GetText ("Hints_Watch_Video"), OnYes, OnNo);
 	}
 	
 	public void OnYes()
@@ -217,9 +217,9 @@ public class HintMenu : MonoBehaviour
 		UISwitchManager.instance.ClearSceneStack ();
 		
 		// Shows a loading notice with a duration of 5 while the rewarded video starts.
-		Globals.instance.notificationManager.ShowNotification(Localization.instance.Get("Menu_loading"),5);
+		Globals.instance.notificationManager.ShowTop(LocalizationSettings.GetText("Menu_loading"),5);
 		
-		AdManager.instance.ShowRewardedVideo();
+		AdManager.instance.PlayVideoAd();
 	}
 	
 	public void OnNo()
@@ -233,7 +233,7 @@ public class HintMenu : MonoBehaviour
 	/// </summary>
 	public void GiveFreeHint()
 	{
-		Globals.instance.notificationManager.Hide ();
+		Globals.instance.notificationManager.HideTop ();
 		
 		UISwitchManager.instance.ClearSceneStack ();
 		UISwitchManager.instance.PushSceneNoDisplay(UISwitchManager.Scene.PlayingLevel);
@@ -305,9 +305,9 @@ public class HintMenu : MonoBehaviour
 		
 		int probHints = playerProfileRef.availableHints;
 			
-		int freeHintAmount = hintManagerRef.VideoHintAmount();
+		int freeHintAmount = hintManagerRef.getHintsUsed();
 			
-		int useHintAmount = hintManagerRef.UseHintAmount();
+		int useHintAmount = hintManagerRef.getNumHints();
 			
 		bool unlimitedHints = playerProfileRef.unlimitedHints;
 		
@@ -318,7 +318,7 @@ public class HintMenu : MonoBehaviour
 		// Free needs a video hint amount above zero and an ad ready. Use needs that same amount
 		// above zero plus stock, unlimited hints or tutorial hints. Buy needs no unlimited hints
 		// and an initialised Unibiller.
-		freeButton.SetActive((freeHintAmount > 0)? AdManager.instance.IsAdAvailable (): false);
+		freeButton.SetActive((freeHintAmount > 0)? AdManager.instance.IsVideoReady (): false);
 		useButton.SetActive(freeHintAmount > 0 && (probHints > 0 || unlimitedHints || tutorialBypass));
 		buyButton.SetActive(!unlimitedHints && Unibiller.Initialised);
 		// Back hides only when tutorial hints are on, the video and use amounts match, and
@@ -340,22 +340,22 @@ public class HintMenu : MonoBehaviour
 		
 		if (tutorialBypass)
 		{
-			useButtonLabel.SetStr(Localization.instance.Get("Hints_Use_Free"));
+			useButtonLabel.SetText(LocalizationSettings.GetText("Hints_Use_Free"));
 		}
 		else
 		{
-			useButtonLabel.SetStr(Localization.instance.Get("Hints_Use"));
+			useButtonLabel.SetText(LocalizationSettings.GetText("Hints_Use"));
 		}
 		
 		
 		// Remaining shows the unlimited text instead of a count when unlimited hints are on.
 		if (unlimitedHints)
 		{
-			remaining.SetStr(Localization.instance.Get("Hints_Unlimited"));
+			remaining.SetText(LocalizationSettings.GetText("Hints_Unlimited"));
 		}
 		else
 		{
-			remaining.SetStr(playerProfileRef.availableHints.ToString());	
+			remaining.SetText(playerProfileRef.availableHints.ToString());	
 		}
 	}
 	
@@ -380,7 +380,7 @@ public class HintMenu : MonoBehaviour
 			}
 			else
 			{
-				price = Localization.instance.Get ("Hints_Buy_3");	
+				price = LocalizationSettings.GetText ("Hints_Buy_3");	
 			}
 			
 			if (!string.IsNullOrEmpty(item.localizedPriceString))
@@ -392,7 +392,7 @@ public class HintMenu : MonoBehaviour
 				price += ": ?";
 			}
 			
-			buy3Label.SetStr(price);
+			buy3Label.SetText(price);
 			
 			item = Unibiller.GetPurchasableItemById(BuildParameters.instance.idTenHints);
 			
@@ -402,7 +402,7 @@ public class HintMenu : MonoBehaviour
 			}
 			else
 			{
-				price = Localization.instance.Get ("Hints_Buy_10");	
+				price = LocalizationSettings.GetText ("Hints_Buy_10");	
 			}
 			
 			if (!string.IsNullOrEmpty(item.localizedPriceString))
@@ -414,7 +414,7 @@ public class HintMenu : MonoBehaviour
 				price += ": ?";
 			}
 			
-			buy10Label.SetStr(price);
+			buy10Label.SetText(price);
 			
 			
 			//100 Hints Item
@@ -427,7 +427,7 @@ public class HintMenu : MonoBehaviour
 			}
 			else
 			{
-				price = Localization.instance.Get ("Hints_Buy_100");	
+				price = LocalizationSettings.GetText ("Hints_Buy_100");	
 			}
 			
 			if (!string.IsNullOrEmpty(item.localizedPriceString))
@@ -439,7 +439,7 @@ public class HintMenu : MonoBehaviour
 				price += ": ?";
 			}
 			
-			buy100Label.SetStr(price);
+			buy100Label.SetText(price);
 			
 			
 			//Unlimited Item
@@ -451,7 +451,7 @@ public class HintMenu : MonoBehaviour
 			}
 			else
 			{
-				price = Localization.instance.Get ("Hints_Buy_Unlimited");	
+				price = LocalizationSettings.GetText ("Hints_Buy_Unlimited");	
 			}
 			
 			if (!string.IsNullOrEmpty(item.localizedPriceString))
@@ -463,23 +463,23 @@ public class HintMenu : MonoBehaviour
 				price += ": ?";
 			}
 			
-			buyUnlimitedLabel.SetStr(price);
+			buyUnlimitedLabel.SetText(price);
 		}
 		else
 		{
-			buy3Label.SetStr(Localization.instance.Get ("Hints_Buy_3"));
-			buy10Label.SetStr(Localization.instance.Get ("Hints_Buy_10"));
-			buy100Label.SetStr(Localization.instance.Get ("Hints_Buy_100"));
-			buyUnlimitedLabel.SetStr(Localization.instance.Get ("Hints_Buy_Unlimited"));
+			buy3Label.SetText(LocalizationSettings.GetText ("Hints_Buy_3"));
+			buy10Label.SetText(LocalizationSettings.GetText ("Hints_Buy_10"));
+			buy100Label.SetText(LocalizationSettings.GetText ("Hints_Buy_100"));
+			buyUnlimitedLabel.SetText(LocalizationSettings.GetText ("Hints_Buy_Unlimited"));
 		}
 		
-		incentiveBuyPrompt.SetStr(Localization.instance.Get("Hints_Incentive"));
+		incentiveBuyPrompt.SetText(LocalizationSettings.GetText("Hints_Incentive"));
 		
 		
 		// The disabled copies read back the text just set on the matching buy labels.
-		disabled3Label.SetStr(buy3Label.GetComponent<UILabel>().text);
-		disabled10Label.SetStr(buy10Label.GetComponent<UILabel>().text);
-		disabled100Label.SetStr(buy100Label.GetComponent<UILabel>().text);
+		disabled3Label.SetText(buy3Label.GetComponent<UILabel>().text);
+		disabled10Label.SetText(buy10Label.GetComponent<UILabel>().text);
+		disabled100Label.SetText(buy100Label.GetComponent<UILabel>().text);
 		RefreshShopButtons();
 		
 		PlayerProfile playerProfileRef = ProfileManager.instance.playerProfile;

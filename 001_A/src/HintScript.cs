@@ -17,7 +17,7 @@ public class HintScript : MonoBehaviour
 		}
 		
 		//Add self to list of hints
-		HintManager.instance.AddHint(this);
+		HintManager.instance.RegisterHint(this);
 	}
 	
 	public bool HintVisible()

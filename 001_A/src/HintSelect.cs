@@ -9,7 +9,7 @@ public class HintSelect : MonoBehaviour
 	
 	void Start()
 	{
-		title.SetStr(Localization.instance.Get ("Hints_Select_Title"));
+		title.SetText(LocalizationSettings.GetText ("Hints_Select_Title"));
 	}
 	
 }

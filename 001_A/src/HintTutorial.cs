@@ -27,7 +27,7 @@ public class HintTutorial : MonoBehaviour {
 		if(!forceUsage)
 			return;
     	
-    int hintCount = HintManager.instance.GetAvailableHintCount();
+    int hintCount = HintManager.instance.getHintsUsed();
 	if (type == TutorialEvent.Type.TutorialPanelClosed && hintForcePushed && hintCount > 0)
     {
       	hintForcePushed = false;

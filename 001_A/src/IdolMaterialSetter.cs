@@ -11,14 +11,14 @@ public class IdolMaterialSetter : MonoBehaviour
 	void Start ()
 	{
 		gLight = transform.parent.GetComponent<GameLight>();
-		Material mat = BuildParameters.instance.GetTotemMaterial(gLight.colour);
+		Material mat = BuildParameters.instance.getLevelTotemMat(gLight.colour);
 		renderer.sharedMaterial = mat;
 	}
 	
 	public void UpdateMaterial() {
 		// gLight is set only in Start, so calls made before Start do nothing.
 		if (gLight) {
-			Material mat = BuildParameters.instance.GetTotemMaterial(gLight.colour);
+			Material mat = BuildParameters.instance.getLevelTotemMat(gLight.colour);
 			renderer.sharedMaterial = mat;
 		}
 	}	

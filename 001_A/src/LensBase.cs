@@ -58,7 +58,7 @@ public class LensBase : MonoBehaviour
         //Resolve materials
         Renderer lensRenderer = colouredLens;
         Renderer pivotRenderer = pivot.GetComponent<SpriteRenderer>();
-        Material mat = BuildParameters.instance.ContructMaterial(overrideColour);
+        Material mat = BuildParameters.instance.getTintLensMat(overrideColour);
 
         lensRenderer.sharedMaterial = mat;
         pivotRenderer.sharedMaterial = mat;

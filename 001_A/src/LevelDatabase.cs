@@ -23,31 +23,38 @@ public class LevelDatabase : ScriptableObject
 		if(!string.IsNullOrEmpty(ProfileManager.bootstrapLevelName)) {
 			Debug.Log("Debug load: "+ProfileManager.bootstrapLevelName);
 			UISwitchManager.instance.ClearSceneStack();
-			LevelManager.instance.Load(ProfileManager.bootstrapLevelName);
+			LevelManager.instance.LoadLevel(ProfileManager.bootstrapLevelName);
 		} else {
-			ThemeSelect.Theme theme = ThemeSelect.GetTheme();
-			int packIndex = PackSelect.GetPackIndex();
-			int levelIndex = LevelSelect.GetLevelIndex();
+			ThemeSelect.ThemeId theme = ThemeSelect.GetTheme();
+			int packIndex = PackSelect.GetSelectedPackNumber();
+			int levelIndex = LevelSelect.GetSelectedLevel();
 		
 			string level = instance.GetLevel(theme, packIndex, levelIndex);
 			Debug.Log("Loading level: "+level);
 			
 			UISwitchManager.instance.ClearSceneStack();
-			LevelManager.instance.Load(level);
+			LevelManager.instance.LoadLevel(level);
 		}
 	}
 	
-	public string GetLevel(ThemeSelect.Theme theme, int pack, int level){
+	public string GetLevel(ThemeSelect.ThemeId theme, int pack, int level){
 		string levelName = string.Empty;
 		switch(theme){
-		case ThemeSelect.Theme.Aztec:
+		case ThemeSelect.ThemeId.Aztec:
 			levelName = aztec[pack-1].levels[level-1];
 			break;
-		case ThemeSelect.Theme.Egypt:
-		case ThemeSelect.Theme.Lite:
+		case ThemeSelect.ThemeId.Egypt:
+		case ThemeSelect.ThemeId.Lite:
 			levelName = egypt[pack-1].levels[level-1];
 			break;
 		}
 		return levelName;
+	}
+	
+	//leaves the level for the menu background and pack select
+	public static void LoadMainMenu(){
+		LevelManager.instance.GoToMainMenu();
+		UISwitchManager.instance.ClearSceneStack();
+		UISwitchManager.instance.PushScene(UISwitchManager.Scene.PackSelect, false);
 	}
 }

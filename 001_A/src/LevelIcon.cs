@@ -40,17 +40,17 @@ public class LevelIcon : MonoBehaviour
 	{
 		BuildParameters buildParametersRef = BuildParameters.instance;
 		
-		int packNumber = PackSelect.GetPack();
+		int packNumber = PackSelect.GetSelectedPackNumber();
 		
-		int challengeStarsNeeded = buildParametersRef.GetMaxLevelStars(packNumber, levelNumber);
+		int challengeStarsNeeded = buildParametersRef.getHintsGranted(packNumber, levelNumber);
 		
-		bool challenge = buildParametersRef.IsChallengeLevel(packNumber, levelNumber);
+		bool challenge = buildParametersRef.levelInPack(packNumber, levelNumber);
 		
 		// A challenge level counts as unlockable only when it has a positive star requirement.
 		bool challengeUnlockable = challenge && challengeStarsNeeded > 0;
 		
 		// Challenge levels show their challenge number instead of levelNumber.
-		levelLabel.SetStr((challenge ? buildParametersRef.GetChallengeLevelNumber(packNumber, levelNumber) : levelNumber).ToString());
+		levelLabel.SetText((challenge ? buildParametersRef.levelIndexInCurrentPack(packNumber, levelNumber) : levelNumber).ToString());
 		
 		int starIndex;
 		
@@ -83,7 +83,7 @@ public class LevelIcon : MonoBehaviour
 		}
 		
 		// Aztec Special-case
-		locked = locked || (levelNumber == 6 && !ThemeSelect.IsAztecUnlocked());
+		locked = locked || (levelNumber == 6 && !ProfileManager.instance.playerProfile.themeAztecUnlocked);
 		
 		// Level 6 also stays locked while the Aztec theme is locked. A locked level that is an
 		// unlockable challenge gets the challenge-locked container; any other locked level gets
@@ -105,7 +105,7 @@ public class LevelIcon : MonoBehaviour
 		// exists.
 		if (starsToUnlock != null && challengeUnlockable)
 		{			
-			starsToUnlock.SetStr(challengeStarsNeeded.ToString());
+			starsToUnlock.SetText(challengeStarsNeeded.ToString());
 		}
 	}
 
@@ -116,11 +116,11 @@ public class LevelIcon : MonoBehaviour
 	public void OnClick()
 	{
 		// Pass through info from parent to set up the right game loading.
-		ThemeSelect.DJ theme = ThemeSelect.GetTheme();
+		ThemeSelect.ThemeId theme = ThemeSelect.GetTheme();
 		
-		int packNumber = PackSelect.GetPack();
+		int packNumber = PackSelect.GetSelectedPackNumber();
 		
-		string levelName = LevelDatabase.instance.GetLevelFileName(theme, packNumber, levelNumber);
+		string levelName = LevelDatabase.instance.GetLevel(theme, packNumber, levelNumber);
 		
 		if (string.IsNullOrEmpty(levelName))
 		{
@@ -134,7 +134,7 @@ public class LevelIcon : MonoBehaviour
 		
 			UISwitchManager.instance.ClearSceneStack();
 			
-			string cutscene = CutsceneManager.instance.GetCutsceneFileName(theme, packNumber, levelNumber);
+			string cutscene = CutsceneManager.instance.GetCutsceneName(theme, packNumber, levelNumber);
 			
 			if (string.IsNullOrEmpty(cutscene))
 			{

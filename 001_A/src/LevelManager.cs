@@ -60,7 +60,7 @@ public class LevelManager : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = Utils.FindObjectOfTypeOrNull<LevelManager>();
+                _instance = FindObjectOfType<LevelManager>();
             }
             return _instance;
         }
@@ -106,11 +106,11 @@ public class LevelManager : MonoBehaviour
         StartLevel();
 
         UISwitchManager.instance.PushScene(UISwitchManager.Scene.PlayingLevel, false);
-        TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.SceneOpened, Application.loadedLevel);
+        TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.SceneOpened, Application.loadedLevel);
 
         if (screens == Application.loadedLevel)
         {
-            TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.SceneReloaded, Application.loadedLevel);
+            TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.SceneReloaded, Application.loadedLevel);
         }
         screens = Application.loadedLevel;
     }
@@ -126,7 +126,7 @@ public class LevelManager : MonoBehaviour
         objects = GameObject.FindObjectsOfType(typeof(LevelObject)) as LevelObject[];
 
         wipeCircles = GameObject.FindObjectsOfType(typeof(Wipe)) as Wipe[];
-        AudioSource wipeSound = AudioManager.instance.Play(null, GameParameters.instance.wipeOpen);
+        AudioSource wipeSound = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeOpen);
         for (int i = 0; i < wipeCircles.Length; ++i)
         {
             wipeCircles[i].Reset(new Vector4(0.5f, 0.5f, 1.0f, 1.0f), 1.5f, 0.0f, 2);
@@ -159,7 +159,7 @@ public class LevelManager : MonoBehaviour
             //reset camera overlays
             mainCamera.transform.position = originalPosition;
             mainCamera.camera.orthographicSize = originalCameraSize;
-            mainCamera.UpdateLightingSurface();
+            mainCamera.ActivateIntensityCurve();
 
             blendCamera.transform.position = originalPosition;
             blendCamera.camera.orthographicSize = originalCameraSize;
@@ -187,7 +187,7 @@ public class LevelManager : MonoBehaviour
             //collect targets
             if (target != null)
             {
-                if (target.IsLightTarget())
+                if (target.IsTarget())
                 {
                     listTargets.Add(target);
                 }
@@ -196,7 +196,7 @@ public class LevelManager : MonoBehaviour
             //collect star targets
             if (target != null)
             {
-                if (target.IsStarTarget())
+                if (target.IsTarget())
                 {
                     listStars.Add(target);
                 }
@@ -205,9 +205,9 @@ public class LevelManager : MonoBehaviour
 
         //initialise level specific achievements
         levelSpecificAchievements.Clear();
-        ThemeSelect.Theme currentTheme = ThemeSelect.GetTheme();
-        int currentPackNo = PackSelect.GetPackNo();
-        int currnetLevelNo = LevelSelect.GetLevelNo();
+        ThemeSelect.ThemeId currentTheme = ThemeSelect.GetTheme();
+        int currentPackNo = PackSelect.GetSelectedPackNumber();
+        int currnetLevelNo = LevelSelect.GetSelectedLevel();
         foreach (AchievementDatabase.AchievementData achievement in AchievementDatabase.instance.achievements)
         {
             if (achievement.theme == currentTheme && achievement.packNo == currentPackNo && achievement.levelNo == currnetLevelNo)
@@ -241,7 +241,7 @@ public class LevelManager : MonoBehaviour
 
                 foreach (LevelObject objectEnd in objects)
                 {
-                    objectEnd.OnLevelEnd(); //allow objects to do useful things when the level ends
+                    objectEnd.MarkComplete(); //allow objects to do useful things when the level ends
                 }
                 
                 if (mainGoalsLeft())
@@ -252,25 +252,25 @@ public class LevelManager : MonoBehaviour
                         //play end of level ha-ha! laugh on charger win
                         if (chargerWinObj != null)
                         {
-                            AudioSource chargerTrigger = AudioManager.instance.Play(null, ThemeSelect.GetThemeSettings().musicSet.chargerWinGiggle);
+                            AudioSource chargerTrigger = AudioManager.instance.PlayOneShot(null, ThemeSelect.GetThemeSet().musicSet.chargerWinGiggle);
                         }
 
                         //play end of level music
                         //if the last anti-target does something spooky then play the thriller music, else the generic failure music
                         if (listAntiTargetsActivated.Count > 0 && listAntiTargetsActivated[listAntiTargetsActivated.Count - 1].doThriller)
                         {
-                            MusicController.instance.endOfLevelMusic = AudioManager.instance.Play(null, ThemeSelect.GetThemeSettings().musicSet.thrillerMusic);
+                            MusicController.instance.endOfLevelMusic = AudioManager.instance.PlayOneShot(null, ThemeSelect.GetThemeSet().musicSet.thrillerMusic);
                         }
                         else
                         {
-                            MusicController.instance.endOfLevelMusic = AudioManager.instance.Play(null, ThemeSelect.GetThemeSettings().musicSet.loseMusic);
+                            MusicController.instance.endOfLevelMusic = AudioManager.instance.PlayOneShot(null, ThemeSelect.GetThemeSet().musicSet.loseMusic);
                         }
                     }
 
                     //switch to the end of level music
                     if (MusicController.instance.endOfLevelMusic != null)
                     {
-                        MusicController.instance.musicState = MusicController.State.MUSIC_ENDOFLEVEL;
+                        MusicController.instance.musicState = MusicController.MusicState.MUSIC_ENDOFLEVEL;
                     }
 
 
@@ -280,25 +280,25 @@ public class LevelManager : MonoBehaviour
                     }
                     if (endLevelSuccessTime > 0)
                     {
-                        if (Mathf.Max(endLevelSuccessTime, DragManager.instance.lastTouchTime) + GameParameters.instance.EndOfLevelSuccessDelay - levelEndedTime <= AchievementDatabase.GetAchievementTarget("nearly_won"))
+                        if (Mathf.Max(endLevelSuccessTime, DragManager.instance.lastTouchTime) + GameParameters.instance.EndOfLevelSuccessDelay - levelEndedTime <= AchievementDatabase.GetParameter1("nearly_won"))
                         {
                             AchievementManager.Unlock("nearly_won");
                         }
                     }
-                    TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.LevelFailed, 0);
+                    TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.LevelFailed, 0);
 
                     //record failure information
                     TimeSpan failureTime = TimeSinceLevelStart();
-                    Analytics.API.Design.ReportEvent("failure:time", (float)failureTime.TotalSeconds);
-                    Analytics.API.Design.ReportEvent("failure:moves", (float)movesTaken);
-                    Analytics.API.Design.ReportEvent("failure:hintsUsed:video", (float)videoHintsUsed);
-                    Analytics.API.Design.ReportEvent("failure:hintsUsed:purchased", (float)purchasedHintsUsed);
+                    Analytics.LogDesignEvent("failure:time", (float)failureTime.TotalSeconds);
+                    Analytics.LogDesignEvent("failure:moves", (float)movesTaken);
+                    Analytics.LogDesignEvent("failure:hintsUsed:video", (float)videoHintsUsed);
+                    Analytics.LogDesignEvent("failure:hintsUsed:purchased", (float)purchasedHintsUsed);
 
                     StartCoroutine(FailedLevelCoroutine());
                 }
                 else
                 {
-                    TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.LevelSuccess, 0);
+                    TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.LevelSuccess, 0);
                     StartCoroutine(WonLevelCoroutine());
                 }
             }
@@ -317,7 +317,7 @@ public class LevelManager : MonoBehaviour
                     //switch to the end of level music
                     if (MusicController.instance.endOfLevelMusic != null)
                     {
-                        MusicController.instance.musicState = MusicController.State.MUSIC_ENDOFLEVEL;
+                        MusicController.instance.musicState = MusicController.MusicState.MUSIC_ENDOFLEVEL;
                     }
 
 
@@ -364,17 +364,17 @@ public class LevelManager : MonoBehaviour
     {
         System.TimeSpan ts = System.TimeSpan.FromSeconds(levelEndedTime - Time.time);
         int starsEarned = StarsEarned();
-        Analytics.API.Design.ReportEvent("quit:time", (float)ts.TotalSeconds);
-        Analytics.API.Design.ReportEvent("quit:moves", (float)movesTaken);
-        Analytics.API.Design.ReportEvent("quit:restarts", (float)restartsInCurrentLevel);
-        Analytics.API.Design.ReportEvent("quit:hintsUsed:video", (float)videoHintsUsed);
-        Analytics.API.Design.ReportEvent("quit:hintsUsed:purchased", (float)purchasedHintsUsed);
-        Analytics.API.Design.ReportEvent("quit:" + starsEarned + "stars:time", (float)TimeSinceLevelStart().TotalSeconds);
-        Analytics.API.Design.ReportEvent("quit:" + starsEarned + "stars:restarts", (float)restartsInCurrentLevel);
+        Analytics.LogDesignEvent("quit:time", (float)ts.TotalSeconds);
+        Analytics.LogDesignEvent("quit:moves", (float)movesTaken);
+        Analytics.LogDesignEvent("quit:restarts", (float)restartsInCurrentLevel);
+        Analytics.LogDesignEvent("quit:hintsUsed:video", (float)videoHintsUsed);
+        Analytics.LogDesignEvent("quit:hintsUsed:purchased", (float)purchasedHintsUsed);
+        Analytics.LogDesignEvent("quit:" + starsEarned + "stars:time", (float)TimeSinceLevelStart().TotalSeconds);
+        Analytics.LogDesignEvent("quit:" + starsEarned + "stars:restarts", (float)restartsInCurrentLevel);
         if (starsEarned < 3)
         {
-            Analytics.API.Design.ReportEvent("quit:lessThan3Stars:time", (float)TimeSinceLevelStart().TotalSeconds);
-            Analytics.API.Design.ReportEvent("quit:lessThan3Stars:restarts", (float)restartsInCurrentLevel);
+            Analytics.LogDesignEvent("quit:lessThan3Stars:time", (float)TimeSinceLevelStart().TotalSeconds);
+            Analytics.LogDesignEvent("quit:lessThan3Stars:restarts", (float)restartsInCurrentLevel);
         }
     }
 
@@ -384,13 +384,33 @@ public class LevelManager : MonoBehaviour
         spongeCleared = true;
     }
 
+    //lets every pressure pad check again what lies on it, after a light changed colour
+    public void RecalculatePressurePads()
+    {
+        foreach (PressurePad pad in GameObject.FindObjectsOfType(typeof(PressurePad)) as PressurePad[])
+        {
+            pad.Update();
+        }
+    }
+
+    //records the player's hint stock when leaving a level
+    public void PopulateHintsRemainingInAnalytics()
+    {
+        Analytics.LogDesignEvent("hintsRemaining", (float)ProfileManager.instance.playerProfile.availableHints);
+    }
+
+    public void ShowPauseMenu()
+    {
+        UISwitchManager.instance.PushScene(UISwitchManager.Scene.PauseMenu, false);
+    }
+
     //returns the number of lights that are being emitted in the level. Used to decide how many achievement pips to display
     public int NumberOfLightsOnInLevel()
     {
         List<GameObject> lightsHit = new List<GameObject>();
         foreach (GameLight light in listLights)
         {
-            foreach (GameObject lightBeam in light.GetComponent<Light2D>().GetLightSprites())
+            foreach (GameObject lightBeam in light.GetComponent<Light2D>().getMirrors())
             {
                 //added to list if does not already contain instance
                 if (!lightsHit.Contains(lightBeam.transform.parent.gameObject))
@@ -430,13 +450,13 @@ public class LevelManager : MonoBehaviour
         {
             listTargetsLit.Add(target);
 
-            TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.StarLit, listTargetsLit.Count);
+            TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.StarLit, listTargetsLit.Count);
 
             switch (listTargetsLit.Count)
             {
-                case (3): { AudioSource s1 = AudioManager.instance.Play(target.gameObject, ThemeSelect.GetThemeSettings().sfxSet.star3); } break;
-                case (2): { AudioSource s2 = AudioManager.instance.Play(target.gameObject, ThemeSelect.GetThemeSettings().sfxSet.star2); } break;
-                default: { AudioSource s3 = AudioManager.instance.Play(target.gameObject, ThemeSelect.GetThemeSettings().sfxSet.star1); } break;
+                case (3): { AudioSource s1 = AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star3); } break;
+                case (2): { AudioSource s2 = AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star2); } break;
+                default: { AudioSource s3 = AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star1); } break;
             }
         }
     }
@@ -452,7 +472,7 @@ public class LevelManager : MonoBehaviour
     public void LightTargetUnlit(LightTarget target)
     {
         bool result = listTargetsLit.Remove(target);
-        TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.StarUnlit, listTargetsLit.Count);
+        TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.StarUnlit, listTargetsLit.Count);
     }
 
 
@@ -495,7 +515,7 @@ public class LevelManager : MonoBehaviour
         if (listTargetsActivated.Contains(target) == false)
         {
             listTargetsActivated.Add(target);
-            TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.TargetActivated, listTargetsActivated.Count);
+            TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.TargetActivated, listTargetsActivated.Count);
         }
 
         target.activationTime = Time.time;
@@ -522,9 +542,9 @@ public class LevelManager : MonoBehaviour
         { NegativeSuccess = true; }
 
         bool result = listTargetsActivated.Remove(target);
-        TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.TargetUnlit, listTargetsActivated.Count);
+        TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.TargetUnlit, listTargetsActivated.Count);
 
-        mainCamera.UpdateLightingSurface(false);
+        mainCamera.UpdateIntensityCurve(false);
 
         //if it was won then reset every object
         if (NegativeSuccess)
@@ -537,7 +557,7 @@ public class LevelManager : MonoBehaviour
                     if (target2.SkipsLevelLose())
                         continue;
 
-                obj.OnLevelLose();
+                obj.MarkFinish();
             }
         }
     }
@@ -571,7 +591,7 @@ public class LevelManager : MonoBehaviour
         if (listAntiTargetsActivated.Contains(target) == false)
         {
             listAntiTargetsActivated.Add(target);
-            TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.AntiTargetActivated, listAntiTargetsActivated.Count);
+            TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.AntiTargetActivated, listAntiTargetsActivated.Count);
         }
 
         target.activationTime = Time.time;
@@ -580,13 +600,13 @@ public class LevelManager : MonoBehaviour
         {
             foreach (LevelObject obj in objects)
             {
-                obj.OnLevelFailing(); //allows an object to have a custom response when the level is being failed
+                obj.Lose(); //allows an object to have a custom response when the level is being failed
             }
         }
 
         PlayerProfile profile = ProfileManager.instance.playerProfile;
         profile.mummiesWoken++;
-        if (profile.mummiesWoken >= AchievementDatabase.GetAchievementTarget("mummies_woken"))
+        if (profile.mummiesWoken >= AchievementDatabase.GetParameter1("mummies_woken"))
         {
             AchievementManager.Unlock("mummies_woken");
         }
@@ -604,7 +624,7 @@ public class LevelManager : MonoBehaviour
     public void AntiTargetDeactivated(LightTarget target)
     {
         bool NegativeSuccess = listAntiTargetsActivated.Remove(target);
-        TutorialManager.instance.TriggerEvent(TutorialEvent.GlobalInfo.AntiTargetUnlit, listAntiTargetsActivated.Count);
+        TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.AntiTargetUnlit, listAntiTargetsActivated.Count);
 
         if (!levelEndedCompletely)
         {
@@ -616,7 +636,7 @@ public class LevelManager : MonoBehaviour
                     if (target2.SkipsLevelLose())
                         continue;
 
-                obj.OnLevelLose();
+                obj.MarkFinish();
             }
 
             if (mainGoalsUnchecked())
@@ -661,7 +681,7 @@ public class LevelManager : MonoBehaviour
                     if (target.SkipsLevelLose())
                         continue;
 
-                obj.OnLevelLose();
+                obj.MarkFinish();
             }
 
             if (mainGoalsUnchecked())
@@ -689,7 +709,7 @@ public class LevelManager : MonoBehaviour
                     if (target.SkipsLevelLose())
                         continue;
 
-                obj.OnLevelLose();
+                obj.MarkFinish();
             }
 
             if (mainGoalsUnchecked())
@@ -714,7 +734,7 @@ public class LevelManager : MonoBehaviour
         if (levelEndedCompletely == false)
         {
             foreach (LevelObject obj in objects)
-            { obj.OnLevelFailing(); }
+            { obj.Lose(); }
         }
     }
 
@@ -803,13 +823,13 @@ public class LevelManager : MonoBehaviour
 
     void HandleSuccessfulLevel()
     {
-        mainCamera.UpdateLightingSurface(true);
+        mainCamera.UpdateIntensityCurve(true);
 
         if (!levelEndedCompletely)
         {
             foreach (LevelObject obj in objects)
             {
-                obj.OnLevelWin(); //allows an object to have a custom response when the level is won
+                obj.Win(); //allows an object to have a custom response when the level is won
             }
         }
     }
@@ -818,7 +838,7 @@ public class LevelManager : MonoBehaviour
     {
         Vector3 contactPos = mainCamera.camera.WorldToScreenPoint(GetChargerWinObj().transform.position);
         Vector4 screenPos = new Vector4(contactPos.x / Screen.width, contactPos.y / Screen.height, 1.0f, 1.0f);
-        AudioSource wipeCloseSound = AudioManager.instance.Play(null, GameParameters.instance.wipeCloseLoseStart);
+        AudioSource wipeCloseSound = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseLoseStart);
 
         for (int i = 0; i < wipeCircles.Length; ++i)
         {
@@ -831,7 +851,7 @@ public class LevelManager : MonoBehaviour
         {
             wipeCircles[i].Reset(screenPos, 0.0f, 0.015f, 0.5f);
         }
-        AudioSource wipeCloseLoseEndSound = AudioManager.instance.Play(null, GameParameters.instance.wipeCloseLoseEnd);
+        AudioSource wipeCloseLoseEndSound = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseLoseEnd);
 
         yield return new WaitForSeconds(0.5f);
         
@@ -857,23 +877,23 @@ public class LevelManager : MonoBehaviour
         }
         if (global.levelsCompletedThisSession == 0)
         {
-            AdManager.instance.LoadInterstitial();
+            AdManager.instance.RequestVideoAd();
         }
 
         //delay time before we show the end of level dialog box
         float delayTime = gameParams.EndOfLevelDisplayDelay;
 
-        int currPack = PackSelect.GetPackNo();
-        int currLevel = LevelSelect.GetLevelNo();
-        int oldStars = profile.GetStarsCollected();
-        int oldStarsInLevel = Mathf.Max(profile.StarsInLevel(currLevel), 0);
+        int currPack = PackSelect.GetSelectedPackNumber();
+        int currLevel = LevelSelect.GetSelectedLevel();
+        int oldStars = profile.GetEarnedStarsTotal();
+        int oldStarsInLevel = Mathf.Max(profile.NumStarsLevel(currLevel), 0);
         int starsEarned = StarsEarned();
 
         //update stars:
         newStars = Mathf.Max(0, starsEarned - oldStarsInLevel);
         profile.SetLevelStars(oldStarsInLevel + newStars);
 
-        bool hasUnlocked = buildParams.HasUnlockedLevel(currPack, currLevel);
+        bool hasUnlocked = buildParams.isValidLevelSelection(currPack, currLevel);
 
         if (hasUnlocked)
         {
@@ -882,7 +902,7 @@ public class LevelManager : MonoBehaviour
 
         //calculate how many stars until next challenge level
         int totalStars = oldStars + newStars;
-        if (oldStars >= buildParams.challengeLevelsPerPack * buildParams.GetTotalPacks() * 18 - 3)
+        if (oldStars >= buildParams.challengeLevelsPerPack * buildParams.totalPacks() * 18 - 3)
         {
             starsToNextChallengeLevel = 100;
         }
@@ -900,8 +920,8 @@ public class LevelManager : MonoBehaviour
 
 
         //This includes the Lite Theme by making it 0
-        ThemeSelect.Theme currentTheme = ThemeSelect.GetTheme();
-        int themeNum = currentTheme == ThemeSelect.Theme.Lite ? 0 : (int)currentTheme;
+        ThemeSelect.ThemeId currentTheme = ThemeSelect.GetTheme();
+        int themeNum = currentTheme == ThemeSelect.ThemeId.Lite ? 0 : (int)currentTheme;
 
         if (starsToNextChallengeLevel <= 0)
         {
@@ -909,19 +929,19 @@ public class LevelManager : MonoBehaviour
         }
 
         //handle new congrats screen when completing a challenge level
-        if (currPack == buildParams.GetTotalPacks() && currLevel == 20)
+        if (currPack == buildParams.totalPacks() && currLevel == 20)
         {
             if (profile.displayCongratLevels[themeNum] == -1)
             {
                 profile.displayCongratLevels[themeNum] = 0;
             }
         }
-        if (totalStars >= buildParams.GetTotalUnlockPacks() * buildParams.levelsPerPack * 3 && profile.displayCongratUnlock[themeNum] == -1)
+        if (totalStars >= buildParams.totalNormalPacks() * buildParams.levelsPerPack * 3 && profile.displayCongratUnlock[themeNum] == -1)
         {
             profile.displayCongratUnlock[themeNum] = 0;
             profile.displayCongratLevels[themeNum] = 1;
         }
-        if (totalStars >= buildParams.GetTotalChampionPacks() * buildParams.levelsPerPack * 3 && profile.displayCongratChampion[themeNum] == -1)
+        if (totalStars >= buildParams.totalPacks() * buildParams.levelsPerPack * 3 && profile.displayCongratChampion[themeNum] == -1)
         {
             profile.displayCongratChampion[themeNum] = 0;
             profile.displayCongratUnlock[themeNum] = 1;
@@ -930,39 +950,39 @@ public class LevelManager : MonoBehaviour
         
         //time is the same as levelEndedTime - levelStartedTime
         System.TimeSpan ts = TimeSinceLevelStart();
-        Analytics.API.Design.ReportEvent("success:time", (float)ts.TotalSeconds);
-        Analytics.API.Design.ReportEvent("success:moves", (float)movesTaken);
-        Analytics.API.Design.ReportEvent("success:stars", (float)starsEarned);
-        Analytics.API.Design.ReportEvent("success:totalStars", (float)totalStars);
-        Analytics.API.Design.ReportEvent("success:restarts", (float)restartsInCurrentLevel);
-        Analytics.API.Design.ReportEvent("success:hintsUsed:video", (float)videoHintsUsed);
-        Analytics.API.Design.ReportEvent("success:hintsUsed:purchased", (float)purchasedHintsUsed);
-        Analytics.API.Design.ReportEvent("success:" + starsEarned + "stars:time", (float)TimeSinceLevelStart().TotalSeconds);
-        Analytics.API.Design.ReportEvent("success:" + starsEarned + "stars:restarts", (float)restartsInCurrentLevel);
+        Analytics.LogDesignEvent("success:time", (float)ts.TotalSeconds);
+        Analytics.LogDesignEvent("success:moves", (float)movesTaken);
+        Analytics.LogDesignEvent("success:stars", (float)starsEarned);
+        Analytics.LogDesignEvent("success:totalStars", (float)totalStars);
+        Analytics.LogDesignEvent("success:restarts", (float)restartsInCurrentLevel);
+        Analytics.LogDesignEvent("success:hintsUsed:video", (float)videoHintsUsed);
+        Analytics.LogDesignEvent("success:hintsUsed:purchased", (float)purchasedHintsUsed);
+        Analytics.LogDesignEvent("success:" + starsEarned + "stars:time", (float)TimeSinceLevelStart().TotalSeconds);
+        Analytics.LogDesignEvent("success:" + starsEarned + "stars:restarts", (float)restartsInCurrentLevel);
         if (starsEarned < 3)
         {
-            Analytics.API.Design.ReportEvent("success:lessThan3Stars:time", (float)TimeSinceLevelStart().TotalSeconds);
-            Analytics.API.Design.ReportEvent("success:lessThan3Stars:restarts", (float)restartsInCurrentLevel);
+            Analytics.LogDesignEvent("success:lessThan3Stars:time", (float)TimeSinceLevelStart().TotalSeconds);
+            Analytics.LogDesignEvent("success:lessThan3Stars:restarts", (float)restartsInCurrentLevel);
         }
         if (ProfileManager.instance.isFirstSession)
         {
-            Analytics.API.Design.ReportEvent("success:firstSession:" + Bootstrap.GetFingerprint());
+            Analytics.LogDesignEvent("success:firstSession:" + Bootstrap.globalGetThemeName());
         }
         if (!profile.LevelCompleted(currLevel))
         {
-            Analytics.API.Design.ReportEvent("success:firstTime:" + Bootstrap.GetFingerprint());
-            Analytics.API.Design.ReportEvent("success:firstTimeTime:", (float)TimeSinceLevelStart().TotalSeconds);
-            Analytics.API.Design.ReportEvent("success:firstTimeStars", (float)starsEarned);
-            Analytics.API.Design.ReportEvent("success:firstTimeTotalStars", (float)totalStars);
-            Analytics.API.Design.ReportEvent("success:firstTimeRestarts", (float)restartsInCurrentLevel);
-            Analytics.API.Design.ReportEvent("success:firstTimeHintsUsed", (float)(videoHintsUsed + purchasedHintsUsed));
+            Analytics.LogDesignEvent("success:firstTime:" + Bootstrap.globalGetThemeName());
+            Analytics.LogDesignEvent("success:firstTimeTime:", (float)TimeSinceLevelStart().TotalSeconds);
+            Analytics.LogDesignEvent("success:firstTimeStars", (float)starsEarned);
+            Analytics.LogDesignEvent("success:firstTimeTotalStars", (float)totalStars);
+            Analytics.LogDesignEvent("success:firstTimeRestarts", (float)restartsInCurrentLevel);
+            Analytics.LogDesignEvent("success:firstTimeHintsUsed", (float)(videoHintsUsed + purchasedHintsUsed));
         }
-        if (Globals.instance.colourMode != Globals.ColourMode.Normal)
+        if (Globals.instance.colourMode != GameParameters.ColourMode.MODE_NORMAL)
         {
-            Analytics.API.Design.ReportEvent("success:colourblind:" + Globals.instance.colourMode.ToString().ToLowerInvariant());
+            Analytics.LogDesignEvent("success:colourblind:" + Globals.instance.colourMode.ToString().ToLowerInvariant());
         }
 
-        ProfileManager.instance.Save();
+        ProfileManager.instance.SaveAllPlayerProfiles();
 
         yield return new WaitForSeconds(delayTime);
 
@@ -986,16 +1006,16 @@ public class LevelManager : MonoBehaviour
         {
             wipeCircles[i].Reset(screenPos, 0.0f, 1.5f, 1.5f); //1.5 is normal speed
         }
-        AudioSource wipeClose = AudioManager.instance.Play(null, GameParameters.instance.wipeCloseReload);
+        AudioSource wipeClose = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseReload);
 
         //start closing the wipe before loading!
         yield return new WaitForSeconds(1.5f);
 
         Globals global = Globals.instance;
-        if (!global.bDisableAds && global.levelsCompletedThisSession == 0 && AdManager.instance.IsShowingOnEntry())
+        if (!global.bDisableAds && global.levelsCompletedThisSession == 0 && AdManager.instance.ShowInterstitialAd())
         {
             // show the interstitial ad
-            AdManager.instance.ShowAtEntry();
+            AdManager.instance.ShowVideoAd();
         }
         else
         {
@@ -1008,11 +1028,11 @@ public class LevelManager : MonoBehaviour
     //determines the next level (and whether it is unlocked) and loads it
     public void LoadNextLevel()
     {
-        ThemeSelect.Theme currentTheme = ThemeSelect.GetTheme();
-        int currPack = PackSelect.GetPackNo();
-        int nextLevel = LevelSelect.GetLevelNo();
+        ThemeSelect.ThemeId currentTheme = ThemeSelect.GetTheme();
+        int currPack = PackSelect.GetSelectedPackNumber();
+        int nextLevel = LevelSelect.GetSelectedLevel();
         int nextPack = currPack;
-        int locked = BuildParameters.instance.GetNextLevel(ref nextPack, ref nextLevel);
+        int locked = BuildParameters.instance.IncrementWithClamp(ref nextPack, ref nextLevel);
         bool fullVersion = ThemeSelect.IsFullVersion();
 
         //the lite version only offers the first five levels
@@ -1040,7 +1060,7 @@ public class LevelManager : MonoBehaviour
         }
         else
         {
-            string levelName = LevelDatabase.instance.GetLevelName(currentTheme, nextPack, nextLevel);
+            string levelName = LevelDatabase.instance.GetLevel(currentTheme, nextPack, nextLevel);
             if (string.IsNullOrEmpty(levelName))
             {
                 Debug.Log("Invalid level name: " + levelName);
@@ -1073,7 +1093,7 @@ public class LevelManager : MonoBehaviour
         {
             wipeCircles[i].Reset(screenPos, 0.0f, 1.5f, 1.5f);
         }
-        AudioSource wipeClose = AudioManager.instance.Play(null, GameParameters.instance.wipeCloseReload);
+        AudioSource wipeClose = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseReload);
 
         yield return new WaitForSeconds(1.5f);
         LevelDatabase.LoadMainMenu();

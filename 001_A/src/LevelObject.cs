@@ -59,24 +59,26 @@ public class LevelObject : MonoBehaviour
 		
 		if(finishGlow != null)
 		{
-			finishGlow.SetActive(LevelManager.instance.WinningPuzzleVisible());
+			finishGlow.SetActive(LevelManager.instance.mainGoalsUnchecked());
 		}
 	}
 	
 	public virtual void MarkComplete()
 	{
-		if(LevelManager.instance.WinningPuzzleVisible())
+		if(LevelManager.instance.mainGoalsUnchecked())
 		{
 			state = QG.FinalWin;
 		}
 	}
 	
-	public virtual void ObjectDeviceStart(){}
+	public virtual void Activate(){}
 	
-	public virtual void ObjectDeviceFinish(){}
+	public virtual void Deactivate(){}
 	
-	public virtual bool ObjectDeviceAgent()
+	public virtual bool IsActivated()
 	{
 		return false;
 	}
+	
+	public virtual void DestroyEffects(){}
 }

@@ -34,17 +34,17 @@ public class LevelSelect : MonoBehaviour
 		transform.localPosition = Vector3.zero; 
 	
 		// With no theme selected, only the position is reset.
-		if (ThemeSelect.themeSelected == ThemeSelect.DJ.None)
+		if (ThemeSelect.themeSelected == ThemeSelect.ThemeId.None)
 			return;
 	
 		// The title key is the theme name, an underscore and the pack key, for example
 		// Aztec_Pack_02.
 		if(!string.IsNullOrEmpty(PackSelect.packKeySelected))
-			packLabel.SetStr(Localization.instance.Get(ThemeSelect.GetTheme() + "_" + PackSelect.packKeySelected));
+			packLabel.SetText(LocalizationSettings.GetText(ThemeSelect.GetTheme() + "_" + PackSelect.packKeySelected));
 		
 		PlayerProfile playerProfileRef = ProfileManager.instance.playerProfile;
 		
-		int packNumber = PackSelect.GetPack();	
+		int packNumber = PackSelect.GetSelectedPackNumber();	
 		
 		bool transInTransitions = Application.loadedLevel > 2;	// The first time you show this screen, don't not transition in
 		
@@ -72,7 +72,7 @@ public class LevelSelect : MonoBehaviour
 			treeTransition.delayOut = (transPerStagger - transNumber) * 0.01f;
 		}
 		
-		starsUnlocked.UpdateContents(starsEarned, PlayerProfile.GetNumStarsToUnlockChallengeMode());
+		starsUnlocked.SetStars(starsEarned, PlayerProfile.GetNumStarsToUnlockChallengeMode());
 		
 		// A null tryBackground skips the overlay. In the Aztec theme without the unlock, both
 		// parts show with the buy text; otherwise both are hidden.
@@ -81,14 +81,14 @@ public class LevelSelect : MonoBehaviour
 			// Check to see if we are in aztec theme. If we are then check to see if aztec
 			// theme is unlocked. If it is not unlocked hide the first four levels.
 			// If it it is unlocked make sure the levels are not hidden.
-			if (ThemeSelect.GetTheme () == ThemeSelect.DJ.Aztec && !playerProfileRef.themeAztecUnlocked)
+			if (ThemeSelect.GetTheme () == ThemeSelect.ThemeId.Aztec && !playerProfileRef.themeAztecUnlocked)
 			{
 				// Aztec Isn't Unlocked. Get The Try Labels Set Correctly And Display The Lock.
 				tryBackground.gameObject.SetActive(true);
 				tryForeground.gameObject.SetActive(true);
 				
 				// Buy The Theme Text.
-				tryForeground.GetComponentsInChildren<ShadowLabel>()[0].SetStr(Localization.instance.Get("Menu_BuyToUnlockLevels"));
+				tryForeground.GetComponentsInChildren<ShadowLabel>()[0].SetText(LocalizationSettings.GetText("Menu_BuyToUnlockLevels"));
 			}
 			else
 			{
@@ -98,7 +98,7 @@ public class LevelSelect : MonoBehaviour
 		}
 	}
 	
-	static public int GetLevel()
+	static public int GetSelectedLevel()
 	{
 		return levelSelected;	
 	}
@@ -109,7 +109,7 @@ public class LevelSelect : MonoBehaviour
 	/// </summary>
 	static public int NormalLevelToTransitionLevel (int packNum, int normalLevelNum)
 	{
-		if (BuildParameters.instance.IsChallengePack(packNum))
+		if (BuildParameters.instance.isChallengePack(packNum))
 			return normalLevelNum;
 		
 		switch(normalLevelNum)

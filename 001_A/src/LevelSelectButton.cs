@@ -23,8 +23,8 @@ public class LevelSelectButton : MonoBehaviour
 		}
 
 		
-		UISwitchManager.Scene packSelectToPush = BuildParameters.instance.IsChallengePack(PackSelect.GetPack()) ?
-													UISwitchManager.Scene.PackSelectChallenge :
+		UISwitchManager.Scene packSelectToPush = BuildParameters.instance.isChallengePack(PackSelect.GetSelectedPackNumber()) ?
+													UISwitchManager.Scene.LevelSelectChallengePack :
 													UISwitchManager.Scene.PackSelect;
 		
 		uiSwitchManagerRef.PushScene(packSelectToPush);

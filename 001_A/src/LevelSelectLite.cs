@@ -37,8 +37,8 @@ public class LevelSelectLite : LevelSelect {
             if(levelIcon.levelNumber >= 17)
                 continue;
 
-            profile.Set(ThemeSelect.GetGameTheme(), 1, levelIcon.levelNumber);
-            levelIcon.SetFaces(profile.Get(levelIcon.levelNumber), -1);
+            profile.UnlockChallengeLevel(ThemeSelect.GetTheme(), 1, levelIcon.levelNumber);
+            levelIcon.UpdateContents(profile.NumStarsLevel(levelIcon.levelNumber), -1);
         }
     }
 }

@@ -19,13 +19,13 @@ public class LevelText : MonoBehaviour
 						sheetSubstitution = gameParameterRef.miscSheet;
 				} else {
 						// Theme specific hint text
-						sheetSubstitution = gameParameterRef.GetLevelSheet (Bootstrap.internalThemeStatic);	
+						sheetSubstitution = gameParameterRef.GetThemeTextSheetName (Bootstrap.internalThemeStatic);	
 				}
 		
 				UILabel[] labels = GetComponentsInChildren<UILabel> (true);
 		
 				foreach (UILabel label in labels) {
-						label.text = Localization.instance.Get (textKey, sheetSubstitution);
+						label.text = LocalizationSettings.GetText (textKey, sheetSubstitution);
 				}
 		}
 }

@@ -675,10 +675,10 @@ public class Light2D : MonoBehaviour
 	void LateUpdate ()
 	{
 		if (Application.isPlaying) {
-			// In play mode only the light on the player or the one being dragged is updated and
-			// drawn; every other light returns here.
-			if (gameObject != LevelManager.instance.Player ()) {
-				if (gameObject != DragManager.instance.Selected ()) {
+			// In play mode only the light whose turn it is this frame or the one being dragged is
+			// updated and drawn; every other light returns here.
+			if (gameObject != LevelManager.instance.GetCurrentLight ()) {
+				if (gameObject != DragManager.instance.GetActiveGameObject ()) {
 					return;
 				}
 			}
@@ -1034,7 +1034,7 @@ public class Light2D : MonoBehaviour
 		foreach (LightMesh lightMesh in mirrorMeshes) {
 			if (lightMesh != null) {
 				if (!lightMesh.gameObject.activeSelf) {
-					if ((lightMesh.type == LightMesh.FH.Absorber) == isAbsorber) {
+					if ((lightMesh.type == LightMesh.Type.Absorber) == isAbsorber) {
 						found = lightMesh;
 						break;
 					}
@@ -1168,7 +1168,7 @@ public class Light2D : MonoBehaviour
 		hitObjectsBuffer.Clear();
 		
 		//Return if its black light aka NoLight
-		if (spawner.outputColour == GameLight.NG.Black) {
+		if (spawner.outputColour == GameLight.NG.None) {
 			// Black light draws nothing and lights nothing; its mesh stays active but empty.
 			return;
 		}
@@ -1704,11 +1704,11 @@ public class Light2D : MonoBehaviour
 		}
 		ResetAllCrossLightRenderers ();
 
-		mirrorMesh.MeshCreation (spawner.outputColour);
+		mirrorMesh.UpdateColors (spawner.outputColour);
 
 		// Normals are regenerated only when their count no longer matches the vertices.
 		if (mirrorMesh.normals.Count != vertexDirections.Count) {
-			mirrorMesh.MeshNormalUpdate ();
+			mirrorMesh.UpdateNormals ();
 		}
 		meshHit.colors32 = mirrorMesh.colors.ToArray ();
 		
@@ -1726,9 +1726,9 @@ public class Light2D : MonoBehaviour
 
 
 		//Absorber meshes do not keep their data.
-		if (mirrorMesh.type == LightMesh.FH.Absorber) {
-			// Absorber meshes drop their cached data once it has been uploaded.
-			mirrorMesh.ClearAll();
+		if (mirrorMesh.type == LightMesh.Type.Absorber) {
+			// Absorber meshes copy the uploaded outline into their collider.
+			mirrorMesh.UpdateColliders();
 		}
 
 		// Cleared after every source; DrawLightRays has already decided to rebuild, so the rest of
@@ -1863,7 +1863,7 @@ public class Light2D : MonoBehaviour
 		foreach (LightMesh mirrorMesh in mirrorMeshes) {
 			// Only active meshes, the ones drawn in this rebuild, refresh their normals.
 			if (mirrorMesh.gameObject.activeSelf) {
-				mirrorMesh.MeshNormalUpdate();
+				mirrorMesh.UpdateNormals();
 			}
 		}
 		updateMirrors = false;
@@ -1871,10 +1871,10 @@ public class Light2D : MonoBehaviour
 	void ResetAllCrossLightRenderers ()
 	{
 		foreach (LightMesh mirrorMesh in mirrorMeshes) {
-			// Only active meshes reset their colour; clearing the flag stops DrawLightRays calling
+			// Only active meshes reset their UVs; clearing the flag stops DrawLightRays calling
 			// this again until the flag is set.
 			if (mirrorMesh.gameObject.activeSelf) {
-				mirrorMesh.ResetLightColour();
+				mirrorMesh.UpdateUVs();
 			}
 		}
 		circleCastMirroringReset = false;

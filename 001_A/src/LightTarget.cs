@@ -14,7 +14,7 @@ public class LightTarget : LevelObject
     [HideInInspector] public float activationTime = -1;
     float litTime = -1;
 
-    protected List<KeyValuePair<Light2D, Light2D.LightEvent>> illuminatedTriggers = new List<KeyValuePair<Light2D, Light2D.LightEvent>>();
+    protected List<KeyValuePair<Light2D, Light2D.LightDataClass>> illuminatedTriggers = new List<KeyValuePair<Light2D, Light2D.LightDataClass>>();
 
     public enum TargetType
     {
@@ -51,7 +51,7 @@ public class LightTarget : LevelObject
 				Renderer r = gameObject.GetComponentInChildren<Renderer>();
 				if (r != null)
 				{
-					r.sharedMaterial = BuildParameters.instance.targetBaseMaterials[_desiredColour];
+					r.sharedMaterial = BuildParameters.instance.getLevelLightMat(_desiredColour);
 				}
 			}
 		}
@@ -78,14 +78,14 @@ public class LightTarget : LevelObject
 	protected override void Start ()
     {
         base.Start();
-        Light2D.RegisterEventListener(LightEventType.OnEnter, IlluminateDown);
-        Light2D.RegisterEventListener(LightEventType.OnExit, IlluminateUp);
+        Light2D.AddEvent(eventStayExit.onEnter, IlluminateDown);
+        Light2D.AddEvent(eventStayExit.OnExit, IlluminateUp);
 
         illuminatedTimer = Time.time + UnityEngine.Random.Range(30.0f, 40.0f);
 
         if (IsStar())
         {
-            star_glow = LightParticleFactory.CreateParticle(transform, GameParameters.instance.starIlluminated, Vector3.zero).gameObject;
+            star_glow = Extensions.SpawnParticleEffect(transform, GameParameters.instance.starIlluminated, Vector3.zero).gameObject;
             star_glow.SetActive(false);
         }
 
@@ -93,14 +93,14 @@ public class LightTarget : LevelObject
         {
             if (desiredColour == GameLight.NG.Ghost)
             {
-                target_part = LightParticleFactory.CreateParticle(transform, GameParameters.instance.lightGhostParticle, Vector3.zero);
+                target_part = Extensions.SpawnParticleEffect(transform, GameParameters.instance.lightGhostParticle, Vector3.zero);
             }
             else
             {
-                target_part = LightParticleFactory.CreateParticle(transform, GameParameters.instance.lightParticle, Vector3.zero);
+                target_part = Extensions.SpawnParticleEffect(transform, GameParameters.instance.lightParticle, Vector3.zero);
             }
             
-            target_part.renderer.sharedMaterial = BuildParameters.instance.targetIlluminatedMaterials[_desiredColour];
+            target_part.renderer.sharedMaterial = BuildParameters.instance.getLightCavityMat(_desiredColour);
             target_part.gameObject.SetActive(false);
         }
 
@@ -123,14 +123,14 @@ public class LightTarget : LevelObject
                     star_glow.SetActive(false);
                 }
             }
-            antitarget_snoring_particle = LightParticleFactory.CreateParticle(transform, GameParameters.instance.snoring, new Vector3(snoringOffset.x, snoringOffset.y, 0.0f));
+            antitarget_snoring_particle = Extensions.SpawnParticleEffect(transform, GameParameters.instance.snoring, new Vector3(snoringOffset.x, snoringOffset.y, 0.0f));
         }
 
         if (IsSwitch())
         {
             // create particle, turn off, get switch
             // turn on / off particle whenever switch called
-            active_part = LightParticleFactory.CreateParticle(transform, GameParameters.instance.switchActive, new Vector3(0, 0, 0.1f));
+            active_part = Extensions.SpawnParticleEffect(transform, GameParameters.instance.switchActive, new Vector3(0, 0, 0.1f));
             active_part.gameObject.SetActive(false);
 
             _switch = GetComponent<Switch>();
@@ -165,8 +165,8 @@ public class LightTarget : LevelObject
 
     void OnDestroy()
     {
-        Light2D.UnregisterEventListener(LightEventType.OnEnter, IlluminateDown);
-        Light2D.UnregisterEventListener(LightEventType.OnExit, IlluminateUp);
+        Light2D.removeEvent(eventStayExit.onEnter, IlluminateDown);
+        Light2D.removeEvent(eventStayExit.OnExit, IlluminateUp);
     }
 
     public GameLight.NG IlluminatedColour { get { return illuminatedColour; } }
@@ -182,7 +182,7 @@ public class LightTarget : LevelObject
             if (animator.IsInTransition(0))
                 return;
 
-            if (state == LevelObject.ObjectState.Lose && !IsStar())
+            if (state == LevelObject.QG.Lose && !IsStar())
             {
                 //Antitarget Thriller animation
                 if (IsAntiTarget())
@@ -204,17 +204,17 @@ public class LightTarget : LevelObject
                     animator.SetTrigger("Lose");
                 }
             }
-            else if (state == LevelObject.ObjectState.Win && !IsAntiTarget() && !IsStar())
+            else if (state == LevelObject.QG.Win && !IsAntiTarget() && !IsStar())
             {
                 animator.SetTrigger("Win");
                 outcome = Outcome.Win;
             }
-            else if (state == LevelObject.ObjectState.FinishBreak && !IsStar())
+            else if (state == LevelObject.QG.FinishBreak && !IsStar())
             {
                 animator.SetTrigger("FinishBreak");
                 nowIlluminated = false;
             }
-            else if (state == LevelObject.ObjectState.FinalWin && IsAntiTarget())
+            else if (state == LevelObject.QG.FinalWin && IsAntiTarget())
             {
                 animator.SetTrigger("FinalWin");
                 outcome = Outcome.Win;
@@ -264,7 +264,7 @@ public class LightTarget : LevelObject
         }
 
 		illuminated = nowIlluminated;
-		state = LevelObject.ObjectState.NoAction;
+		state = LevelObject.QG.NoAction;
 
 		// We don't change things straight away, only after a delay - so we keep track of it here
 		if (activationDelay > 0)
@@ -273,11 +273,11 @@ public class LightTarget : LevelObject
 			{
 				if (IsTarget())
 				{
-					LevelManager.instance.IncreaseActiveTargets(this);
+					LevelManager.instance.LightingTargetActivated(this);
 				}
 				else if (IsAntiTarget())
 				{
-					LevelManager.instance.IncreaseActiveAntiTargets(this);
+					LevelManager.instance.AntiTargetActivated(this);
 				}
 			}
 		}
@@ -287,7 +287,7 @@ public class LightTarget : LevelObject
         {
             if(animator.GetCurrentAnimatorStateInfo(0).nameHash == ThrillerStateHash())
             {
-                AchievementManager.ReportAchievement("thriller");
+                AchievementManager.Unlock("thriller");
             }
         }
 	}
@@ -328,6 +328,8 @@ public class LightTarget : LevelObject
     public bool IsSponge() { return type == LightTarget.TargetType.Sponge; }
     public bool IsAngelMob() { return type == LightTarget.TargetType.Angel; }
     public bool IsWalkerMob() { return type == LightTarget.TargetType.Walker; }
+    public bool SkipsLevelLose() { return IsStar(); }
+    public void ResetLevelLanding() { UpdateTargetStatus(illuminated, Outcome.Normal); }
 
     public int InactiveStateHash()
     {
@@ -400,18 +402,18 @@ public class LightTarget : LevelObject
         return false;
     }
 
-    protected virtual GameLight.NG OnEnter(Light2D source, Light2D.LightEvent eventData)
+    protected virtual GameLight.NG OnEnter(Light2D source, Light2D.LightDataClass eventData)
     {
 		if (source.gameObject.tag != "MistLight")
 		{
-			illuminatedTriggers.Add(new KeyValuePair<Light2D, Light2D.LightEvent>(source, eventData));
+			illuminatedTriggers.Add(new KeyValuePair<Light2D, Light2D.LightDataClass>(source, eventData));
 		}
         return RecalculateLight();
     }
 
-    protected virtual GameLight.NG OnExit(Light2D source, Light2D.LightEvent eventData)
+    protected virtual GameLight.NG OnExit(Light2D source, Light2D.LightDataClass eventData)
     {
-        bool value = illuminatedTriggers.Remove(new KeyValuePair<Light2D, Light2D.LightEvent>(source, eventData));
+        bool value = illuminatedTriggers.Remove(new KeyValuePair<Light2D, Light2D.LightDataClass>(source, eventData));
         return RecalculateLight();
     }
 
@@ -419,7 +421,7 @@ public class LightTarget : LevelObject
     {
         int combo = 0;
 
-        foreach (KeyValuePair<Light2D, Light2D.LightEvent> kvp in illuminatedTriggers)
+        foreach (KeyValuePair<Light2D, Light2D.LightDataClass> kvp in illuminatedTriggers)
         {
             if (kvp.Key == null)
                 continue;
@@ -446,25 +448,25 @@ public class LightTarget : LevelObject
     }
 
 
-    void IlluminateDown(Light2D source, Light2D.LightEvent eventData)
+    void IlluminateDown(Light2D source, Light2D.LightDataClass eventData)
     {
         if ((eventData.objectInLight != this.gameObject) || Globals.isShuttingDown)
         {
             return;
         }
-        TutorialManager.instance.AddTutorialEvent(TutorialEvent.Type.ObjectLit);
+        TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.ObjectLit);
         illuminatedColour = OnEnter(source, eventData);
         HandleCombine(1);
     }
 
-    void IlluminateUp(Light2D source, Light2D.LightEvent eventData)
+    void IlluminateUp(Light2D source, Light2D.LightDataClass eventData)
     {
         if ((eventData.objectInLight != this.gameObject) || Globals.isShuttingDown)
         {
             return;
         }
         illuminatedColour = OnExit(source, eventData);
-        TutorialManager.instance.AddTutorialEvent(TutorialEvent.Type.ObjectUnlit);
+        TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.ObjectUnlit);
         HandleCombine(-1);
     }
 
@@ -485,7 +487,7 @@ public class LightTarget : LevelObject
             //can't mix light but ghost still counts
             illuminatedColour = GameLight.NG.Ghost;
         }
-        if ((desiredColour == GameLight.NG.Any && illuminatedColour != GameLight.NG.None && illuminatedColour <= GameLight.NG.Colour) ||
+        if ((desiredColour == GameLight.NG.Any && illuminatedColour != GameLight.NG.None && illuminatedColour <= GameLight.NG.White) ||
             illuminatedColour == desiredColour)
         {
 			if (!isSet)
@@ -494,28 +496,28 @@ public class LightTarget : LevelObject
 
                 if (IsStar())
                 {
-                    level.IncreaseLitStars(this);
+                    level.LightTargetLit(this);
                 }
                 else if (IsSwitch())
                 {
-                    _switch.Activate(true);
+                    _switch.SetState(true);
                 }
                 else if (IsAntiTarget())
                 {
                     level.antiTargetsLit++;
-                    activateSoundSource = AudioManager.instance.PlaySound(gameObject, ThemeSelect.CurrentTheme().sfxSet.antiActivateAlert);
-                    chargeSoundSource = AudioManager.instance.PlaySound(gameObject, ThemeSelect.CurrentTheme().sfxSet.antiChargeUp);
-                    TutorialManager.instance.AddTutorialEvent(TutorialEvent.Type.AntiTargetLit);
+                    activateSoundSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.antiActivateAlert);
+                    chargeSoundSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.antiChargeUp);
+                    TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.AntiTargetLit);
                 }
                 else if (IsTarget())
                 {
-                    refreshSource = AudioManager.instance.PlaySound(gameObject, GameParameters.instance.targetActivate);
-                    TutorialManager.instance.AddTutorialEvent(TutorialEvent.Type.TargetLit);
+                    refreshSource = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.targetActivate);
+                    TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.TargetLit);
                 }
                 else if(IsChargingMob())
                 {
-                    mob.Unlock();
-                    level.IncreaseChargingMobLit(mob);
+                    mob.GetWokenUp();
+                    level.AddChargingMob(mob);
                 }
                 else if(IsAngelMob())
                 {
@@ -524,7 +526,7 @@ public class LightTarget : LevelObject
                 else if(IsWalkerMob())
                 {
                     mob2.Deactivate();
-                    level.IncreaseWalkerMobLit(mob2);
+                    level.AddFollowingMob(mob2);
                 }
             }
         }
@@ -534,26 +536,26 @@ public class LightTarget : LevelObject
             {
                 if (IsStar())
                 {
-                    level.DecreaseLitStars(this);
+                    level.LightTargetUnlit(this);
                 }
                 else if (IsSwitch())
                 {
-                    _switch.Activate(false);
+                    _switch.SetState(false);
                 }
                 else if (IsTarget())
                 {
-                    level.DecreaseActiveTargets(this);
-                    AudioManager.instance.StopSound(refreshSource);
-                    AudioSource source = AudioManager.instance.PlaySound(gameObject, GameParameters.instance.targetDeactivate);
+                    level.LightingTargetDeactivated(this);
+                    AudioManager.instance.RemoveAudioSource(refreshSource);
+                    AudioSource source = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.targetDeactivate);
                 }
                 else if (IsAntiTarget())
                 {
-                    level.DecreaseActiveAntiTargets(this);
+                    level.AntiTargetDeactivated(this);
                 }
                 else if(IsChargingMob())
                 {
-                    mob.Lock();
-                    level.IncreaseChargingMobUnlit(mob);
+                    mob.Ungetwokenup();
+                    level.RemoveChargingMob(mob);
                 }
                 else if(IsAngelMob())
                 {
@@ -562,13 +564,13 @@ public class LightTarget : LevelObject
                 else if(IsWalkerMob())
                 {
                     mob2.Activate();
-                    level.IncreaseWalkerMobUnlit(mob2);
+                    level.RemoveFollowingMob(mob2);
                 }
             }
-            AudioManager.instance.StopSound(activateSoundSource);
+            AudioManager.instance.RemoveAudioSource(activateSoundSource);
             if (!IsAntiTarget())
             {
-                AudioManager.instance.StopSound(chargeSoundSource);
+                AudioManager.instance.RemoveAudioSource(chargeSoundSource);
             }
             else
             {

@@ -13,7 +13,7 @@ public class MakeRenderTexture : MonoBehaviour {
 	}
 	
 	public void Generate() {
-		float val = PerformanceController.instance.GetPerformanceValue();
+		float val = PerformanceController.instance.GetResolutionScale();
 		
 		float width = PerformanceController.instance.defaultWidth * val;
 		float height = PerformanceController.instance.defaultHeight * val;

@@ -26,7 +26,7 @@ public class MirrorTutorial : MonoBehaviour {
 			return;
 		}
 			
-		if (DragManager.instance.GetDraggingObject() == gameObject) {
+		if (DragManager.instance.GetActiveGameObject() == gameObject) {
 			fingerController.SetTrigger("MirrorTutorial");
 			tutorialPlayed = true;
 		}

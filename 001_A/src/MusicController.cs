@@ -28,7 +28,7 @@ public class MusicController : MonoBehaviour
     private float fadeSpeed = 1.570795f;
     private float lastRealtime = 0.0f;
     private bool paused = false;
-    private List<IH> musicSets = new List<IH>();
+    private List<ThemeAudio> musicSets = new List<ThemeAudio>();
 
     #endregion fields
 
@@ -38,7 +38,7 @@ public class MusicController : MonoBehaviour
         get
         {
             if (s_instance == null)
-                s_instance = YG.E<MusicController>();
+                s_instance = A.GameManager.Get<MusicController>();
             return s_instance;
         }
     }
@@ -50,7 +50,7 @@ public class MusicController : MonoBehaviour
 
     public void AddCurrentThemeMusic()
     {
-        if (FindThemeIndex(ThemeSelect.E()) == -1)
+        if (FindThemeIndex(ThemeSelect.GetTheme()) == -1)
         {
             musicSets.Add(CreateMusicSet());
         }
@@ -64,7 +64,7 @@ public class MusicController : MonoBehaviour
     {
         paused = true;
 
-        foreach (IH element in musicSets)
+        foreach (ThemeAudio element in musicSets)
         {
             element.menuSource.Pause();
             element.gameSource.Pause();
@@ -96,7 +96,7 @@ public class MusicController : MonoBehaviour
             // before the enabled check, so it also happens when music is off.
             endOfLevelMusic.volume -= fadeSpeed * Mathf.Min(0.1f, deltaTime);
             if (endOfLevelMusic.volume <= 0.0f)
-                AudioManager.instance.F(endOfLevelMusic);
+                AudioManager.instance.RemoveAudioSource(endOfLevelMusic);
         }
 
         // While music is disabled, all volumes and play states stay as they were last set.
@@ -127,7 +127,7 @@ public class MusicController : MonoBehaviour
         {
             // The current theme's modifier climbs toward 1 and every other theme's falls toward 0
             // at the same rate, which produces the crossfade between themes.
-            musicSets[i].fadeModifier = Mathf.Clamp(musicSets[i].fadeModifier + (musicSets[i].theme == ThemeSelect.E() ? fadeDelta : -fadeDelta), 0.0f, 1.0f);
+            musicSets[i].fadeModifier = Mathf.Clamp(musicSets[i].fadeModifier + (musicSets[i].theme == ThemeSelect.GetTheme() ? fadeDelta : -fadeDelta), 0.0f, 1.0f);
 
             musicSets[i].menuSource.volume = menuLevel * musicSets[i].menuVolume * musicSets[i].fadeModifier;
             if (musicSets[i].menuSource.volume == 0.0f || paused)
@@ -160,17 +160,17 @@ public class MusicController : MonoBehaviour
         return true;
     }
 
-    private IH CreateMusicSet()
+    private ThemeAudio CreateMusicSet()
     {
-        ThemeSelect.DJ id = ThemeSelect.E();
-        IH set = new IH();
+        ThemeSelect.ThemeId id = ThemeSelect.GetTheme();
+        ThemeAudio set = new ThemeAudio();
         set.theme = id;
 
-        set.menuSource = AudioManager.instance.E(gameObject, ThemeSelect.axn().musicSet.menuMusic, ref set.menuVolume);
+        set.menuSource = AudioManager.instance.playMusicOneShot(gameObject, ThemeSelect.GetThemeSet().musicSet.menuMusic, ref set.menuVolume);
         // Both sources and fadeModifier start at zero, so a newly added theme fades in rather than
         // starting at full volume.
         set.menuSource.volume = 0.0f; //startwithoutsound?
-        set.gameSource = AudioManager.instance.E(gameObject, ThemeSelect.axn().musicSet.gameMusic, ref set.gameVolume);
+        set.gameSource = AudioManager.instance.playMusicOneShot(gameObject, ThemeSelect.GetThemeSet().musicSet.gameMusic, ref set.gameVolume);
         set.gameSource.volume = 0.0f; //startwithoutsound?
 
         set.fadeModifier = 0.0f;
@@ -186,7 +186,7 @@ public class MusicController : MonoBehaviour
         // Walks backwards so RemoveAt does not shift entries not yet visited.
         for (int i = musicSets.Count - 1; i >= 0; i--)
         {
-            if (musicSets[i].theme != ThemeSelect.E() && musicSets[i].menuSource.volume == 0.0f && musicSets[i].gameSource.volume == 0.0f)
+            if (musicSets[i].theme != ThemeSelect.GetTheme() && musicSets[i].menuSource.volume == 0.0f && musicSets[i].gameSource.volume == 0.0f)
             {
                 Destroy(musicSets[i].menuSource);
                 Destroy(musicSets[i].gameSource);
@@ -195,7 +195,7 @@ public class MusicController : MonoBehaviour
         }
     }
 
-    private int FindThemeIndex(ThemeSelect.DJ theme)
+    private int FindThemeIndex(ThemeSelect.ThemeId theme)
     {
         for (int i = 0; i < musicSets.Count; ++i)
             if (musicSets[i].theme == theme)

@@ -13,7 +13,7 @@ public class NextLevelButton : MonoBehaviour
 	void OnClick()
 	{
 		// Set music to game level
-		MusicController.instance.musicState = MusicController.JH.MUSIC_GAME;
+		MusicController.instance.musicState = MusicController.MusicState.MUSIC_GAME;
 		
 		UISwitchManager uiSwitchManagerRef = UISwitchManager.instance;
 		
@@ -43,7 +43,7 @@ public class NextLevelButton : MonoBehaviour
 		PlayerProfile playerProfileRef = ProfileManager.instance.playerProfile;
 		
 		// Lite uses slot 0 of the congratulation arrays; other themes index by their enum value.
-		int theme = ThemeSelect.GetTheme() == ThemeSelect.DJ.Lite ? 0 : (int)ThemeSelect.GetTheme();
+		int theme = ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Lite ? 0 : (int)ThemeSelect.GetTheme();
 		
 		// Any congratulation flag still at zero sends the player to those screens instead of the
 		// next level.
@@ -56,7 +56,7 @@ public class NextLevelButton : MonoBehaviour
 		else
 		{
 			// Next / Loop The Game
-			LevelManager.instance.PlayNextLevel();
+			LevelManager.instance.GoToNextLevel();
 		}
 	}
 }

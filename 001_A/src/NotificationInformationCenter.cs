@@ -35,7 +35,7 @@ public class NotificationInformationCenter : MonoBehaviour
 	{
 		gameObject.SetActive (true);
 		
-		text.SetStr(theText);
+		text.SetText(theText);
 		
 		stopTime = Time.realtimeSinceStartup + theDuration;
 	}

@@ -41,7 +41,12 @@ public class NotificationManager : MonoBehaviour {
 	public void HideInformationCenter()
 	{
 		if(notificationInformationCenter.gameObject.activeInHierarchy)
-			notificationInformationCenter.HideInformationCenter();
+			notificationInformationCenter.Hide();
+	}
+
+	// Called back by the information center once it has hidden itself; nothing waits on it
+	public void OnInformationCenterHidden()
+	{
 	}
 
 	// Show notification in modal
@@ -53,7 +58,7 @@ public class NotificationManager : MonoBehaviour {
 	// Show notification in information center
 	public void ShowInformationCenter(string text, float duration)
 	{
-		notificationInformationCenter.ShowInformationCenter(text, duration);
+		notificationInformationCenter.Show(text, duration);
 	}
 
 	// Show notification in yes no modal

@@ -49,7 +49,7 @@ public class NotificationTop : MonoBehaviour {
 		//hide once the duration has elapsed
 		if(showing && showDuration > 0)
 		{			
-			if(Time.realtimeSinceStartup >= showStartTime + slideInCurve.Duration() + showDuration)
+			if(Time.realtimeSinceStartup >= showStartTime + Extensions.length(slideInCurve) + showDuration)
 				HideNotification();
 		}
 		if(!showing && percent == 1.0f)

@@ -2,7 +2,7 @@
  * Schedules local reminder notifications and keeps one NotificationRecord per NotificationType in
  * the player profile so each can later be cancelled by its id. Each time the app resumes, every
  * stored notification is cancelled and new ones are set two, seven and thirty days ahead, so the
- * reminders move forward with each visit. ProfileManager.instance.E() runs only after
+ * reminders move forward with each visit. ProfileManager.instance.SaveAllPlayerProfiles() runs only after
  * ScheduleNotification has written the id into the record.
  */
 using UnityEngine;
@@ -57,7 +57,7 @@ public partial class Notifications : MonoBehaviour
         get
         {
             if (s_instance == null)
-                s_instance = YG.E<Notifications>();
+                s_instance = A.GameManager.Get<Notifications>();
             return s_instance;
         }
     }
@@ -69,11 +69,11 @@ public partial class Notifications : MonoBehaviour
 
     void Start()
     {
-        E();
+        ScheduleReminders();
     }
     void OnApplicationPause(bool pause)
     {
-        E();
+        ScheduleReminders();
 
         // Unity calls this with false when the app resumes, and that is when the reminders are
         // rebuilt.
@@ -115,7 +115,7 @@ public partial class Notifications : MonoBehaviour
 
         ScheduleNotification(type);
 
-        ProfileManager.instance.E();
+        ProfileManager.instance.SaveAllPlayerProfiles();
     }
 
     public void CancelNotification(NotificationType type)
@@ -124,7 +124,7 @@ public partial class Notifications : MonoBehaviour
         // nothing was scheduled natively.
         int id = GetNotificationId(type);
         ProfileManager.instance.playerProfile.notificationRecords.Remove(type);
-        ProfileManager.instance.E();
+        ProfileManager.instance.SaveAllPlayerProfiles();
 
         if (id < 0)
             return;
@@ -156,8 +156,8 @@ public partial class Notifications : MonoBehaviour
         DateTime fireDate = new DateTime(record.fireTime + 5000L, DateTimeKind.Utc);
         ELANNotification notification = new ELANNotification();
         notification.fullClassName = "com.prime31.UnityPlayerNativeActivity";
-        notification.title = QE.F(record.title);
-        notification.message = QE.F(record.message);
+        notification.title = LocalizationSettings.GetText(record.title);
+        notification.message = LocalizationSettings.GetText(record.message);
         notification.setFireDate(fireDate);
 
         // The cast keeps the low 32 bits of the tick count, and this is the value the cancel

@@ -69,7 +69,7 @@ public class OptionsMenu : MonoBehaviour {
 	public void OnCredits()
 	{
 		UISwitchManager.instance.SwitchScene(UISwitchManager.Scene.Credits, false);	
-		AchievementManager.ReportAchievementProgress("viewed_credits");
+		AchievementManager.Unlock("viewed_credits");
 	}
 
 	//on touch the reset button..
@@ -111,12 +111,12 @@ public class OptionsMenu : MonoBehaviour {
 			((GooglePlayGames.PlayGamesPlatform)Social.Active).SignOut();
 			SetupSignOut(false, true);	
 			
-			ProfileManager.instance.Save();
+			ProfileManager.instance.SaveAllPlayerProfiles();
 		}
 		else
 		{		
 			SetupSignOut(false, false);
-			AchievementManager.instance.DetermineSigninState();
+			AchievementManager.instance.Authenticate();
 		}
 	}
 	
@@ -142,7 +142,7 @@ public class OptionsMenu : MonoBehaviour {
 		AudioManager em = AudioManager.instance;
 		if(state == false)
 		{
-			MusicController.instance.Mute();
+			MusicController.instance.PauseMusic();
 			em.musicVolume = 0f;
 		}
 		else
@@ -150,7 +150,7 @@ public class OptionsMenu : MonoBehaviour {
 			if(em.musicVolume <= 0.5f)
 			{
 				em.musicVolume = 1f;
-				MusicController.instance.Unmute();
+				MusicController.instance.ResumeMusic();
 			}
 		}
 
@@ -172,7 +172,7 @@ public class OptionsMenu : MonoBehaviour {
 		if(state == false)
 		{
 			em.sfxVolume = 0f;
-			em.DisableAllAudioSources();
+			em.StopSfx();
 		}
 		else
 		{

@@ -72,7 +72,7 @@ public class OptionsMenuColorBlind : MonoBehaviour {
 	//set current lut and colours
 	void SetColourMode()
 	{
-		if(ThemeSelect.GetSelectedTheme() == ThemeSelect.Theme.None)
+		if(ThemeSelect.GetTheme() == ThemeSelect.ThemeId.None)
 			return;
 
 		//get the current one
@@ -84,15 +84,15 @@ public class OptionsMenuColorBlind : MonoBehaviour {
 		// turn on lighting to give it LUT
 		bool camActive = mCam.gameObject.activeSelf;
 		mCam.gameObject.SetActive(true);	// need to activate camera so static vars are correct in the script
-		mCam.SetColourMode((int)Globals.instance.colourMode);
-		mCam.SetLookupTexture(ThemeSelect.GetCurrent().colourModes[cM].lookupTexture);
-		mCam.SetLuminanceColour(ThemeSelect.GetCurrent().colourModes[cM].luminanceColour);
+		mCam.UpdateBlendMode((int)Globals.instance.colourMode);
+		mCam.UpdateLookupTexture(ThemeSelect.GetThemeSet().colourModes[cM].lookupTexture);
+		mCam.UpdateColour(ThemeSelect.GetThemeSet().colourModes[cM].luminanceColour);
 		mCam.gameObject.SetActive(camActive);
 
 		//update targets
 		for(int i = 0; i < targets.Length; i++)
 		{
-			targets[i].material = ThemeSelect.GetCurrentProfile().uiMaterials[i];
+			targets[i].material = ThemeSelect.GetColourMode().uiMaterials[i];
 		}
 	}
 }

@@ -30,7 +30,7 @@ public class OptionsMenuLanguage : MonoBehaviour {
 		langSelected.SetText(LocalizationSettings.GetText("Options_Lang_Language"));
 		langHint.SetText(LocalizationSettings.GetText("Options_Lang_Restart"));
 		
-		LanguageCode languageCode = LocalizationSettings.DetectedLanguageCode();
+		LanguageCode languageCode = LocalizationSettings.currentLanguage;
 		for(selLang = 0; selLang < languages.Length; selLang++)
 		{
 			if(LocalizationSettings.GetLanguageCode(languages[selLang]) == languageCode)
@@ -47,7 +47,7 @@ public class OptionsMenuLanguage : MonoBehaviour {
 			selLang = languages.Length - 1;
 		
 		//set current language
-		Globals.instance.languageCode = languages[selLang];
+		Globals.instance.languageCode = LocalizationSettings.GetLanguageCode(languages[selLang]).ToString();
 		bool found = LocalizationSettings.SetCurrentLanguage(languages[selLang]);
 		PlayerPrefs.SetString("languageCode", Globals.instance.languageCode);
 		PlayerPrefs.Save();
@@ -67,7 +67,7 @@ public class OptionsMenuLanguage : MonoBehaviour {
 			selLang = 0;
 		
 		//set current language
-		Globals.instance.languageCode = languages[selLang];
+		Globals.instance.languageCode = LocalizationSettings.GetLanguageCode(languages[selLang]).ToString();
 		bool found = LocalizationSettings.SetCurrentLanguage(languages[selLang]);
 		PlayerPrefs.SetString("languageCode", Globals.instance.languageCode);
 		PlayerPrefs.Save();

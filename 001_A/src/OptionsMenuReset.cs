@@ -84,7 +84,7 @@ public class OptionsMenuReset : MonoBehaviour {
 			bool azUnlockTheme = ProfileManager.instance.playerProfile.themeAztecUnlocked;
 			
 			//cancel current requests
-			Notifications.instance.ResetNotifications();
+			Notifications.instance.CancelAllNotifications();
 			
 			//delete currently saved level and profile
 			ProfileManager.instance.DeleteFile("autosave.LITDSavedGame");
@@ -105,16 +105,16 @@ public class OptionsMenuReset : MonoBehaviour {
 			
 			//reset theme select to the default theme
 			ThemeSelect.SetTheme(ThemeSelect.defaultTheme);
-			ThemeSelect.LoadTheme(ThemeSelect.GetSelectedTheme());
+			ThemeSelect.SetColourMode(ThemeSelect.GetTheme());
 			
 			//reset achievements
-			AchievementManager.ResetAchievements();
+			AchievementManager.ResetAllAchievements();
 			
 			//reset uniRate
 			UniRate.Instance.Reset();
 			
 			//save profile
-			ProfileManager.instance.Save();
+			ProfileManager.instance.SaveAllPlayerProfiles();
 			
 			//return to theme select
 			UISwitchManager.instance.ClearSceneStack();

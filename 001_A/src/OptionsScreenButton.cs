@@ -9,7 +9,7 @@ public class OptionsScreenButton : MonoBehaviour {
 		//pause game
 		if(UISwitchManager.instance.InWorld(UISwitchManager.instance.currentScene))
 		{
-			LevelManager.instance.PauseTimer();
+			Extensions.Pause();
 		}
 	    
 		//switch

@@ -64,7 +64,7 @@ public class OverlapTrigger : MonoBehaviour
         {
             if(light.colour == GameLight.NG.Ghost)
             {
-                AchievementManager.ReportAchievement("ghost_light_through_object");
+                AchievementManager.Unlock("ghost_light_through_object");
             }
         }
     }

@@ -22,29 +22,29 @@ public class PackIcon : MonoBehaviour
 	
 	void Awake()
 	{
-		toUnlockLabel.SetText(Localize.Get("Menu_ToUnlock"));
+		toUnlockLabel.SetText(LocalizationSettings.GetText("Menu_ToUnlock"));
 	}
 
 	public void SetPackInfo(string spriteName, RuntimeAnimatorController animatorController)
 	{
 		int packNumber = PackSelect.GetPackNumber(packKey);
 		
-		comingSoonPack = packNumber > BuildParameters.instance.G();
+		comingSoonPack = packNumber > BuildParameters.instance.totalPacks();
 		
 		bool unlocked = false;
-		bool challengePack = BuildParameters.instance.F(packNumber);
+		bool challengePack = BuildParameters.instance.isChallengePack(packNumber);
 		
 		animatedSprite.spriteName = spriteName;
 		spriteAnimator.runtimeAnimatorController = animatorController;
 		
-		packLabel.SetText(Localize.Get( ThemeSelect.E().ToString()+"_"+packKey));
+		packLabel.SetText(LocalizationSettings.GetText( ThemeSelect.GetTheme().ToString()+"_"+packKey));
 		
 		if(!comingSoonPack)
 		{
 			PlayerProfile playerProfile = ProfileManager.instance.playerProfile;
 			
 			int maximumStarsNumber = playerProfile.G(packNumber, true);
-			int totalStars = playerProfile.G();
+			int totalStars = playerProfile.GetEarnedStarsTotal();
 			int packCost = PlayerProfile.awv(packNumber);
 			int latestUnlockedPack = playerProfile.I();
 			unlocked = playerProfile.H(packNumber);
@@ -57,7 +57,7 @@ public class PackIcon : MonoBehaviour
 					PackSelect.packUnlocking = true;
 				}
 					unlocked = false;
-					float delay = GetComponent<TransitionTween>().E();
+					float delay = GetComponent<TransitionTween>().TimeIn();
 					StartCoroutine(DelayUnlock(delay));
 						
 			}
@@ -88,9 +88,9 @@ public class PackIcon : MonoBehaviour
 		if (Unibiller.Initialised && packNumber > 1)
 		{
 			PurchasableItem item = null;
-			if (ThemeSelect.E() == ThemeSelect.DJ.Egypt)
+			if (ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Egypt)
 				item = Unibiller.GetPurchasableItemById(BuildParameters.instance.idEgyptPackUnlock + packNumber.ToString());
-			else if (ThemeSelect.E() == ThemeSelect.DJ.Aztec)
+			else if (ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Aztec)
 				item = Unibiller.GetPurchasableItemById(BuildParameters.instance.idAztecPackUnlock + packNumber.ToString());
 
 			if (item != null)
@@ -105,7 +105,7 @@ public class PackIcon : MonoBehaviour
 		costAvailable = false;
 		cost.SetActive(!unlocked && costAvailable);
 		costLabel.gameObject.SetActive(!unlocked && costAvailable);
-		costLabel.SetText(Localize.Get("Menu_UnlockEarly"));
+		costLabel.SetText(LocalizationSettings.GetText("Menu_UnlockEarly"));
 	}
 	
 	void OnClick()
@@ -117,35 +117,35 @@ public class PackIcon : MonoBehaviour
 		if(playerProfile.H(packNumber) && !comingSoonPack)
 		{
 			PackSelect.packKeySelected = packKey;
-			UISwitchManager.instance.SwitchScene(BuildParameters.instance.F(packNumber) ? UISwitchManager.Scene.PackChallengeSelect : UISwitchManager.Scene.LevelSelect);
+			UISwitchManager.instance.SwitchScene(BuildParameters.instance.isChallengePack(packNumber) ? UISwitchManager.Scene.LevelSelectChallengePack : UISwitchManager.Scene.LevelSelect);
 		}
 		else if(comingSoonPack)
 		{
-			Globals.instance.notificationManager.E(Localize.Get("Menu_ComingSoonToAztec"));
+			Globals.instance.notificationManager.ShowModal(LocalizationSettings.GetText("Menu_ComingSoonToAztec"));
 		}
-		else if (packNumber > 1 && !playerProfile.themeAztecUnlocked && ThemeSelect.E() == ThemeSelect.DJ.Aztec)
+		else if (packNumber > 1 && !playerProfile.themeAztecUnlocked && ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Aztec)
 		{
-			Globals.instance.notificationManager.E(Localize.Get("Menu_PurchaseToAccess"));
+			Globals.instance.notificationManager.ShowModal(LocalizationSettings.GetText("Menu_PurchaseToAccess"));
 		}
 		else if (Unibiller.Initialised)
 		{
 			PurchasableItem earlyPackItem = null;
-			if (ThemeSelect.E() == ThemeSelect.DJ.Egypt)
+			if (ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Egypt)
 				earlyPackItem = Unibiller.GetPurchasableItemById(BuildParameters.instance.idEgyptPackUnlock + packNumber.ToString());
-			else if (ThemeSelect.E() == ThemeSelect.DJ.Aztec)
+			else if (ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Aztec)
 				earlyPackItem = Unibiller.GetPurchasableItemById(BuildParameters.instance.idAztecPackUnlock + packNumber.ToString());
 
-			string unlockTitle = Localize.Get("Unlock_Title");
-			string unlockSubTitle = Localize.Get("Unlock_SubTitle");
-			string unlockPrompt = Localize.Get("Unlock_Prompt");
+			string unlockTitle = LocalizationSettings.GetText("Unlock_Title");
+			string unlockSubTitle = LocalizationSettings.GetText("Unlock_SubTitle");
+			string unlockPrompt = LocalizationSettings.GetText("Unlock_Prompt");
 			int packCost = (int)PlayerProfile.awv(packNumber);
-			int totalStars = (int)playerProfile.G();
+			int totalStars = (int)playerProfile.GetEarnedStarsTotal();
 			int starsNeeded = packCost - totalStars;
 
 			if (earlyPackItem != null && !string.IsNullOrEmpty(earlyPackItem.localizedPriceString))
 			{
 				unlockPrompt = unlockPrompt.Replace("PRICE_STRING", earlyPackItem.localizedPriceString);
-				Globals.instance.notificationManager.E(unlockTitle, unlockSubTitle, unlockPrompt, starsNeeded, OnEarlyYes, OnEarlyNo);
+				Globals.instance.notificationManager.ShowYesNoUnlockModal(unlockTitle, unlockSubTitle, unlockPrompt, starsNeeded, OnEarlyYes, OnEarlyNo);
 			}
 		}
 	}
@@ -154,9 +154,9 @@ public class PackIcon : MonoBehaviour
 	{
 		int packNumber = PackSelect.GetPackNumber(packKey);
 		string productString;
-		if (ThemeSelect.E() == ThemeSelect.DJ.Egypt)
+		if (ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Egypt)
 			productString = BuildParameters.instance.idEgyptPackUnlock + packNumber.ToString();
-		else if (ThemeSelect.E() == ThemeSelect.DJ.Aztec)
+		else if (ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Aztec)
 			productString = BuildParameters.instance.idAztecPackUnlock + packNumber.ToString();
 		else
 			return;
@@ -177,7 +177,7 @@ public class PackIcon : MonoBehaviour
 	{
 		if(delay>0)
 			yield return new WaitForSeconds(delay);
-		AudioSource unlockSound = AudioManager.instance.E(gameObject,GameParameters.instance.packUnlocked);
+		AudioSource unlockSound = AudioManager.instance.PlayOneShot(gameObject,GameParameters.instance.packUnlocked);
 
 		UITweener pauseMenuTweenerComponent = greyedOut.GetComponent<UITweener>();
 		pauseMenuTweenerComponent.enabled = true;

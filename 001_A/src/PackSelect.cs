@@ -38,16 +38,16 @@ public class PackSelect : MonoBehaviour
 
 	void OnEnable()
 	{
-			if(ThemeSelect.themeSelected != ThemeSelect.DJ.None)
+			if(ThemeSelect.themeSelected != ThemeSelect.ThemeId.None)
 			{
 
-			themeLabel.SetText(Localize.Get("Theme_" + ThemeSelect.E().ToString()));
+			themeLabel.SetText(LocalizationSettings.GetText("Theme_" + ThemeSelect.GetTheme().ToString()));
 
 			PlayerProfile playerProfile = ProfileManager.instance.playerProfile;
-			starsUnlocked.SetStars(playerProfile.G(), PlayerProfile.H());
+			starsUnlocked.SetStars(playerProfile.GetEarnedStarsTotal(), PlayerProfile.GetNumStarsToUnlockChallengeMode());
 
 
-			int packsNumber = BuildParameters.instance.I();
+			int packsNumber = BuildParameters.instance.futureTotalPacks();
 			int initialPackCount = clippedArea.GetComponentsInChildren<PackIcon>(true).Length;
 
 			// expand the number of packs according to the number of packs
@@ -74,7 +74,7 @@ public class PackSelect : MonoBehaviour
 					newPackTweener.delayIn = (packId-1)*0.05f;
 					newPackTweener.delayOut = newPackTweener.delayIn;
 					
-					newPack.GetComponent<TransitionTween>().H(newPackPos);
+					newPack.GetComponent<TransitionTween>().SetInitialOffset(newPackPos);
 				}
 				
 				BoxCollider originPackCollider = packIcon1.GetComponent<BoxCollider>();
@@ -117,7 +117,7 @@ public class PackSelect : MonoBehaviour
 			
 			packUnlocking = false; // set the flag prior to scene transition
 			int nextUnlockable = 0;
-			while(playerProfile.H(nextUnlockable)&&nextUnlockable<=BuildParameters.instance.G())
+			while(playerProfile.H(nextUnlockable)&&nextUnlockable<=BuildParameters.instance.totalPacks())
 			{
 				++nextUnlockable;
 			}
@@ -131,7 +131,7 @@ public class PackSelect : MonoBehaviour
 			Vector3 move = moveFrom-clippedArea.transform.localPosition;
 			clippedArea.MoveRelative(move);
 			
-			playerProfile.F(ThemeSelect.E());
+			playerProfile.F(ThemeSelect.GetTheme());
 			
 			}
 

@@ -27,12 +27,12 @@ public class PauseMenu : MonoBehaviour
 		Time.timeScale = 0f;
 		
 		int packNumber = PackSelect.GetSelectedPackNumber();
-		int levelNumber = LevelSelect.E();
+		int levelNumber = LevelSelect.GetSelectedLevel();
 		
-		if (ThemeSelect.themeSelected!=ThemeSelect.DJ.None)
+		if (ThemeSelect.themeSelected!=ThemeSelect.ThemeId.None)
 		{
-			themeLabel.SetText(Localize.Get( "Theme_" + ThemeSelect.E().ToString()));
-			levelLabel.SetText(GameParameters.instance.E(packNumber,levelNumber));
+			themeLabel.SetText(LocalizationSettings.GetText( "Theme_" + ThemeSelect.GetTheme().ToString()));
+			levelLabel.SetText(GameParameters.instance.GetLevelNumberString(packNumber,levelNumber));
 		}
 
 		UIToggle music = musicButton.GetComponent<UIToggle>();
@@ -55,12 +55,12 @@ public class PauseMenu : MonoBehaviour
 	// added to use the buttons on pause menu that performs visual toggling
 	public void OnMusicToggle()
 	{
-		OptionsMenu.E(musicButton.GetComponent<UIToggle>().value);
+		OptionsMenu.SetMusic(musicButton.GetComponent<UIToggle>().value);
 	}
 
 	public void OnSoundToggle()
 	{
-		OptionsMenu.F(soundButton.GetComponent<UIToggle>().value);
+		OptionsMenu.SetSound(soundButton.GetComponent<UIToggle>().value);
 	}
 
 

@@ -1,6 +1,6 @@
 /*
- * Remembers the screen size at startup and switches between it and a scaled size, calling E on the
- * BlendCamera's MakeRenderTexture and G on the main camera after each change.
+ * Remembers the screen size at startup and switches between it and a scaled size, calling Generate on the
+ * BlendCamera's MakeRenderTexture and RenderTexture on the main camera after each change.
  */
 using UnityEngine;
 using A;
@@ -16,7 +16,7 @@ public class PerformanceController: MonoBehaviour
         get
         {
             if (s_instance == null)
-                s_instance = YG.E<PerformanceController>();
+                s_instance = A.GameManager.Get<PerformanceController>();
             return s_instance;
         }
     }
@@ -46,7 +46,7 @@ public class PerformanceController: MonoBehaviour
         int h = (int)(defaultHeight * percResolution);
 
         // Returning early when the size already matches avoids resetting the display and repeating
-        // the E and G calls.
+        // the Generate and RenderTexture calls.
         if (Screen.width == w && Screen.height == h)
             return;
 
@@ -56,9 +56,9 @@ public class PerformanceController: MonoBehaviour
         // blendCamera comes from GameObject.Find in Awake, so the scene needs an object named
         // BlendCamera that has a MakeRenderTexture component.
         MakeRenderTexture mrt = blendCamera.GetComponent<MakeRenderTexture>();
-        mrt.E();
+        mrt.Generate();
         if (LevelManager.instance.mainCamera != null)
-            LevelManager.instance.mainCamera.G();
+            LevelManager.instance.mainCamera.RenderTexture();
     }
 
     public void RestoreDefaultResolution()
@@ -70,9 +70,9 @@ public class PerformanceController: MonoBehaviour
         Screen.SetResolution(defaultWidth, defaultHeight, true);
 
         MakeRenderTexture mrt = blendCamera.GetComponent<MakeRenderTexture>();
-        mrt.E();
+        mrt.Generate();
         if (LevelManager.instance.mainCamera != null)
-            LevelManager.instance.mainCamera.G();
+            LevelManager.instance.mainCamera.RenderTexture();
     }
 
     }

@@ -24,10 +24,10 @@ public class PlayUISound : MonoBehaviour
 			(!isOver && trigger == TriggerType.OnMouseOut))
 		{
 			if(isOver)
-				AudioManager.instance.E(null, 
+				AudioManager.instance.PlayOneShot(null, 
 					audioClipData !=null ? audioClipData : GameParameters.instance.uiHoverOver);
 			else
-				AudioManager.instance.E(null, 
+				AudioManager.instance.PlayOneShot(null, 
 					audioClipData !=null ? audioClipData : GameParameters.instance.uiHoverOut);
 		}
 	}
@@ -41,10 +41,10 @@ public class PlayUISound : MonoBehaviour
 			(!isPressed && trigger == TriggerType.OnRelease))
 		{
 			if(isPressed)
-				AudioManager.instance.E(null,
+				AudioManager.instance.PlayOneShot(null,
 					audioClipData !=null ? audioClipData : GameParameters.instance.uiPress);
 			else
-				AudioManager.instance.E(null, 
+				AudioManager.instance.PlayOneShot(null, 
 					audioClipData !=null ? audioClipData : GameParameters.instance.uiRelease);
 		}
 	}
@@ -55,7 +55,7 @@ public class PlayUISound : MonoBehaviour
 			return;
 		
 		if(trigger == TriggerType.OnClick)
-			AudioManager.instance.E(null,
+			AudioManager.instance.PlayOneShot(null,
 				audioClipData !=null ? audioClipData : GameParameters.instance.uiClick);
 	}
 

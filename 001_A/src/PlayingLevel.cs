@@ -38,7 +38,7 @@ public class PlayingLevel : MonoBehaviour
 		{
 			ShadowLabel[] hintLabels = hintPopup.GetComponentsInChildren<ShadowLabel>();
 			foreach (ShadowLabel hintLabel in hintLabels)
-				hintLabel.SetText(Localize.atu(Bootstrap.internalNameStatic, GameParameters.instance.F(Bootstrap.internalThemeStatic)));
+				hintLabel.SetText(LocalizationSettings.GetText(Bootstrap.internalNameStatic, GameParameters.instance.GetThemeTextSheetName(Bootstrap.internalThemeStatic)));
 		}
 	}
 	
@@ -79,7 +79,7 @@ public class PlayingLevel : MonoBehaviour
 		hintPopup.gameObject.SetActive(false);
 		displayEndTime = -1f;
 		Time.timeScale = 1f;
-		TutorialManager.instance.E(TutorialEvent.GI.NameDismissed,0);
+		TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.NameDismissed,0);
 	}
 	
 	public void OnHintButton()

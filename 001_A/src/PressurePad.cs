@@ -50,20 +50,20 @@ public class PressurePad : MonoBehaviour
                 continue;
             
             if (activated ^ invertActivation)
-                _objectToChange.ForceLightObject();
+                _objectToChange.Activate();
             else
-                _objectToChange.ForceLightOut();
+                _objectToChange.Deactivate();
         }
 
         onState.gameObject.SetActive(activated);
 
         if( activated && wasActive)
         {
-            AudioSource onSource = AudioManager.instance.PlaySound(gameObject, GameParameters.instance.pressurePadDown);
+            AudioSource onSource = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.pressurePadDown);
         }
         else if(wasActive)
         {
-            AudioSource offSource = AudioManager.instance.PlaySound(gameObject, GameParameters.instance.pressurePadUp);
+            AudioSource offSource = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.pressurePadUp);
         }
     }
 

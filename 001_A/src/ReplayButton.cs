@@ -12,12 +12,12 @@ public class ReplayButton : MonoBehaviour
 	void OnClick()
 	{
 		LevelManager levelManager = LevelManager.instance;
-		TimeSpan completeTime = levelManager.avu();
-		A.YB.API.Design.F("restart:time", (float)completeTime.TotalSeconds);
-		A.YB.API.Design.F("restart:stars", levelManager.G());
-		MusicController.instance.musicState = MusicController.JH.MUSIC_GAME;
+		TimeSpan completeTime = levelManager.TimeSinceLevelStart();
+		Analytics.LogDesignEvent("restart:time", (float)completeTime.TotalSeconds);
+		Analytics.LogDesignEvent("restart:stars", levelManager.StarsEarned());
+		MusicController.instance.musicState = MusicController.MusicState.MUSIC_GAME;
 		UISwitchManager.instance.ClearSceneStack();
-		levelManager.K();
+		levelManager.LoadLevel(Application.loadedLevelName);
 	}
 	
 	#endregion

@@ -61,7 +61,7 @@ public class ScaleformCamera : SFCamera
 
 		foreach ( ShadowLabel T in CutscenePanel.GetComponentsInChildren<ShadowLabel>(true) )
 		{
-			T.SetText( StringManager.instance.GetString( "Cutscene_Tap_To_Skip" ) );
+			T.SetText( LocalizationSettings.GetText( "Cutscene_Tap_To_Skip" ) );
 		}
 		
 	}
@@ -113,7 +113,7 @@ public class ScaleformCamera : SFCamera
 		if ( Time.realtimeSinceStartup - _lockOut < 1f ) return;
 
 		// If we have any touches, skip the cutscene
-		TouchInput.TouchInfo[] touches = TouchInput.GetTouches();
+		A.CI.AI[] touches = A.CI.E();
 		if ( touches.Length > 0 && touches[0].phase == TouchPhase.Began ) 
 		{
 			if ( CutscenePanel.activeSelf )
@@ -132,12 +132,12 @@ public class ScaleformCamera : SFCamera
 		// We need to load the level manually as the swap method isn't used here as it loads
 		// with a layer in the UI for the background container object - no good...
 
-		ThemeSelect.ThemeId t = ThemeSelect.GetSelectedTheme();
+		ThemeSelect.ThemeId t = ThemeSelect.GetTheme();
 
-		int p = PackSelect.GetSelectedPack();
+		int p = PackSelect.GetSelectedPackNumber();
 		int l = LevelSelect.GetSelectedLevel();
 
-		string lv = LevelDatabase.instance.GetLevelName( t, p, l );
+		string lv = LevelDatabase.instance.GetLevel( t, p, l );
 
 		Debug.Log("Loading level: " + lv);		
 		UISwitchManager.instance.ClearSceneStack();
@@ -157,7 +157,7 @@ public class ScaleformCamera : SFCamera
 		_cscene.Destroy();
 		_cscene = null;
 		
-		LevelManager.instance.PlaySelectedLevel( lv );
+		LevelManager.instance.LoadLevel( lv );
 
 	}
 	

@@ -14,7 +14,7 @@ public class SceneObjectReferenceHelper : MonoBehaviour
         {
             if (cachedInstance == null)
             {
-                cachedInstance = YG.E<SceneObjectReferenceHelper>();
+                cachedInstance = A.GameManager.Get<SceneObjectReferenceHelper>();
             }
             return cachedInstance;
         }

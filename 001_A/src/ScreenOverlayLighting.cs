@@ -43,7 +43,7 @@ public class ScreenOverlayLighting : PostEffectsBaseC
 	public void OnEnable () {
 		// Keywords are set globally, so this choice affects every shader that uses the GHOSTWAVE
 		// keywords, not only this material.
-		bool lowPerformance = ResolutionSwitchController.IsLowPerformance();
+		bool lowPerformance = PerformanceController.instance.GetResolutionScale() < 1f;
 		if (lowPerformance) {
 			Shader.EnableKeyword ("GHOSTWAVE_OFF");
 			Shader.DisableKeyword ("GHOSTWAVE_ON");	

@@ -8,8 +8,8 @@ public class ShadowLabel : MonoBehaviour
 {
 	#region Class members.
 	
-	public A.ZG normalSetIndex = A.ZG.Null;
-	public A.ZG challengeSetIndex = A.ZG.Null;
+	public A.TPNames normalSetIndex = A.TPNames.Null;
+	public A.TPNames challengeSetIndex = A.TPNames.Null;
 	
 	private ColourSet normalColours;
 	private ColourSet challengeColours;
@@ -20,16 +20,16 @@ public class ShadowLabel : MonoBehaviour
 	
 	void OnEnable()
 	{
-		if(normalSetIndex != A.ZG.Null)
+		if(normalSetIndex != A.TPNames.Null)
 		{
-			normalColours = ThemeSelect.axn().colourSets[(int)normalSetIndex];
+			normalColours = ThemeSelect.GetThemeSet().colourSets[(int)normalSetIndex];
 		}
-		if(challengeSetIndex != A.ZG.Null)
+		if(challengeSetIndex != A.TPNames.Null)
 		{
-			challengeColours = ThemeSelect.axn().colourSets[(int)challengeSetIndex];
+			challengeColours = ThemeSelect.GetThemeSet().colourSets[(int)challengeSetIndex];
 		}
 		
-		ColourSet set = BuildParameters.instance.avb()
+		ColourSet set = BuildParameters.instance.IsPlayingLevel()
 			&& challengeColours != null ? challengeColours : normalColours;
 		
 		ApplyLabelColours(set);

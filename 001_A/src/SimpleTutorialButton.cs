@@ -29,7 +29,7 @@ public class SimpleTutorialButton : MonoBehaviour {
 		if (Time.deltaTime <= 0) return;
 		if (animStage > 0) {
 			if (animStage == 2) {
-				AudioManager.instance.PlaySound(gameObject, GameParameters.instance.bookClose);
+				AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.bookClose);
 				animStage = -1;
 			}
 			animStage ++;
@@ -41,7 +41,7 @@ public class SimpleTutorialButton : MonoBehaviour {
 		if (UISwitchManager.instance.currentScene != UISwitchManager.Scene.PlayingLevel) return;
 		if (LevelManager.instance.levelEndedCompletely) return;
 		
-		AudioManager.instance.PlaySound(gameObject, GameParameters.instance.bookOpen);
+		AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.bookOpen);
 		SetOpened();
 		PlayerProfile profile = ProfileManager.instance.playerProfile;
 		

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class SlideAnchor : MonoBehaviour 
+public class SlideAnchor : SceneTransition 
 {
 	public AnimationCurve curveInHorizontal;
 	public AnimationCurve curveInVertical;
@@ -14,7 +14,7 @@ public class SlideAnchor : MonoBehaviour
 	private float inDuration;
 	private float outDuration;
 	
-    public float E()
+    public override float TimeIn()
     {
         float duration = 0f;
         if (curveInHorizontal != null)
@@ -34,7 +34,7 @@ public class SlideAnchor : MonoBehaviour
         return duration;
     }
     
-    public float F()
+    public override float TimeOut()
     {
         float duration = 0f;
         if (curveOutHorizontal != null)
@@ -54,7 +54,7 @@ public class SlideAnchor : MonoBehaviour
         return duration;
     }
 					
-	public bool axj()
+	public bool IsTransitioning()
 	{
 		return state != SlideState.NONE;
 	}
@@ -66,16 +66,16 @@ public class SlideAnchor : MonoBehaviour
 		{
 			startTime = Time.realtimeSinceStartup;
 			state = SlideState.IN;
-			inDuration = E();
+			inDuration = TimeIn();
 			Update();
 		}
 	}
 	
-	public void axk()
+	public override void TransitionOut()
 	{
 		startTime = Time.realtimeSinceStartup;
 		state = SlideState.OUT;
-		outDuration = F();
+		outDuration = TimeOut();
 		Update();
 	}
 	
@@ -119,7 +119,7 @@ public class SlideAnchor : MonoBehaviour
 		        if (elapsed > outDuration)
 		        {
 		            state = SlideState.NONE;
-		            A.PF.SetActive(gameObject, false);
+		            NGUITools.SetActive(gameObject, false);
 		        }
 		        break;
 		}

@@ -19,7 +19,7 @@ public class SoundCollider : MonoBehaviour
             return;
 
         if(collideAudioSource == null)
-            collideAudioSource = AudioManager.instance.PlaySound(gameObject, collideAudioData);
+            collideAudioSource = AudioManager.instance.PlayOneShot(gameObject, collideAudioData);
         collidingBody = coll.rigidbody;
     }
 

@@ -32,8 +32,8 @@ public class Sponge : LightTarget
     {
 		animator.SetBool("isIlluminated", (illuminatedTriggers.Count > 0) && (!hasGhostLight));
 		animator.SetBool("isActivated", (machanics.colour != GameLight.NG.None));
-		animator.SetBool("isLosing", state == LevelObject.ObjectState.Lose);
-		animator.SetBool("isWinning", state == LevelObject.ObjectState.Win);
+		animator.SetBool("isLosing", state == LevelObject.QG.Lose);
+		animator.SetBool("isWinning", state == LevelObject.QG.Win);
 
         if (LevelManager.instance.levelEndedCompletely)
         {
@@ -67,7 +67,7 @@ public class Sponge : LightTarget
 
     void Reaction(GameLight.NG withColour)
     {
-		reaction.colour = BuildParameters.instance.spongeReactionMaterials[withColour].color;
+		reaction.colour = BuildParameters.instance.getLightCavityMat(withColour).color;
 		reaction.UpdateColour();
     }
 
@@ -86,24 +86,24 @@ public class Sponge : LightTarget
         }
 
         if (this.spectrum.Count == 7)
-            AchievementManager.ReportAchievement("sponge_spectrum");
+            AchievementManager.Unlock("sponge_spectrum");
     }
 
     void BreatheIn()
     {
-        AudioSource breathInSource = AudioManager.instance.PlaySound(gameObject, ThemeSelect.CurrentTheme().sfxSet.spongeBreathIn);
+        AudioSource breathInSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathIn);
     }
 
     void BreatheInShallow()
     {
         animator.SetTrigger("BreathInShallow");
-        AudioSource breathInSource = AudioManager.instance.PlaySound(gameObject, ThemeSelect.CurrentTheme().sfxSet.spongeBreathInShallow);
+        AudioSource breathInSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathInShallow);
     }
 
     void BreatheOut()
     {
         animator.SetTrigger("BreathOut");
-        AudioSource breathOutSource = AudioManager.instance.PlaySound(gameObject, ThemeSelect.CurrentTheme().sfxSet.spongeBreathOut);
+        AudioSource breathOutSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathOut);
     }
 
     void StartReaction()
@@ -167,7 +167,7 @@ public class Sponge : LightTarget
     void Discharge()
     {
         LevelManager level = LevelManager.instance;
-        level.DecreaseChargedSponges();
+        level.ReportSpongeClear();
         deactivationTime = -1;
         possibleColour = GameLight.NG.None;
         ChangeColour(possibleColour);

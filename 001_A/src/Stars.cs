@@ -23,7 +23,7 @@ public class Stars : MonoBehaviour
 	
 	void OnEnable()
 	{
-		unlitSprite = nonIlluminated + (BuildParameters.instance.avb() ? "_trial" : string.Empty);
+		unlitSprite = nonIlluminated + (BuildParameters.instance.IsPlayingLevel() ? "_trial" : string.Empty);
 	}
 	
 	/// <summary>
@@ -31,7 +31,7 @@ public class Stars : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		int numberStars = LevelManager.instance.G();
+		int numberStars = LevelManager.instance.StarsEarned();
 		
 		// set backgroung sprite for each star
 		starOne.spriteName = ( numberStars>=1 ? illuminated : unlitSprite);

@@ -33,10 +33,10 @@ public class Switch : MonoBehaviour {
 		onState.gameObject.SetActive(state);
 
 		if(state && doSound) {
-			AudioManager.instance.PlayFor(gameObject, GameParameters.instance.switchOn);
+			AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.switchOn);
 		}
 		else if(doSound) {
-			AudioManager.instance.PlayFor(gameObject, GameParameters.instance.switchOff);
+			AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.switchOff);
 		}
 
 		if(state)

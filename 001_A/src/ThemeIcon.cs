@@ -10,7 +10,7 @@ public class ThemeIcon : MonoBehaviour
 	
 	public ShadowLabel themeLabel;
 	
-	public ThemeSelect.DJ themeKey = ThemeSelect.DJ.None;
+	public ThemeSelect.ThemeId themeKey = ThemeSelect.ThemeId.None;
 	
 	public GameObject chainParticle;
 
@@ -24,12 +24,12 @@ public class ThemeIcon : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		themeLabel.SetText(Localize.Get("Theme_" + themeKey.ToString()));
+		themeLabel.SetText(LocalizationSettings.GetText("Theme_" + themeKey.ToString()));
 	}
 	
 	void OnEnable()
 	{
-		if(themeKey == ThemeSelect.DJ.Buy_Full_Game)
+		if(themeKey == ThemeSelect.ThemeId.Buy_Full_Game)
 		{
 			// Hack to toggle to a access aztec from settings, alternative is to make the GO inactive but when the toggle is made active again there are some issues with states.
 			gameObject.SetActive(false);
@@ -42,22 +42,22 @@ public class ThemeIcon : MonoBehaviour
 	
 	protected void OnClick()
 	{
-		if(themeKey == ThemeSelect.DJ.None || themeKey == ThemeSelect.DJ.Coming_Soon)
+		if(themeKey == ThemeSelect.ThemeId.None || themeKey == ThemeSelect.ThemeId.Coming_Soon)
 			return;
 
-		if (themeKey == ThemeSelect.DJ.Buy_Full_Game)
+		if (themeKey == ThemeSelect.ThemeId.Buy_Full_Game)
 		{
-			BuyFullGame.E(false);
+			BuyFullGame.SetCanContinue(false);
 			UISwitchManager.instance.PushScene(UISwitchManager.Scene.BuyFullGame);
 			return;
 		}
 		
-		if (themeKey == ThemeSelect.DJ.Aztec)
+		if (themeKey == ThemeSelect.ThemeId.Aztec)
 		{
 			if (!ProfileManager.instance.playerProfile.themeAztecUnlocked)
 			{
-				ThemeSelect.F(themeKey);
-				ThemeSelect.I(ThemeSelect.E());
+				ThemeSelect.SetTheme(themeKey);
+				ThemeSelect.SetColourMode(ThemeSelect.GetTheme());
 				UISwitchManager.instance.PushScene(UISwitchManager.Scene.BuyAztecRuins);
 				return;
 			}
@@ -70,18 +70,18 @@ public class ThemeIcon : MonoBehaviour
 
 	public void SelectTheme()
 	{
-		ThemeSelect.F(this.themeKey);
+		ThemeSelect.SetTheme(this.themeKey);
 
-		if (BuildParameters.instance.E() > 0)
+		if (BuildParameters.instance.totalPacks() > 0)
 		{
-			ThemeSelect.I(ThemeSelect.E());
+			ThemeSelect.SetColourMode(ThemeSelect.GetTheme());
 			UISwitchManager.instance.SwitchScene( UISwitchManager.Scene.PackSelect);
 		}
 	}
 
 	public void RefreshChain()
 	{
-		if (themeKey == ThemeSelect.DJ.Aztec)
+		if (themeKey == ThemeSelect.ThemeId.Aztec)
 		{
 			chain.SetActive(!ProfileManager.instance.playerProfile.themeAztecUnlocked);
 		}
@@ -90,6 +90,12 @@ public class ThemeIcon : MonoBehaviour
 			if (chain != null)
 				chain.SetActive(false);
 		}
+	}
+
+	// Centres the theme scroll view on this icon
+	public void SetAsTopItem()
+	{
+		NGUITools.FindInParents<UICenterOnChild>(gameObject).CenterOn(transform);
 	}
 
 	public void PlayUnlock()
@@ -102,7 +108,7 @@ public class ThemeIcon : MonoBehaviour
 	
 	IEnumerator DelayUnlock()
 	{
-		AudioSource unlockSound = AudioManager.instance.E(gameObject, GameParameters.instance.packUnlocked);
+		AudioSource unlockSound = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.packUnlocked);
 
 		chainParticle.SetActive(true);
 		chain.SetActive(false);

@@ -5,7 +5,7 @@ using System;
 public class ThemeSelect : MonoBehaviour
 {
     // Themes are identified by array index. Standard themes are listed here with their associated values.
-    public enum DJ
+    public enum ThemeId
     {
         Egypt = 0,    // Must be contiguous from zero, as we use these as indices.
         Aztec,
@@ -26,8 +26,8 @@ public class ThemeSelect : MonoBehaviour
     private UICenterOnChild centerOnChild;
 
     // Which theme is currently selected
-    public static DJ themeSelected = DJ.None;
-    public static DJ defaultTheme { get { return DJ.Egypt; } }
+    public static ThemeId themeSelected = ThemeId.None;
+    public static ThemeId defaultTheme { get { return ThemeId.Egypt; } }
 
     void Awake()
     {
@@ -35,17 +35,17 @@ public class ThemeSelect : MonoBehaviour
 
         if (ProfileManager.ActiveProfileIsFirstGameLaunch() == false)
         {
-            themeSelected = (DJ)PlayerPrefs.GetInt("themeSelected", (int)0);  // default to first theme
+            themeSelected = (ThemeId)PlayerPrefs.GetInt("themeSelected", (int)0);  // default to first theme
 
             centerOnChild = clippedArea.GetComponent<UICenterOnChild>();
             centerOnChild.onCenter += OnScrollViewCentered;
         }
 
-        titleLabel.SetText(Localisation.instance.Get("GAME_TITLE"));
+        titleLabel.SetText(LocalizationSettings.GetText("GAME_TITLE"));
 
         // Hide the title label for English.
-        if (Localisation.instance.currentLanguage == LanguageCode.EN
-        || Localisation.instance.currentLanguage == LanguageCode.EN_UK)
+        if (LocalizationSettings.currentLanguage == LanguageCode.EN
+        || LocalizationSettings.currentLanguage == LanguageCode.EN_UK)
             titleLabel.gameObject.SetActive(false);
     }
 
@@ -88,7 +88,7 @@ public class ThemeSelect : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            Globals.instance.notificationManager.ShowPromptMessage(Localisation.instance.Get("Menu_Quit"), OnYes, OnNo);
+            Globals.instance.notificationManager.ShowYesNoModal(LocalizationSettings.GetText("Menu_Quit"), OnYes, OnNo);
         }
     }
 
@@ -109,7 +109,7 @@ public class ThemeSelect : MonoBehaviour
         if (centeredObject == null)
             return;
 
-        DJ nextTheme = centeredObject.GetComponent<ThemeIcon>().themeKey;
+        ThemeId nextTheme = centeredObject.GetComponent<ThemeIcon>().themeKey;
 
         UpdateBuyButtons(nextTheme);
 
@@ -126,7 +126,7 @@ public class ThemeSelect : MonoBehaviour
     }
 
     /// given any 'real' theme (ie not Buy-Full-Game, Coming Soon or None), this function will temporarily show that theme on the selector
-    public static void SwitchTemporaryTheme(ThemeSelect.DJ theme)
+    public static void SwitchTemporaryTheme(ThemeSelect.ThemeId theme)
     {
         ThemeSelect selector = UISwitchManager.instance.themeSelectPanel.GetComponentsInChildren<ThemeSelect>(true)[0];
 
@@ -136,25 +136,31 @@ public class ThemeSelect : MonoBehaviour
     }
 
     // Records theme selection, and tells MusicController to switch to right music
-    public static void SetTheme(ThemeSelect.DJ newTheme)
+    public static void SetTheme(ThemeSelect.ThemeId newTheme)
     {
         // Overwrite the current theme with the new one
         themeSelected = newTheme;
 
         // Only save built-in themes
-        if ((int)themeSelected < (int)DJ.nThemes)
+        if ((int)themeSelected < (int)ThemeId.nThemes)
         {
             PlayerPrefs.SetInt("themeSelected", (int)themeSelected);
         }
 
         // Ask MusicController to set the selected clip
-        MusicController.instance.SelectAppropriateMusicClip();
+        MusicController.instance.AddCurrentThemeMusic();
     }
 
     // Returns the currently selected theme.
-    public static DJ GetTheme()
+    public static ThemeId GetTheme()
     {
         return themeSelected;
+    }
+
+    // The Lite edition plays under the 'theme' Lite; every other theme is the full version.
+    public static bool IsFullVersion()
+    {
+        return themeSelected != ThemeId.Lite;
     }
 
     // Set up the theme icons for the loaded profile
@@ -167,11 +173,11 @@ public class ThemeSelect : MonoBehaviour
         foreach (ThemeIcon icon in allThemeIcons)
         {
 
-            icon.SetupForProfile();
+            icon.RefreshChain();
         }
     }
 
-    private void SetTopIcon(ThemeSelect.DJ theme)
+    private void SetTopIcon(ThemeSelect.ThemeId theme)
     {
         // finds the icon for the theme among the children
         foreach (ThemeIcon icon in clippedArea.GetComponentsInChildren<ThemeIcon>(true))
@@ -184,9 +190,9 @@ public class ThemeSelect : MonoBehaviour
     }
 
     // Fades the buy buttons in for a locked theme, and out for all others
-    public void UpdateBuyButtons(ThemeSelect.DJ theme)
+    public void UpdateBuyButtons(ThemeSelect.ThemeId theme)
     {
-        bool shouldBeOpen = (theme == DJ.Aztec) && (!ProfileManager.instance.playerProfile.themeAztecUnlocked);
+        bool shouldBeOpen = (theme == ThemeId.Aztec) && (!ProfileManager.instance.playerProfile.themeAztecUnlocked);
 
         foreach (ThemeIcon icon in clippedArea.GetComponentsInChildren<ThemeIcon>(true))
         {
@@ -214,10 +220,10 @@ public class ThemeSelect : MonoBehaviour
 
     public static ThemeSet GetThemeSet()
     {
-        if (themeSelected == DJ.None)   // no theme (yet) - default to what was stored, on start.
+        if (themeSelected == ThemeId.None)   // no theme (yet) - default to what was stored, on start.
             return BuildParameters.instance.themes[(int)Bootstrap.internalThemeStatic];
         else
-            if ((int)themeSelected <= (int)DJ.nThemes)
+            if ((int)themeSelected < (int)ThemeId.nThemes)
             return BuildParameters.instance.themes[(int)themeSelected];
 
         return BuildParameters.instance.themes[0];
@@ -234,9 +240,9 @@ public class ThemeSelect : MonoBehaviour
     }
 
     // Sets the current colour mode traits - gui atlas, lookup texture, luminance colour.
-    public static void SetColourMode(ThemeSelect.DJ themeNo)
+    public static void SetColourMode(ThemeSelect.ThemeId themeNo)
     {
-        if (Application.isPlaying == false || themeNo == DJ.None)
+        if (Application.isPlaying == false || themeNo == ThemeId.None)
             return;
 
         Globals globals = Globals.instance;
@@ -264,25 +270,25 @@ public class ThemeSelect : MonoBehaviour
             return;
 
         if (musicController != null)
-            MusicController.instance.SelectAppropriateMusicClip();
+            MusicController.instance.AddCurrentThemeMusic();
 
-        lighting.SetActive(false);
+        lighting.UpdateIntensityCurve(false);
 
-        lighting.SetColourMode(iColourMode);
-        lighting.SetLookupTexture(GetThemeSet().colourModes[iColourMode].lookupTexture);
-        lighting.SetLuminanceColour(GetThemeSet().colourModes[iColourMode].luminanceColour);
+        lighting.UpdateBlendMode(iColourMode);
+        lighting.UpdateLookupTexture(GetThemeSet().colourModes[iColourMode].lookupTexture);
+        lighting.UpdateColour(GetThemeSet().colourModes[iColourMode].luminanceColour);
     }
 
     public static bool ThemeIsUnlocked()
     {
-        DJ selector = themeSelected;
+        ThemeId selector = themeSelected;
 
         switch (selector)
         {
             // The first theme is always unlocked.
-            case DJ.Egypt:
+            case ThemeId.Egypt:
                 return true;
-            case DJ.Aztec:
+            case ThemeId.Aztec:
                 return ProfileManager.instance.playerProfile.themeAztecUnlocked;
         }
 

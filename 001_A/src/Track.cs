@@ -52,7 +52,7 @@ public class Track : LevelObject {
 		
 		sliderJoint = movedObject.AddComponent<SliderJoint2D>();
 		
-		nodes = GetComponent<Ferr2D_Path>().GetContourPoints();
+		nodes = GetComponent<Ferr2D_Path>().CopyPathPoints();
 		
 		float closest = 0;
 		
@@ -152,7 +152,7 @@ public class Track : LevelObject {
 			movedObject.rigidbody2D.isKinematic = true;
 
 			if(loopedSound != null) {
-				AudioManager.instance.Stop(loopedSound);
+				AudioManager.instance.RemoveAudioSource(loopedSound);
 				loopedSound = null;
 			}
 
@@ -243,7 +243,7 @@ public class Track : LevelObject {
 		if(playSound)
 		{
 			if(loopedSound == null) {
-				loopedSound = AudioManager.instance.LoopFor( movedObject, GameParameters.instance.trackActivated );
+				loopedSound = AudioManager.instance.PlayOneShotLoop( movedObject, GameParameters.instance.trackActivated );
 				volume = loopedSound.volume;
 
 				arcStartTime = Time.realtimeSinceStartup;
@@ -278,7 +278,7 @@ public class Track : LevelObject {
 
 					if(t > arcFadeUpTime)
 					{
-						AudioManager.instance.Stop(loopedSound);
+						AudioManager.instance.RemoveAudioSource(loopedSound);
 						loopedSound = null;
 
 						arcStartTime = -1f;

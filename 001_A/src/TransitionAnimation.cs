@@ -2,9 +2,9 @@ using UnityEngine;
 
 public abstract class SceneTransition : MonoBehaviour
 {
-	public abstract float E();
-	public abstract float F();
-	public abstract void G();
+	public abstract float TimeIn();
+	public abstract float TimeOut();
+	public abstract void TransitionOut();
 }
 
 public class TransitionAnimation : SceneTransition
@@ -14,12 +14,12 @@ public class TransitionAnimation : SceneTransition
 	public AnimationClip tweenOutAnimation;
 	public bool reverseTweenOutAnimation = false;
 
-	public override float E()
+	public override float TimeIn()
     {
         return tweenInAnimation.length;
     }
     
-    public override float F()
+    public override float TimeOut()
     {
         return tweenOutAnimation.length;
     }
@@ -33,7 +33,7 @@ public class TransitionAnimation : SceneTransition
         state.weight = 1f;
 	}
 	
-	public override void G()
+	public override void TransitionOut()
 	{
 		AnimationState state = objectToAnimate[tweenOutAnimation.name];
         state.enabled = true;

@@ -11,11 +11,11 @@ public class TrialTutorial : MonoBehaviour {
 	
 	void Start()
 	{
-		gotoLevelButton.SetPackAndLevel(1, 21);
-		gotoLevelButton.SetDisplay();
+		gotoLevelButton.SetLevel(1, 21);
+		gotoLevelButton.Unlock();
 		gotoLevelButton.particles.SetActive(false);
 		
-		labelTop.SetText(TextDB.instance.GetText(labelTopKey, GameParameters.instance.GetSheet(ThemeSelect.Theme.Egypt)));
-		labelBottom.SetText(TextDB.instance.GetText(labelBottomKey, GameParameters.instance.GetSheet(ThemeSelect.Theme.Egypt)));
+		labelTop.SetText(LocalizationSettings.GetText(labelTopKey, GameParameters.instance.GetThemeTextSheetName(ThemeSelect.ThemeId.Egypt)));
+		labelBottom.SetText(LocalizationSettings.GetText(labelBottomKey, GameParameters.instance.GetThemeTextSheetName(ThemeSelect.ThemeId.Egypt)));
 	}
 }

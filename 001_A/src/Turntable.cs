@@ -40,12 +40,19 @@ public class Turntable : LevelObject {
 	private float lastMotorVolume;
 	private bool isMotorFadingDown = false;
 
+	private void Awake()
+	{
+		hingeJoint = gameObject.AddComponent<HingeJoint2D>();
+		foreach(GameObject turned in turnedObjects)
+			turnColliders.Add(turned.AddComponent<TurnCollider>());
+	}
+
 	private void FixedUpdate () {
 		
 		if(isFinished)
 		{
 			if(motorSound != null) {
-				AudioManager.instance.Stop(motorSound);
+				AudioManager.instance.RemoveAudioSource(motorSound);
 				motorSound = null;
 			}
 
@@ -145,7 +152,7 @@ public class Turntable : LevelObject {
 		if (isSoundPlaying)
 		{
 			if(motorSound == null) {
-				motorSound             = AudioManager.instance.LoopFor( gameObject, GameParameters.instance.turntableActivated );
+				motorSound             = AudioManager.instance.PlayOneShotLoop( gameObject, GameParameters.instance.turntableActivated );
 				lastMotorVolume        = motorSound.volume;
 				motorStartTime         = Time.realtimeSinceStartup;
 				motorEndTime           = -1f;
@@ -179,7 +186,7 @@ public class Turntable : LevelObject {
 
 					if (t > motorFadeDownTime)
 					{
-						AudioManager.instance.Stop(motorSound);
+						AudioManager.instance.RemoveAudioSource(motorSound);
 						motorSound = null;
 						
 						motorStartTime        = -1f;

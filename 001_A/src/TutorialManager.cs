@@ -24,7 +24,7 @@ public class TutorialManager : MonoBehaviour {
 		notificationDelegate -= listener;
 	}
 	
-	public void TutorialNotifier(TutorialEvent.Type type, int levelType)
+	public void TutorialNotifier(TutorialEvent.Type type, int levelType = 0)
 	{
 		if (notificationDelegate != null)
 			notificationDelegate(type, levelType);

@@ -3,7 +3,7 @@ using UnityEngine;
 public class TutorialPanelLocalizer : MonoBehaviour {
 	
 	public ShadowLabel label;
-	public ThemeSelect.Theme themeKey;
+	public ThemeSelect.ThemeId themeKey;
 	public string labelKey;
 	public UITexture leftImage;
 	public UITexture rightImage;
@@ -11,7 +11,7 @@ public class TutorialPanelLocalizer : MonoBehaviour {
 	public string rightImageTexture;
 	
 	void Start () {
-		label.SetText(TextDB.instance.GetText(labelKey, GameParameters.instance.GetSheet(themeKey)));
+		label.SetText(LocalizationSettings.GetText(labelKey, GameParameters.instance.GetThemeTextSheetName(themeKey)));
 	}
 	
 	void OnEnable() {

@@ -34,7 +34,7 @@ public class TwitterButton : MonoBehaviour
 		Globals.instance.postingSocialSharing = true;
 		
 		// attempt to share
-		Globals.instance.notificationManager.ShowNotification(Localisation.instance.Get("Share_login"), 15f, null);		// 15 seconds.
+		Globals.instance.notificationManager.ShowTop(LocalizationSettings.GetText("Share_login"), 15f, null);		// 15 seconds.
 		
 		TwitterCombo.init("YOUR_TWITTER_CONSUMER_KEY", "YOUR_TWITTER_CONSUMER_SECRET");
 		
@@ -49,43 +49,43 @@ public class TwitterButton : MonoBehaviour
 	
 	private void LoginSucceeded(string username)
 	{    
-		Globals.instance.notificationManager.HideAndClearMessages();
-		Globals.instance.notificationManager.ShowNotification(Localisation.instance.Get("Share_posting"), 0f, null);
+		Globals.instance.notificationManager.HideTop();
+		Globals.instance.notificationManager.ShowTop(LocalizationSettings.GetText("Share_posting"), 0f, null);
         string message = string.Empty;
         string platform = "_ANDROID";
 
 
         PlayerProfile profile = ProfileManager.instance.playerProfile;
 
-        int starCount = profile.TotalStarCount();
+        int starCount = profile.GetEarnedStarsTotal();
         string themeString = ThemeSelect.GetTheme().ToString();
 
         switch (messageType)
         {
             case FacebookButton.RI.PACK_SCREEN:
-                message = Localisation.instance.Get("Twitter_message_" + themeString + platform);
+                message = LocalizationSettings.GetText("Twitter_message_" + themeString + platform);
                 message = message.Replace("STAR_COUNT", starCount.ToString());
                 break;
             case FacebookButton.RI.WIN_LEVELS_SCREEN:
-                message = Localisation.instance.Get("Twitter_message_win_" + themeString + platform);
+                message = LocalizationSettings.GetText("Twitter_message_win_" + themeString + platform);
                 break;
             case FacebookButton.RI.WIN_UNLOCK_SCREEN:
-                message = Localisation.instance.Get("Twitter_message_unlock_" + themeString + platform);
+                message = LocalizationSettings.GetText("Twitter_message_unlock_" + themeString + platform);
                 break;
             case FacebookButton.RI.WIN_CHAMPION_SCREEN:
-                message = Localisation.instance.Get("Twitter_message_champion_" + themeString + platform);
+                message = LocalizationSettings.GetText("Twitter_message_champion_" + themeString + platform);
                 break;
             case FacebookButton.RI.WHATS_NEW:
-                message = Localisation.instance.Get("Twitter_message_whats_new" + platform);
+                message = LocalizationSettings.GetText("Twitter_message_whats_new" + platform);
                 break;
             case FacebookButton.RI.SHARE_UNLOCK:
                 if (profile.shareLevelsUnlocked)
-                    message = Localisation.instance.Get("Twitter_share_unlocked" + platform);
+                    message = LocalizationSettings.GetText("Twitter_share_unlocked" + platform);
                 else
-                    message = Localisation.instance.Get("Twitter_share_unlock" + platform);
+                    message = LocalizationSettings.GetText("Twitter_share_unlock" + platform);
                 break;
             case FacebookButton.RI.WIN_LITE:
-                message = Localisation.instance.Get("Twitter_message_win_lite" + platform);
+                message = LocalizationSettings.GetText("Twitter_message_win_lite" + platform);
 			break;
 		}
 		TwitterCombo.postStatusUpdate(message);
@@ -93,8 +93,8 @@ public class TwitterButton : MonoBehaviour
 	
 	void LoginFailed(string error)
 	{
-		Globals.instance.notificationManager.HideAndClearMessages();
-		Globals.instance.notificationManager.ShowErrorMessage(Localisation.instance.Get("Share_failed"));
+		Globals.instance.notificationManager.HideTop();
+		Globals.instance.notificationManager.ShowModal(LocalizationSettings.GetText("Share_failed"));
 		Debug.LogWarning("Twitter login failed: " + error);
 		Globals.instance.postingSocialSharing = false;
 		TwitterCombo.logout();	
@@ -103,16 +103,16 @@ public class TwitterButton : MonoBehaviour
 	private void RequestDidFailEvent(string error)
 	{
 		Debug.LogWarning("Twitter requestDidFailEvent: " + error);
-		Globals.instance.notificationManager.HideAndClearMessages();
-		Globals.instance.notificationManager.ShowErrorMessage(Localisation.instance.Get("Share_failed"));
+		Globals.instance.notificationManager.HideTop();
+		Globals.instance.notificationManager.ShowModal(LocalizationSettings.GetText("Share_failed"));
 		Globals.instance.postingSocialSharing = false;
 		TwitterCombo.logout();
 	}
 	
 	private void RequestDidFinishEvent(object result)
 	{
-		Globals.instance.notificationManager.HideAndClearMessages();
-		Globals.instance.notificationManager.ShowNotification(Localisation.instance.Get("Share_posted"), 1f, null);
+		Globals.instance.notificationManager.HideTop();
+		Globals.instance.notificationManager.ShowTop(LocalizationSettings.GetText("Share_posted"), 1f, null);
 		Globals.instance.postingSocialSharing = false;
 		TwitterCombo.logout();
 		if (result != null)

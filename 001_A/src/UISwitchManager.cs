@@ -80,8 +80,8 @@ public partial class UISwitchManager : MonoBehaviour
 	private bool isTransitioning = false;
 	private Queue<Scene?> sceneTransitionQueue = new Queue<Scene?>();
 	
-	private Dictionary<ThemeSelect.DJ, BackgroundSwitch> backgrounds = new Dictionary<ThemeSelect.DJ, BackgroundSwitch>();
-	private ThemeSelect.DJ currentTheme = ThemeSelect.DJ.None;
+	private Dictionary<ThemeSelect.ThemeId, BackgroundSwitch> backgrounds = new Dictionary<ThemeSelect.ThemeId, BackgroundSwitch>();
+	private ThemeSelect.ThemeId currentTheme = ThemeSelect.ThemeId.None;
 	
 	private float transitionEndTime = -1f;
 	private Scene poppedScene;
@@ -129,7 +129,7 @@ public partial class UISwitchManager : MonoBehaviour
 
 		overlayCamera = GameObject.Find ("OverlayCamera");
         
-		backgrounds = new Dictionary<ThemeSelect.DJ, BackgroundSwitch>();
+		backgrounds = new Dictionary<ThemeSelect.ThemeId, BackgroundSwitch>();
 
 		themeSceneObjects = new List<GameObject>();
 	    foreach (SceneTransition trans in PanelForScene(Scene.ThemeSelect).GetComponentsInChildren<SceneTransition>())
@@ -282,13 +282,13 @@ public partial class UISwitchManager : MonoBehaviour
 	    switch (scene)
 		{
 		case Scene.HintSelect:
-			HintManager.instance.StartDisplay();
+			HintManager.instance.CreateArrows();
 			break;
 		case Scene.PlayingLevel:
 			DeactivateBackgrounds();
 			break;
 		case Scene.ThemeSelect:
-			if (ThemeSelect.GetTheme() == ThemeSelect.DJ.None)
+			if (ThemeSelect.GetTheme() == ThemeSelect.ThemeId.None)
 			{
 				ThemeSelect.SetTheme(ThemeSelect.defaultTheme);
 			}
@@ -311,7 +311,7 @@ public partial class UISwitchManager : MonoBehaviour
 		case Scene.CongratulationsChampion:
 		case Scene.CongratulationsLite:
 			ActivateCurrentBackground();
-			backgrounds[currentTheme].TransitionPartyInCongrats();
+			backgrounds[currentTheme].ApplyCongratulationsPanelTint();
 			break;
 		}
 	}
@@ -339,13 +339,13 @@ public partial class UISwitchManager : MonoBehaviour
 		switch (scene)
 		{
 		case Scene.HintSelect:
-			HintManager.instance.HideDisplay();
+			HintManager.instance.FadeArrows();
 			break;
 		case Scene.CongratulationsLevels:
 		case Scene.CongratulationsUnlock:
 		case Scene.CongratulationsChampion:
 		case Scene.CongratulationsLite:
-			backgrounds[currentTheme].TransitionPartyOutCongrats();
+			backgrounds[currentTheme].ApplyDefaultTint();
 			break;
 		case Scene.ThemeSelect:
 			SwitchBackground();
@@ -368,7 +368,7 @@ public partial class UISwitchManager : MonoBehaviour
 		case Scene.PlayingLevel:
 			{
 				PlayingLevel playingLevel = playingLevelPanel.GetComponentsInChildren<PlayingLevel>(true)[0];
-				playingLevel.StartLevel();
+				playingLevel.ShowHint();
 			}
 			break;
 		}
@@ -382,7 +382,7 @@ public partial class UISwitchManager : MonoBehaviour
 	{
 	}
 	
-	public void PushScene(Scene scene, bool queueIfCurrentlyTransitioning)
+	public void PushScene(Scene scene, bool queueIfCurrentlyTransitioning = false)
 	{
 		if (IsTransitioning())
 		{
@@ -408,7 +408,7 @@ public partial class UISwitchManager : MonoBehaviour
 			SceneTransition[] transitions = cam.GetComponents<SceneTransition>() as SceneTransition[];
 			foreach(SceneTransition transition in transitions)
 			{
-			    transitionTime = Mathf.Max(transitionTime, transition.GetInDuration());
+			    transitionTime = Mathf.Max(transitionTime, transition.TimeIn());
 			}
 		}
 		
@@ -430,7 +430,7 @@ public partial class UISwitchManager : MonoBehaviour
 		SceneActivated(scene);
 	}
 	
-	public void PopScene(bool queueIfCurrentlyTransitioning, Scene newScene = Scene.None)
+	public void PopScene(bool queueIfCurrentlyTransitioning = false, Scene newScene = Scene.None)
 	{
 		if (IsTransitioning())
 		{
@@ -450,15 +450,15 @@ public partial class UISwitchManager : MonoBehaviour
 			SceneTransition[] transitions = cameraForScene.GetComponents<SceneTransition>() as SceneTransition[];
 			foreach(SceneTransition transition in transitions)
 			{
-			    transitionTime = Mathf.Max(transitionTime, transition.GetOutDuration());
-			    transition.ForceTransitionComplete();
+			    transitionTime = Mathf.Max(transitionTime, transition.TimeOut());
+			    transition.TransitionOut();
 			}
 		}
 		
 		foreach (SceneTransition transition in PanelForScene(currentScene).GetComponentsInChildren<SceneTransition>())
 		{
-			transitionTime = Mathf.Max(transitionTime, transition.GetOutDuration());
-		    transition.ForceTransitionComplete();
+			transitionTime = Mathf.Max(transitionTime, transition.TimeOut());
+		    transition.TransitionOut();
 		}
 		
 		SceneDeactivated(currentScene);
@@ -480,7 +480,7 @@ public partial class UISwitchManager : MonoBehaviour
 		}
 	}
 
-	public void SwitchScene(Scene scene, bool queueIfCurrentlyTransitioning)
+	public void SwitchScene(Scene scene, bool queueIfCurrentlyTransitioning = false)
 	{
 		PopScene (queueIfCurrentlyTransitioning, scene);
 		PushScene (scene, true);
@@ -598,15 +598,15 @@ public partial class UISwitchManager : MonoBehaviour
 
 	public void CreateBackground()
 	{
-		if (currentTheme == ThemeSelect.DJ.None || currentTheme == ThemeSelect.DJ.Coming_Soon || currentTheme == ThemeSelect.DJ.Buy_Full_Game)
+		if (currentTheme == ThemeSelect.ThemeId.None || currentTheme == ThemeSelect.ThemeId.Coming_Soon || currentTheme == ThemeSelect.ThemeId.Buy_Full_Game)
 		{
 			Debug.LogWarning("UISwitchManager:CreatedBackground() called with invalid theme " + currentTheme.ToString());
-			currentTheme = ThemeSelect.DJ.Egypt;
+			currentTheme = ThemeSelect.ThemeId.Egypt;
 		}
 
 		if (!backgrounds.ContainsKey(currentTheme))
 		{
-			GameObject g = (GameObject)Instantiate(ThemeSelect.GetThemeInfoForTheme(currentTheme).background, Vector3.zero, Quaternion.identity);
+			GameObject g = (GameObject)Instantiate(BuildParameters.instance.themes[(int)currentTheme].background, Vector3.zero, Quaternion.identity);
 			backgrounds.Add(currentTheme, g.GetComponent<BackgroundSwitch>());
 
 			g.transform.parent = NGUICamera.transform;
@@ -637,7 +637,7 @@ public partial class UISwitchManager : MonoBehaviour
 	public bool CheckCongratulationsScreens()
 	{
 		PlayerProfile playerProfile = ProfileManager.instance.playerProfile;
-		int themeProfileIndex = (ThemeSelect.GetTheme() == ThemeSelect.DJ.Lite) ? 0 : (int)ThemeSelect.GetTheme();
+		int themeProfileIndex = (ThemeSelect.GetTheme() == ThemeSelect.ThemeId.Lite) ? 0 : (int)ThemeSelect.GetTheme();
 		if (playerProfile.displayCongratLevels [themeProfileIndex] == 0)
 		{
 			playerProfile.displayCongratLevels [themeProfileIndex]++;

@@ -12,10 +12,10 @@ public class WhatsNewPanel : MonoBehaviour
 	{
 		transform.localPosition = new Vector3(0f, 0f, transform.localPosition.z);
 
-		title.SetText(LocaleManager.GetTextByID("New_Title"));
-		line1.SetText(LocaleManager.GetTextByID("New_Line1"));
-		line2.SetText(LocaleManager.GetTextByID("New_Line2"));
-		line3.SetText(LocaleManager.GetTextByID("New_Line3"));
-		shareLabel.SetText(LocaleManager.GetTextByID("New_Share"));
+		title.SetText(LocalizationSettings.GetText("New_Title"));
+		line1.SetText(LocalizationSettings.GetText("New_Line1"));
+		line2.SetText(LocalizationSettings.GetText("New_Line2"));
+		line3.SetText(LocalizationSettings.GetText("New_Line3"));
+		shareLabel.SetText(LocalizationSettings.GetText("New_Share"));
     }
 }

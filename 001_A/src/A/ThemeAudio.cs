@@ -6,7 +6,7 @@ using UnityEngine;
 namespace A {
 	public sealed class ThemeAudio {
 		
-		public ThemeSelect.DJ theme;
+		public ThemeSelect.ThemeId theme;
 		
 		public AudioSource menuSource;
 		public AudioSource gameSource;

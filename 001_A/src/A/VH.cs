@@ -114,6 +114,30 @@ namespace A
             return true;
         }
         
+        public override bool H<T>(string name, ref T collection)
+        {
+            L(name);
+            foreach (string item in collection)
+            {
+                var entry = item;
+                G("entry", ref entry);
+            }
+            M();
+            return true;
+        }
+        
+        public override bool I<T>(string name, ref T collection)
+        {
+            L(name);
+            foreach (long item in collection)
+            {
+                var entry = item;
+                G("entry", ref entry);
+            }
+            M();
+            return true;
+        }
+        
         public override bool J<T>(string name, ref List<T> list)
         {
             L(name);

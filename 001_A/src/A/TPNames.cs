@@ -1,0 +1,8 @@
+namespace A
+{
+	// Names a theme's label colour set; the value indexes ThemeSet.colourSets. Null: no colour set.
+	public enum TPNames
+	{
+		Null = -1,
+	}
+}

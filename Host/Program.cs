@@ -1,0 +1,82 @@
+// The start: a console program that plays Unity's part. It registers the scene builders, loads the
+// first scene and runs frames, reading commands one a line from standard input or from a file:
+//   frames N | click PATH | mouse X Y down|move|up | key NAME | screen | quit
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		Scenes.Register();
+		Application.LoadLevel(Scenes.First);
+		TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+		string line;
+		while ((line = input.ReadLine()) != null)
+		{
+			if (!Run(line))
+				return 0;
+		}
+		EngineLoop.Quit();
+		return 0;
+	}
+
+	// Runs one command; false once the run has ended.
+	public static bool Run(string line)
+	{
+		string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0 || words[0].StartsWith("#"))
+			return true;
+		switch (words[0])
+		{
+		case "frames":
+			Frames(int.Parse(words[1]));
+			break;
+		case "click":
+			Click(line.Trim().Substring(5).Trim());
+			break;
+		case "mouse":
+			Input.SetMousePosition(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f));
+			if (words[3] != "move")
+				Input.SetMouseButton(0, words[3] == "down");
+			Frames(1);
+			break;
+		case "key":
+			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+			Frames(1);
+			break;
+		case "screen":
+			Console.Write(Screens.Describe());
+			break;
+		case "quit":
+			EngineLoop.Quit();
+			return false;
+		default:
+			Console.WriteLine("unknown command: " + line);
+			break;
+		}
+		return true;
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+			EngineLoop.Step();
+	}
+
+	// NGUI's press, release and click on the object at that hierarchy path, as a touch would send them.
+	public static bool Click(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		if (go == null)
+		{
+			Console.WriteLine("click: nothing on screen at " + path);
+			return false;
+		}
+		UICamera.Notify(go, "OnPress", true);
+		UICamera.Notify(go, "OnPress", false);
+		UICamera.Notify(go, "OnClick", null);
+		return true;
+	}
+}

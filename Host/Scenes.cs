@@ -1,0 +1,108 @@
+// The scene builders: scenes are not written, so the host builds the objects a scene would hold and sets
+// the references that carry meaning; the rest are blank placeholders (Placeholders.Fill).
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public const string First = "Download";
+	public const string UIRoot = "UI Root";
+
+	// The UISwitchManager panel fields, with the screen components each panel carries.
+	static readonly (string field, Type[] screen)[] panels =
+	{
+		("themeSelectPanel", new[] { typeof(ThemeSelect) }),
+		("packSelectPanel", new[] { typeof(PackSelect) }),
+		("levelSelectPanel", new[] { typeof(LevelSelect) }),
+		("levelSelectChallengePackPanel", new[] { typeof(LevelSelect) }),
+		("levelSelectLitePanel", new[] { typeof(LevelSelectLite) }),
+		("creditsPanel", new[] { typeof(OptionsMenuCredits) }),
+		("optionsMenuPanel", new[] { typeof(OptionsMenu) }),
+		("optionsMenuAdvancedPanel", new[] { typeof(OptionsMenuAdvanced) }),
+		("optionsMenuColorBlindPanel", new[] { typeof(OptionsMenuColorBlind) }),
+		("optionsMenuLanguagePanel", new[] { typeof(OptionsMenuLanguage) }),
+		("optionsMenuResetPanel", new[] { typeof(OptionsMenuReset) }),
+		("achievementsMenuPanel", new[] { typeof(AchievementMenu) }),
+		("endOfLevelPanel", new[] { typeof(EndOfLevelMenu) }),
+		("playingLevelPanel", new[] { typeof(PlayingLevel) }),
+		("pauseMenuPanel", new[] { typeof(PauseMenu) }),
+		("packUnlockPanel", new Type[0]),
+		("tutorialPanel", new Type[0]),
+		("tutorialAnimaticPanel", new Type[0]),
+		("interstitialAdPanel", new Type[0]),
+		("hintPanel", new[] { typeof(HintMenu) }),
+		("hintSelectPanel", new[] { typeof(HintSelect) }),
+		("congratulationsLevelsPanel", new[] { typeof(CongratulationsLevelsPanel) }),
+		("congratulationsUnlockPanel", new[] { typeof(CongratulationsUnlockPanel) }),
+		("congratulationsChampionPanel", new[] { typeof(CongratulationsChampionPanel) }),
+		("congratulationsLitePanel", new[] { typeof(CongratulationsLitePanel) }),
+		("whatsNewPanel", new[] { typeof(WhatsNewPanel) }),
+		("buyFullGamePanel", new[] { typeof(BuyFullGame) }),
+		("buyAztecRuinsPanel", new Type[0]),
+	};
+
+	public static void Register()
+	{
+		EngineLoop.RegisterScene(First, BuildDownload);
+		EngineLoop.RegisterScene("Main", BuildMain);
+		EngineLoop.RegisterScene("EmptyBackground", () => { });
+		RegisterLevels();
+	}
+
+	// The first scene: the expansion-file check, which loads "Main" once the file is there.
+	static void BuildDownload()
+	{
+		GameObject panel = new GameObject("DownloadPanel");
+		Placeholders.Fill(panel.AddComponent<DownloadPanel>());
+	}
+
+	static void BuildMain()
+	{
+		GameObject manager = Object(null, "GameManager", typeof(DontDestroyOnLoad), typeof(Globals), typeof(ProfileManager),
+			typeof(LevelManager), typeof(HintManager), typeof(TutorialManager), typeof(TutorialPanelManager),
+			typeof(MusicController), typeof(Notifications), typeof(PerformanceController), typeof(SceneObjectReferenceHelper),
+			typeof(AchievementManager), typeof(AdManager), typeof(BillingManager), typeof(CutsceneManager), typeof(DragManager));
+
+		GameObject main = Object(null, "Main Camera", typeof(DontDestroyOnLoad), typeof(Camera), typeof(ScreenOverlayLighting));
+		main.tag = "MainCamera";
+		Object(null, "BlendCamera", typeof(DontDestroyOnLoad), typeof(Camera), typeof(MakeRenderTexture), typeof(BlendController));
+		Object(null, "OverlayCamera", typeof(DontDestroyOnLoad), typeof(Camera));
+
+		GameObject root = Object(null, UIRoot, typeof(DontDestroyOnLoad), typeof(UISwitchManager));
+		root.layer = LayerMask.NameToLayer("NGUI");
+		GameObject uiCamera = Object(root, "Camera", typeof(Camera), typeof(UICamera));
+		UISwitchManager switcher = root.GetComponent<UISwitchManager>();
+		switcher.NGUICamera = uiCamera;
+		Globals globals = manager.GetComponent<Globals>();
+		globals.notificationManager = Object(root, "Notifications", typeof(NotificationManager)).GetComponent<NotificationManager>();
+		foreach (var (field, screen) in panels)
+		{
+			string name = char.ToUpper(field[0]) + field.Substring(1, field.Length - "Panel".Length - 1);
+			GameObject panel = Object(root, name, screen);
+			panel.AddComponent<UIPanel>();
+			typeof(UISwitchManager).GetField(field).SetValue(switcher, panel);
+			panel.SetActive(false);
+		}
+		BuildScreens(root, switcher);
+		Placeholders.FillTree(root);
+		Placeholders.FillTree(manager);
+	}
+
+	// An object with these components, under parent.
+	public static GameObject Object(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+		{
+			go.transform.parent = parent.transform;
+			go.layer = parent.layer;
+		}
+		foreach (Type type in components)
+			go.AddComponent(type);
+		return go;
+	}
+
+	// What each area adds: the screens' own objects, and the level scenes.
+	static partial void BuildScreens(GameObject root, UISwitchManager switcher);
+	static partial void RegisterLevels();
+}

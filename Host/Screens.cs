@@ -1,0 +1,54 @@
+// The stand-in for a renderer: describes what a player would see, as text: the UISwitchManager scene
+// stack, the active panels and the texts of their active labels.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class Screens
+{
+	public static string Describe()
+	{
+		StringBuilder text = new StringBuilder();
+		UISwitchManager switcher = UISwitchManager.instance;
+		text.AppendLine("level: " + Application.loadedLevelName);
+		if (switcher != null)
+		{
+			var stack = (Stack<UISwitchManager.Scene>)typeof(UISwitchManager)
+				.GetField("sceneStack", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(switcher);
+			text.AppendLine("scenes: " + string.Join(" > ", stack.Reverse()));
+		}
+		foreach (GameObject panel in Panels())
+		{
+			text.AppendLine("[" + panel.name + "]");
+			foreach (UILabel label in panel.GetComponentsInChildren<UILabel>())
+			{
+				if (label.enabled && !string.IsNullOrEmpty(label.text))
+					text.AppendLine("  " + Path(label.transform, panel.transform) + ": " + label.text.Replace("\n", " / "));
+			}
+		}
+		return text.ToString();
+	}
+
+	// The active panels: every active child of the UI root.
+	public static IEnumerable<GameObject> Panels()
+	{
+		GameObject root = GameObject.Find(Scenes.UIRoot);
+		if (root == null)
+			yield break;
+		foreach (Transform child in root.transform)
+		{
+			if (child.gameObject.activeInHierarchy)
+				yield return child.gameObject;
+		}
+	}
+
+	static string Path(Transform t, Transform panel)
+	{
+		string path = t.name;
+		for (Transform p = t.parent; p != null && p != panel; p = p.parent)
+			path = p.name + "/" + path;
+		return path;
+	}
+}

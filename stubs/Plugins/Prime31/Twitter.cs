@@ -1,0 +1,60 @@
+// Stand-in for Prime31's Twitter plug-in (TwitterCombo, TwitterManager, in the global namespace as the game
+// calls them); not the library. Sign-in is not rebuilt: nobody is ever signed in, so the login dialog ends in
+// loginFailedEvent; a status update is written to the log and reported done through requestDidFinishEvent.
+using System;
+using UnityEngine;
+
+public static class TwitterCombo
+{
+	public static void init(string consumerKey, string consumerSecret)
+	{
+		Debug.Log("Twitter (stand-in): init");
+	}
+
+	public static bool isLoggedIn()
+	{
+		return false;
+	}
+
+	public static string loggedInUsername()
+	{
+		return string.Empty;
+	}
+
+	public static void showLoginDialog()
+	{
+		Debug.Log("Twitter (stand-in): sign-in is not available");
+		TwitterManager.LoginFailed("not signed in");
+	}
+
+	public static void logout()
+	{
+		Debug.Log("Twitter (stand-in): logout");
+	}
+
+	public static void postStatusUpdate(string status)
+	{
+		Debug.Log("Twitter (stand-in): post \"" + status + "\"");
+		TwitterManager.RequestDidFinish(status);
+	}
+}
+
+public static class TwitterManager
+{
+	public static event Action<string> loginSucceededEvent;
+	public static event Action<string> loginFailedEvent;
+	public static event Action<object> requestDidFinishEvent;
+	public static event Action<string> requestDidFailEvent;
+
+	internal static void LoginFailed(string error)
+	{
+		if (loginFailedEvent != null)
+			loginFailedEvent(error);
+	}
+
+	internal static void RequestDidFinish(object result)
+	{
+		if (requestDidFinishEvent != null)
+			requestDidFinishEvent(result);
+	}
+}

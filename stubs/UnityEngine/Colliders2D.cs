@@ -1,0 +1,177 @@
+// Stand-in for Unity's 2D colliders (Collider2D, BoxCollider2D, CircleCollider2D, PolygonCollider2D,
+// EdgeCollider2D) and the collision records Collision2D and ContactPoint2D. The shapes are kept in
+// local space and handed to Physics2D in world space through the transform (position, rotation, lossyScale).
+using System;
+
+namespace UnityEngine
+{
+	public class Collider2D : Behaviour
+	{
+		public bool isTrigger { get; set; }
+		public Vector2 offset { get; set; }
+
+		public Rigidbody2D attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody2D rb = t.GetComponent<Rigidbody2D>();
+					if (rb != null) return rb;
+				}
+				return null;
+			}
+		}
+
+		// the shape in world space: a circle (radius >= 0), or a closed polygon / open chain of points
+		internal virtual float WorldRadius { get { return -1f; } }
+		internal virtual bool Closed { get { return true; } }
+		internal virtual Vector2[][] LocalPaths() { return new Vector2[0][]; }
+
+		internal Vector2 ToWorld(Vector2 local)
+		{
+			Transform t = transform;
+			Vector3 s = t.lossyScale;
+			Vector3 w = t.position + t.rotation * new Vector3(local.x * s.x, local.y * s.y, 0f);
+			return new Vector2(w.x, w.y);
+		}
+
+		internal Vector2[][] WorldPaths()
+		{
+			Vector2[][] paths = LocalPaths();
+			Vector2[][] w = new Vector2[paths.Length][];
+			for (int k = 0; k < paths.Length; k++)
+			{
+				w[k] = new Vector2[paths[k].Length];
+				for (int i = 0; i < w[k].Length; i++) w[k][i] = ToWorld(paths[k][i] + offset);
+			}
+			return w;
+		}
+
+		internal Vector2 WorldCenter { get { return ToWorld(offset); } }
+
+		public Bounds bounds
+		{
+			get
+			{
+				float r = WorldRadius;
+				float z = transform.position.z;
+				if (r >= 0f) return new Bounds(new Vector3(WorldCenter.x, WorldCenter.y, z), new Vector3(r * 2f, r * 2f, 0f));
+				Bounds b = new Bounds(transform.position, Vector3.zero);
+				bool first = true;
+				foreach (Vector2[] w in WorldPaths())
+					foreach (Vector2 p in w)
+					{
+						if (first) b = new Bounds(new Vector3(p.x, p.y, z), Vector3.zero);
+						else b.Encapsulate(new Vector3(p.x, p.y, z));
+						first = false;
+					}
+				return b;
+			}
+		}
+
+		public bool OverlapPoint(Vector2 point) { return Physics2D.Contains(this, point); }
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+		public Vector2 size { get; set; } = new Vector2(1f, 1f);
+		public Vector2 center { get { return offset; } set { offset = value; } }
+
+		internal override Vector2[][] LocalPaths()
+		{
+			float x = size.x / 2f, y = size.y / 2f;
+			return new Vector2[][] { new Vector2[] { new Vector2(-x, -y), new Vector2(x, -y), new Vector2(x, y), new Vector2(-x, y) } };
+		}
+	}
+
+	public class CircleCollider2D : Collider2D
+	{
+		public float radius { get; set; } = 0.5f;
+		public Vector2 center { get { return offset; } set { offset = value; } }
+
+		internal override float WorldRadius
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+			}
+		}
+	}
+
+	public class PolygonCollider2D : Collider2D
+	{
+		Vector2[][] paths = { new Vector2[0] };
+
+		public Vector2[] points
+		{
+			get { return (Vector2[])paths[0].Clone(); }
+			set { paths[0] = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
+		}
+
+		public int pathCount
+		{
+			get { return paths.Length; }
+			set
+			{
+				int n = Math.Max(1, value), old = paths.Length;
+				Array.Resize(ref paths, n);
+				for (int i = old; i < n; i++) paths[i] = new Vector2[0];
+			}
+		}
+
+		public Vector2[] GetPath(int index) { return (Vector2[])paths[index].Clone(); }
+
+		public void SetPath(int index, Vector2[] points)
+		{
+			if (index >= paths.Length) pathCount = index + 1;
+			paths[index] = points == null ? new Vector2[0] : (Vector2[])points.Clone();
+		}
+
+		public int GetTotalPointCount()
+		{
+			int n = 0;
+			foreach (Vector2[] p in paths) n += p.Length;
+			return n;
+		}
+
+		internal override Vector2[][] LocalPaths() { return paths; }
+	}
+
+	public class EdgeCollider2D : Collider2D
+	{
+		Vector2[] pts = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
+
+		public Vector2[] points
+		{
+			get { return (Vector2[])pts.Clone(); }
+			set { pts = value == null || value.Length < 2 ? new Vector2[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) } : (Vector2[])value.Clone(); }
+		}
+
+		public int pointCount { get { return pts.Length; } }
+		public int edgeCount { get { return pts.Length - 1; } }
+
+		internal override bool Closed { get { return false; } }
+		internal override Vector2[][] LocalPaths() { return new Vector2[][] { pts }; }
+	}
+
+	public struct ContactPoint2D
+	{
+		public Vector2 point { get; internal set; }
+		public Vector2 normal { get; internal set; }
+		public Collider2D collider { get; internal set; }
+		public Collider2D otherCollider { get; internal set; }
+	}
+
+	// Not produced by the stand-in (no simulation); the type exists for the game's handlers.
+	public class Collision2D
+	{
+		public Collider2D collider { get; internal set; }
+		public Rigidbody2D rigidbody { get; internal set; }
+		public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
+		public Vector2 relativeVelocity { get; internal set; }
+		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
+	}
+}

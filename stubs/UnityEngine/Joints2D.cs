@@ -1,0 +1,58 @@
+// Stand-in for Unity's 2D joints (Joint2D, AnchoredJoint2D, HingeJoint2D, SliderJoint2D) and their motor
+// and limit records: they keep the values they are given (no simulation).
+namespace UnityEngine
+{
+	public struct JointMotor2D
+	{
+		float m_MotorSpeed, m_MaximumMotorTorque;
+
+		public float motorSpeed { get { return m_MotorSpeed; } set { m_MotorSpeed = value; } }
+		public float maxMotorTorque { get { return m_MaximumMotorTorque; } set { m_MaximumMotorTorque = value; } }
+	}
+
+	public struct JointTranslationLimits2D
+	{
+		float m_LowerTranslation, m_UpperTranslation;
+
+		public float min { get { return m_LowerTranslation; } set { m_LowerTranslation = value; } }
+		public float max { get { return m_UpperTranslation; } set { m_UpperTranslation = value; } }
+	}
+
+	public struct JointAngleLimits2D
+	{
+		float m_LowerAngle, m_UpperAngle;
+
+		public float min { get { return m_LowerAngle; } set { m_LowerAngle = value; } }
+		public float max { get { return m_UpperAngle; } set { m_UpperAngle = value; } }
+	}
+
+	public class Joint2D : Behaviour
+	{
+		public Rigidbody2D connectedBody { get; set; }
+		public bool collideConnected { get; set; }
+	}
+
+	public class AnchoredJoint2D : Joint2D
+	{
+		public Vector2 anchor { get; set; }
+		public Vector2 connectedAnchor { get; set; }
+	}
+
+	public class HingeJoint2D : AnchoredJoint2D
+	{
+		public bool useMotor { get; set; }
+		public bool useLimits { get; set; }
+		public JointMotor2D motor { get; set; }
+		public JointAngleLimits2D limits { get; set; }
+		public float jointAngle { get { return transform.eulerAngles.z; } }
+	}
+
+	public class SliderJoint2D : AnchoredJoint2D
+	{
+		public float angle { get; set; }
+		public bool useMotor { get; set; }
+		public bool useLimits { get; set; }
+		public JointMotor2D motor { get; set; }
+		public JointTranslationLimits2D limits { get; set; }
+	}
+}
