@@ -43,6 +43,7 @@ public static partial class Scenes
 
 	public static void Register()
 	{
+		Localization.Source = key => LocalizationSettings.GetText(key);
 		EngineLoop.RegisterScene(First, BuildDownload);
 		EngineLoop.RegisterScene("Main", BuildMain);
 		EngineLoop.RegisterScene("EmptyBackground", () => { });
@@ -83,7 +84,9 @@ public static partial class Scenes
 			typeof(UISwitchManager).GetField(field).SetValue(switcher, panel);
 			panel.SetActive(false);
 		}
-		BuildScreens(root, switcher);
+		BuildMenuScreens(root, switcher);
+		BuildLevelScreens(root, switcher);
+		BuildServiceScreens(root, switcher);
 		Placeholders.FillTree(root);
 		Placeholders.FillTree(manager);
 	}
@@ -102,7 +105,10 @@ public static partial class Scenes
 		return go;
 	}
 
-	// What each area adds: the screens' own objects, and the level scenes.
-	static partial void BuildScreens(GameObject root, UISwitchManager switcher);
+	// What each area adds: the screens' own objects (menus; playing, pause and end of level; hints,
+	// achievements, tutorials and the other services), and the level scenes.
+	static partial void BuildMenuScreens(GameObject root, UISwitchManager switcher);
+	static partial void BuildLevelScreens(GameObject root, UISwitchManager switcher);
+	static partial void BuildServiceScreens(GameObject root, UISwitchManager switcher);
 	static partial void RegisterLevels();
 }

@@ -8,7 +8,15 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger { get; set; }
-		public Vector2 offset { get; set; }
+		Vector2 off;
+		public Vector2 offset { get { return off; } set { off = value; Changed(); } }
+
+		// the last world shape, kept while the transform and the shape stay the same
+		int version, cachedVersion = -1;
+		Vector3 cachedPos, cachedScale;
+		Quaternion cachedRot;
+		Vector2[][] cached;
+		protected void Changed() { version++; }
 
 		public Rigidbody2D attachedRigidbody
 		{
@@ -28,24 +36,36 @@ namespace UnityEngine
 		internal virtual bool Closed { get { return true; } }
 		internal virtual Vector2[][] LocalPaths() { return new Vector2[0][]; }
 
-		internal Vector2 ToWorld(Vector2 local)
+		static Vector2 ToWorld(Vector3 pos, Quaternion rot, Vector3 s, Vector2 local)
 		{
-			Transform t = transform;
-			Vector3 s = t.lossyScale;
-			Vector3 w = t.position + t.rotation * new Vector3(local.x * s.x, local.y * s.y, 0f);
+			Vector3 w = pos + rot * new Vector3(local.x * s.x, local.y * s.y, 0f);
 			return new Vector2(w.x, w.y);
 		}
 
+		internal Vector2 ToWorld(Vector2 local) { Transform t = transform; return ToWorld(t.position, t.rotation, t.lossyScale, local); }
+
+		static bool Same(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
+
 		internal Vector2[][] WorldPaths()
 		{
+			Transform t = transform;
+			Vector3 pos = t.position, s = t.lossyScale;
+			Quaternion rot = t.rotation;
+			if (cached != null && cachedVersion == version && Same(pos, cachedPos) && Same(s, cachedScale)
+				&& rot.x == cachedRot.x && rot.y == cachedRot.y && rot.z == cachedRot.z && rot.w == cachedRot.w)
+				return cached;
 			Vector2[][] paths = LocalPaths();
 			Vector2[][] w = new Vector2[paths.Length][];
 			for (int k = 0; k < paths.Length; k++)
 			{
 				w[k] = new Vector2[paths[k].Length];
-				for (int i = 0; i < w[k].Length; i++) w[k][i] = ToWorld(paths[k][i] + offset);
+				for (int i = 0; i < w[k].Length; i++) w[k][i] = ToWorld(pos, rot, s, paths[k][i] + off);
 			}
-			return w;
+			cachedVersion = version;
+			cachedPos = pos;
+			cachedScale = s;
+			cachedRot = rot;
+			return cached = w;
 		}
 
 		internal Vector2 WorldCenter { get { return ToWorld(offset); } }
@@ -75,7 +95,8 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size { get; set; } = new Vector2(1f, 1f);
+		Vector2 sz = new Vector2(1f, 1f);
+		public Vector2 size { get { return sz; } set { sz = value; Changed(); } }
 		public Vector2 center { get { return offset; } set { offset = value; } }
 
 		internal override Vector2[][] LocalPaths()
@@ -107,7 +128,7 @@ namespace UnityEngine
 		public Vector2[] points
 		{
 			get { return (Vector2[])paths[0].Clone(); }
-			set { paths[0] = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
+			set { paths[0] = value == null ? new Vector2[0] : (Vector2[])value.Clone(); Changed(); }
 		}
 
 		public int pathCount
@@ -118,6 +139,7 @@ namespace UnityEngine
 				int n = Math.Max(1, value), old = paths.Length;
 				Array.Resize(ref paths, n);
 				for (int i = old; i < n; i++) paths[i] = new Vector2[0];
+				Changed();
 			}
 		}
 
@@ -127,6 +149,7 @@ namespace UnityEngine
 		{
 			if (index >= paths.Length) pathCount = index + 1;
 			paths[index] = points == null ? new Vector2[0] : (Vector2[])points.Clone();
+			Changed();
 		}
 
 		public int GetTotalPointCount()
@@ -146,7 +169,7 @@ namespace UnityEngine
 		public Vector2[] points
 		{
 			get { return (Vector2[])pts.Clone(); }
-			set { pts = value == null || value.Length < 2 ? new Vector2[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) } : (Vector2[])value.Clone(); }
+			set { pts = value == null || value.Length < 2 ? new Vector2[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) } : (Vector2[])value.Clone(); Changed(); }
 		}
 
 		public int pointCount { get { return pts.Length; } }

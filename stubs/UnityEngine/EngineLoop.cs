@@ -524,6 +524,8 @@ namespace UnityEngine
 			return any;
 		}
 
+		static readonly HashSet<string> traced = new HashSet<string>();
+
 		internal static string Describe(Exception e)
 		{
 			while (e is TargetInvocationException && e.InnerException != null)
@@ -531,8 +533,10 @@ namespace UnityEngine
 			string where = "";
 			if (e.StackTrace != null)
 				where = " " + e.StackTrace.Split('\n')[0].Trim();
-			Console.Error.WriteLine(e.ToString());
-			return e.GetType().Name + ": " + e.Message + where;
+			string line = e.GetType().Name + ": " + e.Message + where;
+			if (traced.Add(line))
+				Console.Error.WriteLine(e.ToString());   // the full trace once, on standard error
+			return line;
 		}
 
 		// ---- finding ----

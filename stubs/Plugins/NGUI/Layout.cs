@@ -33,13 +33,8 @@ public class UICenterOnChild : MonoBehaviour
 
 	public OnCenterCallback onCenter;
 
-	void OnEnable()
-	{
-		Recenter();
-	}
-
 	// Centres the active child (of the grid under this object, else of this object) nearest the middle
-	// of the view.
+	// of the view, as when a drag ends (the stand-in has no drags: Recenter and CenterOn run when called).
 	public void Recenter()
 	{
 		UIGrid grid = GetComponentInChildren<UIGrid>();

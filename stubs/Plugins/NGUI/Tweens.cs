@@ -40,10 +40,8 @@ public class UITweener : MonoBehaviour
 
 		if (style == Style.Loop)
 		{
-			if (mFactor > 1f)
+			if (mFactor > 1f || mFactor < 0f)
 				mFactor -= Mathf.Floor(mFactor);
-			else if (mFactor < 0f)
-				mFactor += 1f - Mathf.Floor(mFactor + 1f);
 		}
 		else if (style == Style.PingPong)
 		{
@@ -127,22 +125,24 @@ public class TweenPosition : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
+	// A tween given no range holds the object where it is (as one freshly added in the editor).
+	void Awake()
+	{
+		if (from == to)
+			from = to = transform.localPosition;
+	}
+
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
 		transform.localPosition = from + (to - from) * factor;
 	}
 
-	// Tweens the object from where it is to pos over the duration.
+	// Tweens the object from where it is to pos over the duration (none: done on its first update).
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
 	{
 		TweenPosition comp = Begin<TweenPosition>(go, duration);
 		comp.from = go.transform.localPosition;
 		comp.to = pos;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
 		return comp;
 	}
 }
@@ -151,6 +151,13 @@ public class TweenAlpha : UITweener
 {
 	public float from = 1f;
 	public float to = 1f;
+
+	void Awake()
+	{
+		UIRect rect = GetComponent<UIRect>();
+		if (from == to && rect != null)
+			from = to = rect.alpha;
+	}
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
@@ -165,6 +172,12 @@ public class TweenScale : UITweener
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
 
+	void Awake()
+	{
+		if (from == to)
+			from = to = transform.localScale;
+	}
+
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
 		transform.localScale = from + (to - from) * factor;
@@ -175,6 +188,12 @@ public class TweenRotation : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
+
+	void Awake()
+	{
+		if (from == to)
+			from = to = transform.localEulerAngles;
+	}
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{

@@ -8,12 +8,6 @@ namespace Prime31
 {
 	public class P31Error
 	{
-		public string message;
-
-		public override string ToString()
-		{
-			return message;
-		}
 	}
 
 	public class Facebook
@@ -41,6 +35,7 @@ namespace Prime31
 		}
 	}
 
+#pragma warning disable 0067 // the failure events are never raised: nothing fails
 	public static class FacebookManager
 	{
 		public static event Action<P31Error> loginFailedEvent;

@@ -39,6 +39,7 @@ public static class TwitterCombo
 	}
 }
 
+#pragma warning disable 0067 // nobody signs in and no request fails, so these two are never raised
 public static class TwitterManager
 {
 	public static event Action<string> loginSucceededEvent;

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+#pragma warning disable 0067 // nothing is ever bought, cancelled or refunded, so those events are never raised
 public static class Unibiller
 {
 	public static event Action<UnibillState> onBillerReady;

@@ -22,6 +22,7 @@ public static class VungleAndroid
 	}
 }
 
+#pragma warning disable 0067 // the cache and view events are never raised
 public static class VungleAndroidManager
 {
 	public static event Action onAdStartEvent;

@@ -1,0 +1,43 @@
+// Starts the game for a test as the host does: a fresh engine, the test's own data folder, the host's
+// scene builders, then frames until the first screen is up. Tests run one at a time (one engine).
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class World
+{
+	public static string DataFolder { get; private set; }
+
+	// A new game; keepData starts it on the data the last run left (a restart).
+	public static void Start(bool keepData = false)
+	{
+		if (!keepData || DataFolder == null)
+		{
+			DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(DataFolder);
+		}
+		Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
+		Globals.isShuttingDown = false;
+		EngineLoop.Reset();
+		Scenes.Register();
+		Application.LoadLevel(Scenes.First);
+		for (int i = 0; i < 300 && Current != UISwitchManager.Scene.ThemeSelect; i++)
+			Frames(1);
+		Assert.Equal(UISwitchManager.Scene.ThemeSelect, Current);
+		Frames(30);
+	}
+
+	public static void Frames(int count) { Program.Frames(count); }
+
+	public static void Click(string path) { Assert.True(Program.Click(path), "nothing on screen at " + path); }
+
+	public static string Screen() { return Screens.Describe(); }
+
+	public static UISwitchManager.Scene Current
+	{
+		get { return UISwitchManager.instance == null ? UISwitchManager.Scene.None : UISwitchManager.instance.currentScene; }
+	}
+}
