@@ -5,8 +5,9 @@
  * LanguageCode name a column; every other line is a key and its text in each of those languages.
  * An unknown key (and a key in a missing sheet, or with an empty cell) returns the key itself, so the
  * label shows which key has no text.
- * The current language is read from PlayerPrefs "languageCode" on first use (default: DetectedLanguageCode());
- * OptionsMenuLanguage sets it and stores its code. The languages are the misc sheet's columns, and a
+ * The current language is the one PlayerPrefs "languageCode" names (default: DetectedLanguageCode()); it lives
+ * there, not in this class, so a game started again on the same data reads it afresh. SetCurrentLanguage stores
+ * it (OptionsMenuLanguage stores its code too); labels set before keep their text until the next start. The languages are the misc sheet's columns, and a
  * language's name is its own text for "Options_Lang_Language".
  */
 using UnityEngine;
@@ -22,16 +23,14 @@ public static class LocalizationSettings
 
 	// sheet -> key -> the line's cells (cell 0 is the key)
 	static Dictionary<string, Dictionary<string, string[]>> sheets = new Dictionary<string, Dictionary<string, string[]>>();
-	static LanguageCode? language;
 
 	// The language the texts are shown in
 	public static LanguageCode currentLanguage
 	{
 		get
 		{
-			if (language == null && !SetCurrentLanguage(PlayerPrefs.GetString("languageCode", DetectedLanguageCode().ToString())))
-				language = DetectedLanguageCode();
-			return language.Value;
+			LanguageCode code;
+			return Find(PlayerPrefs.GetString("languageCode"), out code) ? code : DetectedLanguageCode();
 		}
 	}
 
@@ -78,13 +77,13 @@ public static class LocalizationSettings
 		return Find(name, out code) ? code : LanguageCode.EN;
 	}
 
-	// Makes the language with this name (or code) the current one; false (and no change) if there is none
+	// Makes the language with this name (or code) the current one, stored in PlayerPrefs; false (and no change) if there is none
 	public static bool SetCurrentLanguage(string name)
 	{
 		LanguageCode code;
 		if (!Find(name, out code))
 			return false;
-		language = code;
+		PlayerPrefs.SetString("languageCode", code.ToString());
 		return true;
 	}
 

@@ -110,9 +110,5 @@ namespace UnityEngine
 			oneShotEnd = 0f;
 		}
 
-		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume = 1f)
-		{
-			Debug.Log("[audio] play " + (c != null ? c.name : "(no clip)") + " at " + position);
-		}
 	}
 }

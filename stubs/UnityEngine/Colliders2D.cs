@@ -17,6 +17,7 @@ namespace UnityEngine
 		Quaternion cachedRot;
 		Vector2[][] cached;
 		protected void Changed() { version++; }
+		internal Vector2 worldMin, worldMax;	// bounding box of the last WorldPaths()
 
 		public Rigidbody2D attachedRigidbody
 		{
@@ -61,6 +62,9 @@ namespace UnityEngine
 				w[k] = new Vector2[paths[k].Length];
 				for (int i = 0; i < w[k].Length; i++) w[k][i] = ToWorld(pos, rot, s, paths[k][i] + off);
 			}
+			worldMin = worldMax = w.Length > 0 && w[0].Length > 0 ? w[0][0] : new Vector2(pos.x, pos.y);
+			foreach (Vector2[] v in w)
+				foreach (Vector2 p in v) { worldMin = Vector2.Min(worldMin, p); worldMax = Vector2.Max(worldMax, p); }
 			cachedVersion = version;
 			cachedPos = pos;
 			cachedScale = s;

@@ -69,11 +69,6 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : new RaycastHit2D();
 		}
 
-		public static int GetRayIntersectionNonAlloc(Ray ray, RaycastHit2D[] results, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Copy(GetRayIntersectionAll(ray, distance, layerMask), results);
-		}
-
 		public static RaycastHit2D[] GetRayIntersectionAll(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			List<RaycastHit2D> hits = new List<RaycastHit2D>();
@@ -96,22 +91,7 @@ namespace UnityEngine
 
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
 		{
-			return OverlapPointAll(point, layerMask, minDepth, maxDepth).FirstOrDefault();
-		}
-
-		public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
-		{
-			return Colliders(layerMask, minDepth, maxDepth).Where(c => Contains(c, point)).ToArray();
-		}
-
-		public static int OverlapPointNonAlloc(Vector2 point, Collider2D[] results, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
-		{
-			return Copy(OverlapPointAll(point, layerMask, minDepth, maxDepth), results);
-		}
-
-		public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
-		{
-			return OverlapAreaAll(pointA, pointB, layerMask, minDepth, maxDepth).FirstOrDefault();
+			return Colliders(layerMask, minDepth, maxDepth).FirstOrDefault(c => Contains(c, point));
 		}
 
 		public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
@@ -134,12 +114,27 @@ namespace UnityEngine
 			return n;
 		}
 
+		// the scene's 2D colliders, gathered again when the frame or the scene's component list changes
+		static readonly List<Collider2D> scene = new List<Collider2D>();
+		static int sceneFrame = -1, sceneCount = -1;
+		static Component sceneLast;
+
 		static List<Collider2D> Colliders(int layerMask, float minDepth, float maxDepth)
 		{
-			List<Collider2D> list = new List<Collider2D>();
-			foreach (Object o in Object.FindObjectsOfType(typeof(Collider2D)))
+			List<Component> all = Engine.components;
+			Component last = all.Count > 0 ? all[all.Count - 1] : null;
+			if (sceneFrame != Time.frameCount || sceneCount != all.Count || !ReferenceEquals(sceneLast, last))
 			{
-				Collider2D c = o as Collider2D;
+				scene.Clear();
+				foreach (Component o in all)
+					if (o is Collider2D) scene.Add((Collider2D)o);
+				sceneFrame = Time.frameCount;
+				sceneCount = all.Count;
+				sceneLast = last;
+			}
+			List<Collider2D> list = new List<Collider2D>();
+			foreach (Collider2D c in scene)
+			{
 				if (c == null || !c.enabled || !c.gameObject.activeInHierarchy) continue;
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				float z = c.transform.position.z;
@@ -162,6 +157,22 @@ namespace UnityEngine
 			t = Cross(ao, e) / den;
 			float u = Cross(ao, d) / den;
 			return t >= 0f && u >= -1e-6f && u <= 1f + 1e-6f;
+		}
+
+		// slab test of the ray against an axis-aligned box (slightly grown)
+		static bool RayMeetsBox(Vector2 o, Vector2 d, float maxT, Vector2 min, Vector2 max)
+		{
+			float t0 = 0f, t1 = maxT;
+			for (int i = 0; i < 2; i++)
+			{
+				float oi = i == 0 ? o.x : o.y, di = i == 0 ? d.x : d.y, lo = (i == 0 ? min.x : min.y) - Skin, hi = (i == 0 ? max.x : max.y) + Skin;
+				if (Math.Abs(di) < 1e-9f) { if (oi < lo || oi > hi) return false; continue; }
+				float a = (lo - oi) / di, b = (hi - oi) / di;
+				t0 = Math.Max(t0, Math.Min(a, b));
+				t1 = Math.Min(t1, Math.Max(a, b));
+				if (t0 > t1) return false;
+			}
+			return true;
 		}
 
 		static bool SegmentsCross(Vector2 a, Vector2 b, Vector2 c, Vector2 d)
@@ -229,6 +240,7 @@ namespace UnityEngine
 				return true;
 			}
 			Vector2[][] paths = c.WorldPaths();
+			if (!RayMeetsBox(o, d, maxT, c.worldMin, c.worldMax)) return false;
 			if (c.Closed && InsidePaths(paths, o)) { t = 0f; n = -d; return true; }
 			bool hit = false;
 			foreach (KeyValuePair<Vector2, Vector2> s in Segments(c, paths))
@@ -254,6 +266,7 @@ namespace UnityEngine
 				return (q - ctr).sqrMagnitude <= r * r;
 			}
 			Vector2[][] paths = c.WorldPaths();
+			if (c.worldMin.x > max.x || c.worldMax.x < min.x || c.worldMin.y > max.y || c.worldMax.y < min.y) return false;
 			Vector2[] box = { min, new Vector2(max.x, min.y), max, new Vector2(min.x, max.y) };
 			foreach (Vector2[] v in paths)
 				foreach (Vector2 p in v)

@@ -180,10 +180,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; this.format = format; }
 
-		static Texture2D white, black;
-		public static Texture2D whiteTexture { get { return white ?? (white = new Texture2D(4, 4) { name = "white" }); } }
-		public static Texture2D blackTexture { get { return black ?? (black = new Texture2D(4, 4) { name = "black" }); } }
-
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 	}
@@ -212,12 +208,6 @@ namespace UnityEngine
 		public bool IsCreated() { return created; }
 		public void DiscardContents() { }
 
-		public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0, RenderTextureFormat format = RenderTextureFormat.Default)
-		{
-			return new RenderTexture(width, height, depthBuffer, format) { name = "TempBuffer" };
-		}
-
-		public static void ReleaseTemporary(RenderTexture temp) { }
 	}
 
 	public class Sprite : Object
@@ -346,7 +336,6 @@ namespace UnityEngine
 
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { level = Mathf.Clamp(index, 0, names.Length - 1); }
-		public static int vSyncCount { get; set; } = 1;
 	}
 
 	public static class Profiler
@@ -363,8 +352,5 @@ namespace UnityEngine
 			return o == null ? 0 : 512;
 		}
 
-		public static uint usedHeapSize { get { return (uint)Math.Min(uint.MaxValue, GC.GetTotalMemory(false)); } }
-		public static void BeginSample(string name) { }
-		public static void EndSample() { }
 	}
 }

@@ -15,8 +15,6 @@ namespace UnityEngine
 		public float gravityScale { get; set; } = 1f;
 		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
-		public bool fixedAngle { get; set; }
 		public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
 		public float rotation { get { return transform.eulerAngles.z; } set { transform.rotation = Quaternion.Euler(0f, 0f, value); } }
 
@@ -30,12 +28,9 @@ namespace UnityEngine
 			sleeping = false;
 		}
 
-		public void MovePosition(Vector2 p) { position = p; }
-		public void MoveRotation(float angle) { rotation = angle; }
 		public void Sleep() { sleeping = true; velocity = Vector2.zero; angularVelocity = 0f; }
 		public void WakeUp() { sleeping = false; }
 		public bool IsSleeping() { return sleeping; }
-		public bool IsAwake() { return !sleeping; }
 	}
 
 	public class Rigidbody : Component
@@ -46,8 +41,6 @@ namespace UnityEngine
 		public bool useGravity { get; set; } = true;
 		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -62,7 +55,6 @@ namespace UnityEngine
 		// the force goes into the velocity; the torque part is not simulated
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
-		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void MoveRotation(Quaternion q) { transform.rotation = q; }
 		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { }
