@@ -50,6 +50,7 @@ public static class Program
 			Console.Write(Screens.Describe());
 			break;
 		case "quit":
+			EngineLoop.Pause(true); // the player leaves the game: the phone pauses it first
 			EngineLoop.Quit();
 			return false;
 		default:

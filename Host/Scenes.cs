@@ -89,6 +89,7 @@ public static partial class Scenes
 		BuildServiceScreens(root, switcher);
 		Placeholders.FillTree(root);
 		Placeholders.FillTree(manager);
+		manager.GetComponent<MusicController>().endOfLevelMusic = null; // set by the game at the end of a level only
 	}
 
 	// An object with these components, under parent.

@@ -31,7 +31,7 @@ public static class Screens
 		return text.ToString();
 	}
 
-	// The active panels: every active child of the UI root.
+	// The active panels: every active child of the UI root but its camera.
 	public static IEnumerable<GameObject> Panels()
 	{
 		GameObject root = GameObject.Find(Scenes.UIRoot);
@@ -39,7 +39,7 @@ public static class Screens
 			yield break;
 		foreach (Transform child in root.transform)
 		{
-			if (child.gameObject.activeInHierarchy)
+			if (child.gameObject.activeInHierarchy && child.GetComponent<Camera>() == null)
 				yield return child.gameObject;
 		}
 	}

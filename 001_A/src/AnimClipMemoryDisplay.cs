@@ -20,12 +20,12 @@ public partial class AnimClipMemoryDisplay : BaseDebugDisplay {
         }
     }
 
-    override protected void Display() {
+    override protected void UpdateDisplay() {
         string str = BuildString(true, 20).ToString();
-        _label.text = str;
+        average_text.text = str;
     }
 
-    override public string GetWidestDisplayString() {
+    override public string GetInfo() {
         string str = BuildString(false, 100).ToString();
         return str;
     }

@@ -78,7 +78,7 @@ public class EndOfLevelMenu : MonoBehaviour
 	// Level specific achievements
 	private static Dictionary<string, int> achievementIndices;
 
-	private void Start ()
+	private void Awake ()
 	{		
 		transform.localPosition = new Vector3(0, 0, transform.localPosition.z);
 

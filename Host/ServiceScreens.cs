@@ -1,0 +1,206 @@
+// The services' part of the "Main" scene: the hint menu and hint select screens, the achievements list,
+// the tutorial panels, the congratulations screens, the notifications (top banner, modals, information
+// centre) and the references the service managers on "GameManager" hold. Only what a player sees or
+// clicks, the templates the code instantiates and the arrays it walks; the rest is left to Placeholders.
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void BuildServiceScreens(GameObject root, UISwitchManager switcher)
+	{
+		GameObject manager = GameObject.Find("GameManager");
+		// Templates the code instantiates: kept under an inactive holder, so unseen and never woken.
+		GameObject templates = Object(root, "ServiceTemplates");
+		templates.SetActive(false);
+
+		BuildNotifications(manager.GetComponent<Globals>().notificationManager);
+		BuildHints(switcher, manager.GetComponent<HintManager>(), templates);
+		manager.GetComponent<Globals>().hintMenu = switcher.hintPanel.GetComponent<HintMenu>();
+		BuildAchievements(switcher.achievementsMenuPanel.GetComponent<AchievementMenu>(), templates);
+		BuildTutorials(switcher.tutorialPanel, manager.GetComponent<TutorialPanelManager>());
+		BuildCongratulations(switcher);
+	}
+
+	static void BuildNotifications(NotificationManager notifications)
+	{
+		GameObject n = notifications.gameObject;
+		NotificationTop top = Object(n, "Top", typeof(NotificationTop)).GetComponent<NotificationTop>();
+		top.transform.localPosition = new Vector3(0f, 400f, 0f);
+		top.text = ServiceLabel(top.gameObject, "Text");
+		top.slideInCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.3f, 0f));
+		top.slideOutCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.3f, 1f));
+		top.optionsButton = Object(top.gameObject, "Options", typeof(OptionsScreenButton));
+		notifications.notificationTop = top;
+
+		NotificationModal modal = Object(n, "Modal", typeof(NotificationModal)).GetComponent<NotificationModal>();
+		modal.text = ServiceLabel(modal.gameObject, "Text");
+		modal.buttonLabel = ServiceLabel(ServiceButton(modal.gameObject, "Continue", modal.OnButtonClick), "Label");
+		notifications.notificationModal = modal;
+
+		NotificationYesNoModal yesNo = Object(n, "YesNo", typeof(NotificationYesNoModal)).GetComponent<NotificationYesNoModal>();
+		yesNo.text = ServiceLabel(yesNo.gameObject, "Text");
+		yesNo.yesLabel = ServiceLabel(ServiceButton(yesNo.gameObject, "Yes", yesNo.OnYes), "Label");
+		yesNo.noLabel = ServiceLabel(ServiceButton(yesNo.gameObject, "No", yesNo.OnNo), "Label");
+		notifications.notificationYesNoModal = yesNo;
+
+		NotificationYesNoUnlockModal unlock = Object(n, "YesNoUnlock", typeof(NotificationYesNoUnlockModal)).GetComponent<NotificationYesNoUnlockModal>();
+		unlock.title = ServiceLabel(unlock.gameObject, "Title");
+		unlock.subTitle = ServiceLabel(unlock.gameObject, "SubTitle");
+		unlock.needed = ServiceLabel(unlock.gameObject, "Needed");
+		unlock.prompt = ServiceLabel(unlock.gameObject, "Prompt");
+		unlock.yesLabel = ServiceLabel(ServiceButton(unlock.gameObject, "Yes", unlock.OnYes), "Label");
+		unlock.noLabel = ServiceLabel(ServiceButton(unlock.gameObject, "No", unlock.OnNo), "Label");
+		notifications.notificationYesNoUnlockModal = unlock;
+
+		NotificationInformationCenter info = Object(n, "InformationCenter", typeof(NotificationInformationCenter)).GetComponent<NotificationInformationCenter>();
+		info.text = ServiceLabel(info.gameObject, "Text");
+		notifications.notificationInformationCenter = info;
+	}
+
+	static void BuildHints(UISwitchManager switcher, HintManager hints, GameObject templates)
+	{
+		GameObject panel = switcher.hintPanel;
+		HintMenu menu = panel.GetComponent<HintMenu>();
+		menu.title = ServiceLabel(panel, "Title");
+		GameObject options = menu.hintOptions = Object(panel, "Options");
+		menu.remaining = ServiceLabel(options, "Remaining");
+		menu.xLabel = Object(options, "X", typeof(UILabel)).GetComponent<UILabel>();
+		menu.descriptionLabel = ServiceLabel(options, "Description");
+		menu.incentivePrompt = ServiceLabel(options, "Incentive");
+		menu.tutorialLabel = ServiceLabel(options, "Tutorial");
+		menu.freeButton = ServiceButton(options, "Free", menu.OnFree);
+		menu.freeButtonLabel = ServiceLabel(menu.freeButton, "Label");
+		menu.useButton = ServiceButton(options, "Use", menu.OnUse);
+		menu.useButtonLabel = ServiceLabel(menu.useButton, "Label");
+		menu.buyButton = ServiceButton(options, "Buy", menu.OnBuy);
+		menu.buyButtonLabel = ServiceLabel(menu.buyButton, "Label");
+		menu.freeDisabledButton = Object(options, "FreeDisabled");
+		menu.noFreeButtonLabel = ServiceLabel(menu.freeDisabledButton, "Label");
+		menu.buyDisabledButton = Object(options, "BuyDisabled");
+		menu.noBuyButtonLabel = ServiceLabel(menu.buyDisabledButton, "Label");
+		GameObject buy = menu.buyOptions = Object(panel, "BuyOptions");
+		menu.buy3Button = ServiceButton(buy, "Three", menu.OnThree);
+		menu.buy3Label = ServiceLabel(menu.buy3Button, "Label");
+		menu.buy10Button = ServiceButton(buy, "Ten", menu.OnTen);
+		menu.buy10Label = ServiceLabel(menu.buy10Button, "Label");
+		menu.buy100Button = ServiceButton(buy, "Hundred", menu.OnHundred);
+		menu.buy100Label = ServiceLabel(menu.buy100Button, "Label");
+		menu.buyUnlimitedLabel = ServiceLabel(ServiceButton(buy, "Unlimited", menu.OnUnlimited), "Label");
+		menu.incentiveBuyPrompt = ServiceLabel(buy, "Incentive");
+		menu.backButton = ServiceButton(panel, "Back", null);
+		menu.backButton.AddComponent<BackButton>();
+
+		switcher.hintSelectPanel.GetComponent<HintSelect>().title = ServiceLabel(switcher.hintSelectPanel, "Title");
+
+		hints.hintArrowsPrefab = Object(templates, "HintArrows", typeof(SpriteRenderer));
+		hints.highlightColour = Color.white;
+		hints.lowlightColour = new Color(0.5f, 0.5f, 0.5f, 1f);
+		// The prompting wiggle: HintManager.Awake looks for the glow among the active children, so it is
+		// kept on the manager, which is active when it wakes (the playing-level panel is not).
+		hints.buttonTranform = Object(hints.gameObject, "HintButtonPrompt", typeof(TweenRotation)).transform;
+		Object(hints.buttonTranform.gameObject, "Glow", typeof(TweenAlpha));
+	}
+
+	static void BuildAchievements(AchievementMenu menu, GameObject templates)
+	{
+		GameObject panel = menu.gameObject;
+		menu.titleLabel = ServiceLabel(panel, "Title");
+		menu.pointsLabel = ServiceLabel(panel, "Points");
+		menu.clippedArea = Object(panel, "List", typeof(UIScrollView)).GetComponent<UIScrollView>();
+		Object(panel, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
+		AchievementListEntry entry = Object(templates, "AchievementEntry", typeof(AchievementListEntry)).GetComponent<AchievementListEntry>();
+		entry.titleLabel = ServiceLabel(entry.gameObject, "Title");
+		entry.descriptionLabel = ServiceLabel(entry.gameObject, "Description");
+		menu.listEntryPrefab = entry;
+	}
+
+	static void BuildTutorials(GameObject panel, TutorialPanelManager tutorials)
+	{
+		string[] ids = Enum.GetNames(typeof(TutorialPanelManager.TutorialPanelID));
+		tutorials.tutorialPanels = new UIWidget[ids.Length];
+		for (int i = 0; i < ids.Length; i++)
+		{
+			GameObject widget = Object(panel, ids[i], typeof(UIWidget), typeof(TutorialPanel), typeof(TutorialPanelLocalizer));
+			TutorialPanelLocalizer text = widget.GetComponent<TutorialPanelLocalizer>();
+			text.themeKey = ThemeSelect.ThemeId.Egypt;
+			text.labelKey = ids[i];
+			text.label = ServiceLabel(widget, "Text");
+			tutorials.tutorialPanels[i] = widget.GetComponent<UIWidget>();
+		}
+		Object(panel, "Close", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
+	}
+
+	static void BuildCongratulations(UISwitchManager switcher)
+	{
+		CongratulationsLevelsPanel levels = switcher.congratulationsLevelsPanel.GetComponent<CongratulationsLevelsPanel>();
+		levels.challengePack = ServiceChallengePack(levels.gameObject);
+		levels.congratsLabel = ServiceLabel(levels.gameObject, "Congrats");
+		levels.levelLabel = ServiceLabel(levels.gameObject, "Levels");
+		levels.starsLabel = ServiceLabel(levels.gameObject, "Stars");
+		levels.shareLabel = ServiceLabel(levels.gameObject, "Share");
+		ServiceCongratulationsButtons(levels.gameObject, FacebookButton.RI.WIN_LEVELS_SCREEN);
+
+		CongratulationsUnlockPanel unlock = switcher.congratulationsUnlockPanel.GetComponent<CongratulationsUnlockPanel>();
+		unlock.challengePack = ServiceChallengePack(unlock.gameObject);
+		unlock.congratsLabel = ServiceLabel(unlock.gameObject, "Congrats");
+		unlock.unlockLabel = ServiceLabel(unlock.gameObject, "Unlock");
+		unlock.challengeLabel = ServiceLabel(unlock.gameObject, "Challenge");
+		unlock.shareLabel = ServiceLabel(unlock.gameObject, "Share");
+		ServiceCongratulationsButtons(unlock.gameObject, FacebookButton.RI.WIN_UNLOCK_SCREEN);
+
+		CongratulationsChampionPanel champion = switcher.congratulationsChampionPanel.GetComponent<CongratulationsChampionPanel>();
+		champion.amazingLabel = ServiceLabel(champion.gameObject, "Amazing");
+		champion.aztecLabel = ServiceLabel(Object(champion.gameObject, "AztecRuins"), "Aztec");
+		champion.ruinsLabel = ServiceLabel(champion.aztecLabel.transform.parent.gameObject, "Ruins");
+		champion.threeStarLabel = ServiceLabel(champion.gameObject, "ThreeStar");
+		champion.closingLineLabel = ServiceLabel(champion.gameObject, "ClosingLine");
+		champion.shareLabel = ServiceLabel(champion.gameObject, "Share");
+		ServiceCongratulationsButtons(champion.gameObject, FacebookButton.RI.WIN_CHAMPION_SCREEN);
+
+		CongratulationsLitePanel lite = switcher.congratulationsLitePanel.GetComponent<CongratulationsLitePanel>();
+		lite.congratsLabel = ServiceLabel(lite.gameObject, "Congrats");
+		lite.levelLabel = ServiceLabel(lite.gameObject, "Levels");
+		lite.wantMoreLabel = ServiceLabel(lite.gameObject, "WantMore");
+		lite.buyLabel = ServiceLabel(lite.gameObject, "Buy");
+		lite.starsLabel = ServiceLabel(lite.gameObject, "Stars");
+		lite.shareLabel = ServiceLabel(lite.gameObject, "Share");
+		ServiceCongratulationsButtons(lite.gameObject, FacebookButton.RI.WIN_LITE);
+	}
+
+	static ChallengePackImage ServiceChallengePack(GameObject panel)
+	{
+		ChallengePackImage image = Object(panel, "ChallengePack", typeof(ChallengePackImage)).GetComponent<ChallengePackImage>();
+		image.egypt = Object(image.gameObject, "Egypt");
+		image.pharaohLabel = ServiceLabel(image.egypt, "Pharaoh");
+		image.tombLabel = ServiceLabel(image.egypt, "Tomb");
+		image.aztec = Object(image.gameObject, "Aztec");
+		image.elLabel = ServiceLabel(image.aztec, "El");
+		image.doradoLabel = ServiceLabel(image.aztec, "Dorado");
+		return image;
+	}
+
+	// The share buttons, back, and the fireworks of a congratulations screen.
+	static void ServiceCongratulationsButtons(GameObject panel, FacebookButton.RI message)
+	{
+		Object(panel, "Facebook", typeof(UIButton), typeof(PlayUISound), typeof(FacebookButton)).GetComponent<FacebookButton>().messageType = message;
+		Object(panel, "Twitter", typeof(UIButton), typeof(PlayUISound), typeof(TwitterButton)).GetComponent<TwitterButton>().messageType = message;
+		Object(panel, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
+		Object(panel, "Fireworks", typeof(CongratulationsParticleController));
+	}
+
+	// A text a player reads: a ShadowLabel over its UILabel.
+	static ShadowLabel ServiceLabel(GameObject parent, string name)
+	{
+		return Object(parent, name, typeof(UILabel), typeof(ShadowLabel)).GetComponent<ShadowLabel>();
+	}
+
+	// A button with its click sound; onClick is the callback the scene wires to it.
+	static GameObject ServiceButton(GameObject parent, string name, EventDelegate.Callback onClick)
+	{
+		GameObject button = Object(parent, name, typeof(UIButton), typeof(PlayUISound));
+		if (onClick != null)
+			EventDelegate.Add(button.GetComponent<UIButton>().onClick, onClick);
+		return button;
+	}
+}

@@ -1,0 +1,143 @@
+// The player profile and its save file (issue 4): what one run saves is there in the next, an edited
+// file is refused, and the unlock rules the level and pack screens read from the profile.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class ProfileTests
+{
+	static PlayerProfile Profile { get { return ProfileManager.instance.playerProfile; } }
+
+	static string SaveFile { get { return Path.Combine(World.DataFolder, "playerProfile.LITDSavedGame"); } }
+
+	// The level the player is on, as the theme, pack and level screens leave it.
+	static void Select(ThemeSelect.ThemeId theme, int pack, int level)
+	{
+		ThemeSelect.SetTheme(theme);
+		PackSelect.packKeySelected = "Pack_" + pack.ToString().PadLeft(2, '0');
+		LevelSelect.levelSelected = level;
+	}
+
+	// A won level, recorded as LevelManager records it.
+	static void Win(int level, int stars)
+	{
+		LevelSelect.levelSelected = level;
+		Profile.SetLevelStars(stars);
+		Profile.UpdateLastCompletedLevel();
+	}
+
+	// A restart on the same data, with what the game logs meanwhile.
+	static string Restart()
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			World.Start(keepData: true);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
+	[Fact]
+	public void WhatOneRunSavesIsThereInTheNext()
+	{
+		World.Start();
+		Assert.True(ProfileManager.instance.isFirstSession);
+		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
+		Win(1, 3);
+		Profile.UnlockPack(2, ThemeSelect.ThemeId.Egypt);
+		// A reminder whose notification id (the low 32 bits of its fire time) the next run cancels.
+		long fireTime = (DateTime.UtcNow.AddDays(3).Ticks & ~0xFFFFFFFFL) + 424242;
+		Notifications.instance.SetNotification(Notifications.NotificationType.NotifyThirtyDays, "Notify_litd", "Notify_30days", fireTime);
+		ProfileManager.instance.SaveAllPlayerProfiles();
+
+		string log = Restart();
+
+		Assert.False(ProfileManager.instance.isFirstSession);
+		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
+		Assert.Equal(3, Profile.NumStarsLevel(1));
+		Assert.Equal(3, Profile.GetEarnedStarsTotal());
+		Assert.True(Profile.LevelCompleted(1));
+		Assert.NotEqual(-2, Profile.NumStarsLevel(2));
+		Assert.True(Profile.H(2));
+		Assert.Contains("cancel notification 424242", log);
+	}
+
+	[Fact]
+	public void AnEditedSaveFileIsRefusedAndTheGameStartsANewProfile()
+	{
+		World.Start();
+		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
+		Win(1, 1);
+		ProfileManager.instance.SaveAllPlayerProfiles();
+		string text = File.ReadAllText(SaveFile);
+		Assert.Contains("<availableHints intVal=\"3\" />", text);
+		File.WriteAllText(SaveFile, text.Replace("<availableHints intVal=\"3\" />", "<availableHints intVal=\"99\" />"));
+
+		string log = Restart();
+
+		Assert.Contains("was refused", log);
+		Assert.True(ProfileManager.instance.isFirstSession);
+		Assert.Equal(3, Profile.availableHints);
+		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
+		Assert.False(Profile.LevelCompleted(1));
+		Assert.Equal(0, Profile.GetEarnedStarsTotal());
+	}
+
+	[Fact]
+	public void LevelsOpenByCompletionAndPacksByStarsOrPurchase()
+	{
+		World.Start();
+		BuildParameters parameters = BuildParameters.instance;
+		int last = parameters.normalLevelsPerPack;
+		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
+
+		// A new profile opens the first level of a pack only.
+		Assert.Equal(0, Profile.NumStarsLevel(1));
+		Assert.Equal(-2, Profile.NumStarsLevel(2));
+		Assert.False(Profile.LevelCompleted(1));
+
+		// A completed level, even with no star, opens the next; the last normal level does not open the
+		// challenge level (stars do, LevelManager).
+		Win(1, 0);
+		Assert.True(Profile.LevelCompleted(1));
+		Assert.Equal(0, Profile.NumStarsLevel(2));
+		Assert.False(Profile.LevelCompleted(2));
+		for (int level = 2; level <= last; level++)
+			Win(level, 2);
+		Assert.Equal(-2, Profile.NumStarsLevel(last + 1));
+		Assert.True(Profile.awu(1));
+
+		// Stars count per theme.
+		int stars = 2 * (last - 1);
+		Assert.Equal(stars, Profile.GetEarnedStarsTotal());
+		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Aztec);
+		Assert.Equal(0, Profile.GetEarnedStarsTotal());
+		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
+
+		// Pack 2 opens once the theme's stars reach its cost, or when it is bought in its own theme.
+		int cost = parameters.starsToUnlockPack;
+		try
+		{
+			parameters.starsToUnlockPack = stars + 1;
+			Assert.False(Profile.H(2));
+			parameters.starsToUnlockPack = stars;
+			Assert.True(Profile.H(2));
+		}
+		finally
+		{
+			parameters.starsToUnlockPack = cost;
+		}
+		Assert.False(Profile.H(2));
+		Profile.UnlockPack(2, ThemeSelect.ThemeId.Aztec);
+		Assert.False(Profile.H(2));
+		Profile.UnlockPack(2, ThemeSelect.ThemeId.Egypt);
+		Assert.True(Profile.H(2));
+	}
+}
