@@ -85,6 +85,7 @@ public static partial class Scenes
 		gotoLevel.glow = Object(Object(gotoLevel.gameObject, "Unlocked"), "Glow", typeof(UISprite)).GetComponent<UISprite>();
 		gotoLevel.fillLevel = Object(gotoLevel.gameObject, "Fill", typeof(MeshRenderer));
 		menu.gotoLevelButton = gotoLevel;
+		gotoLevel.gameObject.SetActive(false);	// shown by the end of level when a challenge level is in reach
 		menu.challengeLevelToUnlock = HudLabel(Object(end, "NotEnoughStars"), "ToUnlock");
 		menu.challengeLevelStars = HudLabel(end, "ChallengeStars");
 		// The screen comes in as a chain of tweens, each starting the next when it finishes.

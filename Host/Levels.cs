@@ -12,20 +12,26 @@ public static partial class Scenes
 	static partial void RegisterLevels()
 	{
 		// The light sits left of a wall that hides the target; the mirror, moved above the wall and
-		// turned to face down, sends the beam over it (at (0, 4), 180 degrees).
-		Level("Egypt_01", ThemeSelect.ThemeId.Egypt, 90f, () => LevelTarget(LightTarget.TargetType.Star, 3f, 0f));
-		// Here the beam must miss the anti-target below it: the mirror too far left lights it.
-		Level("Egypt_02", ThemeSelect.ThemeId.Egypt, 0f, () => { LevelTarget(LightTarget.TargetType.Star, 9f, -5f); LevelTarget(LightTarget.TargetType.Antitarget, 4f, -5f); });
-		Level("Egypt_03", ThemeSelect.ThemeId.Egypt, 0f, () => LevelTarget(LightTarget.TargetType.Star, 5f, -1.5f));
-		Level("Aztec_01", ThemeSelect.ThemeId.Aztec, 90f, () => LevelTarget(LightTarget.TargetType.Star, 3f, 0f));
-		Level("Aztec_02", ThemeSelect.ThemeId.Aztec, 0f, () => LevelTarget(LightTarget.TargetType.Star, 9f, -5f));
-		Level("Aztec_03", ThemeSelect.ThemeId.Aztec, 0f, () => LevelTarget(LightTarget.TargetType.Star, 5f, -1.5f));
+		// turned to face down (to (0, 4), 180 degrees), sends the beam over it. Its stars: one the
+		// light reaches at once, and two more where the level puts them.
+		Level("Egypt_01", ThemeSelect.ThemeId.Egypt, 90f, LevelStar(3f, 0f), LevelStar(10f, 5.5f));
+		// Here the beam must miss the anti-target below it: over the wall it lights it, a unit further right not.
+		Level("Egypt_02", ThemeSelect.ThemeId.Egypt, 0f, LevelStar(9f, -5f), LevelStar(10f, 5.5f), () => LevelTarget(LightTarget.TargetType.Antitarget, 4f, -5f));
+		Level("Egypt_03", ThemeSelect.ThemeId.Egypt, 0f, LevelStar(5f, -1.5f), LevelStar(9f, -5f));
+		Level("Aztec_01", ThemeSelect.ThemeId.Aztec, 90f, LevelStar(3f, 0f), LevelStar(10f, 5.5f));
+		Level("Aztec_02", ThemeSelect.ThemeId.Aztec, 0f, LevelStar(9f, -5f), LevelStar(10f, 5.5f));
+		Level("Aztec_03", ThemeSelect.ThemeId.Aztec, 0f, LevelStar(5f, -1.5f), LevelStar(9f, -5f));
+	}
+
+	static Action LevelStar(float x, float y)
+	{
+		return () => LevelTarget(LightTarget.TargetType.Star, x, y);
 	}
 
 	// What every level holds, then the level's own targets: the light at (-6, -3), a wall at x = 0 up to
-	// y = 1, the target at (7, -3) in the wall's shadow, a star the light reaches at once, one out of
-	// reach, and the mirror at (-8, 4) turned by mirrorAngle.
-	static void Level(string name, ThemeSelect.ThemeId theme, float mirrorAngle, Action targets)
+	// y = 1, the target at (7, -3) in the wall's shadow, a star the light reaches at once, and the mirror
+	// at (-8, 4) turned by mirrorAngle.
+	static void Level(string name, ThemeSelect.ThemeId theme, float mirrorAngle, params Action[] targets)
 	{
 		EngineLoop.RegisterScene(name, () =>
 		{
@@ -53,8 +59,9 @@ public static partial class Scenes
 
 			LevelTarget(LightTarget.TargetType.Target, 7f, -3f);
 			LevelTarget(LightTarget.TargetType.Star, -3f, 3f);
-			LevelTarget(LightTarget.TargetType.Star, 10f, 5.5f);
-			targets();
+			foreach (Action target in targets)
+				target();
+			LevelServices(name);
 		});
 	}
 

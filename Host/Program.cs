@@ -1,6 +1,6 @@
 // The start: a console program that plays Unity's part. It registers the scene builders, loads the
 // first scene and runs frames, reading commands one a line from standard input or from a file:
-//   frames N | click PATH | mouse X Y down|move|up | key NAME | screen | quit
+//   frames N | click PATH | hold N PATH | mouse X Y down|move|up | key NAME | screen | quit
 using System;
 using System.IO;
 using UnityEngine;
@@ -36,6 +36,9 @@ public static class Program
 		case "click":
 			Click(line.Trim().Substring(5).Trim());
 			break;
+		case "hold":
+			Hold(int.Parse(words[1]), line.Trim().Substring(4).Trim().Substring(words[1].Length).Trim());
+			break;
 		case "mouse":
 			Input.SetMousePosition(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0f));
 			if (words[3] != "move")
@@ -66,8 +69,9 @@ public static class Program
 			EngineLoop.Step();
 	}
 
-	// NGUI's press, release and click on the object at that hierarchy path, as a touch would send them.
-	public static bool Click(string path)
+	// NGUI's press, release and click on the object at that hierarchy path, as a touch would send them,
+	// the press held for that many frames (a disabled button, whose collider NGUI switches off, gets none).
+	public static bool Hold(int frames, string path)
 	{
 		GameObject go = GameObject.Find(path);
 		if (go == null)
@@ -75,9 +79,21 @@ public static class Program
 			Console.WriteLine("click: nothing on screen at " + path);
 			return false;
 		}
+		UIButton button = go.GetComponent<UIButton>();
+		if (button != null && !button.isEnabled)
+		{
+			Console.WriteLine("click: " + path + " is disabled");
+			return false;
+		}
 		UICamera.Notify(go, "OnPress", true);
+		Frames(frames);
 		UICamera.Notify(go, "OnPress", false);
 		UICamera.Notify(go, "OnClick", null);
 		return true;
+	}
+
+	public static bool Click(string path)
+	{
+		return Hold(0, path);
 	}
 }

@@ -48,6 +48,7 @@ public static partial class Scenes
 		EngineLoop.RegisterScene("Main", BuildMain);
 		EngineLoop.RegisterScene("EmptyBackground", () => { });
 		RegisterLevels();
+		EngineLoop.RegisterScene("cutscene_01", BuildCutscene);
 	}
 
 	// The first scene: the expansion-file check, which loads "Main" once the file is there.

@@ -1,5 +1,5 @@
 // The stand-in for a renderer: describes what a player would see, as text: the UISwitchManager scene
-// stack, the active panels and the texts of their active labels.
+// stack, the active panels, the texts of their active labels and the names of their active sprites.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -27,6 +27,9 @@ public static class Screens
 				if (label.enabled && !string.IsNullOrEmpty(label.text))
 					text.AppendLine("  " + Path(label.transform, panel.transform) + ": " + label.text.Replace("\n", " / "));
 			}
+			foreach (UISprite sprite in panel.GetComponentsInChildren<UISprite>())
+				if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
+					text.AppendLine("  " + Path(sprite.transform, panel.transform) + ": [" + sprite.spriteName + "]");
 		}
 		return text.ToString();
 	}

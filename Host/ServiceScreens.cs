@@ -20,6 +20,28 @@ public static partial class Scenes
 		BuildAchievements(switcher.achievementsMenuPanel.GetComponent<AchievementMenu>(), templates);
 		BuildTutorials(switcher.tutorialPanel, manager.GetComponent<TutorialPanelManager>());
 		BuildCongratulations(switcher);
+
+		// The services' buttons on the menu screens: the achievements list from theme select, sharing from
+		// the pack screen.
+		ServiceButton(switcher.themeSelectPanel, "AchievementsButton", switcher.achievementsMenuPanel.GetComponent<AchievementMenu>().Display);
+		ServiceShareButtons(switcher.packSelectPanel, FacebookButton.RI.PACK_SCREEN);
+	}
+
+	// The services' part of a level scene (Levels.cs calls it): in the first level, the hint spot where the
+	// mirror goes (at (0, 4), turned to face down) and the first tutorial, shown once the level's name is
+	// dismissed. The other levels hold no hint.
+	static void LevelServices(string name)
+	{
+		if (name != "Egypt_01")
+			return;
+		HintScript hint = Object(null, "Hint", typeof(HintScript)).GetComponent<HintScript>();
+		hint.transform.position = new Vector3(0f, 4f, 0f);
+		GameObject ghost = Object(hint.gameObject, "MirrorHint", typeof(SpriteRenderer));
+		ghost.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
+		hint.hintObjects = new[] { ghost };
+		SimpleTutorial tutorial = Object(null, "Tutorial", typeof(SimpleTutorial)).GetComponent<SimpleTutorial>();
+		tutorial.triggerID = TutorialEvent.Type.NameDismissed;
+		tutorial.panelID = TutorialPanelManager.TutorialPanelID.Tut01MoveLight;
 	}
 
 	static void BuildNotifications(NotificationManager notifications)
@@ -180,11 +202,16 @@ public static partial class Scenes
 		return image;
 	}
 
-	// The share buttons, back, and the fireworks of a congratulations screen.
-	static void ServiceCongratulationsButtons(GameObject panel, FacebookButton.RI message)
+	static void ServiceShareButtons(GameObject panel, FacebookButton.RI message)
 	{
 		Object(panel, "Facebook", typeof(UIButton), typeof(PlayUISound), typeof(FacebookButton)).GetComponent<FacebookButton>().messageType = message;
 		Object(panel, "Twitter", typeof(UIButton), typeof(PlayUISound), typeof(TwitterButton)).GetComponent<TwitterButton>().messageType = message;
+	}
+
+	// The share buttons, back, and the fireworks of a congratulations screen.
+	static void ServiceCongratulationsButtons(GameObject panel, FacebookButton.RI message)
+	{
+		ServiceShareButtons(panel, message);
 		Object(panel, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
 		Object(panel, "Fireworks", typeof(CongratulationsParticleController));
 	}

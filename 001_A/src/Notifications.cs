@@ -160,9 +160,9 @@ public partial class Notifications : MonoBehaviour
         notification.message = LocalizationSettings.GetText(record.message);
         notification.setFireDate(fireDate);
 
-        // The cast keeps the low 32 bits of the tick count, and this is the value the cancel
-        // methods later pass to ELANManager.
-        id = (int)record.fireTime;
+        // The id keeps the low 31 bits of the tick count, so it is never negative (below zero reads
+        // as not scheduled, and would never be cancelled); the cancel methods pass it to ELANManager.
+        id = (int)(record.fireTime & int.MaxValue);
 
         notification.send();
 

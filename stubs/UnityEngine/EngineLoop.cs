@@ -368,7 +368,7 @@ namespace UnityEngine
 			if (routine == null)
 				return null;
 			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = name };
-			if (owner.destroyed || !owner.m_gameObject.lastActive)
+			if (owner.destroyed || !(owner.m_gameObject.inScene && owner.m_gameObject.activeInHierarchy)) // as Unity: a parent's OnEnable may start a child's
 			{
 				Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				co.done = true;

@@ -1,8 +1,12 @@
 // Stand-in for Unity's ParticleSystem: state only, nothing is emitted or drawn. A system plays from Play()
 // (looping until Stop(); otherwise for startDelay + duration) and is alive while playing and for
 // `duration` more after it stops (its last particles), unless cleared. Time is the scaled game time.
+// As in Unity, a ParticleSystem comes with its ParticleSystemRenderer (its `renderer`).
 namespace UnityEngine
 {
+	public class ParticleSystemRenderer : Renderer { }
+
+	[RequireComponent(typeof(ParticleSystemRenderer))]
 	public class ParticleSystem : Component
 	{
 		bool playing, paused, cleared = true;

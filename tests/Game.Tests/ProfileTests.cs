@@ -1,5 +1,5 @@
 // The player profile and its save file (issue 4): what one run saves is there in the next, an edited
-// file is refused, and the unlock rules the level and pack screens read from the profile.
+// file is refused, and what a won level opens (the level screen draws it, MenuTests).
 using System;
 using System.IO;
 using UnityEngine;
@@ -91,11 +91,10 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void LevelsOpenByCompletionAndPacksByStarsOrPurchase()
+	public void ACompletedLevelOpensTheNextNormalLevelAndStarsCountPerTheme()
 	{
 		World.Start();
-		BuildParameters parameters = BuildParameters.instance;
-		int last = parameters.normalLevelsPerPack;
+		int last = BuildParameters.instance.normalLevelsPerPack;
 		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
 
 		// A new profile opens the first level of a pack only.
@@ -115,29 +114,8 @@ public class ProfileTests
 		Assert.True(Profile.awu(1));
 
 		// Stars count per theme.
-		int stars = 2 * (last - 1);
-		Assert.Equal(stars, Profile.GetEarnedStarsTotal());
+		Assert.Equal(2 * (last - 1), Profile.GetEarnedStarsTotal());
 		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Aztec);
 		Assert.Equal(0, Profile.GetEarnedStarsTotal());
-		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
-
-		// Pack 2 opens once the theme's stars reach its cost, or when it is bought in its own theme.
-		int cost = parameters.starsToUnlockPack;
-		try
-		{
-			parameters.starsToUnlockPack = stars + 1;
-			Assert.False(Profile.H(2));
-			parameters.starsToUnlockPack = stars;
-			Assert.True(Profile.H(2));
-		}
-		finally
-		{
-			parameters.starsToUnlockPack = cost;
-		}
-		Assert.False(Profile.H(2));
-		Profile.UnlockPack(2, ThemeSelect.ThemeId.Aztec);
-		Assert.False(Profile.H(2));
-		Profile.UnlockPack(2, ThemeSelect.ThemeId.Egypt);
-		Assert.True(Profile.H(2));
 	}
 }

@@ -20,7 +20,13 @@ public static class World
 			Directory.CreateDirectory(DataFolder);
 		}
 		Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
+		// the game's statics as a new process has them
 		Globals.isShuttingDown = false;
+		ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
+		ThemeSelect.profileLoaded = false;
+		PackSelect.packKeySelected = null;
+		PackSelect.packUnlocking = false;
+		LevelSelect.levelSelected = -1;
 		EngineLoop.Reset();
 		Scenes.Register();
 		Application.LoadLevel(Scenes.First);

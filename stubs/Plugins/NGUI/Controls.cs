@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIButton, UIToggle, UIInput, UIPopupList and UIProgressBar. It is not NGUI: only
+// Stand-in for NGUI's UIButton, UIEventTrigger, UIToggle, UIInput, UIPopupList and UIProgressBar. It is not NGUI: only
 // the members the game calls (and the callback lists a scene wires to them), written from the callers.
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,6 +39,18 @@ public class UIButton : MonoBehaviour
 	{
 		if (isEnabled)
 			EventDelegate.Execute(onClick);
+	}
+}
+
+// Runs its lists when a touch presses or releases the object (how a scene wires a hold-to-act button).
+public class UIEventTrigger : MonoBehaviour
+{
+	public List<EventDelegate> onPress = new List<EventDelegate>();
+	public List<EventDelegate> onRelease = new List<EventDelegate>();
+
+	void OnPress(bool pressed)
+	{
+		EventDelegate.Execute(pressed ? onPress : onRelease);
 	}
 }
 

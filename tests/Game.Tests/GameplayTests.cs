@@ -1,0 +1,369 @@
+// The gameplay jobs (issue 7) through the host's level scenes: a level loaded from the menus, the mirror
+// dragged and turned with the mouse until the beam reaches the target, the win and its end-of-level screen,
+// replay and next, the loss on a lit anti-target, pause, resume and home; then the rules under them: the
+// stars earned, the success and failure timing, and the Lite cut-off after five levels.
+using System;
+using UnityEngine;
+using Xunit;
+using Scene = UISwitchManager.Scene;
+
+public class GameplayTests
+{
+	// The mirror of every level starts at (-8, 4); at (0, 4) facing down it sends the beam over the wall.
+	// In Egypt_02 that beam lights the anti-target too: there the mirror goes a unit further right.
+	static readonly Vector2 mirrorStart = new Vector2(-8f, 4f), mirrorGoal = new Vector2(0f, 4f);
+	static readonly Vector2 clearOfAnti = new Vector2(1f, 4f), overAnti = new Vector2(-0.5f, 4f);
+
+	static LevelManager Level { get { return LevelManager.instance; } }
+
+	static GameObject Mirror { get { return GameObject.Find("Mirror"); } }
+
+	static LightTarget Target(string name, float x)
+	{
+		foreach (LightTarget target in UnityEngine.Object.FindObjectsOfType<LightTarget>())
+			if (target.name == name && target.transform.position.x == x)
+				return target;
+		return null;
+	}
+
+	// The stars the profile holds for a level of Egypt pack 1 (below 0: not won).
+	static int Stars(int level) { return ProfileManager.instance.playerProfile.Get(1, level); }
+
+	static void FramesUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 900 && !done(); i++)
+			World.Frames(1);
+		Assert.True(done());
+	}
+
+	static void Seconds(float seconds) { World.Frames(Mathf.RoundToInt(seconds * 30f)); }
+
+	static void Mouse(Vector2 world, string action)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(world);
+		Program.Run("mouse " + p.x + " " + p.y + " " + action);
+	}
+
+	// A drag with the mouse, in world units, in a few steps.
+	static void Drag(Vector2 from, Vector2 to)
+	{
+		Mouse(from, "down");
+		for (int i = 1; i <= 4; i++)
+			Mouse(Vector2.Lerp(from, to, i / 4f), "move");
+		Mouse(to, "up");
+		World.Frames(2);
+	}
+
+	// Turns the selected mirror by dragging its left rotate arrow round it, 45 degrees a step.
+	static void Turn(float toAngle)
+	{
+		Vector2 centre = Mirror.transform.position;
+		float from = Mirror.transform.eulerAngles.z;
+		Func<float, Vector2> arrow = a => centre - new Vector2(Mathf.Cos(a * Mathf.Deg2Rad), Mathf.Sin(a * Mathf.Deg2Rad)) * 2.25f;
+		Mouse(arrow(from), "down");
+		int steps = Mathf.CeilToInt(Mathf.Abs(toAngle - from) / 45f);
+		for (int i = 1; i <= steps; i++)
+			Mouse(arrow(Mathf.Lerp(from, toAngle, (float)i / steps)), "move");
+		Mouse(arrow(toAngle), "up");
+		World.Frames(2);
+	}
+
+	static void PlaceMirror(Vector2 at, float angle)
+	{
+		Drag(Mirror.transform.position, at);
+		Turn(angle);
+	}
+
+	// The level as its icon starts it (theme, pack and level chosen), once its name has been shown.
+	static void Play(string name)
+	{
+		ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
+		World.Start();
+		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
+		PackSelect.packKeySelected = "Pack_01";
+		LevelSelect.levelSelected = int.Parse(name.Substring(name.Length - 2));
+		UISwitchManager.instance.ClearSceneStack();
+		Level.LoadLevel(name);
+		FramesUntil(() => World.Current == Scene.PlayingLevel);
+		Seconds(3.7f);
+		if (World.Current == Scene.Tutorial)
+			World.Click("UI Root/Tutorial/Close");
+		World.Frames(2);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+	}
+
+	static void WinAndShowTheEnd()
+	{
+		FramesUntil(() => World.Current == Scene.EndOfLevel);
+		Seconds(4f);
+	}
+
+	// ---- the jobs ----
+
+	[Fact]
+	public void TheFirstLevelFromTheMenusIsWonByDraggingAndTurningTheMirrorAndKeepsItsStars()
+	{
+		ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
+		World.Start();
+		World.Click("UI Root/ThemeSelect/Themes/Egypt");
+		World.Frames(30);
+		World.Click("UI Root/PackSelect/Packs/Pack_01");
+		World.Frames(30);
+		World.Click("UI Root/LevelSelect/Level_01/Open");
+		FramesUntil(() => Application.loadedLevelName == "cutscene_01");
+		Seconds(1.5f);
+		for (int i = 0; i < 2; i++)
+		{
+			Mouse(Vector2.zero, "down");
+			Mouse(Vector2.zero, "up");
+		}
+		FramesUntil(() => World.Current == Scene.Tutorial);
+		World.Frames(2);
+		World.Click("UI Root/Tutorial/Close");
+		World.Frames(2);
+		Assert.Equal("Egypt_01", Application.loadedLevelName);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+
+		// The light reaches the near star at once; the target behind the wall only by the mirror.
+		Assert.True(Target("Star", -3f).CheckTimer());
+		Assert.False(Target("Target", 7f).CheckTimer());
+		Drag(mirrorStart, mirrorGoal);
+		Assert.Equal((Vector3)mirrorGoal, Mirror.transform.position);
+		Assert.False(Target("Target", 7f).CheckTimer());
+		Turn(180f);
+		Assert.Equal(180f, Mirror.transform.eulerAngles.z, 0);
+		Assert.True(Target("Target", 7f).CheckTimer());
+		Assert.True(Target("Star", 3f).CheckTimer());
+		Assert.False(Target("Star", 10f).CheckTimer());
+		Assert.Equal(2, Level.movesTaken);
+		Assert.Equal(1, Level.mirrorsMoved);
+		Assert.True(Level.objectsRotated > 0);
+
+		WinAndShowTheEnd();
+		string screen = World.Screen();
+		Assert.Contains("Title: Egypt 1 - 1", screen);
+		Assert.Contains("Time: Time: 0:0", screen);
+		Assert.Contains("Moves: Moves: 2", screen);
+		Assert.Contains("Star1/Star: [star_big]", screen);
+		Assert.Contains("Star2/Star: [star_big]", screen);
+		Assert.DoesNotContain("Star3/Star:", screen);
+		Assert.Equal(2, Stars(1));
+
+		World.Start(keepData: true);
+		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
+		Assert.Equal(2, Stars(1));
+	}
+
+	[Fact]
+	public void ALoadedLevelIsResetAndShowsItsNameWithTheGameStoppedThenPlays()
+	{
+		Play("Egypt_02");
+		Drag(mirrorStart, mirrorGoal);
+		Assert.Equal(1, Level.movesTaken);
+
+		World.Click("UI Root/PlayingLevel/PauseButton");
+		World.Frames(2);
+		World.Click("UI Root/PauseMenu/ReplayButton");
+		World.Frames(2);
+		Assert.Equal("Egypt_02", Application.loadedLevelName);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+		Assert.Equal(0, Level.movesTaken);
+		Assert.Equal(1, Level.restartsInCurrentLevel);
+		Assert.Equal(1, Level.NumberOfLights());
+		Assert.Equal((Vector3)mirrorStart, Mirror.transform.position);
+		Assert.Contains("LevelNamePopup/LevelName: ", World.Screen());
+		Assert.Equal(0f, Time.timeScale);
+		Seconds(3.6f);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain("LevelNamePopup/LevelName: ", World.Screen());
+	}
+
+	[Fact]
+	public void TheEndOfLevelReplaysTheLevelOrGoesOnToTheNext()
+	{
+		Play("Egypt_02");
+		PlaceMirror(clearOfAnti, 180f);
+		WinAndShowTheEnd();
+		World.Click("UI Root/EndOfLevel/ReplayButton");
+		World.Frames(2);
+		Assert.Equal("Egypt_02", Application.loadedLevelName);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+		Assert.False(Level.levelEndedCompletely);
+
+		Seconds(3.6f);
+		PlaceMirror(clearOfAnti, 180f);
+		WinAndShowTheEnd();
+		World.Click("UI Root/EndOfLevel/NextButton");
+		FramesUntil(() => Application.loadedLevelName == "Egypt_03");
+		World.Frames(2);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+		Assert.Equal(3, LevelSelect.GetSelectedLevel());
+		Assert.Equal(2, Stars(2));
+	}
+
+	[Fact]
+	public void LightingTheAntiTargetLosesTheLevelAndReturnsToPackSelect()
+	{
+		Play("Egypt_02");
+		// Too far left, the beam lights the anti-target below as well as the target.
+		PlaceMirror(overAnti, 180f);
+		Assert.True(Target("Antitarget", 4f).CheckTimer());
+		Assert.True(Target("Target", 7f).CheckTimer());
+		FramesUntil(() => Level.levelEndedCompletely);
+		Assert.True(Level.mainGoalsLeft());
+
+		FramesUntil(() => Application.loadedLevelName == "EmptyBackground");
+		World.Frames(2);
+		Assert.Equal(Scene.PackSelect, World.Current);
+		Assert.True(Stars(2) < 0);
+	}
+
+	[Fact]
+	public void PauseStopsTheLevelResumeAndEscapeGoOnAndHomeLeavesForThemeSelect()
+	{
+		Play("Egypt_03");
+		World.Click("UI Root/PlayingLevel/PauseButton");
+		World.Frames(2);
+		Assert.Equal(Scene.PauseMenu, World.Current);
+		Assert.Contains("Theme: Egypt", World.Screen());
+		Assert.Contains("Level: 1 - 3", World.Screen());
+		float stopped = Time.time;
+		Seconds(1f);
+		Assert.Equal(stopped, Time.time);
+
+		World.Click("UI Root/PauseMenu/ResumeButton");
+		World.Frames(2);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+		Assert.True(Time.time > stopped);
+		Program.Run("key Escape");
+		World.Frames(1);
+		Assert.Equal(Scene.PauseMenu, World.Current);
+		Program.Run("key Escape");
+		World.Frames(1);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+
+		World.Click("UI Root/PlayingLevel/PauseButton");
+		World.Frames(2);
+		World.Click("UI Root/PauseMenu/HomeButton");
+		World.Frames(2);
+		Assert.Equal(Scene.ThemeSelect, World.Current);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	// ---- the rules under them ----
+
+	[Fact]
+	public void TheStarsEarnedAreTheLitStarsAndTheProfileKeepsTheBest()
+	{
+		Play("Egypt_03");
+		PlaceMirror(mirrorGoal, 180f);
+		Assert.True(Target("Star", 5f).CheckTimer());
+		Assert.Equal(3, Level.StarsEarned());
+		WinAndShowTheEnd();
+		Assert.Equal(3, Stars(3));
+
+		// Further right the beam misses the star that the first win lit: one star fewer, the best is kept.
+		World.Click("UI Root/EndOfLevel/ReplayButton");
+		Seconds(3.7f);
+		PlaceMirror(new Vector2(2.3f, 4f), 180f);
+		Assert.True(Target("Target", 7f).CheckTimer());
+		Assert.False(Target("Star", 5f).CheckTimer());
+		Assert.Equal(2, Level.StarsEarned());
+		WinAndShowTheEnd();
+		Assert.Equal(0, Level.newStars);
+		Assert.DoesNotContain("Star3/Star:", World.Screen());
+		Assert.Equal(3, Stars(3));
+	}
+
+	[Fact]
+	public void TheWinComesTheSuccessDelayAfterTheTargetIsActiveAndTheLastTouch()
+	{
+		Play("Egypt_03");
+		float delay = GameParameters.instance.EndOfLevelSuccessDelay;
+		PlaceMirror(mirrorGoal, 180f);
+		// Holding the mirror keeps touching it: no win while it is held.
+		Mouse(mirrorGoal, "down");
+		Seconds(delay + 1f);
+		Assert.NotEqual(-1f, Level.findEndOfLevelSuccessTime());
+		Assert.False(Level.levelEndedCompletely);
+		Mouse(mirrorGoal, "up");
+		Seconds(delay - 0.2f);
+		Assert.False(Level.levelEndedCompletely);
+		Seconds(0.4f);
+		Assert.True(Level.levelEndedCompletely);
+		Assert.False(Level.mainGoalsLeft());
+		Seconds(GameParameters.instance.EndOfLevelDisplayDelay - 0.3f);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+		Seconds(0.5f);
+		Assert.Equal(Scene.EndOfLevel, World.Current);
+	}
+
+	[Fact]
+	public void TheLossComesTheFailureDelayAfterTheAntiTargetIsActiveUnlessItGoesOutFirst()
+	{
+		Play("Egypt_02");
+		LightTarget anti = Target("Antitarget", 4f);
+		PlaceMirror(overAnti, 180f);
+		FramesUntil(() => Level.findEndOfLevelFailureTime() > 0f);
+		Assert.Equal(anti.activationTime, Level.findEndOfLevelFailureTime());
+		// Turned back before the delay is over, the anti-target goes out and the level goes on.
+		Seconds(GameParameters.instance.EndOfLevelFailureDelay - 0.5f);
+		Turn(90f);
+		Assert.False(anti.CheckTimer());
+		Assert.Equal(-1f, Level.findEndOfLevelFailureTime());
+		Seconds(3f);
+		Assert.False(Level.levelEndedCompletely);
+
+		Turn(180f);
+		FramesUntil(() => Level.findEndOfLevelFailureTime() > 0f);
+		Seconds(GameParameters.instance.EndOfLevelFailureDelay - 0.2f);
+		Assert.False(Level.levelEndedCompletely);
+		Seconds(0.4f);
+		Assert.True(Level.levelEndedCompletely);
+		Assert.Equal("Egypt_02", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void TheLiteEditionStopsAfterTheFifthLevelOfAPackAndTheFullGameGoesOn()
+	{
+		Play("Egypt_01");
+		BuildParameters build = BuildParameters.instance;
+		LevelDatabase.LevelPack pack = LevelDatabase.instance.egypt[0];
+		int levels = build.levelsPerPack, challenge = build.challengeLevelsPerPack;
+		string[] names = pack.levels;
+		try
+		{
+			// Packs of twenty levels, as the game's own defaults have them.
+			build.levelsPerPack = 24;
+			build.challengeLevelsPerPack = 4;
+			pack.levels = new[] { "Egypt_01", "Egypt_02", "Egypt_03", "Egypt_01", "Egypt_02", "Egypt_03" };
+			ThemeSelect.SetTheme(ThemeSelect.ThemeId.Lite);
+			LevelSelect.levelSelected = 4;
+			Level.LoadNextLevel();
+			World.Frames(2);
+			Assert.Equal("Egypt_02", Application.loadedLevelName);
+			Assert.Equal(5, LevelSelect.GetSelectedLevel());
+
+			Level.LoadNextLevel();
+			World.Frames(2);
+			Assert.Equal("EmptyBackground", Application.loadedLevelName);
+			Assert.Equal(Scene.BuyAztecRuins, World.Current);
+			Assert.True(UISwitchManager.instance.StackContainsScene(Scene.PackSelect));
+
+			ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
+			LevelSelect.levelSelected = 5;
+			UISwitchManager.instance.ClearSceneStack();
+			Level.LoadNextLevel();
+			World.Frames(2);
+			Assert.Equal("Egypt_03", Application.loadedLevelName);
+			Assert.Equal(6, LevelSelect.GetSelectedLevel());
+		}
+		finally
+		{
+			build.levelsPerPack = levels;
+			build.challengeLevelsPerPack = challenge;
+			pack.levels = names;
+			ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
+		}
+	}
+}
