@@ -305,6 +305,28 @@ public class ServicesTests : IDisposable
 		Assert.Equal("Posted!", TopText);
 	}
 
+	[Fact]
+	public void LeavingTheGameSchedulesTheThreeRemindersAndKeepsTheirRecords()
+	{
+		Profile.notificationRecords.Clear();
+		ProfileManager.instance.SaveAllPlayerProfiles();
+		long now = DateTime.UtcNow.Ticks;
+
+		Program.Run("quit");
+
+		Dictionary<Notifications.NotificationType, NotificationRecord> records = Saved().notificationRecords;
+		Assert.Equal(3, records.Count);
+		int[] days = { 2, 7, 30 };
+		for (int i = 0; i < 3; i++)
+		{
+			NotificationRecord record = records[(Notifications.NotificationType)i];
+			Assert.InRange(record.fireTime, now + days[i] * TimeSpan.TicksPerDay, DateTime.UtcNow.Ticks + days[i] * TimeSpan.TicksPerDay);
+			Assert.Equal((int)(record.fireTime & int.MaxValue), record.id);
+			Assert.Equal("Notify_" + days[i] + "days", record.message);
+		}
+		Assert.Contains("ELAN (stand-in): notification \"Come back and play!\" / \"It has been a while", log.ToString());
+	}
+
 	// ---- the rules under them ----
 
 	[Fact]
@@ -390,16 +412,12 @@ public class ServicesTests : IDisposable
 		World.Frames(10);
 		World.Click("UI Root/OptionsMenuAdvanced/Reset");
 		World.Frames(10);
-		OptionsMenuReset reset = GameObject.Find("UI Root/OptionsMenuReset").GetComponent<OptionsMenuReset>();
-		reset.OnResetPress();
-		World.Frames(60);
-		reset.OnResetRelease();
+		World.Click("UI Root/OptionsMenuReset/Reset");
+		Program.Run("hold 60 UI Root/OptionsMenuReset/Reset");
 		Assert.Equal(3, Profile.egyptDB.stars[0]);
-		reset.OnResetPress();
-		World.Frames(100);
-		Assert.Equal("Release to erase", Text("UI Root/OptionsMenuReset/Hint"));
+		Assert.Equal(UISwitchManager.Scene.OptionsMenuReset, World.Current);
 
-		reset.OnResetRelease();
+		Program.Run("hold 100 UI Root/OptionsMenuReset/Reset");
 		World.Frames(2);
 
 		PlayerProfile saved = Saved();
