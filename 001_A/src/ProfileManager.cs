@@ -60,11 +60,6 @@ public class ProfileManager : MonoBehaviour
 	}
 
 	// The profile is loaded: show the first screen.
-	void Start()
-	{
-		UISwitchManager.instance.PushScene(UISwitchManager.Scene.ThemeSelect, false);
-	}
-
 	public void SaveAllPlayerProfiles()
 	{
 		VH writer = new VH(FilePath(profileFileName));

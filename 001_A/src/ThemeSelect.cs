@@ -229,6 +229,14 @@ public class ThemeSelect : MonoBehaviour
         return BuildParameters.instance.themes[0];
     }
 
+    // The ThemeSet of a given theme; a theme that is not built in (Lite) has the first one.
+    public static ThemeSet GetThemeInfoForTheme(ThemeId theme)
+    {
+        if ((int)theme < (int)ThemeId.nThemes)
+            return BuildParameters.instance.themes[(int)theme];
+        return BuildParameters.instance.themes[0];
+    }
+
     // Return the current colour mode
     public static ColourData GetColourMode()
     {

@@ -24,6 +24,15 @@ public partial class UISwitchManager
 		}
 	}
 
+	// The first screen, with the menu background of its theme.
+	void Start()
+	{
+		PushScene(Scene.ThemeSelect);
+		currentTheme = ThemeSelect.GetTheme();
+		CreateBackground();
+		TransitionInCurrentBackground();
+	}
+
 	// Hides a scene's panel at once, without a transition.
 	private void DisableScene(Scene scene)
 	{

@@ -606,7 +606,7 @@ public partial class UISwitchManager : MonoBehaviour
 
 		if (!backgrounds.ContainsKey(currentTheme))
 		{
-			GameObject g = (GameObject)Instantiate(BuildParameters.instance.themes[(int)currentTheme].background, Vector3.zero, Quaternion.identity);
+			GameObject g = (GameObject)Instantiate(ThemeSelect.GetThemeInfoForTheme(currentTheme).background, Vector3.zero, Quaternion.identity);
 			backgrounds.Add(currentTheme, g.GetComponent<BackgroundSwitch>());
 
 			g.transform.parent = NGUICamera.transform;

@@ -289,7 +289,7 @@ public class ServicesTests : IDisposable
 	}
 
 	[Fact]
-	public void TheCongratulationsScreenShowsWhenItsFlagIsSetWithFireworksAndShares()
+	public void TheCongratulationsScreenShowsWhenItsFlagIsSetWithFireworksSharesAndGoesBack()
 	{
 		Profile.displayCongratLevels[(int)ThemeSelect.ThemeId.Egypt] = 0;
 		World.Frames(60);
@@ -303,6 +303,9 @@ public class ServicesTests : IDisposable
 		World.Click("UI Root/CongratulationsLevels/Facebook");
 		Assert.Contains("Facebook (stand-in): post \"", log.ToString());
 		Assert.Equal("Posted!", TopText);
+		World.Click("UI Root/CongratulationsLevels/Back");
+		World.Frames(30);
+		Assert.Equal(UISwitchManager.Scene.PackSelect, World.Current);
 	}
 
 	[Fact]
