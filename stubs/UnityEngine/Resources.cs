@@ -15,9 +15,9 @@
 //       a Material/Texture/AudioClip/Sprite/Mesh/Font/... field as a string: a blank placeholder of that name;
 //       a GameObject- or Component-typed field as a prefab (below) or a string (an empty prefab of that name).
 //     Fields left out keep Unity's serializer defaults ("" strings, empty arrays/lists, new [Serializable] objects);
-//     an art field (Material, Texture, AudioClip, Sprite, ...) left out or null gets a blank placeholder named after
+//     an art field (Material, Texture, AudioClip, Sprite, ...) left out gets a blank placeholder named after
 //     the field, and a GameObject/Component field left out an empty prefab named after the field: missing art is
-//     a blank placeholder.
+//     a blank placeholder. A field written null stays null.
 //   A prefab: {"name": "Arrow", "active": true, "tag": "...", "layer": 0, "position": [x,y,z], "scale": [x,y,z],
 //              "components": ["SpriteRenderer", {"$type": "LightTarget", "someField": 3}, ...], "children": [ prefab, ... ]}
 //     A prefab is a GameObject kept outside the scene (not found by Find/FindObjectOfType, gets no messages);
@@ -152,8 +152,11 @@ namespace UnityEngine
 
 		public static void UnloadUnusedAssets() { }
 
+		// A new run: the assets loaded so far are gone (a script still holding one sees it as destroyed, and loads it anew).
 		internal static void Reset()
 		{
+			foreach (Object o in cache.Values)
+				o.destroyed = true;
 			cache.Clear();
 			blanks.Clear();
 		}
@@ -279,7 +282,7 @@ namespace UnityEngine
 			{
 				if (f.GetValue(o) as Object)
 					continue;
-				if (Placeholders.IsArt(f.FieldType))
+				if (Placeholders.IsArt(f.FieldType) && !given.Contains(f.Name))
 					f.SetValue(o, Blank(f.FieldType, f.Name));
 				else if (prefabs && !given.Contains(f.Name) && (f.FieldType == typeof(GameObject) || (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract)))
 				{

@@ -15,15 +15,9 @@ public class ServicesTests : IDisposable
 
 	public ServicesTests()
 	{
-		// The plug-ins' static events outlive a reset: drop the earlier runs' managers, and what was paid.
-		foreach (Type t in new[] { typeof(Unibiller), typeof(VungleAndroidManager) })
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-					f.SetValue(null, null);
 		Paid.Clear();
 		Console.SetOut(log);
 		World.Start();
-		AchievementManager.ResetAllAchievements();
 	}
 
 	public void Dispose()

@@ -2,6 +2,7 @@
 // scene builders, then frames until the first screen is up. Tests run one at a time (one engine).
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +21,12 @@ public static class World
 			Directory.CreateDirectory(DataFolder);
 		}
 		Environment.SetEnvironmentVariable("GAME_DATA", DataFolder);
-		// the game's statics as a new process has them
+		// the plug-ins' static events (the earlier runs' managers) and the game's statics,
+		// as a new process has them
+		foreach (Type t in new[] { typeof(Unibiller), typeof(VungleAndroidManager), typeof(Prime31.FacebookManager), typeof(TwitterManager) })
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+					f.SetValue(null, null);
 		Globals.isShuttingDown = false;
 		ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
 		ThemeSelect.profileLoaded = false;
