@@ -27,11 +27,10 @@ public static partial class Scenes
 		// Playing: pause and hint buttons, the level name popup and the three-star indicator.
 		GameObject hud = switcher.playingLevelPanel;
 		PlayingLevel playing = hud.GetComponent<PlayingLevel>();
-		playing.pauseButton = Object(hud, "PauseButton", typeof(UIButton));
-		EventDelegate.Add(playing.pauseButton.GetComponent<UIButton>().onClick, playing.OnPause);
+		playing.pauseButton = Button(hud, "PauseButton", playing.OnPause).gameObject;
 		playing.hintButton = Object(hud, "HintButton", typeof(UIButton), typeof(HintButton));
 		playing.hintPopup = Object(hud, "LevelNamePopup", typeof(UISprite)).GetComponent<UISprite>();
-		HudLabel(playing.hintPopup.gameObject, "LevelName");
+		Label(playing.hintPopup.gameObject, "LevelName");
 		Stars stars = Object(hud, "Stars", typeof(Stars)).GetComponent<Stars>();
 		stars.illuminated = "star_lit";
 		stars.nonIlluminated = "star_unlit";
@@ -42,8 +41,8 @@ public static partial class Scenes
 		// Pause: theme and level, music and sound toggles, resume (back), replay, level select, options and home.
 		GameObject pause = switcher.pauseMenuPanel;
 		PauseMenu pauseMenu = pause.GetComponent<PauseMenu>();
-		pauseMenu.themeLabel = HudLabel(pause, "Theme");
-		pauseMenu.levelLabel = HudLabel(pause, "Level");
+		pauseMenu.themeLabel = Label(pause, "Theme");
+		pauseMenu.levelLabel = Label(pause, "Level");
 		pauseMenu.musicButton = Object(pause, "MusicButton", typeof(UIButton), typeof(UIToggle)).GetComponent<UIButton>();
 		EventDelegate.Add(pauseMenu.musicButton.GetComponent<UIToggle>().onChange, pauseMenu.OnMusicToggle);
 		pauseMenu.soundButton = Object(pause, "SoundButton", typeof(UIButton), typeof(UIToggle)).GetComponent<UIButton>();
@@ -57,10 +56,10 @@ public static partial class Scenes
 		// End of level: title, level name, time, moves, the three stars, the buttons and the challenge ("trial") button.
 		GameObject end = switcher.endOfLevelPanel;
 		EndOfLevelMenu menu = end.GetComponent<EndOfLevelMenu>();
-		menu.titleLabel = HudLabel(end, "Title");
-		menu.nameLabel = HudLabel(end, "Name");
-		menu.timeLabel = HudLabel(end, "Time");
-		menu.movesLabel = HudLabel(end, "Moves");
+		menu.titleLabel = Label(end, "Title");
+		menu.nameLabel = Label(end, "Name");
+		menu.timeLabel = Label(end, "Time");
+		menu.movesLabel = Label(end, "Moves");
 		menu.stars = new EndOfLevelStar[3];
 		for (int i = 0; i < 3; i++)
 		{
@@ -79,15 +78,15 @@ public static partial class Scenes
 		menu.selectButtonXPosition = new float[2];
 		menu.nextButtonXPosition = new float[2];
 		GotoLevelButton gotoLevel = Object(end, "GotoLevelButton", typeof(UISprite), typeof(UIButton), typeof(TweenScale), typeof(GotoLevelButton)).GetComponent<GotoLevelButton>();
-		gotoLevel.tap2PlayLabel = HudLabel(gotoLevel.gameObject, "TapToPlay");
-		gotoLevel.levelNumberLabel = HudLabel(gotoLevel.gameObject, "LevelNumber");
-		gotoLevel.starCount = HudLabel(Object(gotoLevel.gameObject, "StarsNeeded"), "Count");
+		gotoLevel.tap2PlayLabel = Label(gotoLevel.gameObject, "TapToPlay");
+		gotoLevel.levelNumberLabel = Label(gotoLevel.gameObject, "LevelNumber");
+		gotoLevel.starCount = Label(Object(gotoLevel.gameObject, "StarsNeeded"), "Count");
 		gotoLevel.glow = Object(Object(gotoLevel.gameObject, "Unlocked"), "Glow", typeof(UISprite)).GetComponent<UISprite>();
 		gotoLevel.fillLevel = Object(gotoLevel.gameObject, "Fill", typeof(MeshRenderer));
 		menu.gotoLevelButton = gotoLevel;
 		gotoLevel.gameObject.SetActive(false);	// shown by the end of level when a challenge level is in reach
-		menu.challengeLevelToUnlock = HudLabel(Object(end, "NotEnoughStars"), "ToUnlock");
-		menu.challengeLevelStars = HudLabel(end, "ChallengeStars");
+		menu.challengeLevelToUnlock = Label(Object(end, "NotEnoughStars"), "ToUnlock");
+		menu.challengeLevelStars = Label(end, "ChallengeStars");
 		// The screen comes in as a chain of tweens, each starting the next when it finishes.
 		menu.backgroundTweener = EndTween(end, "Background", menu.OnBackground);
 		menu.topTweener = EndTween(end, "Top", menu.OnTop);
@@ -95,12 +94,6 @@ public static partial class Scenes
 		menu.gotoLevelTweener = EndTween(end, "GotoLevel", menu.OnGotoLevel);
 		menu.bottomTweener = EndTween(end, "Bottom", menu.OnBottom);
 		menu.tweenContainer = EndTween(end, "Shake", null).gameObject;
-	}
-
-	// A label the game sets through ShadowLabel.SetText.
-	static ShadowLabel HudLabel(GameObject parent, string name)
-	{
-		return Object(parent, name, typeof(UILabel), typeof(ShadowLabel)).GetComponent<ShadowLabel>();
 	}
 
 	static UITweener EndTween(GameObject parent, string name, EventDelegate.Callback finished)

@@ -12,14 +12,14 @@ public static partial class Scenes
 		// chain and the buy and try buttons that slide in while it is locked; the options button.
 		GameObject themes = switcher.themeSelectPanel;
 		ThemeSelect themeSelect = themes.GetComponent<ThemeSelect>();
-		themeSelect.titleLabel = MenuLabel(themes, "Title");
+		themeSelect.titleLabel = Label(themes, "Title");
 		themeSelect.clippedArea = Object(themes, "Themes", typeof(UIPanel), typeof(UIScrollView), typeof(UICenterOnChild)).GetComponent<UIScrollView>();
 		foreach (ThemeSelect.ThemeId id in new[] { ThemeSelect.ThemeId.Egypt, ThemeSelect.ThemeId.Aztec })
 		{
 			ThemeIcon icon = Object(themeSelect.clippedArea.gameObject, id.ToString(), typeof(ThemeIcon)).GetComponent<ThemeIcon>();
 			icon.transform.localPosition = new Vector3((int)id * 768f, 0f, 0f);
 			icon.themeKey = id;
-			icon.themeLabel = MenuLabel(icon.gameObject, "Name");
+			icon.themeLabel = Label(icon.gameObject, "Name");
 			icon.chain = Object(icon.gameObject, "Chain", typeof(UISprite));
 		}
 		GameObject aztec = themeSelect.clippedArea.transform.Find("Aztec").gameObject;
@@ -31,7 +31,7 @@ public static partial class Scenes
 			slide.from = new Vector3(0f, -500f, 0f);
 			slide.to = new Vector3((int)type * 200f - 100f, -250f, 0f);
 			slide.duration = 0.3f;
-			MenuLabel(button, "Label");
+			Label(button, "Label");
 		}
 		Object(themes, "OptionsButton", typeof(UIButton), typeof(OptionsScreenButton));
 
@@ -39,7 +39,7 @@ public static partial class Scenes
 		// the rest) 860 px apart, each with its name, its stars, the stars it needs, its chain and cover.
 		GameObject packs = switcher.packSelectPanel;
 		PackSelect packSelect = packs.GetComponent<PackSelect>();
-		packSelect.themeLabel = MenuLabel(packs, "Theme");
+		packSelect.themeLabel = Label(packs, "Theme");
 		packSelect.starsUnlocked = MenuStars(packs, "Stars");
 		packSelect.clippedArea = Object(packs, "Packs", typeof(UIPanel), typeof(UIScrollView)).GetComponent<UIScrollView>();
 		packSelect.packIconSprites = new string[3];
@@ -50,9 +50,9 @@ public static partial class Scenes
 			pack.transform.localPosition = new Vector3((n - 1) * 860f, 0f, 0f);
 			MenuTransition(pack.gameObject);
 			pack.packKey = pack.name;
-			pack.packLabel = MenuLabel(pack.gameObject, "Name");
+			pack.packLabel = Label(pack.gameObject, "Name");
 			pack.starsUnlocked = MenuStars(pack.gameObject, "Stars");
-			pack.starsToUnlock = MenuLabel(pack.gameObject, "StarsToUnlock");
+			pack.starsToUnlock = Label(pack.gameObject, "StarsToUnlock");
 			pack.greyedOut = Object(pack.gameObject, "GreyedOut", typeof(UISprite), typeof(TweenAlpha)).GetComponent<UISprite>();
 			pack.chainLocked = Object(pack.gameObject, "Chain", typeof(UISprite));
 			pack.chainComingSoon = Object(pack.gameObject, "ChainComingSoon", typeof(UISprite));
@@ -67,25 +67,25 @@ public static partial class Scenes
 		// of the pack: number, three stars, the lock, and the open container a player taps to play it.
 		GameObject levels = switcher.levelSelectPanel;
 		LevelSelect levelSelect = levels.GetComponent<LevelSelect>();
-		levelSelect.packLabel = MenuLabel(levels, "Pack");
+		levelSelect.packLabel = Label(levels, "Pack");
 		levelSelect.starsUnlocked = MenuStars(levels, "Stars");
 		levelSelect.tryBackground = Object(levels, "TryBackground", typeof(UISprite)).GetComponent<UISprite>();
-		levelSelect.tryForeground = MenuButton(levels, "BuyToUnlock", levelSelect.OnBuyToUnlock, typeof(UISprite)).GetComponent<UISprite>();
-		MenuLabel(levelSelect.tryForeground.gameObject, "Label");
+		levelSelect.tryForeground = Button(levels, "BuyToUnlock", levelSelect.OnBuyToUnlock, typeof(UISprite)).GetComponent<UISprite>();
+		Label(levelSelect.tryForeground.gameObject, "Label");
 		for (int n = 1; n <= BuildParameters.instance.levelsPerPack; n++)
 		{
 			LevelIcon icon = Object(levels, "Level_0" + n, typeof(LevelIcon)).GetComponent<LevelIcon>();
 			MenuTransition(icon.gameObject);
 			icon.levelNumber = n;
-			icon.levelLabel = MenuLabel(icon.gameObject, "Number");
+			icon.levelLabel = Label(icon.gameObject, "Number");
 			icon.starSprites = new UISprite[3];
 			for (int i = 0; i < 3; i++)
 				icon.starSprites[i] = Object(icon.gameObject, "Star" + (i + 1), typeof(UISprite)).GetComponent<UISprite>();
 			icon.lockedContainer = Object(icon.gameObject, "Locked", typeof(UISprite)).GetComponent<UISprite>();
 			Object(icon.lockedContainer.gameObject, "Lock", typeof(UISprite));
-			icon.unlockedContainer = MenuButton(icon.gameObject, "Open", icon.OnClick, typeof(UISprite)).GetComponent<UISprite>();
+			icon.unlockedContainer = Button(icon.gameObject, "Open", icon.OnClick, typeof(UISprite)).GetComponent<UISprite>();
 			Object(icon.unlockedContainer.gameObject, "Rating", typeof(UISprite));
-			icon.starsToUnlock = MenuLabel(icon.gameObject, "StarsToUnlock");
+			icon.starsToUnlock = Label(icon.gameObject, "StarsToUnlock");
 		}
 		MenuBack(levels);
 
@@ -93,80 +93,80 @@ public static partial class Scenes
 		// and the music and sound toggles.
 		GameObject options = switcher.optionsMenuPanel;
 		OptionsMenu menu = options.GetComponent<OptionsMenu>();
-		menu.titleLabel = MenuLabel(options, "Title");
-		menu.langButton = MenuButton(options, "Languages", menu.OnLanguages);
-		menu.langText = MenuLabel(menu.langButton.gameObject, "Label");
-		menu.creditsButton = MenuButton(options, "Credits", menu.OnCredits);
-		menu.creditsText = MenuLabel(menu.creditsButton.gameObject, "Label");
-		menu.advancedButton = MenuButton(options, "Advanced", menu.OnAdvanced);
-		menu.advText = MenuLabel(menu.advancedButton.gameObject, "Label");
-		menu.colourBlindButton = MenuButton(options, "ColourBlind", menu.OnColourBlind);
-		menu.cbText = MenuLabel(menu.colourBlindButton.gameObject, "Label");
-		menu.emailButton = MenuButton(options, "Email", null, typeof(EmailButton));
-		menu.emailText = MenuLabel(menu.emailButton.gameObject, "Label");
-		menu.signoutButton = MenuButton(options, "Signout", menu.OnSignout);
-		menu.signoutText = MenuLabel(menu.signoutButton.gameObject, "Label");
-		menu.musicButton = MenuButton(options, "Music", null, typeof(UIToggle));
+		menu.titleLabel = Label(options, "Title");
+		menu.langButton = Button(options, "Languages", menu.OnLanguages);
+		menu.langText = Label(menu.langButton.gameObject, "Label");
+		menu.creditsButton = Button(options, "Credits", menu.OnCredits);
+		menu.creditsText = Label(menu.creditsButton.gameObject, "Label");
+		menu.advancedButton = Button(options, "Advanced", menu.OnAdvanced);
+		menu.advText = Label(menu.advancedButton.gameObject, "Label");
+		menu.colourBlindButton = Button(options, "ColourBlind", menu.OnColourBlind);
+		menu.cbText = Label(menu.colourBlindButton.gameObject, "Label");
+		menu.emailButton = Button(options, "Email", null, typeof(EmailButton));
+		menu.emailText = Label(menu.emailButton.gameObject, "Label");
+		menu.signoutButton = Button(options, "Signout", menu.OnSignout);
+		menu.signoutText = Label(menu.signoutButton.gameObject, "Label");
+		menu.musicButton = Button(options, "Music", null, typeof(UIToggle));
 		EventDelegate.Add(menu.musicButton.GetComponent<UIToggle>().onChange, menu.OnMusicToggle);
-		menu.soundButton = MenuButton(options, "Sound", null, typeof(UIToggle));
+		menu.soundButton = Button(options, "Sound", null, typeof(UIToggle));
 		EventDelegate.Add(menu.soundButton.GetComponent<UIToggle>().onChange, menu.OnSoundToggle);
 		MenuBack(options);
 
 		// Language: the language shown, the restart hint, left and right.
 		GameObject language = switcher.optionsMenuLanguagePanel;
 		OptionsMenuLanguage languages = language.GetComponent<OptionsMenuLanguage>();
-		languages.titleLabel = MenuLabel(language, "Title");
-		languages.langSelected = MenuLabel(language, "Language");
-		languages.langHint = MenuLabel(language, "Hint");
-		MenuButton(language, "Left", languages.OnLangLeft);
-		MenuButton(language, "Right", languages.OnLangRight);
+		languages.titleLabel = Label(language, "Title");
+		languages.langSelected = Label(language, "Language");
+		languages.langHint = Label(language, "Hint");
+		Button(language, "Left", languages.OnLangLeft);
+		Button(language, "Right", languages.OnLangRight);
 		MenuBack(language);
 
 		// Colour-blind: the mode shown, left and right (no preview targets: the colour modes hold no uiMaterials).
 		GameObject colourBlind = switcher.optionsMenuColorBlindPanel;
 		OptionsMenuColorBlind modes = colourBlind.GetComponent<OptionsMenuColorBlind>();
-		modes.titleLabel = MenuLabel(colourBlind, "Title");
-		modes.colourModeSelected = MenuLabel(colourBlind, "Mode");
-		MenuButton(colourBlind, "Left", modes.OnModeLeft);
-		MenuButton(colourBlind, "Right", modes.OnModeRight);
+		modes.titleLabel = Label(colourBlind, "Title");
+		modes.colourModeSelected = Label(colourBlind, "Mode");
+		Button(colourBlind, "Left", modes.OnModeLeft);
+		Button(colourBlind, "Right", modes.OnModeRight);
 		MenuBack(colourBlind);
 
 		// Credits: the text scrolls up in a clipped panel.
 		GameObject credits = switcher.creditsPanel;
 		OptionsMenuCredits creditsMenu = credits.GetComponent<OptionsMenuCredits>();
-		creditsMenu.titleLabel = MenuLabel(credits, "Title");
+		creditsMenu.titleLabel = Label(credits, "Title");
 		creditsMenu.creditsScroller = Object(Object(credits, "Clip", typeof(UIPanel)), "Scroller", typeof(TweenPosition)).GetComponent<TweenPosition>();
-		creditsMenu.creditsLabel = MenuLabel(creditsMenu.creditsScroller.gameObject, "Text");
+		creditsMenu.creditsLabel = Label(creditsMenu.creditsScroller.gameObject, "Text");
 		MenuBack(credits);
 
 		// Advanced: reset and restore buttons with their texts, the version.
 		GameObject advanced = switcher.optionsMenuAdvancedPanel;
 		OptionsMenuAdvanced advancedMenu = advanced.GetComponent<OptionsMenuAdvanced>();
-		advancedMenu.titleLabel = MenuLabel(advanced, "Title");
-		advancedMenu.resetButton = MenuButton(advanced, "Reset", advancedMenu.OnReset);
-		advancedMenu.resetText = MenuLabel(advancedMenu.resetButton.gameObject, "Label");
-		advancedMenu.restoreButton = MenuButton(advanced, "Restore", advancedMenu.OnRestore);
-		advancedMenu.restoreText = MenuLabel(advancedMenu.restoreButton.gameObject, "Label");
-		advancedMenu.versionText = MenuLabel(advanced, "Version");
+		advancedMenu.titleLabel = Label(advanced, "Title");
+		advancedMenu.resetButton = Button(advanced, "Reset", advancedMenu.OnReset);
+		advancedMenu.resetText = Label(advancedMenu.resetButton.gameObject, "Label");
+		advancedMenu.restoreButton = Button(advanced, "Restore", advancedMenu.OnRestore);
+		advancedMenu.restoreText = Label(advancedMenu.restoreButton.gameObject, "Label");
+		advancedMenu.versionText = Label(advanced, "Version");
 		MenuBack(advanced);
 
 		// Reset: the titles, the hold-to-reset button and its countdown hint.
 		GameObject reset = switcher.optionsMenuResetPanel;
 		OptionsMenuReset resetMenu = reset.GetComponent<OptionsMenuReset>();
-		resetMenu.pageTitle = MenuLabel(reset, "Title");
-		resetMenu.resetTitle = MenuLabel(reset, "Question");
-		UIEventTrigger hold = MenuButton(reset, "Reset", null, typeof(UIEventTrigger)).GetComponent<UIEventTrigger>();
+		resetMenu.pageTitle = Label(reset, "Title");
+		resetMenu.resetTitle = Label(reset, "Question");
+		UIEventTrigger hold = Button(reset, "Reset", null, typeof(UIEventTrigger)).GetComponent<UIEventTrigger>();
 		EventDelegate.Add(hold.onPress, resetMenu.OnResetPress);
 		EventDelegate.Add(hold.onRelease, resetMenu.OnResetRelease);
-		resetMenu.resetButtonLabel = MenuLabel(hold.gameObject, "Label");
-		resetMenu.resetHint = MenuLabel(reset, "Hint");
+		resetMenu.resetButtonLabel = Label(hold.gameObject, "Label");
+		resetMenu.resetHint = Label(reset, "Hint");
 		MenuBack(reset);
 
 		// The buy screens: the Aztec theme (buy, back) and the full game (buy; back and continue are the
 		// screen's own BackButton fields).
-		MenuButton(switcher.buyAztecRuinsPanel, "Buy", null, typeof(BuyFullGameButton)).GetComponent<BuyFullGameButton>().buyOptions = BuyFullGameButton.BuyOptions.AztecTheme;
+		Button(switcher.buyAztecRuinsPanel, "Buy", null, typeof(BuyFullGameButton)).GetComponent<BuyFullGameButton>().buyOptions = BuyFullGameButton.BuyOptions.AztecTheme;
 		MenuBack(switcher.buyAztecRuinsPanel);
-		MenuButton(switcher.buyFullGamePanel, "Buy", null, typeof(BuyFullGameButton));
+		Button(switcher.buyFullGamePanel, "Buy", null, typeof(BuyFullGameButton));
 	}
 
 	// The cutscene before Egypt pack 1 level 1: the loader that names the movie, and the Scaleform camera
@@ -179,24 +179,7 @@ public static partial class Scenes
 		camera.tag = "ScaleformCamera";
 		ScaleformCamera scaleform = camera.GetComponent<ScaleformCamera>();
 		scaleform.CutscenePanel = Object(camera, "TapToSkip");
-		MenuLabel(scaleform.CutscenePanel, "Label");
-	}
-
-	// A text a player reads: a ShadowLabel over its UILabel.
-	static ShadowLabel MenuLabel(GameObject parent, string name)
-	{
-		return Object(parent, name, typeof(UILabel), typeof(ShadowLabel)).GetComponent<ShadowLabel>();
-	}
-
-	// A button; onClick is the callback the scene wires to it (null when a game component takes the click).
-	static UIButton MenuButton(GameObject parent, string name, EventDelegate.Callback onClick, params System.Type[] more)
-	{
-		UIButton button = Object(parent, name, typeof(UIButton)).GetComponent<UIButton>();
-		foreach (System.Type type in more)
-			button.gameObject.AddComponent(type);
-		if (onClick != null)
-			EventDelegate.Add(button.onClick, onClick);
-		return button;
+		Label(scaleform.CutscenePanel, "Label");
 	}
 
 	static void MenuBack(GameObject panel)
@@ -207,7 +190,7 @@ public static partial class Scenes
 	static StarsUnlocked MenuStars(GameObject parent, string name)
 	{
 		StarsUnlocked stars = Object(parent, name, typeof(StarsUnlocked)).GetComponent<StarsUnlocked>();
-		stars.starsCountLabel = MenuLabel(stars.gameObject, "Count");
+		stars.starsCountLabel = Label(stars.gameObject, "Count");
 		return stars;
 	}
 

@@ -46,7 +46,13 @@ public static class Program
 			Frames(1);
 			break;
 		case "key":
-			Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+			KeyCode key;
+			if (!Enum.TryParse(words[1], true, out key))
+			{
+				Console.WriteLine("key: the game reads no key " + words[1]);
+				break;
+			}
+			Input.PressKey(key);
 			Frames(1);
 			break;
 		case "screen":

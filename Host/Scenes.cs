@@ -107,6 +107,23 @@ public static partial class Scenes
 		return go;
 	}
 
+	// A text a player reads: a ShadowLabel over its UILabel.
+	static ShadowLabel Label(GameObject parent, string name)
+	{
+		return Object(parent, name, typeof(UILabel), typeof(ShadowLabel)).GetComponent<ShadowLabel>();
+	}
+
+	// A button; onClick is the callback the scene wires to it (null when a game component takes the click).
+	static UIButton Button(GameObject parent, string name, EventDelegate.Callback onClick, params Type[] more)
+	{
+		UIButton button = Object(parent, name, typeof(UIButton)).GetComponent<UIButton>();
+		foreach (Type type in more)
+			button.gameObject.AddComponent(type);
+		if (onClick != null)
+			EventDelegate.Add(button.onClick, onClick);
+		return button;
+	}
+
 	// What each area adds: the screens' own objects (menus; playing, pause and end of level; hints,
 	// achievements, tutorials and the other services), and the level scenes.
 	static partial void BuildMenuScreens(GameObject root, UISwitchManager switcher);

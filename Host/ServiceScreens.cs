@@ -23,7 +23,7 @@ public static partial class Scenes
 
 		// The services' buttons on the menu screens: the achievements list from theme select, sharing from
 		// the pack screen.
-		ServiceButton(switcher.themeSelectPanel, "AchievementsButton", switcher.achievementsMenuPanel.GetComponent<AchievementMenu>().Display);
+		Button(switcher.themeSelectPanel, "AchievementsButton", switcher.achievementsMenuPanel.GetComponent<AchievementMenu>().Display, typeof(PlayUISound));
 		ServiceShareButtons(switcher.packSelectPanel, FacebookButton.RI.PACK_SCREEN);
 	}
 
@@ -49,34 +49,34 @@ public static partial class Scenes
 		GameObject n = notifications.gameObject;
 		NotificationTop top = Object(n, "Top", typeof(NotificationTop)).GetComponent<NotificationTop>();
 		top.transform.localPosition = new Vector3(0f, 400f, 0f);
-		top.text = ServiceLabel(top.gameObject, "Text");
+		top.text = Label(top.gameObject, "Text");
 		top.slideInCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.3f, 0f));
 		top.slideOutCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.3f, 1f));
 		top.optionsButton = Object(top.gameObject, "Options", typeof(OptionsScreenButton));
 		notifications.notificationTop = top;
 
 		NotificationModal modal = Object(n, "Modal", typeof(NotificationModal)).GetComponent<NotificationModal>();
-		modal.text = ServiceLabel(modal.gameObject, "Text");
-		modal.buttonLabel = ServiceLabel(ServiceButton(modal.gameObject, "Continue", modal.OnButtonClick), "Label");
+		modal.text = Label(modal.gameObject, "Text");
+		modal.buttonLabel = Label(Button(modal.gameObject, "Continue", modal.OnButtonClick, typeof(PlayUISound)).gameObject, "Label");
 		notifications.notificationModal = modal;
 
 		NotificationYesNoModal yesNo = Object(n, "YesNo", typeof(NotificationYesNoModal)).GetComponent<NotificationYesNoModal>();
-		yesNo.text = ServiceLabel(yesNo.gameObject, "Text");
-		yesNo.yesLabel = ServiceLabel(ServiceButton(yesNo.gameObject, "Yes", yesNo.OnYes), "Label");
-		yesNo.noLabel = ServiceLabel(ServiceButton(yesNo.gameObject, "No", yesNo.OnNo), "Label");
+		yesNo.text = Label(yesNo.gameObject, "Text");
+		yesNo.yesLabel = Label(Button(yesNo.gameObject, "Yes", yesNo.OnYes, typeof(PlayUISound)).gameObject, "Label");
+		yesNo.noLabel = Label(Button(yesNo.gameObject, "No", yesNo.OnNo, typeof(PlayUISound)).gameObject, "Label");
 		notifications.notificationYesNoModal = yesNo;
 
 		NotificationYesNoUnlockModal unlock = Object(n, "YesNoUnlock", typeof(NotificationYesNoUnlockModal)).GetComponent<NotificationYesNoUnlockModal>();
-		unlock.title = ServiceLabel(unlock.gameObject, "Title");
-		unlock.subTitle = ServiceLabel(unlock.gameObject, "SubTitle");
-		unlock.needed = ServiceLabel(unlock.gameObject, "Needed");
-		unlock.prompt = ServiceLabel(unlock.gameObject, "Prompt");
-		unlock.yesLabel = ServiceLabel(ServiceButton(unlock.gameObject, "Yes", unlock.OnYes), "Label");
-		unlock.noLabel = ServiceLabel(ServiceButton(unlock.gameObject, "No", unlock.OnNo), "Label");
+		unlock.title = Label(unlock.gameObject, "Title");
+		unlock.subTitle = Label(unlock.gameObject, "SubTitle");
+		unlock.needed = Label(unlock.gameObject, "Needed");
+		unlock.prompt = Label(unlock.gameObject, "Prompt");
+		unlock.yesLabel = Label(Button(unlock.gameObject, "Yes", unlock.OnYes, typeof(PlayUISound)).gameObject, "Label");
+		unlock.noLabel = Label(Button(unlock.gameObject, "No", unlock.OnNo, typeof(PlayUISound)).gameObject, "Label");
 		notifications.notificationYesNoUnlockModal = unlock;
 
 		NotificationInformationCenter info = Object(n, "InformationCenter", typeof(NotificationInformationCenter)).GetComponent<NotificationInformationCenter>();
-		info.text = ServiceLabel(info.gameObject, "Text");
+		info.text = Label(info.gameObject, "Text");
 		notifications.notificationInformationCenter = info;
 	}
 
@@ -84,36 +84,35 @@ public static partial class Scenes
 	{
 		GameObject panel = switcher.hintPanel;
 		HintMenu menu = panel.GetComponent<HintMenu>();
-		menu.title = ServiceLabel(panel, "Title");
+		menu.title = Label(panel, "Title");
 		GameObject options = menu.hintOptions = Object(panel, "Options");
-		menu.remaining = ServiceLabel(options, "Remaining");
+		menu.remaining = Label(options, "Remaining");
 		menu.xLabel = Object(options, "X", typeof(UILabel)).GetComponent<UILabel>();
-		menu.descriptionLabel = ServiceLabel(options, "Description");
-		menu.incentivePrompt = ServiceLabel(options, "Incentive");
-		menu.tutorialLabel = ServiceLabel(options, "Tutorial");
-		menu.freeButton = ServiceButton(options, "Free", menu.OnFree);
-		menu.freeButtonLabel = ServiceLabel(menu.freeButton, "Label");
-		menu.useButton = ServiceButton(options, "Use", menu.OnUse);
-		menu.useButtonLabel = ServiceLabel(menu.useButton, "Label");
-		menu.buyButton = ServiceButton(options, "Buy", menu.OnBuy);
-		menu.buyButtonLabel = ServiceLabel(menu.buyButton, "Label");
+		menu.descriptionLabel = Label(options, "Description");
+		menu.incentivePrompt = Label(options, "Incentive");
+		menu.tutorialLabel = Label(options, "Tutorial");
+		menu.freeButton = Button(options, "Free", menu.OnFree, typeof(PlayUISound)).gameObject;
+		menu.freeButtonLabel = Label(menu.freeButton, "Label");
+		menu.useButton = Button(options, "Use", menu.OnUse, typeof(PlayUISound)).gameObject;
+		menu.useButtonLabel = Label(menu.useButton, "Label");
+		menu.buyButton = Button(options, "Buy", menu.OnBuy, typeof(PlayUISound)).gameObject;
+		menu.buyButtonLabel = Label(menu.buyButton, "Label");
 		menu.freeDisabledButton = Object(options, "FreeDisabled");
-		menu.noFreeButtonLabel = ServiceLabel(menu.freeDisabledButton, "Label");
+		menu.noFreeButtonLabel = Label(menu.freeDisabledButton, "Label");
 		menu.buyDisabledButton = Object(options, "BuyDisabled");
-		menu.noBuyButtonLabel = ServiceLabel(menu.buyDisabledButton, "Label");
+		menu.noBuyButtonLabel = Label(menu.buyDisabledButton, "Label");
 		GameObject buy = menu.buyOptions = Object(panel, "BuyOptions");
-		menu.buy3Button = ServiceButton(buy, "Three", menu.OnThree);
-		menu.buy3Label = ServiceLabel(menu.buy3Button, "Label");
-		menu.buy10Button = ServiceButton(buy, "Ten", menu.OnTen);
-		menu.buy10Label = ServiceLabel(menu.buy10Button, "Label");
-		menu.buy100Button = ServiceButton(buy, "Hundred", menu.OnHundred);
-		menu.buy100Label = ServiceLabel(menu.buy100Button, "Label");
-		menu.buyUnlimitedLabel = ServiceLabel(ServiceButton(buy, "Unlimited", menu.OnUnlimited), "Label");
-		menu.incentiveBuyPrompt = ServiceLabel(buy, "Incentive");
-		menu.backButton = ServiceButton(panel, "Back", null);
-		menu.backButton.AddComponent<BackButton>();
+		menu.buy3Button = Button(buy, "Three", menu.OnThree, typeof(PlayUISound)).gameObject;
+		menu.buy3Label = Label(menu.buy3Button, "Label");
+		menu.buy10Button = Button(buy, "Ten", menu.OnTen, typeof(PlayUISound)).gameObject;
+		menu.buy10Label = Label(menu.buy10Button, "Label");
+		menu.buy100Button = Button(buy, "Hundred", menu.OnHundred, typeof(PlayUISound)).gameObject;
+		menu.buy100Label = Label(menu.buy100Button, "Label");
+		menu.buyUnlimitedLabel = Label(Button(buy, "Unlimited", menu.OnUnlimited, typeof(PlayUISound)).gameObject, "Label");
+		menu.incentiveBuyPrompt = Label(buy, "Incentive");
+		menu.backButton = Button(panel, "Back", null, typeof(PlayUISound), typeof(BackButton)).gameObject;
 
-		switcher.hintSelectPanel.GetComponent<HintSelect>().title = ServiceLabel(switcher.hintSelectPanel, "Title");
+		switcher.hintSelectPanel.GetComponent<HintSelect>().title = Label(switcher.hintSelectPanel, "Title");
 
 		hints.hintArrowsPrefab = Object(templates, "HintArrows", typeof(SpriteRenderer));
 		hints.highlightColour = Color.white;
@@ -127,13 +126,13 @@ public static partial class Scenes
 	static void BuildAchievements(AchievementMenu menu, GameObject templates)
 	{
 		GameObject panel = menu.gameObject;
-		menu.titleLabel = ServiceLabel(panel, "Title");
-		menu.pointsLabel = ServiceLabel(panel, "Points");
+		menu.titleLabel = Label(panel, "Title");
+		menu.pointsLabel = Label(panel, "Points");
 		menu.clippedArea = Object(panel, "List", typeof(UIScrollView)).GetComponent<UIScrollView>();
 		Object(panel, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
 		AchievementListEntry entry = Object(templates, "AchievementEntry", typeof(AchievementListEntry)).GetComponent<AchievementListEntry>();
-		entry.titleLabel = ServiceLabel(entry.gameObject, "Title");
-		entry.descriptionLabel = ServiceLabel(entry.gameObject, "Description");
+		entry.titleLabel = Label(entry.gameObject, "Title");
+		entry.descriptionLabel = Label(entry.gameObject, "Description");
 		menu.listEntryPrefab = entry;
 	}
 
@@ -147,7 +146,7 @@ public static partial class Scenes
 			TutorialPanelLocalizer text = widget.GetComponent<TutorialPanelLocalizer>();
 			text.themeKey = ThemeSelect.ThemeId.Egypt;
 			text.labelKey = ids[i];
-			text.label = ServiceLabel(widget, "Text");
+			text.label = Label(widget, "Text");
 			tutorials.tutorialPanels[i] = widget.GetComponent<UIWidget>();
 		}
 		Object(panel, "Close", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
@@ -157,36 +156,36 @@ public static partial class Scenes
 	{
 		CongratulationsLevelsPanel levels = switcher.congratulationsLevelsPanel.GetComponent<CongratulationsLevelsPanel>();
 		levels.challengePack = ServiceChallengePack(levels.gameObject);
-		levels.congratsLabel = ServiceLabel(levels.gameObject, "Congrats");
-		levels.levelLabel = ServiceLabel(levels.gameObject, "Levels");
-		levels.starsLabel = ServiceLabel(levels.gameObject, "Stars");
-		levels.shareLabel = ServiceLabel(levels.gameObject, "Share");
+		levels.congratsLabel = Label(levels.gameObject, "Congrats");
+		levels.levelLabel = Label(levels.gameObject, "Levels");
+		levels.starsLabel = Label(levels.gameObject, "Stars");
+		levels.shareLabel = Label(levels.gameObject, "Share");
 		ServiceCongratulationsButtons(levels.gameObject, FacebookButton.RI.WIN_LEVELS_SCREEN);
 
 		CongratulationsUnlockPanel unlock = switcher.congratulationsUnlockPanel.GetComponent<CongratulationsUnlockPanel>();
 		unlock.challengePack = ServiceChallengePack(unlock.gameObject);
-		unlock.congratsLabel = ServiceLabel(unlock.gameObject, "Congrats");
-		unlock.unlockLabel = ServiceLabel(unlock.gameObject, "Unlock");
-		unlock.challengeLabel = ServiceLabel(unlock.gameObject, "Challenge");
-		unlock.shareLabel = ServiceLabel(unlock.gameObject, "Share");
+		unlock.congratsLabel = Label(unlock.gameObject, "Congrats");
+		unlock.unlockLabel = Label(unlock.gameObject, "Unlock");
+		unlock.challengeLabel = Label(unlock.gameObject, "Challenge");
+		unlock.shareLabel = Label(unlock.gameObject, "Share");
 		ServiceCongratulationsButtons(unlock.gameObject, FacebookButton.RI.WIN_UNLOCK_SCREEN);
 
 		CongratulationsChampionPanel champion = switcher.congratulationsChampionPanel.GetComponent<CongratulationsChampionPanel>();
-		champion.amazingLabel = ServiceLabel(champion.gameObject, "Amazing");
-		champion.aztecLabel = ServiceLabel(Object(champion.gameObject, "AztecRuins"), "Aztec");
-		champion.ruinsLabel = ServiceLabel(champion.aztecLabel.transform.parent.gameObject, "Ruins");
-		champion.threeStarLabel = ServiceLabel(champion.gameObject, "ThreeStar");
-		champion.closingLineLabel = ServiceLabel(champion.gameObject, "ClosingLine");
-		champion.shareLabel = ServiceLabel(champion.gameObject, "Share");
+		champion.amazingLabel = Label(champion.gameObject, "Amazing");
+		champion.aztecLabel = Label(Object(champion.gameObject, "AztecRuins"), "Aztec");
+		champion.ruinsLabel = Label(champion.aztecLabel.transform.parent.gameObject, "Ruins");
+		champion.threeStarLabel = Label(champion.gameObject, "ThreeStar");
+		champion.closingLineLabel = Label(champion.gameObject, "ClosingLine");
+		champion.shareLabel = Label(champion.gameObject, "Share");
 		ServiceCongratulationsButtons(champion.gameObject, FacebookButton.RI.WIN_CHAMPION_SCREEN);
 
 		CongratulationsLitePanel lite = switcher.congratulationsLitePanel.GetComponent<CongratulationsLitePanel>();
-		lite.congratsLabel = ServiceLabel(lite.gameObject, "Congrats");
-		lite.levelLabel = ServiceLabel(lite.gameObject, "Levels");
-		lite.wantMoreLabel = ServiceLabel(lite.gameObject, "WantMore");
-		lite.buyLabel = ServiceLabel(lite.gameObject, "Buy");
-		lite.starsLabel = ServiceLabel(lite.gameObject, "Stars");
-		lite.shareLabel = ServiceLabel(lite.gameObject, "Share");
+		lite.congratsLabel = Label(lite.gameObject, "Congrats");
+		lite.levelLabel = Label(lite.gameObject, "Levels");
+		lite.wantMoreLabel = Label(lite.gameObject, "WantMore");
+		lite.buyLabel = Label(lite.gameObject, "Buy");
+		lite.starsLabel = Label(lite.gameObject, "Stars");
+		lite.shareLabel = Label(lite.gameObject, "Share");
 		ServiceCongratulationsButtons(lite.gameObject, FacebookButton.RI.WIN_LITE);
 	}
 
@@ -194,11 +193,11 @@ public static partial class Scenes
 	{
 		ChallengePackImage image = Object(panel, "ChallengePack", typeof(ChallengePackImage)).GetComponent<ChallengePackImage>();
 		image.egypt = Object(image.gameObject, "Egypt");
-		image.pharaohLabel = ServiceLabel(image.egypt, "Pharaoh");
-		image.tombLabel = ServiceLabel(image.egypt, "Tomb");
+		image.pharaohLabel = Label(image.egypt, "Pharaoh");
+		image.tombLabel = Label(image.egypt, "Tomb");
 		image.aztec = Object(image.gameObject, "Aztec");
-		image.elLabel = ServiceLabel(image.aztec, "El");
-		image.doradoLabel = ServiceLabel(image.aztec, "Dorado");
+		image.elLabel = Label(image.aztec, "El");
+		image.doradoLabel = Label(image.aztec, "Dorado");
 		return image;
 	}
 
@@ -214,20 +213,5 @@ public static partial class Scenes
 		ServiceShareButtons(panel, message);
 		Object(panel, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
 		Object(panel, "Fireworks", typeof(CongratulationsParticleController));
-	}
-
-	// A text a player reads: a ShadowLabel over its UILabel.
-	static ShadowLabel ServiceLabel(GameObject parent, string name)
-	{
-		return Object(parent, name, typeof(UILabel), typeof(ShadowLabel)).GetComponent<ShadowLabel>();
-	}
-
-	// A button with its click sound; onClick is the callback the scene wires to it.
-	static GameObject ServiceButton(GameObject parent, string name, EventDelegate.Callback onClick)
-	{
-		GameObject button = Object(parent, name, typeof(UIButton), typeof(PlayUISound));
-		if (onClick != null)
-			EventDelegate.Add(button.GetComponent<UIButton>().onClick, onClick);
-		return button;
 	}
 }

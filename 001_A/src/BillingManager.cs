@@ -75,8 +75,7 @@ public class BillingManager : MonoBehaviour {
 			bool egypt = id.StartsWith( bp.idEgyptPackUnlock );
 			int pack = int.Parse( id.Substring( ( egypt ? bp.idEgyptPackUnlock : bp.idAztecPackUnlock ).Length ) );
 			pp.UnlockPack( pack, egypt ? ThemeSelect.ThemeId.Egypt : ThemeSelect.ThemeId.Aztec );
-			PackSelect packSelect = UISwitchManager.instance.packSelectPanel.GetComponentInChildren<PackSelect>();
-			if ( packSelect != null ) packSelect.UnlockPurchasedPack( pack );
+			UISwitchManager.instance.packSelectPanel.GetComponentsInChildren<PackSelect>( true )[0].UnlockPurchasedPack( pack );
 		}
 		ProfileManager.instance.SaveAllPlayerProfiles();
 	}

@@ -18,7 +18,7 @@ public class ChallengePackImage : MonoBehaviour
 		//Fetch the game parameters
 		GameParameters gameParams = GameParameters.instance;
 		
-		//Use the LanguageManager to retrieve the text for the labels
+		//Use LocalizationSettings to retrieve the text for the labels
 		pharaohLabel.SetText(LocalizationSettings.GetText("ChallengePack_Name1", gameParams.levelTextSheet + "_Egypt"));	
 		tombLabel.SetText(LocalizationSettings.GetText("ChallengePack_Name2", gameParams.levelTextSheet + "_Egypt"));;	
 		

@@ -17,7 +17,7 @@ public class CongratulationsChampionPanel : MonoBehaviour
 	{
 		transform.localPosition = new Vector3(0.0f, 0.0f, transform.localPosition.z);
 	
-		//Use the LanguageManager to retrieve the text for the labels
+		//Use LocalizationSettings to retrieve the text for the labels
 		amazingLabel.SetText(LocalizationSettings.GetText("Congrat_Amazing_Amazing"));
 		aztecLabel.SetText(LocalizationSettings.GetText("AztecPack_Name1"));
 		ruinsLabel.SetText(LocalizationSettings.GetText("AztecPack_Name2"));

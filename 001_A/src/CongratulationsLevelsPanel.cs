@@ -15,7 +15,7 @@ public class CongratulationsLevelsPanel : MonoBehaviour
 	{
 		transform.localPosition = new Vector3(0.0f, 0.0f, transform.localPosition.z);
 	
-		//Use the LanguageManager to retrieve the text for the labels
+		//Use LocalizationSettings to retrieve the text for the labels
 		congratsLabel.SetText(LocalizationSettings.GetText("Congrat_Levels_Congratulations"));
 		shareLabel.SetText(LocalizationSettings.GetText("Congrat_Share"));
 	}

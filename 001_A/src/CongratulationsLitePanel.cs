@@ -15,7 +15,7 @@ public class CongratulationsLitePanel : MonoBehaviour
 	{
 		transform.localPosition = new Vector3(0.0f, 0.0f, transform.localPosition.z);
 	
-		//Use the LanguageManager to retrieve the text for the labels
+		//Use LocalizationSettings to retrieve the text for the labels
 		congratsLabel.SetText(LocalizationSettings.GetText("Congrat_Levels_Congratulations"));
 		levelLabel.SetText(LocalizationSettings.GetText("Congrat_Lite_Levels"));		
 		wantMoreLabel.SetText(LocalizationSettings.GetText("Congrat_Lite_Want_More"));

@@ -16,7 +16,7 @@ public class CongratulationsUnlockPanel : MonoBehaviour
 		transform.localPosition = new Vector3(0.0f, 0.0f, transform.localPosition.z);
 		challengePack.Init(ThemeSelect.GetTheme());
 	
-		//Use the LanguageManager to retrieve the text for the labels
+		//Use LocalizationSettings to retrieve the text for the labels
 		congratsLabel.SetText(LocalizationSettings.GetText("Congrat_Levels_Congratulations"));
 		challengeLabel.SetText(LocalizationSettings.GetText("Congrat_Unlock_GreaterChallenge"));
 		shareLabel.SetText(LocalizationSettings.GetText("Congrat_Share"));

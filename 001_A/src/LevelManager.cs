@@ -925,7 +925,7 @@ public class LevelManager : MonoBehaviour
 
         if (starsToNextChallengeLevel <= 0)
         {
-            profile.SetLastUnlockedLevel(currentTheme, nextChallengeLevelUnlockedInPack, nextChallengeLevelUnlocked);
+            profile.UnlockChallengeLevel(currentTheme, nextChallengeLevelUnlockedInPack, nextChallengeLevelUnlocked);
         }
 
         //handle new congrats screen when completing a challenge level

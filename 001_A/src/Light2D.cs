@@ -1725,7 +1725,6 @@ public class Light2D : MonoBehaviour
 		}
 
 
-		//Absorber meshes do not keep their data.
 		if (mirrorMesh.type == LightMesh.Type.Absorber) {
 			// Absorber meshes copy the uploaded outline into their collider.
 			mirrorMesh.UpdateColliders();

@@ -174,11 +174,6 @@ public class PlayerProfile : WH
 		DB(theme).axh(pack, level);
 	}
 
-	public void SetLastUnlockedLevel(ThemeSelect.ThemeId theme, int pack, int level)
-	{
-		UnlockChallengeLevel(theme, pack, level);
-	}
-
 	// A purchased pack.
 	public void UnlockPack(int pack, ThemeSelect.ThemeId theme)
 	{

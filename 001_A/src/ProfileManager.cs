@@ -5,8 +5,8 @@ using A;
 
 // Owns the player profile; sits on the GameManager object. Awake loads the profile through RH from
 // playerProfile.LITDSavedGame under Application.persistentDataPath. With no file, or one that RH
-// refuses (its hash does not match its text), the profile starts new. Start shows the first
-// screen. Saving writes the whole file again through VH.
+// refuses (its hash does not match its text), the profile starts new. Saving writes the whole
+// file again through VH.
 public class ProfileManager : MonoBehaviour
 {
 	// A level to load at once instead of the menus (debug; LevelDatabase.Load).
@@ -59,7 +59,6 @@ public class ProfileManager : MonoBehaviour
 			Clear();
 	}
 
-	// The profile is loaded: show the first screen.
 	public void SaveAllPlayerProfiles()
 	{
 		VH writer = new VH(FilePath(profileFileName));

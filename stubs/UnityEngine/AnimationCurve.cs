@@ -39,24 +39,12 @@ namespace UnityEngine
 		}
 
 		public int length { get { return m_Curve == null ? 0 : m_Curve.Length; } }
-		public Keyframe this[int index] { get { return Sorted()[index]; } }
 
 		Keyframe[] Sorted()
 		{
 			if (m_Curve == null) m_Curve = new Keyframe[0];
 			Array.Sort(m_Curve, (p, q) => p.time.CompareTo(q.time));
 			return m_Curve;
-		}
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-		public int AddKey(Keyframe key)
-		{
-			Keyframe[] k = Sorted();
-			Array.Resize(ref k, k.Length + 1);
-			k[k.Length - 1] = key;
-			keys = k;
-			return Array.IndexOf(m_Curve, key);
 		}
 
 		public float Evaluate(float time)

@@ -3,7 +3,7 @@
 // (in real time); each Play() is logged so a run shows which sounds are asked for.
 namespace UnityEngine
 {
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Logarithmic }
 
 	public class AudioClip : Object
 	{
@@ -14,60 +14,35 @@ namespace UnityEngine
 		public int channels { get; set; } = 2;
 		public int frequency { get; set; } = 44100;
 		public int samples { get { return (int)(len * frequency); } }
-		public bool isReadyToPlay { get { return true; } }
 	}
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		bool playing, paused;
-		float start, pausedAt, oneShotEnd;
+		float start, pausedAt;
 		float vol = 1f;
 
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public float pitch { get; set; } = 1f;
-		public float panLevel { get; set; } = 1f;
 		public float dopplerLevel { get; set; } = 1f;
 		public float minDistance { get; set; } = 1f;
 		public float maxDistance { get; set; } = 500f;
 		public AudioRolloffMode rolloffMode { get; set; }
-		public bool ignoreListenerVolume { get; set; }
 		public float volume { get { return vol; } set { vol = Mathf.Clamp01(value); } }
 
 		static float Now { get { return Time.realtimeSinceStartup; } }
 		float Length { get { return clip != null ? clip.length : 0f; } }
-
-		// seconds into the clip
-		public float time
-		{
-			get
-			{
-				if (!playing) return 0f;
-				float t = (paused ? pausedAt : Now) - start;
-				if (t < 0f) return 0f;
-				return loop && Length > 0f ? t % Length : Mathf.Min(t, Length);
-			}
-			set
-			{
-				float at = paused ? pausedAt : Now;
-				start = at - value;
-			}
-		}
 
 		public bool isPlaying
 		{
 			get
 			{
 				if (!enabled || !gameObject.activeInHierarchy) return false;
-				if (oneShotEnd > Now) return true;
 				if (!playing || paused || clip == null) return false;
 				float t = Now - start;
 				return t >= 0f && (loop || t < Length);
@@ -88,14 +63,6 @@ namespace UnityEngine
 			start = Now;
 		}
 
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-
-		public void PlayOneShot(AudioClip c, float volumeScale)
-		{
-			Debug.Log("[audio] play " + (c != null ? c.name : "(no clip)") + " on " + name);
-			if (c != null) oneShotEnd = Mathf.Max(oneShotEnd, Now + c.length);
-		}
-
 		public void Pause()
 		{
 			if (!playing || paused) return;
@@ -107,8 +74,6 @@ namespace UnityEngine
 		{
 			playing = false;
 			paused = false;
-			oneShotEnd = 0f;
 		}
-
 	}
 }

@@ -4,8 +4,6 @@ using System;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		float? fixedAspect;
@@ -15,15 +13,9 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public RenderTexture targetTexture { get; set; }
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; } = new Color(0.192f, 0.302f, 0.475f, 0f);
-		public bool useOcclusionCulling { get; set; } = true;
-
-		public static Camera current { get { return null; } }
 
 		// the first enabled camera tagged "MainCamera"
 		public static Camera main
@@ -62,9 +54,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
-
 		public float aspect
 		{
 			get
@@ -76,7 +65,6 @@ namespace UnityEngine
 			set { fixedAspect = value; }
 		}
 
-		public void ResetAspect() { fixedAspect = null; }
 		public void Render() { }
 
 		// half extents of the view at distance 1 (perspective) or at any distance (orthographic)
@@ -105,13 +93,6 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(ScreenToViewportPoint(p)); }
 
-		public Vector3 ViewportToWorldPoint(Vector3 v)
-		{
-			Vector2 e = HalfExtent;
-			float sx = (v.x * 2f - 1f) * e.x, sy = (v.y * 2f - 1f) * e.y;
-			return orthographic ? CameraToWorld(new Vector3(sx, sy, v.z)) : CameraToWorld(new Vector3(sx * v.z, sy * v.z, v.z));
-		}
-
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
 			Vector3 c = WorldToCamera(p);
@@ -133,7 +114,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
 	}
 
 	public static class Screen
@@ -142,18 +122,12 @@ namespace UnityEngine
 
 		public static int width { get { return w; } }
 		public static int height { get { return h; } }
-		public static bool fullScreen { get; set; }
-		public static float dpi { get { return 0f; } }
-		public static int sleepTimeout { get; set; }
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			w = width;
 			h = height;
-			fullScreen = fullscreen;
 		}
-
-		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) { SetResolution(width, height, fullscreen); }
 	}
 
 	public class Display
@@ -161,13 +135,7 @@ namespace UnityEngine
 		static readonly Display mainDisplay = new Display();
 
 		public static Display main { get { return mainDisplay; } }
-		public static Display[] displays { get { return new Display[] { mainDisplay }; } }
 
-		public int renderingWidth { get; private set; } = Screen.width;
-		public int renderingHeight { get; private set; } = Screen.height;
-		public int systemWidth { get { return Screen.width; } }
-		public int systemHeight { get { return Screen.height; } }
-
-		public void SetRenderingResolution(int w, int h) { renderingWidth = w; renderingHeight = h; }
+		public void SetRenderingResolution(int w, int h) { }
 	}
 }

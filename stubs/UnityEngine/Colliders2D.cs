@@ -19,19 +19,6 @@ namespace UnityEngine
 		protected void Changed() { version++; }
 		internal Vector2 worldMin, worldMax;	// bounding box of the last WorldPaths()
 
-		public Rigidbody2D attachedRigidbody
-		{
-			get
-			{
-				for (Transform t = transform; t != null; t = t.parent)
-				{
-					Rigidbody2D rb = t.GetComponent<Rigidbody2D>();
-					if (rb != null) return rb;
-				}
-				return null;
-			}
-		}
-
 		// the shape in world space: a circle (radius >= 0), or a closed polygon / open chain of points
 		internal virtual float WorldRadius { get { return -1f; } }
 		internal virtual bool Closed { get { return true; } }
@@ -74,26 +61,6 @@ namespace UnityEngine
 
 		internal Vector2 WorldCenter { get { return ToWorld(offset); } }
 
-		public Bounds bounds
-		{
-			get
-			{
-				float r = WorldRadius;
-				float z = transform.position.z;
-				if (r >= 0f) return new Bounds(new Vector3(WorldCenter.x, WorldCenter.y, z), new Vector3(r * 2f, r * 2f, 0f));
-				Bounds b = new Bounds(transform.position, Vector3.zero);
-				bool first = true;
-				foreach (Vector2[] w in WorldPaths())
-					foreach (Vector2 p in w)
-					{
-						if (first) b = new Bounds(new Vector3(p.x, p.y, z), Vector3.zero);
-						else b.Encapsulate(new Vector3(p.x, p.y, z));
-						first = false;
-					}
-				return b;
-			}
-		}
-
 		public bool OverlapPoint(Vector2 point) { return Physics2D.Contains(this, point); }
 	}
 
@@ -113,7 +80,6 @@ namespace UnityEngine
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius { get; set; } = 0.5f;
-		public Vector2 center { get { return offset; } set { offset = value; } }
 
 		internal override float WorldRadius
 		{
@@ -135,34 +101,6 @@ namespace UnityEngine
 			set { paths[0] = value == null ? new Vector2[0] : (Vector2[])value.Clone(); Changed(); }
 		}
 
-		public int pathCount
-		{
-			get { return paths.Length; }
-			set
-			{
-				int n = Math.Max(1, value), old = paths.Length;
-				Array.Resize(ref paths, n);
-				for (int i = old; i < n; i++) paths[i] = new Vector2[0];
-				Changed();
-			}
-		}
-
-		public Vector2[] GetPath(int index) { return (Vector2[])paths[index].Clone(); }
-
-		public void SetPath(int index, Vector2[] points)
-		{
-			if (index >= paths.Length) pathCount = index + 1;
-			paths[index] = points == null ? new Vector2[0] : (Vector2[])points.Clone();
-			Changed();
-		}
-
-		public int GetTotalPointCount()
-		{
-			int n = 0;
-			foreach (Vector2[] p in paths) n += p.Length;
-			return n;
-		}
-
 		internal override Vector2[][] LocalPaths() { return paths; }
 	}
 
@@ -176,9 +114,6 @@ namespace UnityEngine
 			set { pts = value == null || value.Length < 2 ? new Vector2[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) } : (Vector2[])value.Clone(); Changed(); }
 		}
 
-		public int pointCount { get { return pts.Length; } }
-		public int edgeCount { get { return pts.Length - 1; } }
-
 		internal override bool Closed { get { return false; } }
 		internal override Vector2[][] LocalPaths() { return new Vector2[][] { pts }; }
 	}
@@ -187,8 +122,6 @@ namespace UnityEngine
 	{
 		public Vector2 point { get; internal set; }
 		public Vector2 normal { get; internal set; }
-		public Collider2D collider { get; internal set; }
-		public Collider2D otherCollider { get; internal set; }
 	}
 
 	// Not produced by the stand-in (no simulation); the type exists for the game's handlers.
@@ -198,7 +131,5 @@ namespace UnityEngine
 		public Rigidbody2D rigidbody { get; internal set; }
 		public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
 		public Vector2 relativeVelocity { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 	}
 }

@@ -37,9 +37,6 @@ namespace UnityEngine
 		// OnApplicationPause(paused) to every behaviour, as when the player leaves or returns to the app.
 		public static void Pause(bool paused) { Engine.SendAll("OnApplicationPause", false, paused); }
 
-		// True once the game has called Application.Quit.
-		public static bool QuitRequested { get { return Application.quitRequested; } }
-
 		// For tests: destroys every object, forgets scenes, time/frame back to 0, Input cleared, pending loads
 		// dropped, loaded assets forgotten, PlayerPrefs reloaded from the data folder.
 		public static void Reset() { Engine.Reset(); }
@@ -289,7 +286,7 @@ namespace UnityEngine
 				c.destroyed = true;
 				c.m_gameObject.components.Remove(c);
 				if (c is MonoBehaviour mb)
-					StopCoroutines(mb, co => true);
+					StopCoroutines(mb);
 			}
 			else
 			{
@@ -363,11 +360,11 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 				return null;
-			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = name };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			if (owner.destroyed || !(owner.m_gameObject.inScene && owner.m_gameObject.activeInHierarchy)) // as Unity: a parent's OnEnable may start a child's
 			{
 				Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -411,7 +408,7 @@ namespace UnityEngine
 			else if (y is Coroutine c)
 				co.inner = c;
 			else if (y is IEnumerator e)
-				co.inner = StartCoroutine(co.owner, e, null);
+				co.inner = StartCoroutine(co.owner, e);
 		}
 
 		static void RunCoroutines(bool endPhase)
@@ -434,10 +431,10 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines)
-				if (co.owner == (object)owner && which(co))
+				if (co.owner == (object)owner)
 					co.done = true;
 		}
 
@@ -508,7 +505,7 @@ namespace UnityEngine
 			{
 				object r = m.method.Invoke(target, args);
 				if (r is IEnumerator e && target is MonoBehaviour mb)
-					StartCoroutine(mb, e, name);
+					StartCoroutine(mb, e);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 			catch (ArgumentException e) { Debug.LogError(name + " on " + target.name + ": " + e.Message); }
@@ -556,13 +553,6 @@ namespace UnityEngine
 				if (!c.destroyed && c.m_gameObject.lastActive && type.IsInstanceOfType(c))
 					yield return c;
 			}
-		}
-
-		internal static Component[] ToArray(Type type, List<Component> list)
-		{
-			Component[] a = typeof(Component).IsAssignableFrom(type) ? (Component[])Array.CreateInstance(type, list.Count) : new Component[list.Count];
-			list.CopyTo(a);
-			return a;
 		}
 
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();

@@ -19,12 +19,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		LeftShift = 304, LeftControl = 306, Menu = 319, Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27
 	}
 
 	public static class Input
@@ -36,23 +31,15 @@ namespace UnityEngine
 
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool anyKeyDown { get { return keys.Count > 0 || GetMouseButtonDown(0) || GetMouseButtonDown(1); } }
-		public static bool anyKey { get { return keys.Count > 0 || buttons[0] || buttons[1] || buttons[2]; } }
 		public static Touch[] touches { get { return (Touch[])m_touches.Clone(); } }
 		public static int touchCount { get { return m_touches.Length; } }
-		public static Touch GetTouch(int index) { return m_touches[index]; }
 
 		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && buttons[button]; }
 		public static bool GetMouseButtonDown(int button) { return GetMouseButton(button) && !lastButtons[button]; }
 		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && !buttons[button] && lastButtons[button]; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKeyDown(string name) { return false; }
 		public static bool GetButtonDown(string buttonName) { return false; }
 		public static bool GetButtonUp(string buttonName) { return false; }
-		public static bool GetButton(string buttonName) { return false; }
-		public static float GetAxis(string axisName) { return 0f; }
 
 		// ---- host side ----
 		public static void SetMousePosition(Vector3 position) { nextMouse = position; }

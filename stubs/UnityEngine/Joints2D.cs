@@ -18,41 +18,25 @@ namespace UnityEngine
 		public float max { get { return m_UpperTranslation; } set { m_UpperTranslation = value; } }
 	}
 
-	public struct JointAngleLimits2D
-	{
-		float m_LowerAngle, m_UpperAngle;
-
-		public float min { get { return m_LowerAngle; } set { m_LowerAngle = value; } }
-		public float max { get { return m_UpperAngle; } set { m_UpperAngle = value; } }
-	}
-
 	public class Joint2D : Behaviour
 	{
-		public Rigidbody2D connectedBody { get; set; }
-		public bool collideConnected { get; set; }
 	}
 
 	public class AnchoredJoint2D : Joint2D
 	{
 		public Vector2 anchor { get; set; }
-		public Vector2 connectedAnchor { get; set; }
 	}
 
 	public class HingeJoint2D : AnchoredJoint2D
 	{
 		public bool useMotor { get; set; }
-		public bool useLimits { get; set; }
 		public JointMotor2D motor { get; set; }
-		public JointAngleLimits2D limits { get; set; }
-		public float jointAngle { get { return transform.eulerAngles.z; } }
 	}
 
 	public class SliderJoint2D : AnchoredJoint2D
 	{
 		public float angle { get; set; }
-		public bool useMotor { get; set; }
 		public bool useLimits { get; set; }
-		public JointMotor2D motor { get; set; }
 		public JointTranslationLimits2D limits { get; set; }
 	}
 }

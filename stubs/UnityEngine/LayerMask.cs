@@ -24,18 +24,5 @@ namespace UnityEngine
 			if (string.IsNullOrEmpty(layerName)) return -1;
 			return Array.IndexOf(names, layerName);
 		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-			{
-				int l = NameToLayer(n);
-				if (l >= 0) mask |= 1 << l;
-			}
-			return mask;
-		}
 	}
 }

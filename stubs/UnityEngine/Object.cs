@@ -63,7 +63,6 @@ namespace UnityEngine
 			if (!IsNull(obj))
 				Engine.DestroyNow(obj);
 		}
-		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

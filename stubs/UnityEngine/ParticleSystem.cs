@@ -9,39 +9,31 @@ namespace UnityEngine
 	[RequireComponent(typeof(ParticleSystemRenderer))]
 	public class ParticleSystem : Component
 	{
-		bool playing, paused, cleared = true;
-		float start, stopAt, pausedAt;
+		bool playing, cleared = true;
+		float start, stopAt;
 
 		public bool loop { get; set; } = true;
 		public float duration { get; set; } = 1f;
 		public float startDelay { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public bool enableEmission { get; set; } = true;
-		public float emissionRate { get; set; } = 10f;
-		public float startLifetime { get; set; } = 1f;
-		public float startSize { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
-		public int particleCount { get { return IsAliveSelf() ? 1 : 0; } }
 
 		static float Now { get { return Time.time; } }
 
 		// when the running system stops by itself (never while looping)
 		float EndOfRun { get { return loop ? float.MaxValue : start + startDelay + duration; } }
 
-		public bool isPlaying { get { return playing && !paused && Now < EndOfRun; } }
-		public bool isPaused { get { return playing && paused; } }
-		public bool isStopped { get { return !isPlaying && !isPaused; } }
+		public bool isPlaying { get { return playing && Now < EndOfRun; } }
+		public bool isStopped { get { return !isPlaying; } }
 
 		public float time
 		{
 			get
 			{
 				if (!playing) return 0f;
-				float t = (paused ? pausedAt : Now) - start - startDelay;
+				float t = Now - start - startDelay;
 				if (t < 0f) return 0f;
 				return loop && duration > 0f ? t % duration : Mathf.Min(t, duration);
 			}
-			set { start = (paused ? pausedAt : Now) - startDelay - value; }
+			set { start = Now - startDelay - value; }
 		}
 
 		ParticleSystem[] Systems(bool withChildren)
@@ -54,10 +46,8 @@ namespace UnityEngine
 
 		void PlaySelf()
 		{
-			if (playing && paused) { start += Now - pausedAt; paused = false; return; }
 			if (isPlaying) return;
 			playing = true;
-			paused = false;
 			cleared = false;
 			start = Now;
 		}
@@ -68,19 +58,10 @@ namespace UnityEngine
 		void StopSelf()
 		{
 			if (!playing) return;
-			stopAt = Mathf.Min(paused ? pausedAt : Now, EndOfRun);
+			stopAt = Mathf.Min(Now, EndOfRun);
 			playing = false;
-			paused = false;
 		}
 
-		public void Pause() { Pause(true); }
-		public void Pause(bool withChildren)
-		{
-			foreach (ParticleSystem p in Systems(withChildren))
-				if (p.playing && !p.paused) { p.paused = true; p.pausedAt = Now; }
-		}
-
-		public void Clear() { Clear(true); }
 		public void Clear(bool withChildren) { foreach (ParticleSystem p in Systems(withChildren)) p.ClearSelf(); }
 
 		void ClearSelf()
@@ -99,13 +80,10 @@ namespace UnityEngine
 
 		bool IsAliveSelf()
 		{
-			if (playing && (paused || Now < EndOfRun)) return true;
+			if (playing && Now < EndOfRun) return true;
 			if (cleared) return false;
 			float end = playing ? EndOfRun : stopAt;
 			return Now < end + duration;
 		}
-
-		public void Emit(int count) { cleared = false; if (!playing) stopAt = Now; }
-		public void Simulate(float t, bool withChildren = true, bool restart = true) { }
 	}
 }

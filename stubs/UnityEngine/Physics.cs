@@ -8,19 +8,15 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 
 		// distance along the ray, or a negative number when it misses
-		internal virtual float Intersect(Ray ray, out Vector3 normal) { normal = Vector3.zero; return -1f; }
+		internal virtual float Intersect(Ray ray) { return -1f; }
 	}
 
 	public class BoxCollider : Collider
@@ -29,15 +25,13 @@ namespace UnityEngine
 		public Vector3 size { get; set; } = Vector3.one;
 
 		// slab test in the box's local space
-		internal override float Intersect(Ray ray, out Vector3 normal)
+		internal override float Intersect(Ray ray)
 		{
-			normal = Vector3.zero;
 			Transform t = transform;
 			Quaternion inv = Quaternion.Inverse(t.rotation);
 			Vector3 s = t.lossyScale;
 			Vector3 o = inv * (ray.origin - t.position), d = inv * ray.direction;
 			float tMin = 0f, tMax = float.MaxValue;
-			int axis = -1;
 			for (int i = 0; i < 3; i++)
 			{
 				float sc = Math.Abs(s[i]);
@@ -50,15 +44,9 @@ namespace UnityEngine
 				}
 				float a = (lo - o[i]) / d[i], b = (hi - o[i]) / d[i];
 				if (a > b) { float x = a; a = b; b = x; }
-				if (a > tMin) { tMin = a; axis = i; }
+				tMin = Math.Max(tMin, a);
 				tMax = Math.Min(tMax, b);
 				if (tMin > tMax) return -1f;
-			}
-			if (axis >= 0)
-			{
-				Vector3 n = Vector3.zero;
-				n[axis] = d[axis] > 0f ? -1f : 1f;
-				normal = t.rotation * n;
 			}
 			return tMin;
 		}
@@ -68,13 +56,6 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = -1;
-
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, distance, layerMask);
-		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -90,10 +71,9 @@ namespace UnityEngine
 			{
 				Collider c = o as Collider;
 				if (c == null || !c.enabled || !c.gameObject.activeInHierarchy || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				Vector3 n;
-				float t = c.Intersect(ray, out n);
+				float t = c.Intersect(ray);
 				if (t < 0f || t > distance) continue;
-				hits.Add(new RaycastHit { collider = c, point = ray.GetPoint(t), normal = n, distance = t });
+				hits.Add(new RaycastHit { collider = c, distance = t });
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();

@@ -10,26 +10,19 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; internal set; }
 		public Vector2 point { get; set; }
-		public Vector2 normal { get; set; }
-		public Vector2 centroid { get; set; }
 		public float distance { get; set; }
 		public float fraction { get; set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
-
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
 	public static class Physics2D
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = -1;
 		const float Far = 100000f;
 		const float Skin = 0.01f;
 
 		public static bool raycastsHitTriggers = true;
-		public static Vector2 gravity = new Vector2(0f, -9.81f);
 
 		// ---- rays ----
 
@@ -54,10 +47,8 @@ namespace UnityEngine
 			{
 				if (c.isTrigger && !raycastsHitTriggers) continue;
 				float t;
-				Vector2 n;
-				if (!RayShape(c, origin, d, maxT, out t, out n)) continue;
-				Vector2 p = origin + d * t;
-				hits.Add(new RaycastHit2D { collider = c, point = p, centroid = p, normal = n, distance = t, fraction = maxT > 0f ? t / maxT : 0f });
+				if (!RayShape(c, origin, d, maxT, out t)) continue;
+				hits.Add(new RaycastHit2D { collider = c, point = origin + d * t, distance = t, fraction = maxT > 0f ? t / maxT : 0f });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
@@ -82,17 +73,12 @@ namespace UnityEngine
 				if (t < 0f || t > maxT) continue;
 				Vector3 p = ray.GetPoint(t);
 				if (!Contains(c, p)) continue;
-				hits.Add(new RaycastHit2D { collider = c, point = p, centroid = p, normal = Vector2.zero, distance = t, fraction = maxT > 0f ? t / maxT : 0f });
+				hits.Add(new RaycastHit2D { collider = c, point = p, distance = t, fraction = maxT > 0f ? t / maxT : 0f });
 			}
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
 
 		// ---- overlaps ----
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
-		{
-			return Colliders(layerMask, minDepth, maxDepth).FirstOrDefault(c => Contains(c, point));
-		}
 
 		public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers, float minDepth = Mathf.NegativeInfinity, float maxDepth = Mathf.Infinity)
 		{
@@ -222,26 +208,23 @@ namespace UnityEngine
 			return Segments(c, paths).Any(s => SegmentDistance(p, s.Key, s.Value) <= Skin);
 		}
 
-		static bool RayShape(Collider2D c, Vector2 o, Vector2 d, float maxT, out float t, out Vector2 n)
+		static bool RayShape(Collider2D c, Vector2 o, Vector2 d, float maxT, out float t)
 		{
 			t = float.MaxValue;
-			n = Vector2.zero;
 			float r = c.WorldRadius;
 			if (r >= 0f)
 			{
 				Vector2 m = o - c.WorldCenter;
 				float cc = m.sqrMagnitude - r * r;
-				if (cc <= 0f) { t = 0f; n = -d; return true; }
+				if (cc <= 0f) { t = 0f; return true; }
 				float b = Vector2.Dot(m, d), disc = b * b - cc;
 				if (b > 0f || disc < 0f) return false;
 				t = -b - (float)Math.Sqrt(disc);
-				if (t > maxT) return false;
-				n = (o + d * t - c.WorldCenter).normalized;
-				return true;
+				return t <= maxT;
 			}
 			Vector2[][] paths = c.WorldPaths();
 			if (!RayMeetsBox(o, d, maxT, c.worldMin, c.worldMax)) return false;
-			if (c.Closed && InsidePaths(paths, o)) { t = 0f; n = -d; return true; }
+			if (c.Closed && InsidePaths(paths, o)) { t = 0f; return true; }
 			bool hit = false;
 			foreach (KeyValuePair<Vector2, Vector2> s in Segments(c, paths))
 			{
@@ -249,9 +232,6 @@ namespace UnityEngine
 				if (!RaySegment(o, d, s.Key, s.Value, out st) || st > maxT || st >= t) continue;
 				t = st;
 				hit = true;
-				Vector2 e = s.Value - s.Key;
-				n = new Vector2(e.y, -e.x).normalized;
-				if (Vector2.Dot(n, d) > 0f) n = -n;
 			}
 			return hit;
 		}
@@ -277,6 +257,5 @@ namespace UnityEngine
 					if (SegmentsCross(s.Key, s.Value, box[i], box[(i + 1) % 4])) return true;
 			return false;
 		}
-
 	}
 }

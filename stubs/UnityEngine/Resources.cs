@@ -1,25 +1,23 @@
 // Stand-in for Unity's Resources and TextAsset. Assets are read from <AppContext.BaseDirectory>/Resources/:
 //
-//   Load(name, typeof(TextAsset))  reads <name>.txt (also .json, .xml, .csv, .bytes); TextAsset.text is its content.
+//   Load(name, typeof(TextAsset))  reads <name>.txt; TextAsset.text is its content.
 //   Load(name[, type])             reads <name>.json, a JSON object:
 //     "$type": "TypeName"          the class (looked up by name in all loaded assemblies); needed when Load has no
 //                                  type; otherwise the type asked for. A ScriptableObject is created and filled
 //                                  (Awake/OnEnable sent); an asset type (Material, Texture2D, ...) gives a blank
 //                                  placeholder; a GameObject/Component type gives a prefab (see below).
-//     "field": value               the object's public and [SerializeField] fields (its bases' too), by name
-//                                  (or a public settable property of that name, e.g. of a stand-in component):
-//       numbers, strings, booleans as they are; enums by name ("Red", "A, B") or number;
-//       Vector3/Color/other structs as {"x":1,"y":2,"z":3} or [1,2,3] (fields in declared order);
+//     "field": value               the object's public and [SerializeField] fields (its bases' too), by name:
+//       numbers, strings, booleans as they are; enums by name ("Red", "A, B");
+//       Vector3/Color/other structs as [1,2,3] (fields in declared order);
 //       arrays and List<T> as JSON arrays; [Serializable] classes as JSON objects;
 //       a ScriptableObject-typed field as a nested JSON object (a new instance, filled) or a string (Load of that name);
 //       a Material/Texture/AudioClip/Sprite/Mesh/Font/... field as a string: a blank placeholder of that name;
-//       a GameObject- or Component-typed field as a prefab (below) or a string (an empty prefab of that name).
+//       a GameObject- or Component-typed field as a prefab (below).
 //     Fields left out keep Unity's serializer defaults ("" strings, empty arrays/lists, new [Serializable] objects);
 //     an art field (Material, Texture, AudioClip, Sprite, ...) left out gets a blank placeholder named after
 //     the field, and a GameObject/Component field left out an empty prefab named after the field: missing art is
 //     a blank placeholder. A field written null stays null.
-//   A prefab: {"name": "Arrow", "active": true, "tag": "...", "layer": 0, "position": [x,y,z], "scale": [x,y,z],
-//              "components": ["SpriteRenderer", {"$type": "LightTarget", "someField": 3}, ...], "children": [ prefab, ... ]}
+//   A prefab: {"name": "Arrow", "components": ["SpriteRenderer", {"$type": "LightTarget", "someField": 3}, ...]}
 //     A prefab is a GameObject kept outside the scene (not found by Find/FindObjectOfType, gets no messages);
 //     component types are looked up by name in all loaded assemblies; Instantiate puts a copy into the scene.
 //   Without a file, an asset type (Material, Texture, AudioClip, Sprite, ...) gives a blank placeholder named
@@ -30,7 +28,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -41,7 +38,6 @@ namespace UnityEngine
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { m_text = text ?? ""; }
 		public string text { get { return m_text; } }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(m_text); } }
 		public override string ToString() { return m_text; }
 	}
 
@@ -53,7 +49,6 @@ namespace UnityEngine
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type type)
 		{
 			string key = path + "|" + type.FullName;
@@ -75,10 +70,8 @@ namespace UnityEngine
 			string name = Path.GetFileName(path);
 			if (typeof(TextAsset).IsAssignableFrom(type))
 			{
-				foreach (string ext in new[] { ".txt", ".json", ".xml", ".csv", ".bytes" })
-					if (File.Exists(Path.Combine(Root, path + ext)))
-						return new TextAsset(File.ReadAllText(Path.Combine(Root, path + ext))) { name = name };
-				return null;
+				string text = Path.Combine(Root, path + ".txt");
+				return File.Exists(text) ? new TextAsset(File.ReadAllText(text)) { name = name } : null;
 			}
 			string file = Path.Combine(Root, path + ".json");
 			if (!File.Exists(file))
@@ -150,8 +143,6 @@ namespace UnityEngine
 					cache.Remove(kv.Key);
 		}
 
-		public static void UnloadUnusedAssets() { }
-
 		// A new run: the assets loaded so far are gone (a script still holding one sees it as destroyed, and loads it anew).
 		internal static void Reset()
 		{
@@ -175,20 +166,13 @@ namespace UnityEngine
 			if (v.ValueKind == JsonValueKind.Null)
 				return t.IsValueType ? Activator.CreateInstance(t) : null;
 			if (t == typeof(string))
-				return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
+				return v.GetString();
 			if (t == typeof(bool))
-				return v.ValueKind == JsonValueKind.String ? bool.Parse(v.GetString()) : v.GetBoolean();
+				return v.GetBoolean();
 			if (t.IsEnum)
-				return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString(), true) : Enum.ToObject(t, v.GetInt64());
-			if (t.IsPrimitive || t == typeof(decimal))
-			{
-				if (t == typeof(char))
-					return v.GetString()[0];
-				object n = v.ValueKind == JsonValueKind.String ? (object)double.Parse(v.GetString(), CultureInfo.InvariantCulture) : v.GetDouble();
-				if (t != typeof(float) && t != typeof(double) && t != typeof(decimal))
-					n = Math.Round((double)n);
-				return Convert.ChangeType(n, t, CultureInfo.InvariantCulture);
-			}
+				return Enum.Parse(t, v.GetString(), true);
+			if (t.IsPrimitive)
+				return Convert.ChangeType(v.GetDouble(), t, CultureInfo.InvariantCulture);
 			if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
@@ -203,7 +187,7 @@ namespace UnityEngine
 			}
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
-				GameObject g = v.ValueKind == JsonValueKind.String ? Prefab(default(JsonElement), v.GetString(), context) : Prefab(v, fieldName, context);
+				GameObject g = Prefab(v, fieldName, context);
 				return t == typeof(GameObject) ? g : g.GetComponent(t) ?? g.AddComponent(t);
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(t) && v.ValueKind == JsonValueKind.String)
@@ -222,24 +206,12 @@ namespace UnityEngine
 			{
 				object s = Activator.CreateInstance(t);
 				FieldInfo[] fs = t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (v.ValueKind == JsonValueKind.Array)
-				{
-					int i = 0;
-					foreach (JsonElement x in v.EnumerateArray())
-						if (i < fs.Length)
-						{
-							fs[i].SetValue(s, FromJson(x, fs[i].FieldType, fs[i].Name, context));
-							i++;
-						}
-				}
-				else
-					foreach (JsonProperty p in v.EnumerateObject())
+				int i = 0;
+				foreach (JsonElement x in v.EnumerateArray())
+					if (i < fs.Length)
 					{
-						FieldInfo f = Array.Find(fs, x => x.Name == p.Name);
-						if (f != null)
-							f.SetValue(s, FromJson(p.Value, f.FieldType, f.Name, context));
-						else if (!p.Name.StartsWith("$"))
-							Debug.LogWarning("Resources " + context + ": " + t.Name + " has no field '" + p.Name + "'");
+						fs[i].SetValue(s, FromJson(x, fs[i].FieldType, fs[i].Name, context));
+						i++;
 					}
 				return s;
 			}
@@ -267,11 +239,7 @@ namespace UnityEngine
 						continue;
 					if (!fields.TryGetValue(p.Name, out FieldInfo f))
 					{
-						PropertyInfo pi = o.GetType().GetProperty(p.Name, BindingFlags.Instance | BindingFlags.Public);
-						if (pi != null && pi.CanWrite)
-							pi.SetValue(o, FromJson(p.Value, pi.PropertyType, p.Name, context));
-						else
-							Debug.LogWarning("Resources " + context + ": " + o.GetType().Name + " has no field '" + p.Name + "'");
+						Debug.LogWarning("Resources " + context + ": " + o.GetType().Name + " has no field '" + p.Name + "'");
 						continue;
 					}
 					given.Add(p.Name);
@@ -305,16 +273,6 @@ namespace UnityEngine
 				GameObject g = new GameObject(name);
 				if (!described)
 					return g;
-				if (v.TryGetProperty("active", out JsonElement a))
-					g.m_active = a.GetBoolean();
-				if (v.TryGetProperty("tag", out JsonElement tag))
-					g.tag = tag.GetString();
-				if (v.TryGetProperty("layer", out JsonElement layer))
-					g.layer = layer.GetInt32();
-				if (v.TryGetProperty("position", out JsonElement pos))
-					g.transform.localPosition = (Vector3)FromJson(pos, typeof(Vector3), "position", context);
-				if (v.TryGetProperty("scale", out JsonElement scale))
-					g.transform.localScale = (Vector3)FromJson(scale, typeof(Vector3), "scale", context);
 				if (v.TryGetProperty("components", out JsonElement cs))
 					foreach (JsonElement c in cs.EnumerateArray())
 					{
@@ -329,9 +287,6 @@ namespace UnityEngine
 						Component comp = g.GetComponent(t) ?? g.AddComponent(t);
 						Fill(comp, c, context, false);
 					}
-				if (v.TryGetProperty("children", out JsonElement children))
-					foreach (JsonElement c in children.EnumerateArray())
-						Prefab(c, "GameObject", context).transform.SetParentRaw(g.transform);
 				return g;
 			}
 			finally

@@ -8,7 +8,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 
 	public interface IAchievement
@@ -31,7 +30,6 @@ namespace UnityEngine.SocialPlatforms
 		class User : ILocalUser
 		{
 			public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
-			public bool authenticated { get { return false; } }
 		}
 
 		readonly User user = new User();

@@ -11,16 +11,11 @@ namespace UnityEngine
 		public static float time { get { return m_time; } }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : m_deltaTime; } }
 		public static float unscaledDeltaTime { get { return m_unscaledDeltaTime; } }
-		public static float smoothDeltaTime { get { return m_deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime { get { return m_fixedTime; } }
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static float realtimeSinceStartup { get { return m_realtime; } }
-		public static float unscaledTime { get { return m_realtime; } }
 		public static float timeSinceLevelLoad { get { return m_time - m_levelLoadTime; } }
 		public static int frameCount { get { return m_frameCount; } }
 		public static float timeScale { get { return m_timeScale; } set { m_timeScale = value < 0f ? 0f : value; } }
-		public static int captureFramerate { get; set; }
 
 		internal static void Advance(float dt)
 		{

@@ -29,13 +29,6 @@ public class GameplayTests
 	// The stars the profile holds for a level of Egypt pack 1 (below 0: not won).
 	static int Stars(int level) { return ProfileManager.instance.playerProfile.Get(1, level); }
 
-	static void FramesUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 900 && !done(); i++)
-			World.Frames(1);
-		Assert.True(done());
-	}
-
 	static void Seconds(float seconds) { World.Frames(Mathf.RoundToInt(seconds * 30f)); }
 
 	static void Mouse(Vector2 world, string action)
@@ -77,14 +70,13 @@ public class GameplayTests
 	// The level as its icon starts it (theme, pack and level chosen), once its name has been shown.
 	static void Play(string name)
 	{
-		ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
 		World.Start();
 		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
 		PackSelect.packKeySelected = "Pack_01";
 		LevelSelect.levelSelected = int.Parse(name.Substring(name.Length - 2));
 		UISwitchManager.instance.ClearSceneStack();
 		Level.LoadLevel(name);
-		FramesUntil(() => World.Current == Scene.PlayingLevel);
+		World.FramesUntil(() => World.Current == Scene.PlayingLevel);
 		Seconds(3.7f);
 		if (World.Current == Scene.Tutorial)
 			World.Click("UI Root/Tutorial/Close");
@@ -94,7 +86,7 @@ public class GameplayTests
 
 	static void WinAndShowTheEnd()
 	{
-		FramesUntil(() => World.Current == Scene.EndOfLevel);
+		World.FramesUntil(() => World.Current == Scene.EndOfLevel);
 		Seconds(4f);
 	}
 
@@ -103,22 +95,8 @@ public class GameplayTests
 	[Fact]
 	public void TheFirstLevelFromTheMenusIsWonByDraggingAndTurningTheMirrorAndKeepsItsStars()
 	{
-		ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
 		World.Start();
-		World.Click("UI Root/ThemeSelect/Themes/Egypt");
-		World.Frames(30);
-		World.Click("UI Root/PackSelect/Packs/Pack_01");
-		World.Frames(30);
-		World.Click("UI Root/LevelSelect/Level_01/Open");
-		FramesUntil(() => Application.loadedLevelName == "cutscene_01");
-		Seconds(1.5f);
-		for (int i = 0; i < 2; i++)
-		{
-			Mouse(Vector2.zero, "down");
-			Mouse(Vector2.zero, "up");
-		}
-		FramesUntil(() => World.Current == Scene.Tutorial);
-		World.Frames(2);
+		World.EnterFirstLevel();
 		World.Click("UI Root/Tutorial/Close");
 		World.Frames(2);
 		Assert.Equal("Egypt_01", Application.loadedLevelName);
@@ -194,7 +172,7 @@ public class GameplayTests
 		PlaceMirror(clearOfAnti, 180f);
 		WinAndShowTheEnd();
 		World.Click("UI Root/EndOfLevel/NextButton");
-		FramesUntil(() => Application.loadedLevelName == "Egypt_03");
+		World.FramesUntil(() => Application.loadedLevelName == "Egypt_03");
 		World.Frames(2);
 		Assert.Equal(Scene.PlayingLevel, World.Current);
 		Assert.Equal(3, LevelSelect.GetSelectedLevel());
@@ -209,10 +187,10 @@ public class GameplayTests
 		PlaceMirror(overAnti, 180f);
 		Assert.True(Target("Antitarget", 4f).CheckTimer());
 		Assert.True(Target("Target", 7f).CheckTimer());
-		FramesUntil(() => Level.levelEndedCompletely);
+		World.FramesUntil(() => Level.levelEndedCompletely);
 		Assert.True(Level.mainGoalsLeft());
 
-		FramesUntil(() => Application.loadedLevelName == "EmptyBackground");
+		World.FramesUntil(() => Application.loadedLevelName == "EmptyBackground");
 		World.Frames(2);
 		Assert.Equal(Scene.PackSelect, World.Current);
 		Assert.True(Stars(2) < 0);
@@ -304,7 +282,7 @@ public class GameplayTests
 		Play("Egypt_02");
 		LightTarget anti = Target("Antitarget", 4f);
 		PlaceMirror(overAnti, 180f);
-		FramesUntil(() => Level.findEndOfLevelFailureTime() > 0f);
+		World.FramesUntil(() => Level.findEndOfLevelFailureTime() > 0f);
 		Assert.Equal(anti.activationTime, Level.findEndOfLevelFailureTime());
 		// Turned back before the delay is over, the anti-target goes out and the level goes on.
 		Seconds(GameParameters.instance.EndOfLevelFailureDelay - 0.5f);
@@ -315,7 +293,7 @@ public class GameplayTests
 		Assert.False(Level.levelEndedCompletely);
 
 		Turn(180f);
-		FramesUntil(() => Level.findEndOfLevelFailureTime() > 0f);
+		World.FramesUntil(() => Level.findEndOfLevelFailureTime() > 0f);
 		Seconds(GameParameters.instance.EndOfLevelFailureDelay - 0.2f);
 		Assert.False(Level.levelEndedCompletely);
 		Seconds(0.4f);

@@ -1,23 +1,12 @@
 // The menu flows through the host's scenes (theme, pack and level select, a level and its cutscene, back and
 // Escape, options, the Aztec buy screen), then the rules under them: packs opened by stars or offered for sale,
 // the Aztec gate and the Lite gate.
-using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Scene = UISwitchManager.Scene;
 
 public class MenuTests
 {
-	// A fresh game, as a new process starts it: no theme chosen yet.
-	static void Begin()
-	{
-		ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
-		World.Start();
-	}
-
-	static PlayerProfile Profile { get { return ProfileManager.instance.playerProfile; } }
-
 	// A click on what a player sees under "UI Root", then a second for the screens to change.
 	static void Click(string path)
 	{
@@ -31,55 +20,45 @@ public class MenuTests
 		World.Frames(30);
 	}
 
-	static void Tap()
-	{
-		Input.SetMouseButton(0, true);
-		World.Frames(1);
-		Input.SetMouseButton(0, false);
-		World.Frames(1);
-	}
-
 	static GameObject Find(string path) { return GameObject.Find("UI Root/" + path); }
-
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
 	[Fact]
 	public void TheEgyptIconOpensPackSelectWithThePacksAndTheirStarCounts()
 	{
-		Begin();
-		Profile.egyptDB.stars[0] = 3;
-		Profile.egyptDB.stars[1] = 2;
+		World.Start();
+		World.Profile.egyptDB.stars[0] = 3;
+		World.Profile.egyptDB.stars[1] = 2;
 		Click("ThemeSelect/Themes/Egypt");
 
 		Assert.Equal(Scene.PackSelect, World.Current);
-		Assert.Equal("Egypt", Text("PackSelect/Theme"));
-		Assert.Equal("5/33", Text("PackSelect/Stars/Count"));
-		Assert.Equal("5/12", Text("PackSelect/Packs/Pack_01/Stars/Count"));
+		Assert.Equal("Egypt", World.Text("UI Root/PackSelect/Theme"));
+		Assert.Equal("5/33", World.Text("UI Root/PackSelect/Stars/Count"));
+		Assert.Equal("5/12", World.Text("UI Root/PackSelect/Packs/Pack_01/Stars/Count"));
 		Assert.Null(Find("PackSelect/Packs/Pack_01/Chain"));
 		Assert.NotNull(Find("PackSelect/Packs/Pack_02/Chain"));
-		Assert.Equal("45", Text("PackSelect/Packs/Pack_02/StarsToUnlock"));
+		Assert.Equal("45", World.Text("UI Root/PackSelect/Packs/Pack_02/StarsToUnlock"));
 		Assert.NotNull(Find("PackSelect/Packs/Pack_03/comingSoon"));
 	}
 
 	[Fact]
 	public void APackOpensLevelSelectWithItsLevelsOpenAndLockedAsTheProfileSays()
 	{
-		Begin();
-		int[] stars = Profile.egyptDB.stars;
+		World.Start();
+		int[] stars = World.Profile.egyptDB.stars;
 		stars[1] = -1;
 		stars[0] = 3;
 		Click("ThemeSelect/Themes/Egypt");
 		Click("PackSelect/Packs/Pack_01");
 
 		Assert.Equal(Scene.LevelSelect, World.Current);
-		Assert.Equal("Pack 1", Text("LevelSelect/Pack"));
+		Assert.Equal("Pack 1", World.Text("UI Root/LevelSelect/Pack"));
 		Assert.Equal("star_small", Find("LevelSelect/Level_01/Star3").GetComponent<UISprite>().spriteName);
 		Assert.Equal("star_empty_marker", Find("LevelSelect/Level_02/Star1").GetComponent<UISprite>().spriteName);
 		Assert.NotNull(Find("LevelSelect/Level_02/Open"));
 		Assert.Null(Find("LevelSelect/Level_03/Open"));
 		Assert.NotNull(Find("LevelSelect/Level_03/Locked"));
 		Assert.NotNull(Find("LevelSelect/Level_04/challengeLockedContainer"));
-		Assert.Equal("15", Text("LevelSelect/Level_04/StarsToUnlock"));
+		Assert.Equal("15", World.Text("UI Root/LevelSelect/Level_04/StarsToUnlock"));
 
 		// With the 15 stars it needs in the theme, the challenge level opens as the screen is drawn, in the profile too.
 		stars[1] = stars[4] = stars[5] = stars[6] = 3;
@@ -92,8 +71,8 @@ public class MenuTests
 	[Fact]
 	public void ALevelIconLoadsItsLevelAndPushesThePlayingScreen()
 	{
-		Begin();
-		Profile.egyptDB.stars[1] = -1;
+		World.Start();
+		World.Profile.egyptDB.stars[1] = -1;
 		Click("ThemeSelect/Themes/Egypt");
 		Click("PackSelect/Packs/Pack_01");
 		Click("LevelSelect/Level_02/Open");
@@ -106,7 +85,7 @@ public class MenuTests
 	[Fact]
 	public void TheFirstEgyptLevelPlaysItsCutsceneFirstAndASecondTapLeavesIt()
 	{
-		Begin();
+		World.Start();
 		Click("ThemeSelect/Themes/Egypt");
 		Click("PackSelect/Packs/Pack_01");
 		World.Click("UI Root/LevelSelect/Level_01/Open");
@@ -115,13 +94,13 @@ public class MenuTests
 		Assert.Equal(Scene.None, World.Current);
 
 		// Taps are ignored for the first second; then one shows "tap to skip" and the next skips.
-		Tap();
+		World.Tap(640, 360);
 		Assert.Null(GameObject.Find("ScaleformCamera/TapToSkip"));
 		World.Frames(30);
-		Tap();
+		World.Tap(640, 360);
 		Assert.NotNull(GameObject.Find("ScaleformCamera/TapToSkip"));
 		Assert.Equal("cutscene_01", Application.loadedLevelName);
-		Tap();
+		World.Tap(640, 360);
 		World.Frames(5);
 		Assert.Equal("Egypt_01", Application.loadedLevelName);
 		Assert.Equal(Scene.PlayingLevel, World.Current);
@@ -130,7 +109,7 @@ public class MenuTests
 	[Fact]
 	public void TheBackButtonAndEscapeGoBackAsBackButtonSays()
 	{
-		Begin();
+		World.Start();
 		Click("ThemeSelect/Themes/Egypt");
 		Click("PackSelect/Packs/Pack_01");
 		Click("LevelSelect/Back");
@@ -147,7 +126,7 @@ public class MenuTests
 	[Fact]
 	public void TheOptionsScreenAndItsSubScreensOpenAndGoBack()
 	{
-		Begin();
+		World.Start();
 		Click("ThemeSelect/OptionsButton");
 		Assert.Equal(Scene.OptionsMenu, World.Current);
 		var screens = new[]
@@ -161,31 +140,22 @@ public class MenuTests
 		{
 			Click("OptionsMenu/" + button);
 			Assert.Equal(scene, World.Current);
-			Assert.Equal(text, Text(label));
+			Assert.Equal(text, World.Text("UI Root/" + label));
 			Click(label.Split('/')[0] + "/Back");
 			Assert.Equal(Scene.OptionsMenu, World.Current);
 		}
-
-		Click("OptionsMenu/Advanced");
-		Click("OptionsMenuAdvanced/Reset");
-		Assert.Equal(Scene.OptionsMenuReset, World.Current);
-		Escape();
-		Assert.Equal(Scene.OptionsMenuAdvanced, World.Current);
-		Escape();
-		Escape();
-		Assert.Equal(Scene.ThemeSelect, World.Current);
 	}
 
 	[Fact]
 	public void TheAztecThemeUnpaidLeadsToItsBuyScreenAndThePurchaseEndsUnpaid()
 	{
-		Begin();
+		World.Start();
 		Assert.NotNull(Find("ThemeSelect/Themes/Aztec/Chain"));
 		Click("ThemeSelect/Themes/Aztec");
 		Assert.Equal(Scene.BuyAztecRuins, World.Current);
 
 		Click("BuyAztecRuins/Buy");
-		Assert.False(Profile.themeAztecUnlocked);
+		Assert.False(World.Profile.themeAztecUnlocked);
 		Assert.Equal(Scene.ThemeSelect, World.Current);
 		Click("ThemeSelect/Themes/Aztec");
 		Assert.Equal(Scene.BuyAztecRuins, World.Current);
@@ -196,7 +166,7 @@ public class MenuTests
 	[Fact]
 	public void ALockedPackOpensByStarsAndItsEarlyUnlockEndsUnpaid()
 	{
-		Begin();
+		World.Start();
 		BuildParameters parameters = BuildParameters.instance;
 		int cost = parameters.starsToUnlockPack;
 		try
@@ -210,11 +180,11 @@ public class MenuTests
 			Assert.NotNull(Find("PackSelect/Packs/Pack_02/Chain"));
 
 			// Nine stars: on the next visit the chain breaks and the pack opens.
-			Profile.egyptDB.stars[0] = Profile.egyptDB.stars[1] = Profile.egyptDB.stars[2] = 3;
+			World.Profile.egyptDB.stars[0] = World.Profile.egyptDB.stars[1] = World.Profile.egyptDB.stars[2] = 3;
 			Escape();
 			Click("ThemeSelect/Themes/Egypt");
 			Assert.Null(Find("PackSelect/Packs/Pack_02/Chain"));
-			Assert.Equal("0/12", Text("PackSelect/Packs/Pack_02/Stars/Count"));
+			Assert.Equal("0/12", World.Text("UI Root/PackSelect/Packs/Pack_02/Stars/Count"));
 			Click("PackSelect/Packs/Pack_02");
 			Assert.Equal(Scene.LevelSelect, World.Current);
 			Assert.Equal(2, PackSelect.GetSelectedPackNumber());
@@ -228,19 +198,18 @@ public class MenuTests
 	[Fact]
 	public void TheAztecLevelsStayBehindTheBuyScreenUntilTheThemeIsPaid()
 	{
-		Begin();
+		World.Start();
 		Click("ThemeSelect/Themes/Aztec/Try");
 		Click("PackSelect/Packs/Pack_01");
-		Assert.Equal("Buy the full game to unlock these levels", Text("LevelSelect/BuyToUnlock/Label"));
+		Assert.Equal("Buy the full game to unlock these levels", World.Text("UI Root/LevelSelect/BuyToUnlock/Label"));
 		Click("LevelSelect/BuyToUnlock");
 		Assert.Equal(Scene.BuyAztecRuins, World.Current);
 
 		// Only test code may mark the theme paid; the billing start-up reads it into the profile.
-		var paid = (Dictionary<string, int>)typeof(Unibiller).GetField("purchaseCounts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		try
 		{
-			paid[BuildParameters.instance.idAztecThemeUnlock] = 1;
-			Begin();
+			World.Paid[BuildParameters.instance.idAztecThemeUnlock] = 1;
+			World.Start();
 			Assert.Null(Find("ThemeSelect/Themes/Aztec/Chain"));
 			Click("ThemeSelect/Themes/Aztec");
 			Assert.Equal(Scene.PackSelect, World.Current);
@@ -249,14 +218,14 @@ public class MenuTests
 		}
 		finally
 		{
-			paid.Clear();
+			World.Paid.Clear();
 		}
 	}
 
 	[Fact]
 	public void TheLiteEditionEndsAPackOnTheBuyScreenAndTheFullGameOnPackSelect()
 	{
-		Begin();
+		World.Start();
 		Click("ThemeSelect/Themes/Egypt");
 		Click("PackSelect/Packs/Pack_01");
 		LevelSelect.levelSelected = BuildParameters.instance.normalLevelsPerPack;

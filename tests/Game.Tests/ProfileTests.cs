@@ -7,8 +7,6 @@ using Xunit;
 
 public class ProfileTests
 {
-	static PlayerProfile Profile { get { return ProfileManager.instance.playerProfile; } }
-
 	static string SaveFile { get { return Path.Combine(World.DataFolder, "playerProfile.LITDSavedGame"); } }
 
 	// The level the player is on, as the theme, pack and level screens leave it.
@@ -23,8 +21,8 @@ public class ProfileTests
 	static void Win(int level, int stars)
 	{
 		LevelSelect.levelSelected = level;
-		Profile.SetLevelStars(stars);
-		Profile.UpdateLastCompletedLevel();
+		World.Profile.SetLevelStars(stars);
+		World.Profile.UpdateLastCompletedLevel();
 	}
 
 	// A restart on the same data, with what the game logs meanwhile.
@@ -51,7 +49,7 @@ public class ProfileTests
 		Assert.True(ProfileManager.instance.isFirstSession);
 		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
 		Win(1, 3);
-		Profile.UnlockPack(2, ThemeSelect.ThemeId.Egypt);
+		World.Profile.UnlockPack(2, ThemeSelect.ThemeId.Egypt);
 		// A reminder whose notification id (the low 32 bits of its fire time) the next run cancels.
 		long fireTime = (DateTime.UtcNow.AddDays(3).Ticks & ~0xFFFFFFFFL) + 424242;
 		Notifications.instance.SetNotification(Notifications.NotificationType.NotifyThirtyDays, "Notify_litd", "Notify_30days", fireTime);
@@ -61,11 +59,11 @@ public class ProfileTests
 
 		Assert.False(ProfileManager.instance.isFirstSession);
 		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
-		Assert.Equal(3, Profile.NumStarsLevel(1));
-		Assert.Equal(3, Profile.GetEarnedStarsTotal());
-		Assert.True(Profile.LevelCompleted(1));
-		Assert.NotEqual(-2, Profile.NumStarsLevel(2));
-		Assert.True(Profile.H(2));
+		Assert.Equal(3, World.Profile.NumStarsLevel(1));
+		Assert.Equal(3, World.Profile.GetEarnedStarsTotal());
+		Assert.True(World.Profile.LevelCompleted(1));
+		Assert.NotEqual(-2, World.Profile.NumStarsLevel(2));
+		Assert.True(World.Profile.H(2));
 		Assert.Contains("cancel notification 424242", log);
 	}
 
@@ -84,10 +82,10 @@ public class ProfileTests
 
 		Assert.Contains("was refused", log);
 		Assert.True(ProfileManager.instance.isFirstSession);
-		Assert.Equal(3, Profile.availableHints);
+		Assert.Equal(3, World.Profile.availableHints);
 		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
-		Assert.False(Profile.LevelCompleted(1));
-		Assert.Equal(0, Profile.GetEarnedStarsTotal());
+		Assert.False(World.Profile.LevelCompleted(1));
+		Assert.Equal(0, World.Profile.GetEarnedStarsTotal());
 	}
 
 	[Fact]
@@ -98,24 +96,24 @@ public class ProfileTests
 		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
 
 		// A new profile opens the first level of a pack only.
-		Assert.Equal(0, Profile.NumStarsLevel(1));
-		Assert.Equal(-2, Profile.NumStarsLevel(2));
-		Assert.False(Profile.LevelCompleted(1));
+		Assert.Equal(0, World.Profile.NumStarsLevel(1));
+		Assert.Equal(-2, World.Profile.NumStarsLevel(2));
+		Assert.False(World.Profile.LevelCompleted(1));
 
 		// A completed level, even with no star, opens the next; the last normal level does not open the
 		// challenge level (stars do, LevelManager).
 		Win(1, 0);
-		Assert.True(Profile.LevelCompleted(1));
-		Assert.Equal(0, Profile.NumStarsLevel(2));
-		Assert.False(Profile.LevelCompleted(2));
+		Assert.True(World.Profile.LevelCompleted(1));
+		Assert.Equal(0, World.Profile.NumStarsLevel(2));
+		Assert.False(World.Profile.LevelCompleted(2));
 		for (int level = 2; level <= last; level++)
 			Win(level, 2);
-		Assert.Equal(-2, Profile.NumStarsLevel(last + 1));
-		Assert.True(Profile.awu(1));
+		Assert.Equal(-2, World.Profile.NumStarsLevel(last + 1));
+		Assert.True(World.Profile.awu(1));
 
 		// Stars count per theme.
-		Assert.Equal(2 * (last - 1), Profile.GetEarnedStarsTotal());
+		Assert.Equal(2 * (last - 1), World.Profile.GetEarnedStarsTotal());
 		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Aztec);
-		Assert.Equal(0, Profile.GetEarnedStarsTotal());
+		Assert.Equal(0, World.Profile.GetEarnedStarsTotal());
 	}
 }

@@ -15,7 +15,7 @@ public class ServicesTests : IDisposable
 
 	public ServicesTests()
 	{
-		Paid.Clear();
+		World.Paid.Clear();
 		Console.SetOut(log);
 		World.Start();
 	}
@@ -23,16 +23,6 @@ public class ServicesTests : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(console);
-	}
-
-	static Dictionary<string, int> Paid
-	{
-		get { return (Dictionary<string, int>)typeof(Unibiller).GetField("purchaseCounts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
-	}
-
-	static PlayerProfile Profile
-	{
-		get { return ProfileManager.instance.playerProfile; }
 	}
 
 	// The profile as the save file holds it.
@@ -67,46 +57,10 @@ public class ServicesTests : IDisposable
 		return go != null && go.activeInHierarchy;
 	}
 
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<UILabel>().text;
-	}
-
-	// A touch at screen pixel (x, y), pressed for one frame.
-	static void Tap(int x, int y)
-	{
-		Program.Run("mouse " + x + " " + y + " down");
-		Program.Run("mouse " + x + " " + y + " up");
-	}
-
-	static void FramesUntil(Func<bool> done)
-	{
-		for (int i = 0; i < 600 && !done(); i++)
-			World.Frames(1);
-		Assert.True(done());
-	}
-
-	// Theme, pack and level 1 from the menus, through the cutscene, until the first tutorial panel shows.
-	static void EnterFirstLevel()
-	{
-		World.Click("UI Root/ThemeSelect/Themes/Egypt");
-		World.Frames(30);
-		World.Click("UI Root/PackSelect/Packs/Pack_01");
-		World.Frames(30);
-		World.Click("UI Root/LevelSelect/Level_01/Open");
-		FramesUntil(() => Application.loadedLevelName == "cutscene_01");
-		World.Frames(40);
-		Tap(640, 360);
-		World.Frames(2);
-		Tap(640, 360);
-		FramesUntil(() => World.Current == UISwitchManager.Scene.Tutorial);
-		World.Frames(1);
-	}
-
 	// In the first level, its tutorial closed, the hint menu opened from the level's hint button.
 	static void OpenHintMenu()
 	{
-		EnterFirstLevel();
+		World.EnterFirstLevel();
 		World.Click("UI Root/Tutorial/Close");
 		World.Frames(10);
 		World.Click("UI Root/PlayingLevel/HintButton");
@@ -125,18 +79,18 @@ public class ServicesTests : IDisposable
 		World.Frames(2);
 		World.Click("UI Root/AchievementsMenu/Back");
 		World.Frames(10);
-		EnterFirstLevel();
+		World.EnterFirstLevel();
 		Assert.Contains("[audio] play wipeOpen", log.ToString());
 	}
 
 	[Fact]
 	public void TheFirstLevelsTutorialShowsOnItsEventAndCloses()
 	{
-		EnterFirstLevel();
+		World.EnterFirstLevel();
 
 		Assert.True(Active("UI Root/Tutorial/Tut01MoveLight"));
 		Assert.False(Active("UI Root/Tutorial/Tut02LightBaby"));
-		Assert.Equal("Guide the light to its target: drag the mirror, then turn it.", Text("UI Root/Tutorial/Tut01MoveLight/Text"));
+		Assert.Equal("Guide the light to its target: drag the mirror, then turn it.", World.Text("UI Root/Tutorial/Tut01MoveLight/Text"));
 		Assert.Equal(0f, Time.timeScale);
 		World.Click("UI Root/Tutorial/Close");
 		World.Frames(10);
@@ -150,17 +104,17 @@ public class ServicesTests : IDisposable
 	public void AHintFromStockIsUsedAndItsArrowsShow()
 	{
 		OpenHintMenu();
-		Assert.Equal("3", Text("UI Root/Hint/Options/Remaining"));
+		Assert.Equal("3", World.Text("UI Root/Hint/Options/Remaining"));
 
 		World.Click("UI Root/Hint/Options/Use");
 		World.Frames(2);
 
 		Assert.Equal(UISwitchManager.Scene.HintSelect, World.Current);
-		Assert.Equal(2, Profile.availableHints);
+		Assert.Equal(2, World.Profile.availableHints);
 		Assert.Equal(2, Saved().availableHints);
 		Assert.True(Active("Hint/HintArrows(Clone)"));
 		Assert.False(Active("Hint/MirrorHint"));
-		Tap(640, 585);
+		World.Tap(640, 585);
 		World.Frames(2);
 		Assert.Equal(UISwitchManager.Scene.PlayingLevel, World.Current);
 		Assert.True(Active("Hint/MirrorHint"));
@@ -173,14 +127,14 @@ public class ServicesTests : IDisposable
 		OpenHintMenu();
 
 		World.Click("UI Root/Hint/Options/Free");
-		Assert.Equal("Watch a video for a free hint?", Text("UI Root/Notifications/YesNo/Text"));
+		Assert.Equal("Watch a video for a free hint?", World.Text("UI Root/Notifications/YesNo/Text"));
 		World.Click("UI Root/Notifications/YesNo/Yes");
 		World.Frames(2);
 
 		Assert.Contains("Vungle (stand-in): playing an ad", log.ToString());
 		Assert.Equal(UISwitchManager.Scene.HintSelect, World.Current);
 		Assert.Equal(1, LevelManager.instance.videoHintsUsed);
-		Assert.Equal(3, Profile.availableHints);
+		Assert.Equal(3, World.Profile.availableHints);
 		Assert.True(Active("Hint/HintArrows(Clone)"));
 	}
 
@@ -189,14 +143,14 @@ public class ServicesTests : IDisposable
 	{
 		OpenHintMenu();
 		World.Click("UI Root/Hint/Options/Buy");
-		Assert.Equal("hints_3: $0.99", Text("UI Root/Hint/BuyOptions/Three/Label"));
+		Assert.Equal("hints_3: $0.99", World.Text("UI Root/Hint/BuyOptions/Three/Label"));
 
 		World.Click("UI Root/Hint/BuyOptions/Three");
 
 		Assert.Contains("Purchase of item hints_3 failed", log.ToString());
 		Assert.False(BillingManager.instance.purchaseInProcess);
 		Assert.True(Active("UI Root/Hint/BuyOptions/Three"));
-		Assert.Equal(3, Profile.availableHints);
+		Assert.Equal(3, World.Profile.availableHints);
 		World.Click("UI Root/Hint/Back");
 		World.Click("UI Root/Hint/Back");
 		World.Frames(2);
@@ -206,13 +160,13 @@ public class ServicesTests : IDisposable
 	[Fact]
 	public void FinishingALevelUnlocksItsAchievementsAndTheAchievementsScreenListsThem()
 	{
-		EnterFirstLevel();
+		World.EnterFirstLevel();
 		World.Click("UI Root/Tutorial/Close");
 		World.Frames(10);
 		// The mirror from (-8, 4) to (0, 4), then its rotate arrow from below it round to its right: 180 degrees.
 		foreach (string step in new[] { "191 585 down", "415 585 move", "640 585 move", "640 585 up", "640 458 down", "729 495 move", "766 585 move", "766 585 up" })
 			Program.Run("mouse " + step);
-		FramesUntil(() => AchievementDatabase.instance.id2data["lights_moved_1_1"].completed);
+		World.FramesUntil(() => AchievementDatabase.instance.id2data["lights_moved_1_1"].completed);
 
 		Assert.True(AchievementDatabase.instance.id2data["short_time_in_level"].completed);
 		Assert.True(Top.activeSelf);
@@ -220,13 +174,13 @@ public class ServicesTests : IDisposable
 		World.Frames(150);
 		Assert.Equal("Achievement unlocked!\nLight Touch", TopText);
 		World.Click("UI Root/EndOfLevel/HomeButton");
-		FramesUntil(() => World.Current == UISwitchManager.Scene.ThemeSelect);
+		World.FramesUntil(() => World.Current == UISwitchManager.Scene.ThemeSelect);
 		World.Frames(30);
 		World.Click("UI Root/ThemeSelect/AchievementsButton");
 		World.Frames(2);
 
 		Assert.Equal(UISwitchManager.Scene.AchievementsMenu, World.Current);
-		Assert.Equal("2/48", Text("UI Root/AchievementsMenu/Points"));
+		Assert.Equal("2/48", World.Text("UI Root/AchievementsMenu/Points"));
 		AchievementListEntry[] entries = GameObject.Find("UI Root/AchievementsMenu/List").GetComponentsInChildren<AchievementListEntry>();
 		Assert.Equal(48, entries.Length);
 		AchievementListEntry last = entries[47];
@@ -254,7 +208,7 @@ public class ServicesTests : IDisposable
 		World.Frames(10);
 		World.Click("UI Root/OptionsMenuColorBlind/Right");
 		Assert.Equal(GameParameters.ColourMode.MODE_DEUTERANOPIA, Globals.instance.colourMode);
-		Assert.Equal("Deuteranopia", Text("UI Root/OptionsMenuColorBlind/Mode"));
+		Assert.Equal("Deuteranopia", World.Text("UI Root/OptionsMenuColorBlind/Mode"));
 
 		World.Start(true);
 		World.Click("UI Root/ThemeSelect/OptionsButton");
@@ -285,12 +239,12 @@ public class ServicesTests : IDisposable
 	[Fact]
 	public void TheCongratulationsScreenShowsWhenItsFlagIsSetWithFireworksSharesAndGoesBack()
 	{
-		Profile.displayCongratLevels[(int)ThemeSelect.ThemeId.Egypt] = 0;
+		World.Profile.displayCongratLevels[(int)ThemeSelect.ThemeId.Egypt] = 0;
 		World.Frames(60);
 
 		Assert.Equal(UISwitchManager.Scene.CongratulationsLevels, World.Current);
 		Assert.Equal(1, Saved().displayCongratLevels[(int)ThemeSelect.ThemeId.Egypt]);
-		Assert.Equal("You finished all 6 levels!", Text("UI Root/CongratulationsLevels/Levels"));
+		Assert.Equal("You finished all 6 levels!", World.Text("UI Root/CongratulationsLevels/Levels"));
 		Assert.True(Active("UI Root/CongratulationsLevels/ChallengePack/Egypt"));
 		Assert.False(Active("UI Root/CongratulationsLevels/ChallengePack/Aztec"));
 		Assert.Contains("[audio] play fireworkLaunch", log.ToString());
@@ -305,7 +259,7 @@ public class ServicesTests : IDisposable
 	[Fact]
 	public void LeavingTheGameSchedulesTheThreeRemindersAndKeepsTheirRecords()
 	{
-		Profile.notificationRecords.Clear();
+		World.Profile.notificationRecords.Clear();
 		ProfileManager.instance.SaveAllPlayerProfiles();
 		long now = DateTime.UtcNow.Ticks;
 
@@ -332,25 +286,25 @@ public class ServicesTests : IDisposable
 		OpenHintMenu();
 		World.Click("UI Root/Hint/Back");
 		World.Frames(2);
-		Profile.availableHints = 0;
+		World.Profile.availableHints = 0;
 		World.Click("UI Root/PlayingLevel/HintButton");
 		World.Frames(2);
 		Assert.False(Active("UI Root/Hint/Options/Use"));
 		GameObject.Find("UI Root/Hint").GetComponent<HintMenu>().OnUse();
 		Assert.Equal(UISwitchManager.Scene.HintMenu, World.Current);
-		Assert.Equal(0, Profile.availableHints);
+		Assert.Equal(0, World.Profile.availableHints);
 		World.Click("UI Root/Hint/Back");
 		World.Frames(2);
 
-		Profile.unlimitedHints = true;
+		World.Profile.unlimitedHints = true;
 		World.Click("UI Root/PlayingLevel/HintButton");
 		World.Frames(2);
-		Assert.Equal("Unlimited", Text("UI Root/Hint/Options/Remaining"));
+		Assert.Equal("Unlimited", World.Text("UI Root/Hint/Options/Remaining"));
 		Assert.False(Active("UI Root/Hint/Options/Buy"));
 		World.Click("UI Root/Hint/Options/Use");
 		World.Frames(2);
 		Assert.Equal(UISwitchManager.Scene.HintSelect, World.Current);
-		Assert.Equal(0, Profile.availableHints);
+		Assert.Equal(0, World.Profile.availableHints);
 		Assert.Equal(1, LevelManager.instance.purchasedHintsUsed);
 	}
 
@@ -380,28 +334,28 @@ public class ServicesTests : IDisposable
 		World.Click("UI Root/OptionsMenu/Advanced");
 		World.Frames(10);
 		World.Click("UI Root/OptionsMenuAdvanced/Restore");
-		Assert.False(Profile.unlimitedHints);
-		Assert.DoesNotContain(2L, Profile.egyptDB.unlockedPacks);
+		Assert.False(World.Profile.unlimitedHints);
+		Assert.DoesNotContain(2L, World.Profile.egyptDB.unlockedPacks);
 
-		Paid["hints_unlimited"] = 1;
-		Paid["egypt_pack_2"] = 1;
+		World.Paid["hints_unlimited"] = 1;
+		World.Paid["egypt_pack_2"] = 1;
 		World.Click("UI Root/OptionsMenuAdvanced/Restore");
 
-		Assert.True(Profile.unlimitedHints);
-		Assert.False(Profile.themeAztecUnlocked);
-		Assert.Contains(2L, Profile.egyptDB.unlockedPacks);
-		Assert.DoesNotContain(2L, Profile.aztecDB.unlockedPacks);
+		Assert.True(World.Profile.unlimitedHints);
+		Assert.False(World.Profile.themeAztecUnlocked);
+		Assert.Contains(2L, World.Profile.egyptDB.unlockedPacks);
+		Assert.DoesNotContain(2L, World.Profile.aztecDB.unlockedPacks);
 		Assert.True(GameObject.Find("UI Root/OptionsMenuAdvanced/Restore").GetComponent<UIButton>().isEnabled);
 	}
 
 	[Fact]
 	public void ResettingProgressKeepsThePurchasesAndAtLeastThreeHints()
 	{
-		Profile.availableHints = 1;
-		Profile.egyptDB.unlockedPacks.Add(2);
-		Profile.themeAztecUnlocked = true;
-		Profile.egyptDB.stars[0] = 3;
-		Paid["hints_unlimited"] = 1;
+		World.Profile.availableHints = 1;
+		World.Profile.egyptDB.unlockedPacks.Add(2);
+		World.Profile.themeAztecUnlocked = true;
+		World.Profile.egyptDB.stars[0] = 3;
+		World.Paid["hints_unlimited"] = 1;
 		AchievementManager.Unlock("viewed_credits");
 		World.Click("UI Root/ThemeSelect/OptionsButton");
 		World.Frames(10);
@@ -411,7 +365,7 @@ public class ServicesTests : IDisposable
 		World.Frames(10);
 		World.Click("UI Root/OptionsMenuReset/Reset");
 		Program.Run("hold 60 UI Root/OptionsMenuReset/Reset");
-		Assert.Equal(3, Profile.egyptDB.stars[0]);
+		Assert.Equal(3, World.Profile.egyptDB.stars[0]);
 		Assert.Equal(UISwitchManager.Scene.OptionsMenuReset, World.Current);
 
 		Program.Run("hold 100 UI Root/OptionsMenuReset/Reset");
@@ -453,7 +407,7 @@ public class ServicesTests : IDisposable
 	public void RemindersMoveForwardCancellingTheEarlierOnesAndNoneIsSetWhenNotificationsAreOff()
 	{
 		List<int> ids = new List<int>();
-		foreach (NotificationRecord record in Profile.notificationRecords.Values)
+		foreach (NotificationRecord record in World.Profile.notificationRecords.Values)
 			ids.Add(record.id);
 		Assert.Equal(3, ids.Count);
 
@@ -462,8 +416,8 @@ public class ServicesTests : IDisposable
 		foreach (int id in ids)
 			Assert.Contains("ELAN (stand-in): cancel notification " + id + "\n", log.ToString().Replace("\r", ""));
 		Globals.instance.disableNotifications = true;
-		Profile.notificationRecords.Clear();
+		World.Profile.notificationRecords.Clear();
 		Notifications.instance.ScheduleReminders();
-		Assert.Empty(Profile.notificationRecords);
+		Assert.Empty(World.Profile.notificationRecords);
 	}
 }

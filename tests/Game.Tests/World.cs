@@ -1,6 +1,7 @@
 // Starts the game for a test as the host does: a fresh engine, the test's own data folder, the host's
 // scene builders, then frames until the first screen is up. Tests run one at a time (one engine).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -47,6 +48,47 @@ public static class World
 	public static void Click(string path) { Assert.True(Program.Click(path), "nothing on screen at " + path); }
 
 	public static string Screen() { return Screens.Describe(); }
+
+	public static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	// A touch at screen pixel (x, y), pressed for one frame.
+	public static void Tap(int x, int y)
+	{
+		Program.Run("mouse " + x + " " + y + " down");
+		Program.Run("mouse " + x + " " + y + " up");
+	}
+
+	public static void FramesUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 900 && !done(); i++)
+			Frames(1);
+		Assert.True(done());
+	}
+
+	// Theme, pack and level 1 from the menus, through the cutscene, until the first tutorial panel shows.
+	public static void EnterFirstLevel()
+	{
+		Click("UI Root/ThemeSelect/Themes/Egypt");
+		Frames(30);
+		Click("UI Root/PackSelect/Packs/Pack_01");
+		Frames(30);
+		Click("UI Root/LevelSelect/Level_01/Open");
+		FramesUntil(() => Application.loadedLevelName == "cutscene_01");
+		Frames(40);
+		Tap(640, 360);
+		Frames(2);
+		Tap(640, 360);
+		FramesUntil(() => Current == UISwitchManager.Scene.Tutorial);
+		Frames(1);
+	}
+
+	public static PlayerProfile Profile { get { return ProfileManager.instance.playerProfile; } }
+
+	// What the billing stand-in records as bought: only test code marks an item paid.
+	public static Dictionary<string, int> Paid
+	{
+		get { return (Dictionary<string, int>)typeof(Unibiller).GetField("purchaseCounts", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
+	}
 
 	public static UISwitchManager.Scene Current
 	{

@@ -1,6 +1,6 @@
 // Stand-in for Ferr2D's small types (Ferr2DT_TerrainDirection, Ferr2DT_TerrainMaterial,
 // IFerr2DPathComponent, Ferr2D_Animator); not the library. The terrain material is only handed around;
-// the animator keeps the name of the animation it was told to play and draws nothing.
+// the animator animates nothing.
 using UnityEngine;
 
 public enum Ferr2DT_TerrainDirection
@@ -23,10 +23,7 @@ public interface IFerr2DPathComponent
 
 public class Ferr2D_Animator : MonoBehaviour
 {
-	private string playing;
-
 	public void PlayAnimation(string animationName)
 	{
-		playing = animationName;
 	}
 }

@@ -18,11 +18,6 @@ namespace GooglePlayGames
 				if (callback != null)
 					callback(false);
 			}
-
-			public bool authenticated
-			{
-				get { return false; }
-			}
 		}
 
 		private static PlayGamesPlatform instance;

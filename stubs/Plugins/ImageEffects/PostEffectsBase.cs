@@ -1,35 +1,10 @@
 // Stand-in for the Standard Assets image-effect base PostEffectsBase (the UnityScript one, as the game's
-// 002 files use it, with the members they override declared virtual); not the library. Effects are always
-// supported; the material is made from the shader; nothing is rendered.
+// 002 files use it, with the members they override declared virtual); not the library. Its checks are those
+// of the PostEffectsBaseC stand-in (the same members), so it builds on that one; nothing is rendered.
 using UnityEngine;
 
-public class PostEffectsBase : MonoBehaviour
+public class PostEffectsBase : PostEffectsBaseC
 {
-	protected bool isSupported = true;
-
-	public virtual bool CheckResources()
-	{
-		return isSupported;
-	}
-
-	public bool CheckSupport(bool needDepth)
-	{
-		isSupported = true;
-		return isSupported;
-	}
-
-	public Material CheckShaderAndCreateMaterial(Shader shader, Material material)
-	{
-		if (material != null && material.shader == shader)
-			return material;
-		return new Material(shader);
-	}
-
-	public void ReportAutoDisable()
-	{
-		Debug.Log("The image effect " + name + " is not supported and is disabled");
-	}
-
 	public virtual void Awake()
 	{
 	}
@@ -46,19 +21,7 @@ public class PostEffectsBase : MonoBehaviour
 	{
 	}
 
-	public virtual void CurveActive(bool doIntensity)
-	{
-	}
-
 	public virtual void ResetTexture()
-	{
-	}
-
-	public virtual void ColourMode(int mode)
-	{
-	}
-
-	public virtual void LookupTexture(Texture2D texture)
 	{
 	}
 }

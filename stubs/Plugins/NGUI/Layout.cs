@@ -33,31 +33,6 @@ public class UICenterOnChild : MonoBehaviour
 
 	public OnCenterCallback onCenter;
 
-	// Centres the active child (of the grid under this object, else of this object) nearest the middle
-	// of the view, as when a drag ends (the stand-in has no drags: Recenter and CenterOn run when called).
-	public void Recenter()
-	{
-		UIGrid grid = GetComponentInChildren<UIGrid>();
-		Transform content = grid != null ? grid.transform : transform;
-		Vector3 centre = ViewCentre();
-		Transform best = null;
-		float bestDist = float.MaxValue;
-		for (int i = 0; i < content.childCount; i++)
-		{
-			Transform t = content.GetChild(i);
-			if (!t.gameObject.activeInHierarchy)
-				continue;
-			float d = (InViewParent(t) - centre).sqrMagnitude;
-			if (d < bestDist)
-			{
-				bestDist = d;
-				best = t;
-			}
-		}
-		if (best != null)
-			CenterOn(best);
-	}
-
 	// Moves the view so the target sits in its middle, then reports it through onCenter.
 	public void CenterOn(Transform target)
 	{
@@ -93,9 +68,6 @@ public class UICenterOnChild : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public int maxPerLine = 0;
@@ -140,9 +112,7 @@ public class UIGrid : MonoBehaviour
 		foreach (Transform t in list)
 		{
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, z)
-				: new Vector3(cellWidth * y, -cellHeight * x, z);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
 				x = 0;

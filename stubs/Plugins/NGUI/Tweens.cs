@@ -21,8 +21,6 @@ public class UITweener : MonoBehaviour
 	bool mStarted = false;
 	float mStartTime = 0f;
 
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
 	void Update()
 	{
 		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;

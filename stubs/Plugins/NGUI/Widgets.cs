@@ -9,8 +9,6 @@ public class UIRect : MonoBehaviour
 	[Serializable]
 	public class AnchorPoint
 	{
-		public Transform target;
-		public float relative;
 		public int absolute;
 	}
 
@@ -29,7 +27,7 @@ public class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft = 0, Center = 4 }	// NGUI's numbers: NGUIMath reads them as a 3 x 3 grid
 
 	Color mColor = Color.white;
 
@@ -55,8 +53,8 @@ public class UIWidget : UIRect
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
-	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+	public enum Effect { Shadow }
+	public enum Overflow { ResizeFreely }
 
 	string mText = "";
 
@@ -83,7 +81,6 @@ public class UITexture : UIWidget
 
 public class UIPanel : UIRect
 {
-	public int depth;
 	public Vector4 baseClipRegion;
 	public Vector2 clipOffset;
 }

@@ -17,7 +17,6 @@ namespace Scaleform
 	public class SFMovieCreationParams
 	{
 		public string MovieName;
-		public int Depth;
 		public ScaleModeType TheScaleModeType;
 		public bool IsInitFirstFrame;
 	}

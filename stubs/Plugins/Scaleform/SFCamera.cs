@@ -17,7 +17,6 @@ namespace Scaleform
 		{
 			SFMovieCreationParams creationParams = new SFMovieCreationParams();
 			creationParams.MovieName = swfName;
-			creationParams.Depth = depth;
 			return creationParams;
 		}
 
