@@ -223,10 +223,7 @@ public class ThemeSelect : MonoBehaviour
         if (themeSelected == ThemeId.None)   // no theme (yet) - default to what was stored, on start.
             return BuildParameters.instance.themes[(int)Bootstrap.internalThemeStatic];
         else
-            if ((int)themeSelected < (int)ThemeId.nThemes)
-            return BuildParameters.instance.themes[(int)themeSelected];
-
-        return BuildParameters.instance.themes[0];
+            return GetThemeInfoForTheme(themeSelected);
     }
 
     // The ThemeSet of a given theme; a theme that is not built in (Lite) has the first one.
