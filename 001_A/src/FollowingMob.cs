@@ -112,14 +112,14 @@ public class FollowingMob : LightTarget{
 		Vector2 steering = seek+avoid;
 		base.rigidbody2D.velocity = Vector2.ClampMagnitude(velocity + steering*Time.fixedDeltaTime,velocityMax);
 	}
-	public override void Activate(){
+	public void Activate(){
 		if(state!=FollowingMob.MobState.SLEEPING){
 			return;
 		}
 		state = FollowingMob.MobState.WAKING;
 		wakeTime = Time.time+wakeDelay;
 	}
-	public override void Deactivate(){
+	public void Deactivate(){
 		if(state!=FollowingMob.MobState.WAKING&&state!=FollowingMob.MobState.MOVING){
 			return;
 		}

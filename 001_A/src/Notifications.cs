@@ -160,8 +160,8 @@ public partial class Notifications : MonoBehaviour
         notification.message = LocalizationSettings.GetText(record.message);
         notification.setFireDate(fireDate);
 
-        // The id keeps the low 31 bits of the tick count, so it is never negative (below zero reads
-        // as not scheduled, and would never be cancelled); the cancel methods pass it to ELANManager.
+        // The id is the low 31 bits of the tick count, and this is the value the cancel methods
+        // later pass to ELANManager.
         id = (int)(record.fireTime & int.MaxValue);
 
         notification.send();

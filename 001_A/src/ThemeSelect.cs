@@ -223,7 +223,10 @@ public class ThemeSelect : MonoBehaviour
         if (themeSelected == ThemeId.None)   // no theme (yet) - default to what was stored, on start.
             return BuildParameters.instance.themes[(int)Bootstrap.internalThemeStatic];
         else
-            return GetThemeInfoForTheme(themeSelected);
+            if ((int)themeSelected <= (int)ThemeId.nThemes)
+            return BuildParameters.instance.themes[(int)themeSelected];
+
+        return BuildParameters.instance.themes[0];
     }
 
     // The ThemeSet of a given theme; a theme that is not built in (Lite) has the first one.

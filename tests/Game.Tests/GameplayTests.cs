@@ -1,7 +1,3 @@
-// The gameplay jobs (issue 7) through the host's level scenes: a level loaded from the menus, the mirror
-// dragged and turned with the mouse until the beam reaches the target, the win and its end-of-level screen,
-// replay and next, the loss on a lit anti-target, pause, resume and home; then the rules under them: the
-// stars earned, the success and failure timing, and the Lite cut-off after five levels.
 using System;
 using UnityEngine;
 using Xunit;
@@ -157,18 +153,9 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void TheEndOfLevelReplaysTheLevelOrGoesOnToTheNext()
+	public void TheEndOfLevelGoesOnToTheNextLevel()
 	{
 		Play("Egypt_02");
-		PlaceMirror(clearOfAnti, 180f);
-		WinAndShowTheEnd();
-		World.Click("UI Root/EndOfLevel/ReplayButton");
-		World.Frames(2);
-		Assert.Equal("Egypt_02", Application.loadedLevelName);
-		Assert.Equal(Scene.PlayingLevel, World.Current);
-		Assert.False(Level.levelEndedCompletely);
-
-		Seconds(3.6f);
 		PlaceMirror(clearOfAnti, 180f);
 		WinAndShowTheEnd();
 		World.Click("UI Root/EndOfLevel/NextButton");

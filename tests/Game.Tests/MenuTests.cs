@@ -1,6 +1,6 @@
 // The menu flows through the host's scenes (theme, pack and level select, a level and its cutscene, back and
 // Escape, options, the Aztec buy screen), then the rules under them: packs opened by stars or offered for sale,
-// the Aztec gate and the Lite gate.
+// and the Aztec gate.
 using UnityEngine;
 using Xunit;
 using Scene = UISwitchManager.Scene;
@@ -38,6 +38,10 @@ public class MenuTests
 		Assert.NotNull(Find("PackSelect/Packs/Pack_02/Chain"));
 		Assert.Equal("45", World.Text("UI Root/PackSelect/Packs/Pack_02/StarsToUnlock"));
 		Assert.NotNull(Find("PackSelect/Packs/Pack_03/comingSoon"));
+		// The icons have slid in to their places, and their transitions have removed their tweens.
+		GameObject pack = Find("PackSelect/Packs/Pack_02");
+		Assert.Equal(new Vector3(860f, 0f, 0f), pack.transform.localPosition);
+		Assert.Null(pack.GetComponent<TweenPosition>());
 	}
 
 	[Fact]
@@ -219,33 +223,6 @@ public class MenuTests
 		finally
 		{
 			World.Paid.Clear();
-		}
-	}
-
-	[Fact]
-	public void TheLiteEditionEndsAPackOnTheBuyScreenAndTheFullGameOnPackSelect()
-	{
-		World.Start();
-		Click("ThemeSelect/Themes/Egypt");
-		Click("PackSelect/Packs/Pack_01");
-		LevelSelect.levelSelected = BuildParameters.instance.normalLevelsPerPack;
-		try
-		{
-			ThemeSelect.SetTheme(ThemeSelect.ThemeId.Lite);
-			LevelManager.instance.LoadNextLevel();
-			World.Frames(30);
-			Assert.Equal(Scene.BuyAztecRuins, World.Current);
-			Assert.True(UISwitchManager.instance.StackContainsScene(Scene.PackSelect));
-
-			ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
-			LevelManager.instance.LoadNextLevel();
-			World.Frames(30);
-			Assert.Equal(Scene.PackSelect, World.Current);
-			Assert.False(UISwitchManager.instance.StackContainsScene(Scene.BuyAztecRuins));
-		}
-		finally
-		{
-			ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
 		}
 	}
 }

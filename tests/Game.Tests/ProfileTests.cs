@@ -1,5 +1,3 @@
-// The player profile and its save file (issue 4): what one run saves is there in the next, an edited
-// file is refused, and what a won level opens (the level screen draws it, MenuTests).
 using System;
 using System.IO;
 using UnityEngine;
@@ -50,7 +48,7 @@ public class ProfileTests
 		Select(ThemeSelect.ThemeId.Egypt, 1, 1);
 		Win(1, 3);
 		World.Profile.UnlockPack(2, ThemeSelect.ThemeId.Egypt);
-		// A reminder whose notification id (the low 32 bits of its fire time) the next run cancels.
+		// A reminder whose notification id (the low 31 bits of its fire time) the next run cancels.
 		long fireTime = (DateTime.UtcNow.AddDays(3).Ticks & ~0xFFFFFFFFL) + 424242;
 		Notifications.instance.SetNotification(Notifications.NotificationType.NotifyThirtyDays, "Notify_litd", "Notify_30days", fireTime);
 		ProfileManager.instance.SaveAllPlayerProfiles();

@@ -1,6 +1,3 @@
-// The services' jobs (issue 8) through the host's scenes: music and sounds, tutorials, hints, purchases,
-// achievements, options, sharing and reminders; then the rules under them. The log (Debug.Log and the
-// stand-ins' lines) is read from standard output.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,3 @@
-// The text service (issue 5): keys looked up in a sheet in each language, unknown keys, and the language
-// the options language screen chooses, used after a restart.
 using Xunit;
 
 public class TextTests
