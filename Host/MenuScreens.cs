@@ -74,7 +74,7 @@ public static partial class Scenes
 		Label(levelSelect.tryForeground.gameObject, "Label");
 		for (int n = 1; n <= BuildParameters.instance.levelsPerPack; n++)
 		{
-			LevelIcon icon = Object(levels, "Level_0" + n, typeof(LevelIcon)).GetComponent<LevelIcon>();
+			LevelIcon icon = Object(levels, "Level_" + n.ToString("d2"), typeof(LevelIcon)).GetComponent<LevelIcon>();
 			MenuTransition(icon.gameObject);
 			icon.levelNumber = n;
 			icon.levelLabel = Label(icon.gameObject, "Number");

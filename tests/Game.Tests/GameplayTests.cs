@@ -108,7 +108,7 @@ public class GameplayTests
 		Assert.Equal(180f, Mirror.transform.eulerAngles.z, 0);
 		Assert.True(Target("Target", 7f).CheckTimer());
 		Assert.True(Target("Star", 3f).CheckTimer());
-		Assert.False(Target("Star", 10f).CheckTimer());
+		Assert.True(Target("Star", 9f).CheckTimer());
 		Assert.Equal(2, Level.movesTaken);
 		Assert.Equal(1, Level.mirrorsMoved);
 		Assert.True(Level.objectsRotated > 0);
@@ -119,13 +119,12 @@ public class GameplayTests
 		Assert.Contains("Time: Time: 0:0", screen);
 		Assert.Contains("Moves: Moves: 2", screen);
 		Assert.Contains("Star1/Star: [star_big]", screen);
-		Assert.Contains("Star2/Star: [star_big]", screen);
-		Assert.DoesNotContain("Star3/Star:", screen);
-		Assert.Equal(2, Stars(1));
+		Assert.Contains("Star3/Star: [star_big]", screen);
+		Assert.Equal(3, Stars(1));
 
 		World.Start(keepData: true);
 		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
-		Assert.Equal(2, Stars(1));
+		Assert.Equal(3, Stars(1));
 	}
 
 	[Fact]
@@ -163,7 +162,7 @@ public class GameplayTests
 		World.Frames(2);
 		Assert.Equal(Scene.PlayingLevel, World.Current);
 		Assert.Equal(3, LevelSelect.GetSelectedLevel());
-		Assert.Equal(2, Stars(2));
+		Assert.Equal(3, Stars(2));
 	}
 
 	[Fact]
@@ -291,23 +290,13 @@ public class GameplayTests
 	[Fact]
 	public void TheLiteEditionStopsAfterTheFifthLevelOfAPackAndTheFullGameGoesOn()
 	{
-		Play("Egypt_01");
-		BuildParameters build = BuildParameters.instance;
-		LevelDatabase.LevelPack pack = LevelDatabase.instance.egypt[0];
-		int levels = build.levelsPerPack, challenge = build.challengeLevelsPerPack;
-		string[] names = pack.levels;
+		Play("Egypt_04");
 		try
 		{
-			// Packs of twenty levels, as the game's own defaults have them.
-			build.levelsPerPack = 24;
-			build.challengeLevelsPerPack = 4;
-			pack.levels = new[] { "Egypt_01", "Egypt_02", "Egypt_03", "Egypt_01", "Egypt_02", "Egypt_03" };
 			ThemeSelect.SetTheme(ThemeSelect.ThemeId.Lite);
-			LevelSelect.levelSelected = 4;
 			Level.LoadNextLevel();
 			World.Frames(2);
-			Assert.Equal("Egypt_02", Application.loadedLevelName);
-			Assert.Equal(5, LevelSelect.GetSelectedLevel());
+			Assert.Equal("Egypt_05", Application.loadedLevelName);
 
 			Level.LoadNextLevel();
 			World.Frames(2);
@@ -320,15 +309,38 @@ public class GameplayTests
 			UISwitchManager.instance.ClearSceneStack();
 			Level.LoadNextLevel();
 			World.Frames(2);
-			Assert.Equal("Egypt_03", Application.loadedLevelName);
-			Assert.Equal(6, LevelSelect.GetSelectedLevel());
+			Assert.Equal("Egypt_06", Application.loadedLevelName);
 		}
 		finally
 		{
-			build.levelsPerPack = levels;
-			build.challengeLevelsPerPack = challenge;
-			pack.levels = names;
 			ThemeSelect.themeSelected = ThemeSelect.ThemeId.None;
 		}
+	}
+
+	// The first challenge level opens at 15 stars in the theme: the win that reaches them fills the end
+	// screen's trial button, Next first shows the trial tutorial, and the button then plays the level.
+	[Fact]
+	public void FifteenStarsOpenTheFirstChallengeLevelFromTheEndOfLevelScreen()
+	{
+		Play("Egypt_05");
+		int[] stars = World.Profile.egyptDB.stars;
+		stars[0] = stars[1] = stars[2] = stars[3] = 3;
+		PlaceMirror(clearOfAnti, 180f);
+		WinAndShowTheEnd();
+		Assert.Equal(-1, stars[20]);
+		Seconds(2f);
+		Assert.Contains("GotoLevelButton: [button_trial_active]", World.Screen());
+
+		World.Click("UI Root/EndOfLevel/NextButton");
+		World.Frames(2);
+		Assert.Equal(Scene.Tutorial, World.Current);
+		Assert.Contains("Tut25Trial/Text: Your stars have opened a challenge level", World.Screen());
+		World.Click("UI Root/Tutorial/Close");
+		World.Frames(2);
+		World.Click("UI Root/EndOfLevel/GotoLevelButton");
+		World.FramesUntil(() => Application.loadedLevelName == "Egypt_21");
+		World.Frames(2);
+		Assert.Equal(21, LevelSelect.GetSelectedLevel());
+		Assert.Equal(Scene.PlayingLevel, World.Current);
 	}
 }

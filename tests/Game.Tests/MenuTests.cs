@@ -32,8 +32,8 @@ public class MenuTests
 
 		Assert.Equal(Scene.PackSelect, World.Current);
 		Assert.Equal("Egypt", World.Text("UI Root/PackSelect/Theme"));
-		Assert.Equal("5/33", World.Text("UI Root/PackSelect/Stars/Count"));
-		Assert.Equal("5/12", World.Text("UI Root/PackSelect/Packs/Pack_01/Stars/Count"));
+		Assert.Equal("5/141", World.Text("UI Root/PackSelect/Stars/Count"));
+		Assert.Equal("5/72", World.Text("UI Root/PackSelect/Packs/Pack_01/Stars/Count"));
 		Assert.Null(Find("PackSelect/Packs/Pack_01/Chain"));
 		Assert.NotNull(Find("PackSelect/Packs/Pack_02/Chain"));
 		Assert.Equal("45", World.Text("UI Root/PackSelect/Packs/Pack_02/StarsToUnlock"));
@@ -61,15 +61,15 @@ public class MenuTests
 		Assert.NotNull(Find("LevelSelect/Level_02/Open"));
 		Assert.Null(Find("LevelSelect/Level_03/Open"));
 		Assert.NotNull(Find("LevelSelect/Level_03/Locked"));
-		Assert.NotNull(Find("LevelSelect/Level_04/challengeLockedContainer"));
-		Assert.Equal("15", World.Text("UI Root/LevelSelect/Level_04/StarsToUnlock"));
+		Assert.NotNull(Find("LevelSelect/Level_21/challengeLockedContainer"));
+		Assert.Equal("15", World.Text("UI Root/LevelSelect/Level_21/StarsToUnlock"));
 
 		// With the 15 stars it needs in the theme, the challenge level opens as the screen is drawn, in the profile too.
 		stars[1] = stars[4] = stars[5] = stars[6] = 3;
 		Click("LevelSelect/Back");
 		Click("PackSelect/Packs/Pack_01");
-		Assert.NotNull(Find("LevelSelect/Level_04/Open"));
-		Assert.Equal(-1, stars[3]);
+		Assert.NotNull(Find("LevelSelect/Level_21/Open"));
+		Assert.Equal(-1, stars[20]);
 	}
 
 	[Fact]
@@ -171,32 +171,26 @@ public class MenuTests
 	public void ALockedPackOpensByStarsAndItsEarlyUnlockEndsUnpaid()
 	{
 		World.Start();
-		BuildParameters parameters = BuildParameters.instance;
-		int cost = parameters.starsToUnlockPack;
-		try
-		{
-			parameters.starsToUnlockPack = 9; // within reach of pack 1's three levels
-			Click("ThemeSelect/Themes/Egypt");
-			Click("PackSelect/Packs/Pack_02");
-			Assert.Equal(Scene.PackSelect, World.Current);
-			Assert.Contains("Unlock this pack", World.Screen());
-			Click("Notifications/YesNoUnlock/Yes");
-			Assert.NotNull(Find("PackSelect/Packs/Pack_02/Chain"));
+		Click("ThemeSelect/Themes/Egypt");
+		Click("PackSelect/Packs/Pack_02");
+		Assert.Equal(Scene.PackSelect, World.Current);
+		Assert.Contains("Unlock this pack", World.Screen());
+		Click("Notifications/YesNoUnlock/Yes");
+		Assert.NotNull(Find("PackSelect/Packs/Pack_02/Chain"));
 
-			// Nine stars: on the next visit the chain breaks and the pack opens.
-			World.Profile.egyptDB.stars[0] = World.Profile.egyptDB.stars[1] = World.Profile.egyptDB.stars[2] = 3;
-			Escape();
-			Click("ThemeSelect/Themes/Egypt");
-			Assert.Null(Find("PackSelect/Packs/Pack_02/Chain"));
-			Assert.Equal("0/12", World.Text("UI Root/PackSelect/Packs/Pack_02/Stars/Count"));
-			Click("PackSelect/Packs/Pack_02");
-			Assert.Equal(Scene.LevelSelect, World.Current);
-			Assert.Equal(2, PackSelect.GetSelectedPackNumber());
-		}
-		finally
-		{
-			parameters.starsToUnlockPack = cost;
-		}
+		// 45 stars, three in each of fifteen levels: on the next visit the chain breaks and the pack opens.
+		for (int level = 0; level < 15; level++)
+			World.Profile.egyptDB.stars[level] = 3;
+		Escape();
+		Click("ThemeSelect/Themes/Egypt");
+		Assert.Null(Find("PackSelect/Packs/Pack_02/Chain"));
+		Assert.Equal("0/72", World.Text("UI Root/PackSelect/Packs/Pack_02/Stars/Count"));
+		Click("PackSelect/Packs/Pack_02");
+		Assert.Equal(Scene.LevelSelect, World.Current);
+		Assert.Equal(2, PackSelect.GetSelectedPackNumber());
+		Click("LevelSelect/Level_01/Open");
+		Assert.Equal("Egypt_25", Application.loadedLevelName);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
 	}
 
 	[Fact]

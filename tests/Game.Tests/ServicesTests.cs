@@ -241,7 +241,7 @@ public class ServicesTests : IDisposable
 
 		Assert.Equal(UISwitchManager.Scene.CongratulationsLevels, World.Current);
 		Assert.Equal(1, Saved().displayCongratLevels[(int)ThemeSelect.ThemeId.Egypt]);
-		Assert.Equal("You finished all 6 levels!", World.Text("UI Root/CongratulationsLevels/Levels"));
+		Assert.Equal("You finished all 40 levels!", World.Text("UI Root/CongratulationsLevels/Levels"));
 		Assert.True(Active("UI Root/CongratulationsLevels/ChallengePack/Egypt"));
 		Assert.False(Active("UI Root/CongratulationsLevels/ChallengePack/Aztec"));
 		Assert.Contains("[audio] play fireworkLaunch", log.ToString());
