@@ -9,6 +9,8 @@ using UnityEngine;
 public static partial class Scenes
 {
 	static readonly int shadowLayer = LayerMask.NameToLayer("LightBlocker"), triggerLayer = LayerMask.NameToLayer("LightTrigger"), mirrorLayer = LayerMask.NameToLayer("Light");
+	// The layers a scene puts lenses, portals and prisms on (the project names none of them in code).
+	const int lensLayer = 15, portalLayer = 16, prismLayer = 17;
 
 	static partial void RegisterLevels()
 	{
@@ -30,6 +32,9 @@ public static partial class Scenes
 	// 180 degrees), sends the beam over it, onto the target and the level's two stars.
 	static Action Layout(int number)
 	{
+		switch (number)
+		{
+		}
 		switch ((number - 1) % 3)
 		{
 		case 0:
@@ -66,28 +71,50 @@ public static partial class Scenes
 	// level's own targets.
 	static void MirrorOverWall(float mirrorAngle, params Action[] targets)
 	{
-		LevelPiece("Wall", 0f, -3f, shadowLayer, typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 8f);
+		LevelWall(0f, -3f, 0.4f, 8f);
+		LevelLight(-6f, -3f, GameLight.NG.White);
+		LevelMirror(-8f, 4f, mirrorAngle);
+		LevelTarget(LightTarget.TargetType.Target, 7f, -3f);
+		LevelTarget(LightTarget.TargetType.Star, -3f, 3f);
+		foreach (Action target in targets)
+			target();
+	}
 
-		GameObject light = LevelPiece("Light", -6f, -3f, 0, typeof(Animator), typeof(GameLight), typeof(Light2D));
-		light.GetComponent<GameLight>().colour = GameLight.NG.White;
+	// A wall that casts a shadow, centred at (x, y).
+	static GameObject LevelWall(float x, float y, float width, float height)
+	{
+		GameObject wall = LevelPiece("Wall", x, y, shadowLayer, typeof(BoxCollider2D));
+		wall.GetComponent<BoxCollider2D>().size = new Vector2(width, height);
+		return wall;
+	}
+
+	// A light of a colour, looking at every layer a level uses.
+	static Light2D LevelLight(float x, float y, GameLight.NG colour)
+	{
+		GameObject light = LevelPiece("Light", x, y, 0, typeof(Animator), typeof(GameLight), typeof(Light2D));
+		light.GetComponent<GameLight>().colour = colour;
 		Light2D light2D = light.GetComponent<Light2D>();
 		light2D.EnableEvents = true;
 		light2D.ShadowLayer = 1 << shadowLayer;
 		light2D.TriggerLayer = 1 << triggerLayer;
 		light2D.MirrorLayer = 1 << mirrorLayer;
+		light2D.LensLayer = 1 << lensLayer;
+		light2D.PortalLayer = 1 << portalLayer;
+		light2D.PrismLayer = 1 << prismLayer;
+		return light2D;
+	}
 
-		GameObject mirror = LevelPiece("Mirror", -8f, 4f, mirrorLayer, typeof(EdgeCollider2D), typeof(DraggableScript), typeof(MirrorBase));
+	// A mirror two units long that a player drags and turns.
+	static GameObject LevelMirror(float x, float y, float angle)
+	{
+		GameObject mirror = LevelPiece("Mirror", x, y, mirrorLayer, typeof(EdgeCollider2D), typeof(DraggableScript), typeof(MirrorBase));
 		mirror.tag = "Mirror";
-		mirror.transform.rotation = Quaternion.Euler(0f, 0f, mirrorAngle);
+		mirror.transform.rotation = Quaternion.Euler(0f, 0f, angle);
 		mirror.GetComponent<EdgeCollider2D>().points = new[] { new Vector2(-1f, 0f), new Vector2(1f, 0f) };
 		mirror.GetComponent<DraggableScript>().rotateable = true;
 		mirror.GetComponent<DraggableScript>().dragRadius = 1.5f;
 		Placeholders.Fill(mirror.GetComponent<MirrorBase>());
-
-		LevelTarget(LightTarget.TargetType.Target, 7f, -3f);
-		LevelTarget(LightTarget.TargetType.Star, -3f, 3f);
-		foreach (Action target in targets)
-			target();
+		return mirror;
 	}
 
 	static GameObject LevelPiece(string name, float x, float y, int layer, params Type[] components)
@@ -99,12 +126,13 @@ public static partial class Scenes
 	}
 
 	// A target of any colour: a light trigger with its sprite and animator; it counts as lit after half a second of light.
-	static void LevelTarget(LightTarget.TargetType type, float x, float y)
+	static LightTarget LevelTarget(LightTarget.TargetType type, float x, float y)
 	{
 		GameObject go = LevelPiece(type.ToString(), x, y, triggerLayer, typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(LightTarget));
 		LightTarget target = go.GetComponent<LightTarget>();
 		target.type = type;
 		target.desiredColour = GameLight.NG.Any;
 		target.activationDelay = 0.5f;
+		return target;
 	}
 }
