@@ -22,7 +22,7 @@ public static class Program
 		return 0;
 	}
 
-	// Runs one command; false once the run has ended.
+	// Runs one command; false once the run has ended (the game has quit).
 	public static bool Run(string line)
 	{
 		string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -66,12 +66,13 @@ public static class Program
 			Console.WriteLine("unknown command: " + line);
 			break;
 		}
-		return true;
+		return !EngineLoop.HasQuit;
 	}
 
+	// Runs count frames, fewer if the game quits.
 	public static void Frames(int count)
 	{
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < count && !EngineLoop.HasQuit; i++)
 			EngineLoop.Step();
 	}
 

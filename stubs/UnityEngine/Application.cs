@@ -33,13 +33,11 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
 
-		// The player would end here; the stand-in sends OnApplicationQuit at the end of the frame.
+		// The player ends at the end of the frame: the stand-in sends OnApplicationQuit then.
 		public static void Quit()
 		{
 			Debug.Log("Application.Quit");
 			quitRequested = true;
-			if (!Engine.inFrame)
-				EngineLoop.Quit();
 		}
 	}
 }

@@ -34,6 +34,9 @@ namespace UnityEngine
 			PlayerPrefs.Save();
 		}
 
+		// True once the game has quit (Application.Quit, at the end of its frame, or Quit).
+		public static bool HasQuit { get { return Engine.quitDone; } }
+
 		// OnApplicationPause(paused) to every behaviour, as when the player leaves or returns to the app.
 		public static void Pause(bool paused) { Engine.SendAll("OnApplicationPause", false, paused); }
 
