@@ -83,7 +83,10 @@ public static partial class Scenes
 			GameObject panel = Object(root, name, screen);
 			panel.AddComponent<UIPanel>();
 			typeof(UISwitchManager).GetField(field).SetValue(switcher, panel);
-			panel.SetActive(false);
+			if (field == "optionsMenuPanel")
+				panel.AddComponent<HiddenOnWake>(); // wakes as Main loads, as in the game's scene, to apply the stored options
+			else
+				panel.SetActive(false);
 		}
 		BuildMenuScreens(root, switcher);
 		BuildLevelScreens(root, switcher);
@@ -91,6 +94,12 @@ public static partial class Scenes
 		Placeholders.FillTree(root);
 		Placeholders.FillTree(manager);
 		manager.GetComponent<MusicController>().endOfLevelMusic = null; // set by the game at the end of a level only
+	}
+
+	// Hides its object once the components added before it have woken.
+	sealed class HiddenOnWake : MonoBehaviour
+	{
+		void Awake() { gameObject.SetActive(false); }
 	}
 
 	// An object with these components, under parent.

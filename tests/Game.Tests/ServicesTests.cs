@@ -220,6 +220,22 @@ public class ServicesTests : IDisposable
 	}
 
 	[Fact]
+	public void MusicSoundAndColourModeSavedInTheOptionsApplyAtTheNextStart()
+	{
+		PlayerPrefs.SetFloat("musicVolume", 0f);
+		PlayerPrefs.SetFloat("soundVolume", 0f);
+		PlayerPrefs.SetInt("colourMode", (int)GameParameters.ColourMode.MODE_DEUTERANOPIA);
+		PlayerPrefs.Save();
+		log.GetStringBuilder().Clear();
+		World.Start(true);
+		World.Click("UI Root/ThemeSelect/AchievementsButton");
+
+		Assert.Equal(0f, MenuMusic.volume);
+		Assert.DoesNotContain("[audio] play uiClick", log.ToString());
+		Assert.Equal(GameParameters.ColourMode.MODE_DEUTERANOPIA, Globals.instance.colourMode);
+	}
+
+	[Fact]
 	public void AShareButtonPostsAndShowsTheNotification()
 	{
 		World.Click("UI Root/ThemeSelect/Themes/Egypt");
