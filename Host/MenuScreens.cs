@@ -1,7 +1,8 @@
 // The menu screens (menus): what the code reads and a player clicks on "UI Root/ThemeSelect", "PackSelect",
 // "LevelSelect", the options screen and its sub-screens, and the buy screens; and the "cutscene_01" scene the
-// first Egypt level goes through. The rest are blank placeholders. Unreachable in the code as given, so left
-// to placeholders: "LevelSelectChallengePack" (pack 5 only), "LevelSelectLite" and "WhatsNew" (nothing pushes them).
+// first Egypt level goes through; "WhatsNew", shown over the theme screen at the start. The rest are blank
+// placeholders. Unreachable in the code as given, so left to placeholders: "LevelSelectChallengePack" (pack 5
+// only) and "LevelSelectLite" (nothing pushes it).
 using UnityEngine;
 
 public static partial class Scenes
@@ -167,6 +168,17 @@ public static partial class Scenes
 		Button(switcher.buyAztecRuinsPanel, "Buy", null, typeof(BuyFullGameButton)).GetComponent<BuyFullGameButton>().buyOptions = BuyFullGameButton.BuyOptions.AztecTheme;
 		MenuBack(switcher.buyAztecRuinsPanel);
 		Button(switcher.buyFullGamePanel, "Buy", null, typeof(BuyFullGameButton));
+
+		// What's new: the title, three lines, the share text and buttons, back; the scene sets the flag that shows it.
+		WhatsNewPanel whatsNew = switcher.whatsNewPanel.GetComponent<WhatsNewPanel>();
+		whatsNew.title = Label(whatsNew.gameObject, "Title");
+		whatsNew.line1 = Label(whatsNew.gameObject, "Line1");
+		whatsNew.line2 = Label(whatsNew.gameObject, "Line2");
+		whatsNew.line3 = Label(whatsNew.gameObject, "Line3");
+		whatsNew.shareLabel = Label(whatsNew.gameObject, "Share");
+		ServiceShareButtons(whatsNew.gameObject, FacebookButton.RI.WHATS_NEW);
+		Object(whatsNew.gameObject, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
+		switcher.displayWhatsNew = true;
 	}
 
 	// The cutscene before Egypt pack 1 level 1: the loader that names the movie, and the Scaleform camera

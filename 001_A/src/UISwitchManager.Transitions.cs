@@ -24,10 +24,12 @@ public partial class UISwitchManager
 		}
 	}
 
-	// The first screen, with the menu background of its theme.
+	// The first screen, with the menu background of its theme; What's new over it when the flag is set.
 	void Start()
 	{
 		PushScene(Scene.ThemeSelect);
+		if (displayWhatsNew)
+			PushScene(Scene.WhatsNew, true);
 		currentTheme = ThemeSelect.GetTheme();
 		CreateBackground();
 		TransitionInCurrentBackground();

@@ -1,9 +1,24 @@
 // The start (the expansion-file check, then "Main" and the first screen).
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class StartTests
+public class StartTests : IDisposable
 {
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter log = new StringWriter();
+
+	public StartTests()
+	{
+		Console.SetOut(log);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+	}
+
 	[Fact]
 	public void TheGameStartsOnTheThemeSelectScreen()
 	{
@@ -11,5 +26,22 @@ public class StartTests
 		Assert.Equal("Main", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("DownloadPanel"));
 		Assert.Contains("scenes: ThemeSelect", World.Screen());
+	}
+
+	[Fact]
+	public void WhatsNewShowsOverTheThemeScreenSharesItsMessageAndEscapeClosesIt()
+	{
+		World.Load();
+		World.FramesUntil(() => World.Current == UISwitchManager.Scene.WhatsNew);
+		Assert.Contains("scenes: ThemeSelect > WhatsNew", World.Screen());
+		Assert.Equal("What's new", World.Text("UI Root/WhatsNew/Title"));
+		World.Click("UI Root/WhatsNew/Facebook");
+		World.Frames(40);
+		World.Click("UI Root/WhatsNew/Twitter");
+		Assert.Contains("Facebook (stand-in): post \"New levels are out!\"", log.ToString());
+		Assert.Contains("Twitter (stand-in): post \"New levels are out!\"", log.ToString());
+		Program.Run("key Escape");
+		World.Frames(2);
+		Assert.Equal(UISwitchManager.Scene.ThemeSelect, World.Current);
 	}
 }

@@ -13,8 +13,18 @@ public static class World
 {
 	public static string DataFolder { get; private set; }
 
-	// A new game; keepData starts it on the data the last run left (a restart).
+	// A new game, What's new closed; keepData starts it on the data the last run left (a restart).
 	public static void Start(bool keepData = false)
+	{
+		Load(keepData);
+		FramesUntil(() => Current == UISwitchManager.Scene.WhatsNew);
+		Click("UI Root/WhatsNew/Back");
+		FramesUntil(() => Current == UISwitchManager.Scene.ThemeSelect);
+		Frames(30);
+	}
+
+	// The first scene loaded, no frame run yet.
+	public static void Load(bool keepData = false)
 	{
 		if (!keepData || DataFolder == null)
 		{
@@ -37,10 +47,6 @@ public static class World
 		EngineLoop.Reset();
 		Scenes.Register();
 		Application.LoadLevel(Scenes.First);
-		for (int i = 0; i < 300 && Current != UISwitchManager.Scene.ThemeSelect; i++)
-			Frames(1);
-		Assert.Equal(UISwitchManager.Scene.ThemeSelect, Current);
-		Frames(30);
 	}
 
 	public static void Frames(int count) { Program.Frames(count); }

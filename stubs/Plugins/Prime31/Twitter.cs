@@ -1,6 +1,7 @@
 // Stand-in for Prime31's Twitter plug-in (TwitterCombo, TwitterManager, in the global namespace as the game
-// calls them); not the library. Sign-in is not rebuilt: nobody is ever signed in, so the login dialog ends in
-// loginFailedEvent; a status update is written to the log and reported done through requestDidFinishEvent.
+// calls them); not the library. Sign-in is not rebuilt: nobody is signed in, and the login dialog answers at
+// once through loginSucceededEvent, for the one post the game makes before it logs out; a status update is
+// written to the log and reported done through requestDidFinishEvent.
 using System;
 using UnityEngine;
 
@@ -23,8 +24,8 @@ public static class TwitterCombo
 
 	public static void showLoginDialog()
 	{
-		Debug.Log("Twitter (stand-in): sign-in is not available");
-		TwitterManager.LoginFailed("not signed in");
+		Debug.Log("Twitter (stand-in): login dialog");
+		TwitterManager.LoginSucceeded("player");
 	}
 
 	public static void logout()
@@ -39,7 +40,7 @@ public static class TwitterCombo
 	}
 }
 
-#pragma warning disable 0067 // nobody signs in and no request fails, so these two are never raised
+#pragma warning disable 0067 // neither a login nor a request fails, so these two are never raised
 public static class TwitterManager
 {
 	public static event Action<string> loginSucceededEvent;
@@ -47,10 +48,10 @@ public static class TwitterManager
 	public static event Action<object> requestDidFinishEvent;
 	public static event Action<string> requestDidFailEvent;
 
-	internal static void LoginFailed(string error)
+	internal static void LoginSucceeded(string username)
 	{
-		if (loginFailedEvent != null)
-			loginFailedEvent(error);
+		if (loginSucceededEvent != null)
+			loginSucceededEvent(username);
 	}
 
 	internal static void RequestDidFinish(object result)
