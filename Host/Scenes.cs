@@ -1,6 +1,7 @@
 // The scene builders: scenes are not written, so the host builds the objects a scene would hold and sets
 // the references that carry meaning; the rest are blank placeholders (Placeholders.Fill).
 using System;
+using System.IO;
 using UnityEngine;
 
 public static partial class Scenes
@@ -51,11 +52,15 @@ public static partial class Scenes
 		EngineLoop.RegisterScene("cutscene_01", BuildCutscene);
 	}
 
-	// The first scene: the expansion-file check, which loads "Main" once the file is there.
+	// The first scene: the expansion-file check, which loads "Main" once the file is there, else shows the
+	// download button. A store install places the file in a new data folder.
 	static void BuildDownload()
 	{
-		GameObject panel = new GameObject("DownloadPanel");
-		Placeholders.Fill(panel.AddComponent<DownloadPanel>());
+		if (Directory.GetFileSystemEntries(Application.persistentDataPath).Length == 0)
+			GooglePlayDownloader.FetchOBB();
+		DownloadPanel panel = Object(Object(null, UIRoot), "DownloadPanel", typeof(UIPanel), typeof(DownloadPanel)).GetComponent<DownloadPanel>();
+		panel.downloadButton = Button(panel.gameObject, "Download", panel.OnDownload, typeof(UISprite));
+		panel.downloadButton.GetComponent<UISprite>().spriteName = "download";
 	}
 
 	static void BuildMain()

@@ -44,4 +44,17 @@ public class StartTests : IDisposable
 		World.Frames(2);
 		Assert.Equal(UISwitchManager.Scene.ThemeSelect, World.Current);
 	}
+
+	[Fact]
+	public void WithoutTheExpansionFileTheDownloadButtonFetchesItAndGoesOnToMain()
+	{
+		World.Start();
+		File.Delete(Path.Combine(World.DataFolder, "obb", "main.obb"));
+		World.Load(keepData: true);
+		World.Frames(10);
+		Assert.Equal("Download", Application.loadedLevelName);
+		World.Click("UI Root/DownloadPanel/Download");
+		World.FramesUntil(() => Application.loadedLevelName == "Main");
+		Assert.True(File.Exists(Path.Combine(World.DataFolder, "obb", "main.obb")));
+	}
 }

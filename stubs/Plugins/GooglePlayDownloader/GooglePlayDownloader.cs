@@ -1,6 +1,6 @@
-// Stand-in for the Google Play OBB downloader (GooglePlayDownloader); not the library. Nothing is
-// downloaded: the expansion folder is "obb" under Application.persistentDataPath, and the main expansion
-// file is always present there (created empty if missing).
+// Stand-in for the Google Play OBB downloader (GooglePlayDownloader); not the library. It answers from the data
+// folder: the expansion folder is "obb" under Application.persistentDataPath, the main expansion file's path
+// is given only while the file is there, and the fetch writes it (nothing is downloaded).
 using System.IO;
 using UnityEngine;
 
@@ -18,16 +18,12 @@ public static class GooglePlayDownloader
 		if (expansionFilePath == null)
 			return null;
 		string main = Path.Combine(expansionFilePath, "main.obb");
-		if (!File.Exists(main))
-		{
-			Directory.CreateDirectory(expansionFilePath);
-			File.WriteAllBytes(main, new byte[0]);
-		}
-		return main;
+		return File.Exists(main) ? main : null;
 	}
 
 	public static void FetchOBB()
 	{
-		Debug.Log("GooglePlayDownloader (stand-in): the main expansion file is already present");
+		Debug.Log("GooglePlayDownloader (stand-in): the main expansion file is fetched");
+		File.WriteAllBytes(Path.Combine(GetExpansionFilePath(), "main.obb"), new byte[0]);
 	}
 }
