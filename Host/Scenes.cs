@@ -1,6 +1,7 @@
 // The scene builders: scenes are not written, so the host builds the objects a scene would hold and sets
 // the references that carry meaning; the rest are blank placeholders (Placeholders.Fill).
 using System;
+using System.IO;
 using UnityEngine;
 
 public static partial class Scenes
@@ -51,11 +52,15 @@ public static partial class Scenes
 		EngineLoop.RegisterScene("cutscene_01", BuildCutscene);
 	}
 
-	// The first scene: the expansion-file check, which loads "Main" once the file is there.
+	// The first scene: the expansion-file check, which loads "Main" once the file is there, else shows the
+	// download button. A store install places the file in a new data folder.
 	static void BuildDownload()
 	{
-		GameObject panel = new GameObject("DownloadPanel");
-		Placeholders.Fill(panel.AddComponent<DownloadPanel>());
+		if (Directory.GetFileSystemEntries(Application.persistentDataPath).Length == 0)
+			GooglePlayDownloader.FetchOBB();
+		DownloadPanel panel = Object(Object(null, UIRoot), "DownloadPanel", typeof(UIPanel), typeof(DownloadPanel)).GetComponent<DownloadPanel>();
+		panel.downloadButton = Button(panel.gameObject, "Download", panel.OnDownload, typeof(UISprite));
+		panel.downloadButton.GetComponent<UISprite>().spriteName = "download";
 	}
 
 	static void BuildMain()
@@ -83,7 +88,10 @@ public static partial class Scenes
 			GameObject panel = Object(root, name, screen);
 			panel.AddComponent<UIPanel>();
 			typeof(UISwitchManager).GetField(field).SetValue(switcher, panel);
-			panel.SetActive(false);
+			if (field == "optionsMenuPanel")
+				panel.AddComponent<HiddenOnWake>(); // wakes as Main loads, as in the game's scene, to apply the stored options
+			else
+				panel.SetActive(false);
 		}
 		BuildMenuScreens(root, switcher);
 		BuildLevelScreens(root, switcher);
@@ -91,6 +99,12 @@ public static partial class Scenes
 		Placeholders.FillTree(root);
 		Placeholders.FillTree(manager);
 		manager.GetComponent<MusicController>().endOfLevelMusic = null; // set by the game at the end of a level only
+	}
+
+	// Hides its object once the components added before it have woken.
+	sealed class HiddenOnWake : MonoBehaviour
+	{
+		void Awake() { gameObject.SetActive(false); }
 	}
 
 	// An object with these components, under parent.
