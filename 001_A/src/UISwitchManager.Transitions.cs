@@ -24,12 +24,13 @@ public partial class UISwitchManager
 		}
 	}
 
-	// The first screen, with the menu background of its theme; What's new over it when the flag is set.
+	// The first screen, with the menu background of its theme; What's new in its place when the flag is set,
+	// as the theme screen's other buttons switch to their screens.
 	void Start()
 	{
 		PushScene(Scene.ThemeSelect);
 		if (displayWhatsNew)
-			PushScene(Scene.WhatsNew, true);
+			SwitchScene(Scene.WhatsNew, true);
 		currentTheme = ThemeSelect.GetTheme();
 		CreateBackground();
 		TransitionInCurrentBackground();

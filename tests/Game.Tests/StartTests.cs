@@ -29,11 +29,11 @@ public class StartTests : IDisposable
 	}
 
 	[Fact]
-	public void WhatsNewShowsOverTheThemeScreenSharesItsMessageAndEscapeClosesIt()
+	public void WhatsNewShowsAtTheStartSharesItsMessageAndEscapeGoesOnToTheThemeScreen()
 	{
 		World.Load();
 		World.FramesUntil(() => World.Current == UISwitchManager.Scene.WhatsNew);
-		Assert.Contains("scenes: ThemeSelect > WhatsNew", World.Screen());
+		Assert.Contains("scenes: WhatsNew", World.Screen());
 		Assert.Equal("What's new", World.Text("UI Root/WhatsNew/Title"));
 		World.Click("UI Root/WhatsNew/Facebook");
 		World.Frames(40);

@@ -17,7 +17,7 @@ public static class World
 	public static void Start(bool keepData = false)
 	{
 		Load(keepData);
-		FramesUntil(() => Current == UISwitchManager.Scene.WhatsNew);
+		FramesUntil(() => Current == UISwitchManager.Scene.WhatsNew && !UISwitchManager.instance.IsTransitioning());
 		Click("UI Root/WhatsNew/Back");
 		FramesUntil(() => Current == UISwitchManager.Scene.ThemeSelect);
 		Frames(30);
