@@ -20,8 +20,8 @@ namespace UnityEngine
 				Engine.scenes.Add(new KeyValuePair<string, Action>(name, build));
 		}
 
-		// One frame: time, Start, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines,
-		// Destroy, pending level loads.
+		// One frame: time, Start, FixedUpdate and the 2D physics step, Update, coroutines, LateUpdate,
+		// end-of-frame coroutines, Destroy, pending level loads.
 		public static void Step(float deltaTime = 1f / 30f) { Engine.Step(deltaTime); }
 
 		// OnApplicationQuit to every behaviour (once), PlayerPrefs saved.
@@ -71,7 +71,11 @@ namespace UnityEngine
 					fixedAccumulator -= Time.fixedDeltaTime;
 					Time.m_fixedTime += Time.fixedDeltaTime;
 					Time.inFixed = true;
-					try { SendAll("FixedUpdate", true, null); }
+					try
+					{
+						SendAll("FixedUpdate", true, null);
+						Rigidbody2D.Step(Time.fixedDeltaTime);
+					}
 					finally { Time.inFixed = false; }
 				}
 				SendAll("Update", true, null);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's 2D joints (Joint2D, AnchoredJoint2D, HingeJoint2D, SliderJoint2D) and their motor
-// and limit records: they keep the values they are given (no simulation).
+// and limit records: they keep the values they are given; the physics step (Rigidbody2D) turns a body by
+// the motor of its hinge joint, and holds no body to a joint's anchor, angle or limits.
 namespace UnityEngine
 {
 	public struct JointMotor2D

@@ -1,5 +1,7 @@
-// Stand-in for Unity's Rigidbody2D and Rigidbody: no simulation; a body keeps the values it is given,
-// and a force changes the velocity by force / mass * fixedDeltaTime.
+// Stand-in for Unity's Rigidbody2D and Rigidbody: a body keeps the values it is given, and a force changes
+// the velocity by force / mass * fixedDeltaTime. The 2D physics step after FixedUpdate only moves a body that
+// is not kinematic by its velocity and turns it by its angular velocity, which the motor of a hinge joint on
+// it sets (a positive motor speed turns clockwise); no gravity, no collisions.
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
@@ -23,6 +25,21 @@ namespace UnityEngine
 		}
 
 		public void Sleep() { velocity = Vector2.zero; angularVelocity = 0f; }
+
+		internal static void Step(float dt)
+		{
+			foreach (Component c in Engine.components.ToArray())
+			{
+				if (!(c is Rigidbody2D body) || body.destroyed || body.isKinematic || !body.m_gameObject.lastActive)
+					continue;
+				HingeJoint2D hinge = body.GetComponent<HingeJoint2D>();
+				if (hinge != null && hinge.enabled && hinge.useMotor)
+					body.angularVelocity = -hinge.motor.motorSpeed;
+				body.transform.position += (Vector3)(body.velocity * dt);
+				if (body.angularVelocity != 0f)
+					body.transform.rotation = Quaternion.Euler(0f, 0f, body.transform.eulerAngles.z + body.angularVelocity * dt);
+			}
+		}
 	}
 
 	public class Rigidbody : Component
