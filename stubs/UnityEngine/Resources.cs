@@ -9,6 +9,7 @@
 //     "field": value               the object's public and [SerializeField] fields (its bases' too), by name:
 //       numbers, strings, booleans as they are; enums by name ("Red", "A, B");
 //       Vector3/Color/other structs as [1,2,3] (fields in declared order);
+//       an AnimationCurve as the array of its keys, each [time, value, inTangent, outTangent];
 //       arrays and List<T> as JSON arrays; [Serializable] classes as JSON objects;
 //       a ScriptableObject-typed field as a nested JSON object (a new instance, filled) or a string (Load of that name);
 //       a Material/Texture/AudioClip/Sprite/Mesh/Font/... field as a string: a blank placeholder of that name;
@@ -185,6 +186,8 @@ namespace UnityEngine
 				list.CopyTo(a, 0);
 				return a;
 			}
+			if (t == typeof(AnimationCurve))
+				return new AnimationCurve((Keyframe[])FromJson(v, typeof(Keyframe[]), fieldName, context));
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
 			{
 				GameObject g = Prefab(v, fieldName, context);
