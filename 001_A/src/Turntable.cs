@@ -26,7 +26,7 @@ public class Turntable : LevelObject {
 	private HingeJoint2D hingeJoint;
 	
 	private bool movedState;
-	private bool revertRotation;
+	private bool revertRotation = true;
 	
 	private float prevRotation;
 	private bool endTurnOnNextZeroCollision;
