@@ -34,6 +34,12 @@ public static partial class Scenes
 	{
 		switch (number)
 		{
+		case 11: return TurntableLevel;
+		case 12: return TrackLevel;
+		case 13: return PressurePadLevel;
+		case 14: return SwitchLevel;
+		case 15: return SpongeLevel;
+		case 16: return BalloonLevel;
 		}
 		switch ((number - 1) % 3)
 		{
