@@ -1,5 +1,6 @@
 // Stand-in for Unity's Physics2D queries and RaycastHit2D: plain geometry against the enabled 2D colliders
-// of active objects in the scene (no simulation). Rays starting inside a closed shape hit it at fraction 0.
+// of active objects in the scene (the bodies' moves are Physics2DStep's). Rays starting inside a closed shape
+// hit it at fraction 0.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -161,7 +162,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		static bool SegmentsCross(Vector2 a, Vector2 b, Vector2 c, Vector2 d)
+		internal static bool SegmentsCross(Vector2 a, Vector2 b, Vector2 c, Vector2 d)
 		{
 			Vector2 r = b - a, s = d - c;
 			float den = Cross(r, s);
@@ -179,7 +180,7 @@ namespace UnityEngine
 		}
 
 		// even-odd rule over all paths
-		static bool InsidePaths(Vector2[][] paths, Vector2 p)
+		internal static bool InsidePaths(Vector2[][] paths, Vector2 p)
 		{
 			bool inside = false;
 			foreach (Vector2[] v in paths)
@@ -189,7 +190,7 @@ namespace UnityEngine
 			return inside;
 		}
 
-		static IEnumerable<KeyValuePair<Vector2, Vector2>> Segments(Collider2D c, Vector2[][] paths)
+		internal static IEnumerable<KeyValuePair<Vector2, Vector2>> Segments(Collider2D c, Vector2[][] paths)
 		{
 			foreach (Vector2[] v in paths)
 			{

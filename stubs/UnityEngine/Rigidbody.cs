@@ -1,5 +1,6 @@
-// Stand-in for Unity's Rigidbody2D and Rigidbody: no simulation; a body keeps the values it is given,
-// and a force changes the velocity by force / mass * fixedDeltaTime.
+// Stand-in for Unity's Rigidbody2D and Rigidbody: a body keeps the values it is given, and a force changes
+// the velocity by force / mass * fixedDeltaTime; a Rigidbody2D that is not kinematic moves by its velocity
+// at each fixed step (Physics2DStep).
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
