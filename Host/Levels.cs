@@ -34,6 +34,10 @@ public static partial class Scenes
 	{
 		switch (number)
 		{
+		case 17: return ChargerOverShelf;
+		case 18: return WalkerInTheOpen;
+		case 19: return AngelOverShelf;
+		case 20: return GhostWall;
 		}
 		switch ((number - 1) % 3)
 		{

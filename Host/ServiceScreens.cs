@@ -19,6 +19,7 @@ public static partial class Scenes
 		manager.GetComponent<Globals>().hintMenu = switcher.hintPanel.GetComponent<HintMenu>();
 		BuildAchievements(switcher.achievementsMenuPanel.GetComponent<AchievementMenu>(), templates);
 		BuildTutorials(switcher.tutorialPanel, manager.GetComponent<TutorialPanelManager>());
+		BuildTutorialButton(switcher.playingLevelPanel);
 		BuildCongratulations(switcher);
 
 		// The services' buttons on the menu screens: the achievements list from theme select, sharing from
@@ -27,11 +28,12 @@ public static partial class Scenes
 		ServiceShareButtons(switcher.packSelectPanel, FacebookButton.RI.PACK_SCREEN);
 	}
 
-	// The services' part of a level scene (Levels.cs calls it): in the first level, the hint spot where the
-	// mirror goes (at (0, 4), turned to face down) and the first tutorial, shown once the level's name is
-	// dismissed. The other levels hold no hint.
+	// The services' part of a level scene (Levels.cs calls it): the tutorial objects (LevelsMobs.cs); in the
+	// first level, the hint spot where the mirror goes (at (0, 4), turned to face down) and the first
+	// tutorial, shown once the level's name is dismissed. The other levels hold no hint.
 	static void LevelServices(string name)
 	{
+		LevelTutorials(name);
 		if (name != "Egypt_01")
 			return;
 		HintScript hint = Object(null, "Hint", typeof(HintScript)).GetComponent<HintScript>();
