@@ -177,13 +177,13 @@ public class ServicesTests : IDisposable
 		World.Frames(2);
 
 		Assert.Equal(UISwitchManager.Scene.AchievementsMenu, World.Current);
-		Assert.Equal("2/48", World.Text("UI Root/AchievementsMenu/Points"));
+		Assert.Equal("2/50", World.Text("UI Root/AchievementsMenu/Points"));
 		AchievementListEntry[] entries = GameObject.Find("UI Root/AchievementsMenu/List").GetComponentsInChildren<AchievementListEntry>();
-		Assert.Equal(48, entries.Length);
-		AchievementListEntry last = entries[47];
+		Assert.Equal(50, entries.Length);
+		AchievementListEntry last = entries[49];
 		Assert.Equal("lights_moved_1_1", last.icon.spriteName);
 		Assert.Equal("You finished Egypt pack 1 level 1 in 10 moves or fewer", last.descriptionLabel.GetComponent<UILabel>().text);
-		Assert.Equal(-47 * 420f, last.transform.localPosition.y);
+		Assert.Equal(-49 * 420f, last.transform.localPosition.y);
 		Assert.Equal("achievement_locked", entries[0].icon.spriteName);
 		Assert.Equal("View the credits", entries[0].descriptionLabel.GetComponent<UILabel>().text);
 	}
