@@ -40,6 +40,10 @@ public static partial class Scenes
 		case 14: return SwitchLevel;
 		case 15: return SpongeLevel;
 		case 16: return BalloonLevel;
+		case 17: return ChargerOverShelf;
+		case 18: return WalkerInTheOpen;
+		case 19: return AngelOverShelf;
+		case 20: return GhostWall;
 		}
 		switch ((number - 1) % 3)
 		{

@@ -77,7 +77,7 @@ namespace UnityEngine
 					try
 					{
 						SendAll("FixedUpdate", true, null);
-						Rigidbody2D.Step(Time.fixedDeltaTime);
+						Physics2DStep.Run(Time.fixedDeltaTime);
 					}
 					finally { Time.inFixed = false; }
 				}

@@ -27,7 +27,7 @@ public class GameplayTests
 
 	internal static void Seconds(float seconds) { World.Frames(Mathf.RoundToInt(seconds * 30f)); }
 
-	static void Mouse(Vector2 world, string action)
+	internal static void Mouse(Vector2 world, string action)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(world);
 		Program.Run("mouse " + p.x + " " + p.y + " " + action);
@@ -44,7 +44,7 @@ public class GameplayTests
 	}
 
 	// Turns the selected mirror by dragging its left rotate arrow round it, 45 degrees a step.
-	static void Turn(float toAngle)
+	internal static void Turn(float toAngle)
 	{
 		Vector2 centre = Mirror.transform.position;
 		float from = Mirror.transform.eulerAngles.z;
