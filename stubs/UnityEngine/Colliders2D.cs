@@ -124,7 +124,7 @@ namespace UnityEngine
 		public Vector2 normal { get; internal set; }
 	}
 
-	// Not produced by the stand-in (no simulation); the type exists for the game's handlers.
+	// Made by the physics step (Physics2DStep) for the collision messages.
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }

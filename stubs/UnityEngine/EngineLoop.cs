@@ -71,7 +71,11 @@ namespace UnityEngine
 					fixedAccumulator -= Time.fixedDeltaTime;
 					Time.m_fixedTime += Time.fixedDeltaTime;
 					Time.inFixed = true;
-					try { SendAll("FixedUpdate", true, null); }
+					try
+					{
+						SendAll("FixedUpdate", true, null);
+						Physics2DStep.Run(Time.fixedDeltaTime);
+					}
 					finally { Time.inFixed = false; }
 				}
 				SendAll("Update", true, null);

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Physics2D queries and RaycastHit2D: plain geometry against the enabled 2D colliders
-// of active objects in the scene (no simulation). Rays starting inside a closed shape hit it at fraction 0.
+// of active objects in the scene (the bodies move in Physics2DStep). Rays starting inside a closed shape hit it at fraction 0.
 using System;
 using System.Collections.Generic;
 using System.Linq;

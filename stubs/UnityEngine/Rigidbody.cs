@@ -1,5 +1,5 @@
-// Stand-in for Unity's Rigidbody2D and Rigidbody: no simulation; a body keeps the values it is given,
-// and a force changes the velocity by force / mass * fixedDeltaTime.
+// Stand-in for Unity's Rigidbody2D and Rigidbody: a body keeps the values it is given, and a force changes
+// the velocity by force / mass * fixedDeltaTime; Physics2DStep moves a 2D body by its velocity.
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
