@@ -1,5 +1,6 @@
 // The stand-in for a renderer: describes what a player would see, as text: the UISwitchManager scene
-// stack, the active panels, the texts of their active labels and the names of their active sprites.
+// stack, the active panels, the texts of their active labels and the names of their active sprites, and
+// the pieces of a level.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -31,7 +32,35 @@ public static class Screens
 				if (sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
 					text.AppendLine("  " + Path(sprite.transform, panel.transform) + ": [" + sprite.spriteName + "]");
 		}
+		Pieces(text);
 		return text.ToString();
+	}
+
+	// The pieces of a level a player sees: where each stands and how it is turned, and the light each target
+	// glows with.
+	static void Pieces(StringBuilder text)
+	{
+		List<Component> pieces = new List<Component>(Object.FindObjectsOfType<LevelObject>());
+		foreach (DraggableScript draggable in Object.FindObjectsOfType<DraggableScript>())
+			if (draggable.GetComponent<LevelObject>() == null)
+				pieces.Add(draggable);
+		if (pieces.Count == 0)
+			return;
+		text.AppendLine("[Level]");
+		foreach (Component piece in pieces)
+		{
+			if (piece.GetComponent<Renderer>() != null && !piece.GetComponent<Renderer>().enabled)
+				continue;
+			Vector3 p = piece.transform.position;
+			string line = "  " + piece.name + " (" + Round(p.x) + ", " + Round(p.y) + ")";
+			float angle = Mathf.Round(piece.transform.eulerAngles.z) % 360f;
+			if (angle != 0f)
+				line += " turned " + angle;
+			LightTarget target = piece as LightTarget;
+			if (target != null && target.CheckTimer())
+				line += ": lit " + target.IlluminatedColour;
+			text.AppendLine(line);
+		}
 	}
 
 	// The active panels: every active child of the UI root but its camera.
@@ -46,6 +75,8 @@ public static class Screens
 				yield return child.gameObject;
 		}
 	}
+
+	static string Round(float f) { return (Mathf.Round(f * 10f) / 10f + 0f).ToString("0.#"); }
 
 	static string Path(Transform t, Transform panel)
 	{
