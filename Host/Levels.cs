@@ -34,6 +34,11 @@ public static partial class Scenes
 	{
 		switch (number)
 		{
+		case 6: return LensLevel;
+		case 7: return PortalLevel;
+		case 8: return PrismLevel;
+		case 9: return BlockerLevel;
+		case 10: return BreakableLevel;
 		}
 		switch ((number - 1) % 3)
 		{
