@@ -25,7 +25,7 @@ public class GameplayTests
 	// The stars the profile holds for a level of Egypt pack 1 (below 0: not won).
 	static int Stars(int level) { return ProfileManager.instance.playerProfile.Get(1, level); }
 
-	static void Seconds(float seconds) { World.Frames(Mathf.RoundToInt(seconds * 30f)); }
+	internal static void Seconds(float seconds) { World.Frames(Mathf.RoundToInt(seconds * 30f)); }
 
 	static void Mouse(Vector2 world, string action)
 	{
@@ -34,7 +34,7 @@ public class GameplayTests
 	}
 
 	// A drag with the mouse, in world units, in a few steps.
-	static void Drag(Vector2 from, Vector2 to)
+	internal static void Drag(Vector2 from, Vector2 to)
 	{
 		Mouse(from, "down");
 		for (int i = 1; i <= 4; i++)
@@ -44,7 +44,7 @@ public class GameplayTests
 	}
 
 	// Turns the selected mirror by dragging its left rotate arrow round it, 45 degrees a step.
-	static void Turn(float toAngle)
+	internal static void Turn(float toAngle)
 	{
 		Vector2 centre = Mirror.transform.position;
 		float from = Mirror.transform.eulerAngles.z;
@@ -57,14 +57,14 @@ public class GameplayTests
 		World.Frames(2);
 	}
 
-	static void PlaceMirror(Vector2 at, float angle)
+	internal static void PlaceMirror(Vector2 at, float angle)
 	{
 		Drag(Mirror.transform.position, at);
 		Turn(angle);
 	}
 
 	// The level as its icon starts it (theme, pack and level chosen), once its name has been shown.
-	static void Play(string name)
+	internal static void Play(string name)
 	{
 		World.Start();
 		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
@@ -80,7 +80,7 @@ public class GameplayTests
 		Assert.Equal(Scene.PlayingLevel, World.Current);
 	}
 
-	static void WinAndShowTheEnd()
+	internal static void WinAndShowTheEnd()
 	{
 		World.FramesUntil(() => World.Current == Scene.EndOfLevel);
 		Seconds(4f);
