@@ -124,7 +124,7 @@ namespace UnityEngine
 		public Vector2 normal { get; internal set; }
 	}
 
-	// What Physics2D.Step hands to the collision messages.
+	// Made by the physics step (Physics2DStep) for the collision messages.
 	public class Collision2D
 	{
 		public Collider2D collider { get; internal set; }
