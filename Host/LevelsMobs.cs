@@ -16,11 +16,7 @@ public static partial class Scenes
 	{
 		LightOverWall();
 		LevelWall(-5.5f, 2f, 7f, 0.4f);
-		ChargingMob mob = LevelPiece("ChargingMob", -6f, 5f, triggerLayer, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Animator), typeof(ChargingMob)).GetComponent<ChargingMob>();
-		mob.type = LightTarget.TargetType.ChargingMob;
-		mob.desiredColour = GameLight.NG.Any;
-		mob.collisionLayers = 1 << shadowLayer;
-		Placeholders.Fill(mob);
+		LevelCharger(-6f, 5f).collisionLayers = 1 << shadowLayer;
 	}
 
 	// Level 18: a walker the light sees from the start; once the light is over the wall it walks to it.
