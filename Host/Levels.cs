@@ -122,12 +122,19 @@ public static partial class Scenes
 	// A mirror two units long that a player drags and turns.
 	static GameObject LevelMirror(float x, float y, float angle)
 	{
-		GameObject mirror = LevelPiece("Mirror", x, y, mirrorLayer, typeof(EdgeCollider2D), typeof(DraggableScript), typeof(MirrorBase));
+		GameObject mirror = MirrorSurface(LevelPiece("Mirror", x, y, mirrorLayer, typeof(EdgeCollider2D), typeof(DraggableScript), typeof(MirrorBase)));
 		mirror.tag = "Mirror";
 		mirror.transform.rotation = Quaternion.Euler(0f, 0f, angle);
-		mirror.GetComponent<EdgeCollider2D>().points = new[] { new Vector2(-1f, 0f), new Vector2(1f, 0f) };
 		mirror.GetComponent<DraggableScript>().rotateable = true;
 		mirror.GetComponent<DraggableScript>().dragRadius = 1.5f;
+		return mirror;
+	}
+
+	// A mirror's surface two units long, on the mirror layer: an object with an EdgeCollider2D and a MirrorBase.
+	static GameObject MirrorSurface(GameObject mirror)
+	{
+		mirror.layer = mirrorLayer;
+		mirror.GetComponent<EdgeCollider2D>().points = new[] { new Vector2(-1f, 0f), new Vector2(1f, 0f) };
 		Placeholders.Fill(mirror.GetComponent<MirrorBase>());
 		return mirror;
 	}

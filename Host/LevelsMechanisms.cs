@@ -119,12 +119,9 @@ public static partial class Scenes
 	{
 		GameObject go = LevelPiece("Turntable", x, y, 0, typeof(Rigidbody2D), typeof(Turntable));
 		go.transform.rotation = Quaternion.Euler(0f, 0f, angle);
-		GameObject mirror = Object(go, "Mirror", typeof(EdgeCollider2D), typeof(MirrorBase));
+		GameObject mirror = MirrorSurface(Object(go, "Mirror", typeof(EdgeCollider2D), typeof(MirrorBase)));
 		mirror.transform.localPosition = Vector3.zero;
 		mirror.transform.localRotation = Quaternion.identity;
-		mirror.layer = mirrorLayer;
-		mirror.GetComponent<EdgeCollider2D>().points = new[] { new Vector2(-1f, 0f), new Vector2(1f, 0f) };
-		Placeholders.Fill(mirror.GetComponent<MirrorBase>());
 		Turntable turntable = go.GetComponent<Turntable>();
 		turntable.turnedObjects = new[] { mirror };
 		turntable.angleMarker1 = marker1;

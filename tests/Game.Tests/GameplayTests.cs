@@ -80,6 +80,15 @@ public class GameplayTests
 		Assert.Equal(Scene.PlayingLevel, World.Current);
 	}
 
+	// The win, its end screen, and three stars earned and shown.
+	internal static void WinWithThreeStars()
+	{
+		WinAndShowTheEnd();
+		Assert.False(Level.mainGoalsLeft());
+		Assert.Equal(3, Level.StarsEarned());
+		Assert.Contains("Star3/Star: [star_big]", World.Screen());
+	}
+
 	internal static void WinAndShowTheEnd()
 	{
 		World.FramesUntil(() => World.Current == Scene.EndOfLevel);

@@ -16,13 +16,6 @@ public class LightTests
 		return null;
 	}
 
-	static void WonWithThreeStars()
-	{
-		GameplayTests.WinAndShowTheEnd();
-		Assert.False(Level.mainGoalsLeft());
-		Assert.Equal(3, Level.StarsEarned());
-	}
-
 	[Fact]
 	public void TheRedLensColoursTheBlueBeamAndOnlyThroughItTheRedTargetLights()
 	{
@@ -36,7 +29,7 @@ public class LightTests
 		Assert.Equal(GameLight.NG.Red, red.IlluminatedColour);
 		Assert.True(red.CheckTimer());
 		Assert.Equal(GameObject.Find("Lens/LensA"), Light.getLenses()[0]);
-		WonWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 
 	[Fact]
@@ -50,7 +43,7 @@ public class LightTests
 		Assert.True(target.CheckTimer());
 		Assert.Equal(new Vector3(4f, -3f, 0f), Light.getPortals()[0].transform.position);
 		Assert.True(TargetAt(9f, -1.5f).CheckTimer() && TargetAt(9f, -4.5f).CheckTimer());
-		WonWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 
 	[Fact]
@@ -62,7 +55,7 @@ public class LightTests
 		GameplayTests.Drag(new Vector2(-8f, 4f), new Vector2(3f, 0f));
 		Assert.Equal(2, Light.getPrisms().Count);
 		Assert.True(TargetAt(5.3f, 4f).CheckTimer() && TargetAt(5.3f, -4f).CheckTimer());
-		WonWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 
 	[Fact]
@@ -77,7 +70,7 @@ public class LightTests
 		Assert.Equal(1, Level.boxMovesTaken);
 		Assert.False(anti.CheckTimer());
 		Assert.True(TargetAt(7f, -3f).CheckTimer());
-		WonWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 
 	[Fact]

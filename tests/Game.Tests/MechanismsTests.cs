@@ -19,13 +19,6 @@ public class MechanismsTests
 		return null;
 	}
 
-	static void WinWithThreeStars()
-	{
-		GameplayTests.WinAndShowTheEnd();
-		Assert.False(Level.mainGoalsLeft());
-		Assert.Contains("Star3/Star: [star_big]", World.Screen());
-	}
-
 	[Fact]
 	public void TheBoxOnThePressurePadSetsTheTurntableWhichTurnsItsMirrorOntoTheTarget()
 	{
@@ -39,7 +32,7 @@ public class MechanismsTests
 		GameplayTests.Seconds(2.5f);
 		Assert.Equal(180f, mirror.eulerAngles.z, 0);
 		Assert.True(Lit("Target", 7f));
-		WinWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 
 	[Fact]
@@ -56,7 +49,7 @@ public class MechanismsTests
 		Assert.InRange(block.position.x, -10.5f, -10.3f);
 		Assert.Equal(-0.5f, block.position.y, 3);
 		Assert.True(Lit("Target", -9f));
-		WinWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 
 	[Fact]
@@ -89,7 +82,7 @@ public class MechanismsTests
 		Assert.Equal(1, Level.switchesActivated);
 		GameplayTests.Seconds(1f);
 		Assert.True(Lit("Target", 8f));
-		WinWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 
 	[Fact]
@@ -109,7 +102,7 @@ public class MechanismsTests
 		GameplayTests.Seconds(1f);
 		Assert.Equal(GameLight.NG.White, sponge.colour);
 		Assert.True(Lit("Target", 7f));
-		WinWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 
 	[Fact]
@@ -124,6 +117,6 @@ public class MechanismsTests
 		GameplayTests.Seconds(GameParameters.instance.BalloonChargeDelay + 1.2f);
 		Assert.Equal(0.5f, balloon.localScale.x);
 		Assert.True(Lit("Target", 7f));
-		WinWithThreeStars();
+		GameplayTests.WinWithThreeStars();
 	}
 }
