@@ -20,8 +20,11 @@ namespace UnityEngine
 		{
 			foreach (Rigidbody2D gone in touching.Keys.Where(b => b.destroyed).ToArray())
 				touching.Remove(gone);
+			Rigidbody2D[] bodies = Engine.components.OfType<Rigidbody2D>().ToArray();
+			if (bodies.Length == 0)
+				return;
 			List<Collider2D> solids = Physics2D.OverlapAreaAll(new Vector2(-1e5f, -1e5f), new Vector2(1e5f, 1e5f), ~0).Where(c => !c.isTrigger).ToList();
-			foreach (Rigidbody2D body in Engine.components.OfType<Rigidbody2D>().ToArray())
+			foreach (Rigidbody2D body in bodies)
 			{
 				if (body.destroyed || !body.gameObject.activeInHierarchy)
 					continue;
