@@ -1,6 +1,6 @@
 // The menu screens (menus): what the code reads and a player clicks on "UI Root/ThemeSelect", "PackSelect",
 // "LevelSelect", the options screen and its sub-screens, and the buy screens; and the "cutscene_01" scene the
-// first Egypt level goes through; "WhatsNew", shown in place of the theme screen at the start. The rest are blank
+// first Egypt level goes through; "WhatsNew", shown in place of the theme screen at the first start. The rest are blank
 // placeholders. Unreachable in the code as given, so left to placeholders: "LevelSelectChallengePack" (pack 5
 // only) and "LevelSelectLite" (nothing pushes it).
 using UnityEngine;
@@ -169,7 +169,8 @@ public static partial class Scenes
 		MenuBack(switcher.buyAztecRuinsPanel);
 		Button(switcher.buyFullGamePanel, "Buy", null, typeof(BuyFullGameButton));
 
-		// What's new: the title, three lines, the share text and buttons, back; the scene sets the flag that shows it.
+		// What's new: the title, three lines, the share text and buttons, back; the scene sets the flag that shows it on
+		// the start whose data folder is new.
 		WhatsNewPanel whatsNew = switcher.whatsNewPanel.GetComponent<WhatsNewPanel>();
 		whatsNew.title = Label(whatsNew.gameObject, "Title");
 		whatsNew.line1 = Label(whatsNew.gameObject, "Line1");
@@ -178,7 +179,7 @@ public static partial class Scenes
 		whatsNew.shareLabel = Label(whatsNew.gameObject, "Share");
 		ServiceShareButtons(whatsNew.gameObject, FacebookButton.RI.WHATS_NEW);
 		Object(whatsNew.gameObject, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
-		switcher.displayWhatsNew = true;
+		switcher.displayWhatsNew = newInstall;
 	}
 
 	// The cutscene before Egypt pack 1 level 1: the loader that names the movie, and the Scaleform camera

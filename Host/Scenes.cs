@@ -53,10 +53,13 @@ public static partial class Scenes
 	}
 
 	// The first scene: the expansion-file check, which loads "Main" once the file is there, else shows the
-	// download button. A store install places the file in a new data folder.
+	// download button. A store install places the file in a new data folder, and that start shows What's new.
+	static bool newInstall;
+
 	static void BuildDownload()
 	{
-		if (Directory.GetFileSystemEntries(Application.persistentDataPath).Length == 0)
+		newInstall = Directory.GetFileSystemEntries(Application.persistentDataPath).Length == 0;
+		if (newInstall)
 			GooglePlayDownloader.FetchOBB();
 		DownloadPanel panel = Object(Object(null, UIRoot), "DownloadPanel", typeof(UIPanel), typeof(DownloadPanel)).GetComponent<DownloadPanel>();
 		panel.downloadButton = Button(panel.gameObject, "Download", panel.OnDownload, typeof(UISprite));

@@ -250,10 +250,12 @@ public class ServicesTests : IDisposable
 	}
 
 	[Fact]
-	public void TheCongratulationsScreenShowsWhenItsFlagIsSetWithFireworksSharesAndGoesBack()
+	public void ACongratulationsScreenWaitingAtAStartShowsOnceWithFireworksSharesAndGoesBack()
 	{
 		World.Profile.displayCongratLevels[(int)ThemeSelect.ThemeId.Egypt] = 0;
-		World.Frames(60);
+		ProfileManager.instance.SaveAllPlayerProfiles();
+		World.Load(keepData: true);
+		World.Frames(90);
 
 		Assert.Equal(UISwitchManager.Scene.CongratulationsLevels, World.Current);
 		Assert.Equal(1, Saved().displayCongratLevels[(int)ThemeSelect.ThemeId.Egypt]);
@@ -267,6 +269,8 @@ public class ServicesTests : IDisposable
 		World.Click("UI Root/CongratulationsLevels/Back");
 		World.Frames(30);
 		Assert.Equal(UISwitchManager.Scene.PackSelect, World.Current);
+		World.Start(keepData: true);
+		Assert.Equal(UISwitchManager.Scene.ThemeSelect, World.Current);
 	}
 
 	[Fact]

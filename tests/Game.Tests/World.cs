@@ -13,12 +13,15 @@ public static class World
 {
 	public static string DataFolder { get; private set; }
 
-	// A new game, What's new closed; keepData starts it on the data the last run left (a restart).
+	// A new game, What's new closed; keepData starts it on the data the last run left (a restart, no What's new).
 	public static void Start(bool keepData = false)
 	{
 		Load(keepData);
-		FramesUntil(() => Current == UISwitchManager.Scene.WhatsNew && !UISwitchManager.instance.IsTransitioning());
-		Click("UI Root/WhatsNew/Back");
+		if (!keepData)
+		{
+			FramesUntil(() => Current == UISwitchManager.Scene.WhatsNew && !UISwitchManager.instance.IsTransitioning());
+			Click("UI Root/WhatsNew/Back");
+		}
 		FramesUntil(() => Current == UISwitchManager.Scene.ThemeSelect);
 		Frames(30);
 	}
