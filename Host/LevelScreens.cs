@@ -1,5 +1,5 @@
 // The screens of a level (gameplay): what the code reads and a player clicks on "UI Root/PlayingLevel",
-// "UI Root/PauseMenu" and "UI Root/EndOfLevel" (labels for the level, stars, time and moves, the buttons
+// "UI Root/PauseMenu" and "UI Root/EndOfLevel" (labels for the level, stars, time and moves, the end-of-level bar, the buttons
 // with their game components, the stars and tweens the end of level walks), the world cameras a 2D level
 // is seen through, and the arrow prefabs and layers DragManager uses. The rest are blank placeholders.
 using System;
@@ -37,6 +37,13 @@ public static partial class Scenes
 		stars.starOne = Object(stars.gameObject, "Star1", typeof(UISprite)).GetComponent<UISprite>();
 		stars.starTwo = Object(stars.gameObject, "Star2", typeof(UISprite)).GetComponent<UISprite>();
 		stars.starThree = Object(stars.gameObject, "Star3", typeof(UISprite)).GetComponent<UISprite>();
+		// The end-of-level bar that fills while a won level waits out its delay: its background, the star's holder,
+		// and the baby and pharaoh that slide in.
+		Object(hud, "BabyHolder");
+		EndOfLevelBar bar = Object(hud, "EndOfLevelBar", typeof(MeshRenderer), typeof(EndOfLevelBar)).GetComponent<EndOfLevelBar>();
+		bar.background = Object(hud, "EndOfLevelBarBackground");
+		bar.babyAnimator = Object(hud, "Baby", typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
+		bar.pharaohAnimator = Object(hud, "Pharaoh", typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
 
 		// Pause: theme and level, music and sound toggles, resume (back), replay, level select, options and home.
 		GameObject pause = switcher.pauseMenuPanel;

@@ -116,7 +116,9 @@ public static partial class Scenes
 			tutorialButton.panelID = TutorialPanelManager.TutorialPanelID.Tut01MoveLight;
 			tutorialButton.gameObject.SetActive(true);
 			GameObject mirror = GameObject.Find("Mirror");
-			mirror.AddComponent<MirrorTutorial>().fingerController = Object(mirror, "Finger", typeof(SpriteRenderer), typeof(Animator)).GetComponent<Animator>();
+			GameObject finger = Object(mirror, "Finger", typeof(SpriteRenderer), typeof(Animator));
+			finger.transform.localPosition = Vector3.zero;
+			mirror.AddComponent<MirrorTutorial>().fingerController = finger.GetComponent<Animator>();
 		}
 		else if (name == "Egypt_04")
 			Object(null, "ColourBlindTutorial", typeof(ColourBlindTutorial));

@@ -37,13 +37,16 @@ public static class Screens
 	}
 
 	// The pieces of a level a player sees: where each stands and how it is turned, and the light each target
-	// glows with.
+	// glows with; the mirror tutorial's finger once its animation is set off.
 	static void Pieces(StringBuilder text)
 	{
 		List<Component> pieces = new List<Component>(Object.FindObjectsOfType<LevelObject>());
 		foreach (DraggableScript draggable in Object.FindObjectsOfType<DraggableScript>())
 			if (draggable.GetComponent<LevelObject>() == null)
 				pieces.Add(draggable);
+		foreach (MirrorTutorial tutorial in Object.FindObjectsOfType<MirrorTutorial>())
+			if (tutorial.fingerController.gameObject.activeInHierarchy && tutorial.fingerController.GetBool("MirrorTutorial"))
+				pieces.Add(tutorial.fingerController);
 		if (pieces.Count == 0)
 			return;
 		text.AppendLine("[Level]");

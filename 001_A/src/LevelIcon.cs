@@ -83,9 +83,9 @@ public class LevelIcon : MonoBehaviour
 		}
 		
 		// Aztec Special-case
-		locked = locked || (levelNumber == 6 && !ProfileManager.instance.playerProfile.themeAztecUnlocked);
+		locked = locked || (levelNumber == 6 && !ThemeSelect.ThemeIsUnlocked());
 		
-		// Level 6 also stays locked while the Aztec theme is locked. A locked level that is an
+		// Level 6 also stays locked while its theme is locked (Aztec unbought). A locked level that is an
 		// unlockable challenge gets the challenge-locked container; any other locked level gets
 		// the plain one.
 		unlockedContainer.gameObject.SetActive(!locked);

@@ -36,6 +36,7 @@ namespace UnityEngine
 		}
 
 		public void SetBool(string name, bool value) { bools[StringToHash(name)] = value; }
+		public bool GetBool(string name) { bool b; return bools.TryGetValue(StringToHash(name), out b) && b; }
 		public void SetInteger(string name, int value) { ints[StringToHash(name)] = value; }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
 		public int GetInteger(int id) { int i; return ints.TryGetValue(id, out i) ? i : 0; }

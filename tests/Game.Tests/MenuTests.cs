@@ -167,6 +167,31 @@ public class MenuTests
 		Assert.Equal(Scene.ThemeSelect, World.Current);
 	}
 
+	// Level 6 waits on its own theme: open in Egypt once 1-5 are won, locked in the Aztec trial while Aztec is unpaid.
+	[Fact]
+	public void LevelSixOpensInEgyptAndStaysLockedInTheUnpaidAztecTheme()
+	{
+		World.Start();
+		foreach (ScoreDB db in new[] { World.Profile.egyptDB, World.Profile.aztecDB })
+		{
+			db.stars[0] = db.stars[1] = db.stars[2] = db.stars[3] = db.stars[4] = 3;
+			db.stars[5] = -1;
+		}
+		ProfileManager.instance.SaveAllPlayerProfiles();
+		Click("ThemeSelect/Themes/Aztec/Try");
+		Click("PackSelect/Packs/Pack_01");
+		Assert.NotNull(Find("LevelSelect/Level_05/Open"));
+		Assert.Null(Find("LevelSelect/Level_06/Open"));
+		Assert.NotNull(Find("LevelSelect/Level_06/Locked"));
+
+		World.Start(keepData: true);
+		Click("ThemeSelect/Themes/Egypt");
+		Click("PackSelect/Packs/Pack_01");
+		Click("LevelSelect/Level_06/Open");
+		Assert.Equal("Egypt_06", Application.loadedLevelName);
+		Assert.Equal(Scene.PlayingLevel, World.Current);
+	}
+
 	[Fact]
 	public void ALockedPackOpensByStarsAndItsEarlyUnlockEndsUnpaid()
 	{

@@ -47,7 +47,7 @@ public class MobsTests
 	}
 
 	[Fact]
-	public void AWalkerWalksToTheLightInTheDarkAndStopsWhenLitAndTheLevelIsWon()
+	public void AWalkerWalksToTheLightAndStopsWhenLitAndTheLevelIsWon()
 	{
 		GameplayTests.Play("Egypt_18");
 		FollowingMob walker = Find<FollowingMob>();
@@ -158,11 +158,11 @@ public class MobsTests
 	public void TheMirrorFingerShowsUntilTheSelectedMirrorIsTurned()
 	{
 		GameplayTests.Play("Egypt_01");
-		GameObject finger = GameObject.Find("Mirror/Finger");
+		Assert.DoesNotContain("Finger", World.Screen());
 		GameplayTests.Drag(new Vector2(-8f, 4f), new Vector2(0f, 4f));
-		Assert.True(finger.activeSelf);
+		Assert.Contains("  Finger (0, 4)", World.Screen());
 		GameplayTests.Turn(180f);
-		Assert.False(finger.activeSelf);
+		Assert.DoesNotContain("Finger", World.Screen());
 	}
 
 	[Fact]
