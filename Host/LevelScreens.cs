@@ -1,7 +1,7 @@
 // The screens of a level (gameplay): what the code reads and a player clicks on "UI Root/PlayingLevel",
-// "UI Root/PauseMenu" and "UI Root/EndOfLevel" (labels for the level, stars, time and moves, the end-of-level bar, the buttons
-// with their game components, the stars and tweens the end of level walks), the world cameras a 2D level
-// is seen through, and the arrow prefabs and layers DragManager uses. The rest are blank placeholders.
+// "UI Root/PauseMenu" and "UI Root/EndOfLevel" (labels for the level, stars, time and moves, the end-of-level
+// bar, the buttons with their game components, the stars and tweens the end of level walks), the world cameras
+// a 2D level is seen through, and the arrow prefabs and layers DragManager uses. The rest are blank placeholders.
 using System;
 using UnityEngine;
 

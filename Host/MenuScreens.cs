@@ -1,8 +1,8 @@
 // The menu screens (menus): what the code reads and a player clicks on "UI Root/ThemeSelect", "PackSelect",
 // "LevelSelect", the options screen and its sub-screens, and the buy screens; and the "cutscene_01" scene the
-// first Egypt level goes through; "WhatsNew", shown in place of the theme screen at the first start. The rest are blank
-// placeholders. Unreachable in the code as given, so left to placeholders: "LevelSelectChallengePack" (pack 5
-// only) and "LevelSelectLite" (nothing pushes it).
+// first Egypt level goes through; "WhatsNew", shown in place of the theme screen at the first start. The rest
+// are blank placeholders. Unreachable in the code as given, so left to placeholders: "LevelSelectChallengePack"
+// (pack 5 only) and "LevelSelectLite" (nothing pushes it).
 using UnityEngine;
 
 public static partial class Scenes
