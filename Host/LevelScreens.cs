@@ -21,7 +21,7 @@ public static partial class Scenes
 		drag.rotateArrowPrefab = LevelPrefab("RotateArrow", typeof(DraggableScript));
 		drag.rotateArrowPrefab.GetComponent<DraggableScript>().dragRadius = 1f;
 		drag.moveArrowsPrefab = LevelPrefab("MoveArrows");
-		drag.draggableLayers = 1 << LayerMask.NameToLayer("Default");
+		drag.draggableLayers = 1 << placementLayer;
 		drag.noPlacementLayer = 1 << LayerMask.NameToLayer("NoPlacement");
 
 		// Playing: pause and hint buttons, the level name popup and the three-star indicator.

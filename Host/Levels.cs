@@ -9,8 +9,9 @@ using UnityEngine;
 public static partial class Scenes
 {
 	static readonly int shadowLayer = LayerMask.NameToLayer("LightBlocker"), triggerLayer = LayerMask.NameToLayer("LightTrigger"), mirrorLayer = LayerMask.NameToLayer("Light");
-	// The layers a scene puts lenses, portals and prisms on (the project names none of them in code).
-	const int lensLayer = 15, portalLayer = 16, prismLayer = 17;
+	// The layers a scene puts lenses, portals, prisms and the background dragged objects are placed on (the
+	// project names none of them in code).
+	const int lensLayer = 15, portalLayer = 16, prismLayer = 17, placementLayer = 18;
 
 	static partial void RegisterLevels()
 	{
@@ -75,7 +76,9 @@ public static partial class Scenes
 			Bootstrap bootstrap = Object(null, "Bootstrap", typeof(Bootstrap)).GetComponent<Bootstrap>();
 			bootstrap.internalName = name;
 			bootstrap.internalTheme = theme;
-			Object(null, "Background", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(30f, 20f);
+			GameObject background = Object(null, "Background", typeof(BoxCollider2D));
+			background.GetComponent<BoxCollider2D>().size = new Vector2(30f, 20f);
+			background.layer = placementLayer;
 			layout();
 			LevelServices(name);
 		});

@@ -34,11 +34,12 @@ public static partial class Scenes
 		MechanismStars();
 	}
 
-	// 13: a box dragged onto the pressure pad wakes the second light, which lights the target behind the wall.
+	// 13: a box (or the light, which the player drags too) on the pressure pad wakes the second light, which
+	// lights the target behind the wall.
 	static void PressurePadLevel()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		LevelLight(-6f, -3f, GameLight.NG.White);
+		DraggableLight(-6f, -3f, GameLight.NG.White);
 		GameLight lamp = LevelLight(4f, 3f, GameLight.NG.White).GetComponent<GameLight>();
 		LevelBox(-8f, 4f);
 		LevelPad(-8f, -5f, lamp);
@@ -98,10 +99,11 @@ public static partial class Scenes
 		LevelPiece("Box", x, y, shadowLayer, typeof(BoxCollider2D), typeof(DraggableScript)).GetComponent<DraggableScript>().dragRadius = 1f;
 	}
 
-	// A pressure pad, one unit square, that sets its targets while something lies on it.
+	// A pressure pad, one unit square, that sets its targets while something lies on it; it lies on a layer
+	// that it does not look at itself.
 	static void LevelPad(float x, float y, params LevelObject[] targets)
 	{
-		PressurePad pad = LevelPiece("PressurePad", x, y, 0, typeof(BoxCollider2D), typeof(PressurePad)).GetComponent<PressurePad>();
+		PressurePad pad = LevelPiece("PressurePad", x, y, LayerMask.NameToLayer("Ignore Raycast"), typeof(BoxCollider2D), typeof(PressurePad)).GetComponent<PressurePad>();
 		pad.targets = targets;
 		Placeholders.Fill(pad);
 	}

@@ -76,10 +76,9 @@ public class AchievementDatabase : ScriptableObject
 			{
 				if (ad.completed && ad.notReportedToGoogle)
 				{
-					// The flag is cleared before the report and the callback ignores the result,
-					// so a second failure is not flagged again.
+					// The flag is cleared before the report and set again if the report fails.
 					ad.notReportedToGoogle = false;
-					Social.ReportProgress(ad.id, 100.0f, delegate(bool success) { });
+					Social.ReportProgress(ad.id, 100.0f, delegate(bool success) { if (!success) ad.notReportedToGoogle = true; });
 				}
 			}
 		}

@@ -44,7 +44,7 @@ public class AchievementMenu : MonoBehaviour {
 			if (!IsAchievementHidden(data)) {
 				numAchievements++;
 			}
-			if (data.completed) {
+			if (data.completed && !IsAchievementHidden(data)) {
 				numObtained++;
 			}
 		}

@@ -97,7 +97,8 @@ public class AudioManager : MonoBehaviour
 								startTime = Time.realtimeSinceStartup,
 								duration = source.clip.length,
 								source = source,
-								clipType = PlayingClip.ClipType.SFX } );
+								clipType = PlayingClip.ClipType.SFX,
+								category = datum.category } );
 
 		return source;
 	}
@@ -162,7 +163,7 @@ public class AudioManager : MonoBehaviour
 
 		foreach ( PlayingClip clip in audiomroot ) { 
 			if ( clip.category == category ) {
-				sum_contrib += curve.Evaluate( (clip.startTime-Time.realtimeSinceStartup) / clip.duration );
+				sum_contrib += curve.Evaluate( (Time.realtimeSinceStartup-clip.startTime) / clip.duration );
 			}
 		}
 

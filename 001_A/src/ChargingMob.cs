@@ -127,7 +127,7 @@ public class ChargingMob : LightTarget {
 		//shut off object until needed
 		if(hasGhostLight && waitingOn.isPlaying) {
 			waitingOn.Stop();
-		}else if(waitingOn.isStopped) {
+		}else if(!hasGhostLight && waitingOn.isStopped) {
 			waitingOn.Play();
 		}
 
@@ -314,6 +314,7 @@ public class ChargingMob : LightTarget {
 					LevelManager.instance.ChargingWin(gameObject);
 					AudioManager.instance.RemoveAudioSource(audio_move);
 					chargeState = IG.STUNNED;
+					stunnedTimer = Time.time + GameParameters.instance.ChargingMobStunDelay;
 				}
 			}
 			if(ds != null) {

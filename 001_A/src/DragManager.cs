@@ -95,7 +95,9 @@ public class DragManager:MonoBehaviour{
 			}
 			if(touch.phase==TouchPhase.Began){
 				if(drags.ContainsKey(touch.fingerId)){
-					drags[touch.fingerId].dragging.E();
+					if(drags[touch.fingerId].dragging!=null){
+						drags[touch.fingerId].dragging.E();
+					}
 					drags.Remove(touch.fingerId);
 				}
 			}
@@ -136,6 +138,8 @@ public class DragManager:MonoBehaviour{
 							instance2.boxMovesTaken++;
 						}else if(dragged.gameObject.tag=="Mirror"){
 							instance2.mirrorsMoved++;
+						}else if(dragged.gameObject==rotateArrowLeft||dragged.gameObject==rotateArrowRight){
+							instance2.objectsRotated++;
 						}
 						instance2.movesTaken++;
 					}
@@ -202,7 +206,6 @@ public class DragManager:MonoBehaviour{
 			if(arrowsHeld > 0){
 				rotateArrowDistance = -1;
 				if(arrowsHeld==1){
-					LevelManager.instance.objectsRotated++;
 					GameObject other;
 					if(heldArrow==rotateArrowLeft){
 						other = rotateArrowRight;

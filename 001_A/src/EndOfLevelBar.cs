@@ -145,7 +145,7 @@ public class EndOfLevelBar : MonoBehaviour
                 renderer.material.SetColor("_Color", Color.Lerp(initialColour, finalColour, blendVal));
 				
 				//Enable the end of level bar if the user has gone through any amount of it
-				bool visible = blendVal >= 0.0f;
+				bool visible = blendVal > 0.0f;
 				if(visible)
 				{
 					if(!renderer.enabled)
@@ -181,6 +181,8 @@ public class EndOfLevelBar : MonoBehaviour
 				}
 				else if(sound1 && fillDuration <= 0.0f)
 				{
+					AudioManager.instance.RemoveAudioSource( sound0);
+					sound0 = null;
 					AudioManager.instance.RemoveAudioSource( sound1);
 					sound1 = null;
 				}

@@ -266,7 +266,8 @@ public class Ferr2D_Path : MonoBehaviour
         }
 
         // For open paths the end vertex is compared with the best segment distance, and an equal
-        // or smaller distance makes Count-1 the result. Segment indices only reach Count-2.
+        // or smaller distance makes Count-1 the result; the start vertex likewise makes 0. Segment
+        // indices only reach Count-2.
         // Example: points (0,0),(1,0) and pos (5,0): segment 0 is at squared distance 16 and so is
         // the end vertex, so index 1 is returned.
         if(!closed)
@@ -275,7 +276,7 @@ public class Ferr2D_Path : MonoBehaviour
             if (dist <= mindist) bestindex = pathVerts.Count - 1;
 
             dist = (pos - pathVerts[0]).SqrMagnitude();
-            if (dist <= mindist) bestindex = pathVerts.Count - 1;
+            if (dist <= mindist) bestindex = 0;
         }
 
         return bestindex;

@@ -55,6 +55,9 @@ public class FollowingMob : LightTarget{
 		}
 	}
 	void FixedUpdate(){
+		if(LevelManager.instance.levelEndedCompletely){
+			return;
+		}
 		if(state==FollowingMob.MobState.MOVING){
 			base.rigidbody2D.isKinematic = false;
 			O();

@@ -325,15 +325,15 @@ public class HintMenu : MonoBehaviour
 		// tutoriaForced is set.
 		backButton.SetActive(!(tutorialBypass && freeHintAmount == useHintAmount) || !hintManagerRef.tutoriaForced);
 		
-		// In tutorial mode everything but Use and Back is hidden. That includes the incentive
-		// prompt set earlier from hintIncentive, because this later call wins.
+		// In tutorial mode everything but Use and Back is hidden, the incentive prompt too;
+		// outside it the prompt keeps its hintIncentive setting from above.
 		freeButton.SetActive(	freeButton.activeSelf && !tutorialBypass);
 		buyButton.SetActive(	buyButton.activeSelf && !tutorialBypass);
 		freeDisabledButton.SetActive(!tutorialBypass);
 		buyDisabledButton.SetActive(!tutorialBypass);
 		remaining.gameObject.SetActive(!tutorialBypass);
 		xLabel.gameObject.SetActive(!tutorialBypass);
-		incentivePrompt.gameObject.SetActive(!tutorialBypass);
+		incentivePrompt.gameObject.SetActive(incentivePrompt.gameObject.activeSelf && !tutorialBypass);
 		
 		// The pointing finger shows under the same tutorial condition that can hide Back.
 		hintFinger.SetActive(tutorialBypass && freeHintAmount == useHintAmount);

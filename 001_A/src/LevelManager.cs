@@ -136,6 +136,7 @@ public class LevelManager : MonoBehaviour
         listTargetsActivated.Clear();
         listAntiTargetsActivated.Clear();
         listWalkersActive.Clear();
+        listFollowersActive.Clear();
         chargerWinObj = null;
 
         levelEndedCompletely = false;
@@ -362,7 +363,7 @@ public class LevelManager : MonoBehaviour
 
     void OnApplicationQuit()
     {
-        System.TimeSpan ts = System.TimeSpan.FromSeconds(levelEndedTime - Time.time);
+        System.TimeSpan ts = TimeSinceLevelStart();
         int starsEarned = StarsEarned();
         Analytics.LogDesignEvent("quit:time", (float)ts.TotalSeconds);
         Analytics.LogDesignEvent("quit:moves", (float)movesTaken);

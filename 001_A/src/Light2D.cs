@@ -1143,12 +1143,12 @@ public class Light2D : MonoBehaviour
 			lightColStackPos = 0;
 		}
 
-		// The blocking mask neww is the shadow layers plus the absorber layers unless this light
+		// The blocking mask neww is the shadow layers with the absorber layers unless this light
 		// absorbs; with shadow 0b0001 and absorber 0b0100 an ordinary light gets 0b0101.
 		bool isAbsorber = PrepareLightMesh (spawner);
 				
 		// Set the layers up to test. An absorbing light is not stopped by absorbers.
-		int neww = (int)ShadowLayer + ((isAbsorber) ? 0 : (int)absorberLayer);
+		int neww = (int)ShadowLayer | ((isAbsorber) ? 0 : (int)absorberLayer);
 
 		if (mirrorMesh == null) {
 			return;

@@ -165,8 +165,7 @@ public class LightMesh : MonoBehaviour {
 		uvs.Clear();
 		
 		for (int i = 0;i<verts.Count;i++) {
-			// Every vertex gets UV (0,0), so a texture is sampled at a single point.
-			uvs.Add(Vector2.zero);
+			uvs.Add(new Vector2(verts[i].x * _uvTiling.x + _uvOffset.x, verts[i].y * _uvTiling.y + _uvOffset.y));
 		}
 		
 		_mesh.uv = uvs.ToArray();

@@ -267,7 +267,7 @@ public class LightTarget : LevelObject
 		state = LevelObject.QG.NoAction;
 
 		// We don't change things straight away, only after a delay - so we keep track of it here
-		if (activationDelay > 0)
+		if (activationDelay >= 0)
 		{
 			if (CheckIlluminatedTimer() && !wasIlluminated)
 			{
@@ -532,7 +532,8 @@ public class LightTarget : LevelObject
         }
         else
         {
-            if (timer)
+            // Targets and anti-targets are activated once the delay has passed, the rest as soon as they are lit.
+            if ((IsTarget() || IsAntiTarget()) ? timer : isSet)
             {
                 if (IsStar())
                 {
@@ -581,11 +582,11 @@ public class LightTarget : LevelObject
             }
             litTime = -1;
         }
-        if (hasGhostLight && !wasInactive)
+        if (IsAntiTarget() && hasGhostLight && !wasInactive)
         {
             LevelManager.instance.antiTargetsDeactivated++;
         }
-        if(wasInactive && !hasGhostLight)
+        if(IsAntiTarget() && wasInactive && !hasGhostLight)
         {
             LevelManager.instance.antiTargetsDeactivated--;
         }

@@ -141,7 +141,7 @@ public class MusicController : MonoBehaviour
             // In menu state a game source is updated only while it is still audible; once it
             // reaches zero it stays paused there until the state changes.
             if (musicState != MusicController.MusicState.MUSIC_MENU || musicSets[i].gameSource.volume > 0.0f)
-                musicSets[i].gameSource.volume = gameLevel * musicSets[i].menuVolume * musicSets[i].fadeModifier;
+                musicSets[i].gameSource.volume = gameLevel * musicSets[i].gameVolume * musicSets[i].fadeModifier;
             if (musicSets[i].gameSource.volume == 0.0f || paused)
                 musicSets[i].gameSource.Pause();
             else if (musicSets[i].gameSource.volume > 0.0f)

@@ -44,7 +44,7 @@ public class OverlapTrigger : MonoBehaviour
 
 		if (!_overlapping.Contains(goInTrigger))
 		{
-			if ((goInTrigger.layer & placementMask) != placementMask)
+			if (goInTrigger.layer != placementMask)
 				_overlapping.Add(goInTrigger);
 		}
 	}

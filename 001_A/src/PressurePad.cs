@@ -19,7 +19,7 @@ public class PressurePad : MonoBehaviour
         topLeft = (Vector2)transform.position + collider.center - collider.size / 2;
         botRight = (Vector2)transform.position + collider.center + collider.size / 2;
 		lightMask = (1 << LayerMask.NameToLayer("Light"))
-			+ (1 << LayerMask.NameToLayer("default"))
+			+ (1 << LayerMask.NameToLayer("Default"))
 			+ (1 << LayerMask.NameToLayer("RenderLights"))
 			+ (1 << LayerMask.NameToLayer("LightBlocker"))
 			+ (1 << LayerMask.NameToLayer("LightTrigger"))

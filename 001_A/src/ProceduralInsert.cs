@@ -1,5 +1,5 @@
 /*
- * A click projects the mouse onto the z = 0 plane, looks up the nearest terrain path point, then
+ * A click projects the mouse onto the z = 0 plane, inserts a path point after the nearest one, then
  * rebuilds the terrain.
  */
 using UnityEngine;
@@ -18,6 +18,7 @@ public class ProceduralInsert : MonoBehaviour {
 				// Get the point that is clicked.
 				var hitPoint = r.GetPoint(enter)-terrain.transform.position;
 				var index = terrain.ClosestIndex(new Vector2(hitPoint.x, hitPoint.y));
+				terrain.GetComponent<Ferr2D_Path>().pathVerts.Insert(index + 1, new Vector2(hitPoint.x, hitPoint.y));
 				
 				terrain.RegenPath(false);
 				terrain.Start();

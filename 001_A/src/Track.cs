@@ -184,7 +184,7 @@ public class Track : LevelObject {
 			Vector2 nextP = nodes[nextPoint] + (Vector2)transform.position;
 			Vector2 dirrVector = nextP - (Vector2)movedObject.transform.position;
 			
-			if(dirrVector.sqrMagnitude < movementSpeed * Time.fixedDeltaTime)
+			if(dirrVector.magnitude < movementSpeed * Time.fixedDeltaTime)
 			{
 				movedObject.rigidbody2D.velocity = dirrVector / Time.fixedDeltaTime;
 				currPoint = nextPoint;
@@ -209,7 +209,7 @@ public class Track : LevelObject {
 			Vector2 nextP = nodes[nextPoint] + (Vector2)transform.position;
 			Vector2 dirrVector = nextP - (Vector2)movedObject.transform.position;
 			
-			if(dirrVector.sqrMagnitude < movementSpeed * Time.fixedDeltaTime)
+			if(dirrVector.magnitude < movementSpeed * Time.fixedDeltaTime)
 			{
 				movedObject.rigidbody2D.velocity = dirrVector.normalized * movementSpeed;
 				currPoint = nextPoint;

@@ -239,9 +239,13 @@ public class Turntable : LevelObject {
 		
 		if(angleP > 180)
 			angleP -= 360;
+		else if(angleP < -180)
+			angleP += 360;
 		
 		if(angleC > 180)
 			angleC -= 360;
+		else if(angleC < -180)
+			angleC += 360;
 		
 		return (Mathf.Abs(angleP) < 10) &&  (((angleP < 0) && (angleC >= 0)) || ((angleP > 0) && (angleC <= 0)));
 	}

@@ -474,7 +474,8 @@ public partial class UISwitchManager : MonoBehaviour
 		
 		Coroutine sceneObjectToggleCoroutine = StartCoroutine(ToggleObjectStateForTransition(currentScene, newScene, transitionTime, true));
 
-		if (newScene != Scene.None)
+		// Only the scene the pop uncovers; a scene switched to is activated as it is pushed.
+		if (newScene != Scene.None && sceneStack.Count > 0 && (Scene)(sceneStack.Peek()) == newScene)
 		{
 			SceneActivated(newScene);
 		}
@@ -482,6 +483,8 @@ public partial class UISwitchManager : MonoBehaviour
 
 	public void SwitchScene(Scene scene, bool queueIfCurrentlyTransitioning = false)
 	{
+		if (IsTransitioning() && !queueIfCurrentlyTransitioning)
+			return;
 		PopScene (queueIfCurrentlyTransitioning, scene);
 		PushScene (scene, true);
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Scene = UISwitchManager.Scene;
@@ -120,7 +121,7 @@ public class GameplayTests
 		Assert.True(Target("Star", 9f).CheckTimer());
 		Assert.Equal(2, Level.movesTaken);
 		Assert.Equal(1, Level.mirrorsMoved);
-		Assert.True(Level.objectsRotated > 0);
+		Assert.Equal(1, Level.objectsRotated);
 
 		WinAndShowTheEnd();
 		string screen = World.Screen();
@@ -134,6 +135,41 @@ public class GameplayTests
 		World.Start(keepData: true);
 		ThemeSelect.SetTheme(ThemeSelect.ThemeId.Egypt);
 		Assert.Equal(3, Stars(1));
+	}
+
+	// Stars count as soon as they are lit and leave the count as soon as the light leaves them, before their
+	// delay has passed too; a target with no delay counts as soon as it is lit.
+	[Fact]
+	public void StarsUnlitEarlyLeaveTheCountAndATargetWithNoDelayWins()
+	{
+		Play("Egypt_01");
+		PlaceMirror(mirrorGoal, 180f);
+		Assert.Equal(3, Level.StarsEarned());
+		Drag(mirrorGoal, mirrorStart);
+		Assert.Equal(1, Level.StarsEarned());
+
+		Target("Target", 7f).activationDelay = 0f;
+		Drag(mirrorStart, mirrorGoal);
+		WinWithThreeStars();
+	}
+
+	// The end-of-level bar plays its loop while it fills; a touch empties it and stops the loop, and as it
+	// fills again one loop plays.
+	[Fact]
+	public void TheEndOfLevelBarLoopStopsWhileATouchHoldsItBackAndPlaysOnceAgainAfter()
+	{
+		Play("Egypt_01");
+		PlaceMirror(mirrorGoal, 180f);
+		EndOfLevelBar bar = UnityEngine.Object.FindObjectOfType<EndOfLevelBar>();
+		Func<int> loops = () => bar.GetComponents<AudioSource>().Count(s => s.loop && s.isPlaying);
+		World.FramesUntil(() => loops() == 1);
+		Mouse(mirrorGoal, "down");
+		Mouse(mirrorGoal, "move");
+		Assert.Equal(0, loops());
+		Mouse(mirrorGoal, "up");
+		World.Frames(2);
+		Assert.Equal(1, loops());
+		WinWithThreeStars();
 	}
 
 	[Fact]

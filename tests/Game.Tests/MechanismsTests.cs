@@ -68,6 +68,11 @@ public class MechanismsTests
 		Assert.False(lamp.IsActivated());
 		Assert.Equal(0, Level.pressurePadsActive);
 		Assert.False(Lit("Target", 7f));
+
+		// the light, on the default layer, presses it too
+		GameplayTests.Drag(new Vector2(-6f, -3f), pad);
+		Assert.True(lamp.IsActivated());
+		Assert.Equal(1, Level.pressurePadsActive);
 	}
 
 	[Fact]

@@ -109,9 +109,13 @@ namespace MeshGeneration
 			int numPerimVerts = verts.Count;
 			int numTris	= tris.Count;
 			
-			//Duplicate the uvs and colors for the back face
+			//Duplicate the uvs, colors, normals and tangents for the back face
 			uvs.AddRange(uvs.ToArray());
+			if (uv2s != null)
+				uv2s.AddRange(uv2s.ToArray());
 			colors.AddRange(colors.ToArray());
+			normals.AddRange(normals.ToArray());
+			tangs.AddRange(tangs.ToArray());
 			
 			Vector3 offset = new Vector3(0.0f, 0.0f, extrude);
 			
