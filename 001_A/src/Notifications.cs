@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using A;
 
 [Serializable]
-public class NotificationRecord : WH
+public class NotificationRecord : ISaveRecord
 {
     public Notifications.NotificationType type;
     public string title;
@@ -23,20 +23,20 @@ public class NotificationRecord : WH
     public long fireTime = -1;
     public int id = -1;
 
-    public void E(UH deserializer)
+    public void Serialize(Serializer serializer)
     {
         // The type travels as its enum name: it is seeded with the current name and converted back
-        // only when deserializer.E() is true. Enum.Parse throws on a name that is not a
+        // only when serializer.IsReading() is true. Enum.Parse throws on a name that is not a
         // NotificationType member.
         string type = this.type.ToString();
-        deserializer.G("type", ref type);
-        if (deserializer.E())
+        serializer.Serialize("type", ref type);
+        if (serializer.IsReading())
             this.type = (Notifications.NotificationType)Enum.Parse(typeof(Notifications.NotificationType), type);
 
-        deserializer.G("fireTime", ref fireTime);
-        deserializer.G("id", ref id);
-        deserializer.G("title", ref title);
-        deserializer.G("message", ref message);
+        serializer.Serialize("fireTime", ref fireTime);
+        serializer.Serialize("id", ref id);
+        serializer.Serialize("title", ref title);
+        serializer.Serialize("message", ref message);
     }
 }
 

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using A;
 
-// The player's progress, kept by ProfileManager and saved through UH: stars per level per theme
+// The player's progress, kept by ProfileManager and saved through Serializer: stars per level per theme
 // (ScoreDB: -2 locked, -1 open, 0 to 3 stars), purchased packs, hints, purchases, achievement
 // counters, tutorial panels seen and the local notification records. Methods without a theme or
 // pack argument work on the selected theme and pack (ThemeSelect, PackSelect, LevelSelect).
-public class PlayerProfile : WH
+public class PlayerProfile : ISaveRecord
 {
 	public ScoreDB egyptDB;
 	public ScoreDB aztecDB;
@@ -39,30 +39,30 @@ public class PlayerProfile : WH
 		aztecDB = ScoreDB.F(BuildParameters.instance.totalLevels(ThemeSelect.ThemeId.Aztec));
 	}
 
-	public void E(UH serializer)
+	public void Serialize(Serializer serializer)
 	{
-		serializer.G("egyptDB", ref egyptDB);
-		serializer.G("aztecDB", ref aztecDB);
-		serializer.G("availableHints", ref availableHints);
-		serializer.G("unlimitedHints", ref unlimitedHints);
-		serializer.G("hintIncentive", ref hintIncentive);
-		serializer.G("themeAztecUnlocked", ref themeAztecUnlocked);
-		serializer.G("cancelledAuthentication", ref cancelledAuthentication);
-		serializer.G("shareLevelsUnlocked", ref shareLevelsUnlocked);
-		serializer.G("fourMasters", ref fourMasters);
-		serializer.G("mummiesWoken", ref mummiesWoken);
-		serializer.G("movesTaken", ref movesTaken);
-		serializer.G("lastDayPlayed", ref lastDayPlayed);
-		serializer.G("consecutiveDaysPlayed", ref consecutiveDaysPlayed);
+		serializer.Serialize("egyptDB", ref egyptDB);
+		serializer.Serialize("aztecDB", ref aztecDB);
+		serializer.Serialize("availableHints", ref availableHints);
+		serializer.Serialize("unlimitedHints", ref unlimitedHints);
+		serializer.Serialize("hintIncentive", ref hintIncentive);
+		serializer.Serialize("themeAztecUnlocked", ref themeAztecUnlocked);
+		serializer.Serialize("cancelledAuthentication", ref cancelledAuthentication);
+		serializer.Serialize("shareLevelsUnlocked", ref shareLevelsUnlocked);
+		serializer.Serialize("fourMasters", ref fourMasters);
+		serializer.Serialize("mummiesWoken", ref mummiesWoken);
+		serializer.Serialize("movesTaken", ref movesTaken);
+		serializer.Serialize("lastDayPlayed", ref lastDayPlayed);
+		serializer.Serialize("consecutiveDaysPlayed", ref consecutiveDaysPlayed);
 		SerializeFlags(serializer, "displayCongratLevels", displayCongratLevels);
 		SerializeFlags(serializer, "displayCongratUnlock", displayCongratUnlock);
 		SerializeFlags(serializer, "displayCongratChampion", displayCongratChampion);
-		serializer.H("tutorialPanelsSeen", ref tutorialPanelsSeen);
+		serializer.SerializeStrings("tutorialPanelsSeen", ref tutorialPanelsSeen);
 
 		// The records travel as a list; each carries its own type, the dictionary key.
 		List<NotificationRecord> records = new List<NotificationRecord>(notificationRecords.Values);
-		serializer.J("notificationRecords", ref records);
-		if (serializer.E())
+		serializer.SerializeList("notificationRecords", ref records);
+		if (serializer.IsReading())
 		{
 			notificationRecords.Clear();
 			foreach (NotificationRecord record in records)
@@ -70,18 +70,18 @@ public class PlayerProfile : WH
 		}
 	}
 
-	private static void SerializeFlags(UH serializer, string name, int[] values)
+	private static void SerializeFlags(Serializer serializer, string name, int[] values)
 	{
-		if (!serializer.L(name))
+		if (!serializer.BeginElement(name))
 			return;
 		for (int i = 0; i < values.Length; ++i)
-			serializer.G("entry", ref values[i]);
-		serializer.M();
+			serializer.Serialize("entry", ref values[i]);
+		serializer.EndElement();
 	}
 
 	private static int[] NewFlags()
 	{
-		int[] flags = VL.E((int)ThemeSelect.ThemeId.nThemes);
+		int[] flags = IntArray.Create((int)ThemeSelect.ThemeId.nThemes);
 		for (int i = 0; i < flags.Length; ++i)
 			flags[i] = -1;
 		return flags;

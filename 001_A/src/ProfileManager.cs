@@ -3,10 +3,10 @@ using System.IO;
 using UnityEngine;
 using A;
 
-// Owns the player profile; sits on the GameManager object. Awake loads the profile through RH from
-// playerProfile.LITDSavedGame under Application.persistentDataPath. With no file, or one that RH
+// Owns the player profile; sits on the GameManager object. Awake loads the profile through SaveReader from
+// playerProfile.LITDSavedGame under Application.persistentDataPath. With no file, or one that SaveReader
 // refuses (its hash does not match its text), the profile starts new. Saving writes the whole
-// file again through VH.
+// file again through SaveWriter.
 public class ProfileManager : MonoBehaviour
 {
 	// A level to load at once instead of the menus (debug; LevelDatabase.Load).
@@ -42,11 +42,11 @@ public class ProfileManager : MonoBehaviour
 		{
 			try
 			{
-				RH reader = new RH(path);
+				SaveReader reader = new SaveReader(path);
 				PlayerProfile profile = new PlayerProfile();
-				if (reader.G("playerProfile", ref profile))
+				if (reader.Serialize("playerProfile", ref profile))
 					playerProfile = profile;
-				reader.F();
+				reader.Close();
 			}
 			catch (Exception e)
 			{
@@ -61,9 +61,9 @@ public class ProfileManager : MonoBehaviour
 
 	public void SaveAllPlayerProfiles()
 	{
-		VH writer = new VH(FilePath(profileFileName));
-		writer.G("playerProfile", ref playerProfile);
-		writer.F();
+		SaveWriter writer = new SaveWriter(FilePath(profileFileName));
+		writer.Serialize("playerProfile", ref playerProfile);
+		writer.Close();
 	}
 
 	// The sign-in attempt after the load has ended (AchievementManager); its outcome

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using A;
 
-public class ScoreDB : ScriptableObject, A.WH
+public class ScoreDB : ScriptableObject, A.ISaveRecord
 {
 	public int[] stars;
 	public List<long> unlockedPacks;
@@ -16,7 +16,7 @@ public class ScoreDB : ScriptableObject, A.WH
 	public static ScoreDB F(int count)
 	{
 		ScoreDB obj = ScriptableObject.CreateInstance<ScoreDB>();
-        obj.stars = A.VL.E(count);
+        obj.stars = A.IntArray.Create(count);
         
 		for (int num = 0; num < obj.stars.Length; num++)
 		{
@@ -28,16 +28,16 @@ public class ScoreDB : ScriptableObject, A.WH
 		return obj;
 	}
 	
-	public void E(A.UH serializer)
+	public void Serialize(A.Serializer serializer)
 	{
-		serializer.L("stars");
+		serializer.BeginElement("stars");
 		for (int i = 0; i < stars.Length; ++i)
 		{
-			serializer.G("count", ref stars[i]);
+			serializer.Serialize("count", ref stars[i]);
 		}
-		serializer.M();
-		serializer.I<List<long>>("unlockedPacks", ref unlockedPacks);
-		serializer.G("seenStarCount", ref seenStarCount);
+		serializer.EndElement();
+		serializer.SerializeLongs<List<long>>("unlockedPacks", ref unlockedPacks);
+		serializer.Serialize("seenStarCount", ref seenStarCount);
 	}
 	
 	public static int F(int pack, int level)

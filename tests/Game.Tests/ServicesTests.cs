@@ -25,10 +25,10 @@ public class ServicesTests : IDisposable
 	// The profile as the save file holds it.
 	static PlayerProfile Saved()
 	{
-		A.RH reader = new A.RH(Path.Combine(World.DataFolder, "playerProfile.LITDSavedGame"));
+		A.SaveReader reader = new A.SaveReader(Path.Combine(World.DataFolder, "playerProfile.LITDSavedGame"));
 		PlayerProfile profile = new PlayerProfile();
-		Assert.True(reader.G("playerProfile", ref profile));
-		reader.F();
+		Assert.True(reader.Serialize("playerProfile", ref profile));
+		reader.Close();
 		return profile;
 	}
 

@@ -32,7 +32,7 @@ namespace A {
 
 			
 			
-			int[] v = VL.E(n);
+			int[] v = IntArray.Create(n);
 			
 			// Positive area means counter-clockwise order; otherwise the indices are reversed, so
 			// ears are always tested counter-clockwise.

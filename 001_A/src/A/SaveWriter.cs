@@ -7,13 +7,13 @@ using UnityEngine;
 
 namespace A
 {
-    public sealed partial class VH : UH
+    public sealed partial class SaveWriter : Serializer
     {
         private XmlWriter writer;
         private MemoryStream stream;
         private string path;
         
-        public VH(string path)
+        public SaveWriter(string path)
         {
             this.path = path;
             serializingVersion = 14;
@@ -26,27 +26,27 @@ namespace A
             stream = new MemoryStream(32 * 1024);
             writer = XmlWriter.Create(stream, settings);
             writer.WriteStartDocument();
-            L("LITDsavefile");
+            BeginElement("LITDsavefile");
             writer.WriteStartAttribute("version");
             writer.WriteValue(serializingVersion);
             writer.WriteEndAttribute();
         }
         
-        public override bool E()
+        public override bool IsReading()
         {
             return false;
         }
         
-        public override void F()
+        public override void Close()
         {
-            M(); // LITDsavefile
+            EndElement(); // LITDsavefile
             writer.WriteEndDocument();
             writer.Close();
             
             stream.Seek(0L, SeekOrigin.Begin);
-            byte[] buffer = OO.E((int)stream.Length);
+            byte[] buffer = ByteArray.Create((int)stream.Length);
             stream.Read(buffer, 0, buffer.Length);
-            string hash = O(Encoding.UTF8.GetString(buffer));
+            string hash = ComputeHash(Encoding.UTF8.GetString(buffer));
             
             XmlDocument document = new XmlDocument();
             stream.Seek(0L, SeekOrigin.Begin);
@@ -59,134 +59,134 @@ namespace A
             document.Save(path);
         }
         
-        public override bool G(string name, ref int value)
+        public override bool Serialize(string name, ref int value)
         {
-            L(name);
+            BeginElement(name);
             writer.WriteAttributeString("intVal", value.ToString());
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool G(string name, ref long value)
+        public override bool Serialize(string name, ref long value)
         {
-            L(name);
+            BeginElement(name);
             writer.WriteAttributeString("longVal", value.ToString());
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool G(string name, ref string value)
+        public override bool Serialize(string name, ref string value)
         {
-            L(name);
+            BeginElement(name);
             writer.WriteAttributeString("strVal", value);
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool G(string name, ref bool value)
+        public override bool Serialize(string name, ref bool value)
         {
-            L(name);
+            BeginElement(name);
             writer.WriteAttributeString("boolVal", value ? bool.TrueString : bool.FalseString);
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool G(string name, ref Vector3 value)
+        public override bool Serialize(string name, ref Vector3 value)
         {
-            L(name);
+            BeginElement(name);
             var culture = System.Globalization.CultureInfo.InvariantCulture;
             writer.WriteAttributeString("x", value.x.ToString("R", culture));
             writer.WriteAttributeString("y", value.y.ToString("R", culture));
             writer.WriteAttributeString("z", value.z.ToString("R", culture));
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool G(string name, ref Color value)
+        public override bool Serialize(string name, ref Color value)
         {
-            L(name);
+            BeginElement(name);
             var culture = System.Globalization.CultureInfo.InvariantCulture;
             writer.WriteAttributeString("r", value.r.ToString("R", culture));
             writer.WriteAttributeString("g", value.g.ToString("R", culture));
             writer.WriteAttributeString("b", value.b.ToString("R", culture));
             writer.WriteAttributeString("a", value.a.ToString("R", culture));
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool H<T>(string name, ref T collection)
+        public override bool SerializeStrings<T>(string name, ref T collection)
         {
-            L(name);
+            BeginElement(name);
             foreach (string item in collection)
             {
                 var entry = item;
-                G("entry", ref entry);
+                Serialize("entry", ref entry);
             }
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool I<T>(string name, ref T collection)
+        public override bool SerializeLongs<T>(string name, ref T collection)
         {
-            L(name);
+            BeginElement(name);
             foreach (long item in collection)
             {
                 var entry = item;
-                G("entry", ref entry);
+                Serialize("entry", ref entry);
             }
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool J<T>(string name, ref List<T> list)
+        public override bool SerializeList<T>(string name, ref List<T> list)
         {
-            L(name);
+            BeginElement(name);
             for (int i = 0; i < list.Count; i++)
             {
                 var entry = list[i];
-                G<T>("entry", ref entry);
+                Serialize<T>("entry", ref entry);
             }
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool K(string name, ref Dictionary<string, int> dictionary)
+        public override bool SerializeDictionary(string name, ref Dictionary<string, int> dictionary)
         {
-            L(name);
+            BeginElement(name);
             foreach (var pair in dictionary)
             {
                 string key = pair.Key;
                 int val = pair.Value;
-                G("key", ref key);
-                G("val", ref val);
+                Serialize("key", ref key);
+                Serialize("val", ref val);
             }
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool G<T>(string name, ref T value)
+        public override bool Serialize<T>(string name, ref T value)
         {
-            L(name);
+            BeginElement(name);
             if (value == null)
             {
                 writer.WriteAttributeString("isNull", string.Empty);
             }
             else
             {
-                value.E(this);
+                value.Serialize(this);
             }
-            M();
+            EndElement();
             return true;
         }
         
-        public override bool L(string name)
+        public override bool BeginElement(string name)
         {
-            O(ref name);
+            ReplaceSpaces(ref name);
             writer.WriteStartElement(name);
             return true;
         }
         
-        public override void M()
+        public override void EndElement()
         {
             writer.WriteEndElement();
         }

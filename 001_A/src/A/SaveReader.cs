@@ -9,20 +9,20 @@ using UnityEngine;
 
 namespace A
 {
-    public sealed class RH : UH
+    public sealed class SaveReader : Serializer
     {
         private XmlDocument document;
         private XmlNode currentNode;
         private Dictionary<XmlElement, int> visitCounts = new Dictionary<XmlElement, int>();
         
-        public RH(string path)
+        public SaveReader(string path)
         {
             string text;
             using (StreamReader reader = new StreamReader(path, Encoding.UTF8))
             {
                 text = reader.ReadToEnd();
             }
-            string expectedHash = O(text);
+            string expectedHash = ComputeHash(text);
             document = new XmlDocument();
             document.XmlResolver = null;
             document.LoadXml(text);
@@ -36,21 +36,21 @@ namespace A
             currentNode = document.DocumentElement;
         }
         
-        public sealed override bool E()
+        public sealed override bool IsReading()
         {
             return true;
         }
         
-        public sealed override void F()
+        public sealed override void Close()
         {
             document = null;
             currentNode = null;
         }
                 
-        public sealed override bool G(string name, ref int value)
+        public sealed override bool Serialize(string name, ref int value)
         {
             string text = string.Empty;
-            if (!G(name, ref text, "intVal")) return false;
+            if (!ReadAttribute(name, ref text, "intVal")) return false;
             if (!int.TryParse(text, out value))
             {
                 Debug.LogWarning(string.Format("Value of element {0} is not an int; defaulting to 0", name));
@@ -60,10 +60,10 @@ namespace A
             return true;
         }
         
-        public sealed override bool G(string name, ref long value)
+        public sealed override bool Serialize(string name, ref long value)
         {
             string text = string.Empty;
-            if (!G(name, ref text, "longVal")) return false;
+            if (!ReadAttribute(name, ref text, "longVal")) return false;
             if (!long.TryParse(text, out value))
             {
                 Debug.LogWarning(string.Format("Value of element {0} is not a long int; defaulting to 0", name));
@@ -73,10 +73,10 @@ namespace A
             return true;
         }
         
-        public sealed override bool G(string name, ref bool value)
+        public sealed override bool Serialize(string name, ref bool value)
         {
             string text = string.Empty;
-            if (!G(name, ref text, "boolVal")) return false;
+            if (!ReadAttribute(name, ref text, "boolVal")) return false;
             if (!bool.TryParse(text, out value))
             {
                 Debug.LogWarning(string.Format("Value of element {0} is not a bool; defaulting to false", name));
@@ -86,14 +86,14 @@ namespace A
             return true;
         }
         
-        public sealed override bool G(string name, ref string value)
+        public sealed override bool Serialize(string name, ref string value)
         {
-            return G(name, ref value, "strVal");
+            return ReadAttribute(name, ref value, "strVal");
         }
         
-        protected bool G(string name, ref string value, string attributeName)
+        protected bool ReadAttribute(string name, ref string value, string attributeName)
         {
-            if (!L(name)) 
+            if (!BeginElement(name)) 
             {
                 value = string.Empty;
                 return false;
@@ -102,18 +102,18 @@ namespace A
             {
                 Debug.LogWarning(string.Format("Element {1} (under {0}) has no {2} attribute; assuming empty string", currentNode.Name, name, attributeName));
                 value = string.Empty;
-                M();
+                EndElement();
                 return false;
             }
             value = currentNode.Attributes[attributeName].Value;
-            M();
+            EndElement();
             return true;
         }
         
-        public sealed override bool G(string name, ref Vector3 value)
+        public sealed override bool Serialize(string name, ref Vector3 value)
         {
             Vector3 result = default(Vector3);
-            if (!L(name)) 
+            if (!BeginElement(name)) 
             {
                 value = Vector3.zero;
                 return false;
@@ -122,7 +122,7 @@ namespace A
             {
                 Debug.LogWarning(string.Format("Element {1} (under {0}) has no x/y/z attribute; assuming zero vector", currentNode.Name, name));
                 value = Vector3.zero;
-                M();
+                EndElement();
                 return false;
             }
             CultureInfo culture = CultureInfo.InvariantCulture;
@@ -134,14 +134,14 @@ namespace A
                 result = Vector3.zero;
             }
             value = result;
-            M();
+            EndElement();
             return true;
         }
         
-        public sealed override bool G(string name, ref Color value)
+        public sealed override bool Serialize(string name, ref Color value)
         {
             Color result = default(Color);
-            if (!L(name))
+            if (!BeginElement(name))
             {
                 value = Color.white;
                 return false;
@@ -150,7 +150,7 @@ namespace A
             {
                 Debug.LogWarning(string.Format("Element {1} (under {0}) is missing an r/g/b/a attribute; assuming white", currentNode.Name, name));
                 value = Color.white;
-                M();
+                EndElement();
                 return false;
             }
             CultureInfo culture = CultureInfo.InvariantCulture;
@@ -163,96 +163,96 @@ namespace A
                 result = Color.white;
             }
             value = result;
-            M();
+            EndElement();
             return true;
         }
         
-        public sealed override bool H<T>(string name, ref T collection)
+        public sealed override bool SerializeStrings<T>(string name, ref T collection)
         {
             collection.Clear();
-            if (L(name)) 
+            if (BeginElement(name)) 
             {
                 string entry = string.Empty;
-				while (G("entry", ref entry))
+				while (Serialize("entry", ref entry))
 				{
 					collection.Add(entry);
 				}
-                M();
+                EndElement();
                 return true;
             }
             return false;
         }
         
-        public sealed override bool I<T>(string name, ref T collection)
+        public sealed override bool SerializeLongs<T>(string name, ref T collection)
         {
             collection.Clear();
-            if (L(name)) 
+            if (BeginElement(name)) 
             {
                 long entry = 0L;
-				while (G("entry", ref entry))
+				while (Serialize("entry", ref entry))
 				{
 					collection.Add(entry);
 				}
-                M();
+                EndElement();
                 return true;
             }
             return false;
         }
         
-        public sealed override bool J<T>(string name, ref List<T> list)
+        public sealed override bool SerializeList<T>(string name, ref List<T> list)
         {
             list.Clear();
-            if (L(name)) 
+            if (BeginElement(name)) 
             {
                 T entry = default(T);
-				while (G<T>("entry", ref entry))
+				while (Serialize<T>("entry", ref entry))
 				{
 					list.Add(entry);
 					entry = default(T);
 				}
-                M();
+                EndElement();
                 return true;
             }
             return false;
         }
         
-        public sealed override bool K(string name, ref Dictionary<string, int> dictionary)
+        public sealed override bool SerializeDictionary(string name, ref Dictionary<string, int> dictionary)
         {
             dictionary.Clear();
-            if (L(name))
+            if (BeginElement(name))
             {
                 string key = string.Empty;
                 int val = 0;
-                while (G("key", ref key) && G("val", ref val))
+                while (Serialize("key", ref key) && Serialize("val", ref val))
                 {
                     dictionary.Add(key, val);
                 }
-                M();
+                EndElement();
                 return true;
             }
             return false;
         }
         
-        public sealed override bool G<T>(string name, ref T value)
+        public sealed override bool Serialize<T>(string name, ref T value)
         {
-            if (L(name))
+            if (BeginElement(name))
             {
                 XmlAttribute nullAttribute = currentNode.Attributes["isNull"];
                 if (nullAttribute == null)
                 {
                    if (value == null) value = new T();
-                   value.E(this);
+                   value.Serialize(this);
                 }
                 else value = default(T);
-                M();
+                EndElement();
                 return true;
             }
             return false;
         }
         
-        public sealed override bool L(string name)
+        public sealed override bool BeginElement(string name)
         {
-            this.O(ref name);
+            this.ReplaceSpaces(ref name);
             XmlElement element = currentNode[name];
 			if (element == null)
 			{
@@ -275,7 +275,7 @@ namespace A
 			return true;
         }
         
-        public sealed override void M()
+        public sealed override void EndElement()
         {
             currentNode = currentNode.ParentNode;
         }

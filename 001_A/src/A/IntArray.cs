@@ -1,9 +1,9 @@
 namespace A
 {
 	// Allocates an int array of the given length.
-	public static class VL
+	public static class IntArray
 	{
-		public static int[] E(int length)
+		public static int[] Create(int length)
 		{
 			return new int[length];
 		}

@@ -1,9 +1,9 @@
 namespace A
 {
 	// Allocates a byte array of the given length.
-	public static class OO
+	public static class ByteArray
 	{
-		public static byte[] E(int length)
+		public static byte[] Create(int length)
 		{
 			return new byte[length];
 		}
