@@ -497,7 +497,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		}
 		
 		// Complete a pack
-		if (profile.awu(packDifficulty))
+		if (profile.IsPackCompleted(packDifficulty))
 		{
 			// Get the appropriate achievement
 			StringBuilder achievementID = new StringBuilder();
@@ -513,7 +513,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		bool isBonusPack = buildParameters.isChallengePack(packDifficulty);
 		if (!isBonusPack)
 		{
-			if (profile.G(packDifficulty, false) == buildParameters.totalChallengeLevels(false))
+			if (profile.GetPackStars(packDifficulty, false) == buildParameters.totalChallengeLevels(false))
 			{
 				StringBuilder achievementID = new StringBuilder();
 				achievementID.Append(ThemeSelect.GetTheme().ToString().ToLowerInvariant());
@@ -526,7 +526,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		}
 
 		// Master stars on a pack
-		if (profile.G(packDifficulty, true) == buildParameters.totalChallengeLevels(true))
+		if (profile.GetPackStars(packDifficulty, true) == buildParameters.totalChallengeLevels(true))
 		{
 			// Get the appropriate achievement
 			StringBuilder achievementID = new StringBuilder();

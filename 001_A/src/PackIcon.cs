@@ -43,11 +43,11 @@ public class PackIcon : MonoBehaviour
 		{
 			PlayerProfile playerProfile = ProfileManager.instance.playerProfile;
 			
-			int maximumStarsNumber = playerProfile.G(packNumber, true);
+			int maximumStarsNumber = playerProfile.GetPackStars(packNumber, true);
 			int totalStars = playerProfile.GetEarnedStarsTotal();
-			int packCost = PlayerProfile.awv(packNumber);
-			int latestUnlockedPack = playerProfile.I();
-			unlocked = playerProfile.H(packNumber);
+			int packCost = PlayerProfile.GetPackCost(packNumber);
+			int latestUnlockedPack = playerProfile.GetSeenStarCount();
+			unlocked = playerProfile.IsPackUnlocked(packNumber);
 			
 			if(totalStars >= packCost && latestUnlockedPack < packCost)
 			{	
@@ -63,7 +63,7 @@ public class PackIcon : MonoBehaviour
 			}
 				
 		
-			starsToUnlock.SetText(PlayerProfile.awv(packNumber).ToString());
+			starsToUnlock.SetText(PlayerProfile.GetPackCost(packNumber).ToString());
 			starsUnlocked.SetStars(maximumStarsNumber,3*BuildParameters.instance.levelsPerPack);
 		}
 		
@@ -114,7 +114,7 @@ public class PackIcon : MonoBehaviour
 		
 		int packNumber = PackSelect.GetPackNumber(packKey);
 		
-		if(playerProfile.H(packNumber) && !comingSoonPack)
+		if(playerProfile.IsPackUnlocked(packNumber) && !comingSoonPack)
 		{
 			PackSelect.packKeySelected = packKey;
 			UISwitchManager.instance.SwitchScene(BuildParameters.instance.isChallengePack(packNumber) ? UISwitchManager.Scene.LevelSelectChallengePack : UISwitchManager.Scene.LevelSelect);
@@ -138,7 +138,7 @@ public class PackIcon : MonoBehaviour
 			string unlockTitle = LocalizationSettings.GetText("Unlock_Title");
 			string unlockSubTitle = LocalizationSettings.GetText("Unlock_SubTitle");
 			string unlockPrompt = LocalizationSettings.GetText("Unlock_Prompt");
-			int packCost = (int)PlayerProfile.awv(packNumber);
+			int packCost = (int)PlayerProfile.GetPackCost(packNumber);
 			int totalStars = (int)playerProfile.GetEarnedStarsTotal();
 			int starsNeeded = packCost - totalStars;
 

@@ -117,7 +117,7 @@ public class PackSelect : MonoBehaviour
 			
 			packUnlocking = false; // set the flag prior to scene transition
 			int nextUnlockable = 0;
-			while(playerProfile.H(nextUnlockable)&&nextUnlockable<=BuildParameters.instance.totalPacks())
+			while(playerProfile.IsPackUnlocked(nextUnlockable)&&nextUnlockable<=BuildParameters.instance.totalPacks())
 			{
 				++nextUnlockable;
 			}
@@ -131,7 +131,7 @@ public class PackSelect : MonoBehaviour
 			Vector3 move = moveFrom-clippedArea.transform.localPosition;
 			clippedArea.MoveRelative(move);
 			
-			playerProfile.F(ThemeSelect.GetTheme());
+			playerProfile.UpdateSeenStarCount(ThemeSelect.GetTheme());
 			
 			}
 

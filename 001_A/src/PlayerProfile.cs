@@ -35,8 +35,8 @@ public class PlayerProfile : ISaveRecord
 
 	public PlayerProfile()
 	{
-		egyptDB = ScoreDB.F(BuildParameters.instance.totalLevels(ThemeSelect.ThemeId.Egypt));
-		aztecDB = ScoreDB.F(BuildParameters.instance.totalLevels(ThemeSelect.ThemeId.Aztec));
+		egyptDB = ScoreDB.Create(BuildParameters.instance.totalLevels(ThemeSelect.ThemeId.Egypt));
+		aztecDB = ScoreDB.Create(BuildParameters.instance.totalLevels(ThemeSelect.ThemeId.Aztec));
 	}
 
 	public void Serialize(Serializer serializer)
@@ -118,31 +118,31 @@ public class PlayerProfile : ISaveRecord
 	}
 
 	// Stars earned in a pack of the selected theme, with or without its challenge levels.
-	public int G(int pack, bool withChallengeLevels)
+	public int GetPackStars(int pack, bool withChallengeLevels)
 	{
 		BuildParameters parameters = BuildParameters.instance;
 		int levels = withChallengeLevels ? parameters.levelsPerPack : parameters.normalLevelsPerPack;
 		int total = 0;
 		for (int level = 1; level <= levels; ++level)
-			total += Mathf.Max(0, DB().G(pack, level));
+			total += Mathf.Max(0, DB().GetStars(pack, level));
 		return total;
 	}
 
 	// Stars of a level in the selected pack: -2 locked, otherwise 0 to 3.
 	public int NumStarsLevel(int level)
 	{
-		return DB().G(Pack(), level);
+		return DB().GetStars(Pack(), level);
 	}
 
 	public int Get(int pack, int level)
 	{
-		return DB().G(pack, level);
+		return DB().GetStars(pack, level);
 	}
 
 	// The stored value of a level in the selected pack (-2 locked, -1 open, 0 to 3 stars).
 	public int GetLevelBestRoute(int level)
 	{
-		return DB().stars[ScoreDB.F(Pack(), level)];
+		return DB().stars[ScoreDB.Index(Pack(), level)];
 	}
 
 	public bool IsLevelCorrupt(int level)
@@ -153,12 +153,12 @@ public class PlayerProfile : ISaveRecord
 
 	public void SetLevelStars(int stars)
 	{
-		DB().H(Pack(), LevelSelect.levelSelected, stars);
+		DB().SetStars(Pack(), LevelSelect.levelSelected, stars);
 	}
 
 	public bool LevelCompleted(int level)
 	{
-		return DB().axi(Pack(), level);
+		return DB().IsLevelCompleted(Pack(), level);
 	}
 
 	// Opens the level after the selected one in its pack.
@@ -166,50 +166,50 @@ public class PlayerProfile : ISaveRecord
 	{
 		int level = LevelSelect.levelSelected + 1;
 		if (level <= BuildParameters.instance.normalLevelsPerPack)
-			DB().axh(Pack(), level);
+			DB().UnlockLevel(Pack(), level);
 	}
 
 	public void UnlockChallengeLevel(ThemeSelect.ThemeId theme, int pack, int level)
 	{
-		DB(theme).axh(pack, level);
+		DB(theme).UnlockLevel(pack, level);
 	}
 
 	// A purchased pack.
 	public void UnlockPack(int pack, ThemeSelect.ThemeId theme)
 	{
-		if (!DB(theme).axg(pack))
-			DB(theme).G(pack);
+		if (!DB(theme).IsPackUnlocked(pack))
+			DB(theme).UnlockPack(pack);
 	}
 
 	// A pack of the selected theme is open when bought or when the theme's stars reach its cost.
-	public bool H(int pack)
+	public bool IsPackUnlocked(int pack)
 	{
-		return DB().axg(pack) || GetEarnedStarsTotal() >= awv(pack);
+		return DB().IsPackUnlocked(pack) || GetEarnedStarsTotal() >= GetPackCost(pack);
 	}
 
 	// Stars needed to open a pack.
-	public static int awv(int pack)
+	public static int GetPackCost(int pack)
 	{
 		return (pack - 1) * BuildParameters.instance.starsToUnlockPack;
 	}
 
-	// The star count the pack screen last showed for the selected theme (see F).
-	public int I()
+	// The star count the pack screen last showed for the selected theme (see UpdateSeenStarCount).
+	public int GetSeenStarCount()
 	{
-		return DB().H();
+		return DB().GetSeenStarCount();
 	}
 
-	public void F(ThemeSelect.ThemeId theme)
+	public void UpdateSeenStarCount(ThemeSelect.ThemeId theme)
 	{
-		DB(theme).I(Total(DB(theme)));
+		DB(theme).SetSeenStarCount(Total(DB(theme)));
 	}
 
 	// Every normal level of a pack of the selected theme completed.
-	public bool awu(int pack)
+	public bool IsPackCompleted(int pack)
 	{
 		for (int level = 1; level <= BuildParameters.instance.normalLevelsPerPack; ++level)
 		{
-			if (!DB().axi(pack, level))
+			if (!DB().IsLevelCompleted(pack, level))
 				return false;
 		}
 		return true;

@@ -13,7 +13,7 @@ public class ScoreDB : ScriptableObject, A.ISaveRecord
     {
     }
 	
-	public static ScoreDB F(int count)
+	public static ScoreDB Create(int count)
 	{
 		ScoreDB obj = ScriptableObject.CreateInstance<ScoreDB>();
         obj.stars = A.IntArray.Create(count);
@@ -40,64 +40,64 @@ public class ScoreDB : ScriptableObject, A.ISaveRecord
 		serializer.Serialize("seenStarCount", ref seenStarCount);
 	}
 	
-	public static int F(int pack, int level)
+	public static int Index(int pack, int level)
 	{
 		return BuildParameters.instance.levelsPerPack * (pack - 1) + level - 1;
 	}
 	
-	public void axf(int index)
+	public void UnlockIndex(int index)
 	{
 		stars[index] = Mathf.Max(-1, stars[index]);
 	}
 	
-	public void axh(int pack, int level)
+	public void UnlockLevel(int pack, int level)
 	{
-		axf(ScoreDB.F(pack, level));
+		UnlockIndex(ScoreDB.Index(pack, level));
 	}
 	
-	public void G()
+	public void UnlockAll()
 	{
 		for (int i = 0; i < stars.Length; ++i)
 		{
-			axf(i);
+			UnlockIndex(i);
 		}
 	}
 	
-	public void G(int pack)
+	public void UnlockPack(int pack)
 	{
 		unlockedPacks.Add((long)pack);
-		axh(pack, 1);
+		UnlockLevel(pack, 1);
 	}
 	
-	public bool axg(int pack)
+	public bool IsPackUnlocked(int pack)
 	{
 		return unlockedPacks.Contains((long)pack);
 	}
 	
-	public bool axi(int pack, int level)
+	public bool IsLevelCompleted(int pack, int level)
 	{
-		return stars[ScoreDB.F(pack, level)] >= 0;
+		return stars[ScoreDB.Index(pack, level)] >= 0;
 	}
 	
-	public int G(int pack, int level)
+	public int GetStars(int pack, int level)
 	{
-		int count = stars[ScoreDB.F(pack, level)];
+		int count = stars[ScoreDB.Index(pack, level)];
 		return (count != -1)
                 ? count
                 : 0;
 	}
 	
-	public void H(int pack, int level, int count)
+	public void SetStars(int pack, int level, int count)
 	{
-		stars[ScoreDB.F(pack, level)] = count;
+		stars[ScoreDB.Index(pack, level)] = count;
 	}
 	
-	public void I(int count)
+	public void SetSeenStarCount(int count)
 	{
 		seenStarCount = count;
 	}
 	
-	public int H()
+	public int GetSeenStarCount()
 	{
 		return seenStarCount;
 	}

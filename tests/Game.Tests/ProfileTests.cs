@@ -61,7 +61,7 @@ public class ProfileTests
 		Assert.Equal(3, World.Profile.GetEarnedStarsTotal());
 		Assert.True(World.Profile.LevelCompleted(1));
 		Assert.NotEqual(-2, World.Profile.NumStarsLevel(2));
-		Assert.True(World.Profile.H(2));
+		Assert.True(World.Profile.IsPackUnlocked(2));
 		Assert.Contains("cancel notification 424242", log);
 	}
 
@@ -107,7 +107,7 @@ public class ProfileTests
 		for (int level = 2; level <= last; level++)
 			Win(level, 2);
 		Assert.Equal(-2, World.Profile.NumStarsLevel(last + 1));
-		Assert.True(World.Profile.awu(1));
+		Assert.True(World.Profile.IsPackCompleted(1));
 
 		// Stars count per theme.
 		Assert.Equal(2 * (last - 1), World.Profile.GetEarnedStarsTotal());
