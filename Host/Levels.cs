@@ -90,7 +90,7 @@ public static partial class Scenes
 	static void MirrorOverWall(float mirrorAngle, params Action[] targets)
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		LevelLight(-6f, -3f, GameLight.NG.White);
+		LevelLight(-6f, -3f, GameLight.LightColour.White);
 		LevelMirror(-8f, 4f, mirrorAngle);
 		LevelTarget(LightTarget.TargetType.Target, 7f, -3f);
 		LevelTarget(LightTarget.TargetType.Star, -3f, 3f);
@@ -107,7 +107,7 @@ public static partial class Scenes
 	}
 
 	// A light of a colour, looking at every layer a level uses.
-	static Light2D LevelLight(float x, float y, GameLight.NG colour)
+	static Light2D LevelLight(float x, float y, GameLight.LightColour colour)
 	{
 		GameObject light = LevelPiece("Light", x, y, 0, typeof(Animator), typeof(GameLight), typeof(Light2D));
 		light.GetComponent<GameLight>().colour = colour;
@@ -156,7 +156,7 @@ public static partial class Scenes
 		GameObject go = LevelPiece(type.ToString(), x, y, triggerLayer, typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(LightTarget));
 		LightTarget target = go.GetComponent<LightTarget>();
 		target.type = type;
-		target.desiredColour = GameLight.NG.Any;
+		target.desiredColour = GameLight.LightColour.Any;
 		target.activationDelay = 0.5f;
 		return target;
 	}

@@ -11,10 +11,10 @@ public static partial class Scenes
 	// the red lens gives the beam once dragged between them facing the light.
 	static void LensLevel()
 	{
-		LevelLight(-6f, -3f, GameLight.NG.Blue);
-		LevelTarget(LightTarget.TargetType.Target, 6f, -3f).desiredColour = GameLight.NG.Red;
-		LevelTarget(LightTarget.TargetType.Target, 6f, 3f).desiredColour = GameLight.NG.Blue;
-		LevelLens(-8f, 4f, 90f, GameLight.NG.Red);
+		LevelLight(-6f, -3f, GameLight.LightColour.Blue);
+		LevelTarget(LightTarget.TargetType.Target, 6f, -3f).desiredColour = GameLight.LightColour.Red;
+		LevelTarget(LightTarget.TargetType.Target, 6f, 3f).desiredColour = GameLight.LightColour.Blue;
+		LevelLens(-8f, 4f, 90f, GameLight.LightColour.Red);
 		LevelTarget(LightTarget.TargetType.Star, -3f, 3f);
 		LevelTarget(LightTarget.TargetType.Star, 3f, 0f);
 		LevelTarget(LightTarget.TargetType.Star, 9f, -5f);
@@ -25,7 +25,7 @@ public static partial class Scenes
 	static void PortalLevel()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		LevelLight(-6f, -3f, GameLight.NG.White);
+		LevelLight(-6f, -3f, GameLight.LightColour.White);
 		LevelTarget(LightTarget.TargetType.Target, 7f, -3f);
 		LevelPortals(LevelPortal(-8f, 4f, 90f, true), LevelPortal(4f, -3f, -90f, false));
 		LevelTarget(LightTarget.TargetType.Star, -3f, 3f);
@@ -39,7 +39,7 @@ public static partial class Scenes
 	{
 		LevelWall(2f, 3.7f, 0.4f, 5.4f);
 		LevelWall(2f, -3.7f, 0.4f, 5.4f);
-		LevelLight(-8f, 0f, GameLight.NG.White);
+		LevelLight(-8f, 0f, GameLight.LightColour.White);
 		LevelTarget(LightTarget.TargetType.Target, 5.3f, 4f);
 		LevelTarget(LightTarget.TargetType.Target, 5.3f, -4f);
 		LevelPrism(-8f, 4f, 90f);
@@ -80,13 +80,13 @@ public static partial class Scenes
 		GameObject go = LevelPiece("ChargingMob", x, y, triggerLayer, typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Animator), typeof(ChargingMob));
 		ChargingMob mob = go.GetComponent<ChargingMob>();
 		mob.type = LightTarget.TargetType.ChargingMob;
-		mob.desiredColour = GameLight.NG.Any;
+		mob.desiredColour = GameLight.LightColour.Any;
 		Placeholders.Fill(mob);
 		return mob;
 	}
 
 	// A lens two units long that a player drags and turns: its up axis faces the light it lets through.
-	static LensBase LevelLens(float x, float y, float angle, GameLight.NG colour)
+	static LensBase LevelLens(float x, float y, float angle, GameLight.LightColour colour)
 	{
 		GameObject go = LevelPiece("Lens", x, y, 0, typeof(DraggableScript), typeof(LensBase));
 		go.transform.rotation = Quaternion.Euler(0f, 0f, angle);

@@ -12,7 +12,7 @@ public static partial class Scenes
 	static void TurntableLevel()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		LevelLight(-6f, -3f, GameLight.NG.White);
+		LevelLight(-6f, -3f, GameLight.LightColour.White);
 		Turntable turntable = LevelTurntable(0f, 4f, 91f, 90f, 180f);
 		LevelBox(-8f, 4f);
 		LevelPad(-8f, -5f, turntable);
@@ -25,7 +25,7 @@ public static partial class Scenes
 	static void TrackLevel()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		LevelLight(-6f, -3f, GameLight.NG.White);
+		LevelLight(-6f, -3f, GameLight.LightColour.White);
 		LevelMirror(-8f, 4f, 90f);
 		GameObject block = LevelWall(-7.5f, -0.5f, 1f, 1f);
 		block.name = "Block";
@@ -39,8 +39,8 @@ public static partial class Scenes
 	static void PressurePadLevel()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		DraggableLight(-6f, -3f, GameLight.NG.White);
-		GameLight lamp = LevelLight(4f, 3f, GameLight.NG.White).GetComponent<GameLight>();
+		DraggableLight(-6f, -3f, GameLight.LightColour.White);
+		GameLight lamp = LevelLight(4f, 3f, GameLight.LightColour.White).GetComponent<GameLight>();
 		LevelBox(-8f, 4f);
 		LevelPad(-8f, -5f, lamp);
 		LevelTarget(LightTarget.TargetType.Target, 7f, -3f);
@@ -52,8 +52,8 @@ public static partial class Scenes
 	static void SwitchLevel()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		LevelLight(-6f, -3f, GameLight.NG.White);
-		GameLight lamp = LevelLight(5f, 5f, GameLight.NG.White).GetComponent<GameLight>();
+		LevelLight(-6f, -3f, GameLight.LightColour.White);
+		GameLight lamp = LevelLight(5f, 5f, GameLight.LightColour.White).GetComponent<GameLight>();
 		LevelMirror(-8f, 4f, 90f);
 		LevelSwitch(7f, -3f, lamp);
 		LevelTarget(LightTarget.TargetType.Target, 8f, 4f);
@@ -64,7 +64,7 @@ public static partial class Scenes
 	static void SpongeLevel()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		LevelLight(-6f, -3f, GameLight.NG.White);
+		LevelLight(-6f, -3f, GameLight.LightColour.White);
 		LevelMirror(-8f, 4f, 90f);
 		LevelSponge(7f, -3f);
 		LevelTarget(LightTarget.TargetType.Target, 7f, 3f);
@@ -76,7 +76,7 @@ public static partial class Scenes
 	static void BalloonLevel()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		Light2D light = LevelLight(-6f, -3f, GameLight.NG.White);
+		Light2D light = LevelLight(-6f, -3f, GameLight.LightColour.White);
 		light.ShadowLayer |= 1 << blockerAndTriggerLayer;
 		light.TriggerLayer |= 1 << blockerAndTriggerLayer;
 		LevelMirror(-8f, 4f, 90f);
@@ -146,7 +146,7 @@ public static partial class Scenes
 	// A sponge: a target under a light of no colour, which takes the colour of the light it holds long enough.
 	static void LevelSponge(float x, float y)
 	{
-		GameObject light = LevelLight(x, y, GameLight.NG.None).gameObject;
+		GameObject light = LevelLight(x, y, GameLight.LightColour.None).gameObject;
 		light.name = "SpongeLight";
 		GameObject go = Object(light, "Sponge", typeof(CircleCollider2D), typeof(Animator), typeof(SpongeAnimationCallback), typeof(Sponge));
 		go.transform.localPosition = Vector3.zero;
@@ -161,6 +161,6 @@ public static partial class Scenes
 	{
 		GameObject go = LevelPiece("Balloon", x, y, blockerAndTriggerLayer, typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(DraggableScript), typeof(Balloon));
 		go.GetComponent<CircleCollider2D>().radius = radius;
-		go.GetComponent<Balloon>().scaleMode = Balloon.GG.SHRINK;
+		go.GetComponent<Balloon>().scaleMode = Balloon.ScaleMode.SHRINK;
 	}
 }

@@ -38,11 +38,11 @@ public static partial class Scenes
 	// above the shelf that the player drags down to its left end; a set-dressing urn in the top left corner.
 	static void GhostWall()
 	{
-		LevelLight(-6f, -3f, GameLight.NG.White);
+		LevelLight(-6f, -3f, GameLight.LightColour.White);
 		LevelWall(6.2f, 2f, 10.4f, 0.4f);
 		GhostObject wall = LevelPiece("GhostWall", 0f, -3f, shadowLayer, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(GhostRendererBlocker), typeof(GhostObject)).GetComponent<GhostObject>();
 		wall.GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 8f);
-		wall.ghostType = GhostObject.PG.FadeOut;
+		wall.ghostType = GhostObject.GhostType.FadeOut;
 		wall.startActive = true;
 		// What sees the light on the wall: a light trigger a little wider than the wall, so rays meet it first.
 		GameObject detector = Object(wall.gameObject, "LightDetect", typeof(BoxCollider2D), typeof(LightTarget), typeof(OverlapTrigger));
@@ -51,10 +51,10 @@ public static partial class Scenes
 		detector.GetComponent<BoxCollider2D>().size = new Vector2(0.6f, 8f);
 		wall.lightDetect = detector.GetComponent<LightTarget>();
 		wall.lightDetect.type = LightTarget.TargetType.GhostObject;
-		wall.lightDetect.desiredColour = GameLight.NG.Any;
+		wall.lightDetect.desiredColour = GameLight.LightColour.Any;
 		wall.overlapTrigger = detector.GetComponent<OverlapTrigger>();
 		Placeholders.Fill(wall.GetComponent<GhostRendererBlocker>());
-		DraggableLight(9f, 4f, GameLight.NG.Ghost);
+		DraggableLight(9f, 4f, GameLight.LightColour.Ghost);
 		LevelTarget(LightTarget.TargetType.Target, 7f, -3f);
 		LevelStar(9f, -5f)();
 		LevelStar(4f, -5f)();
@@ -68,7 +68,7 @@ public static partial class Scenes
 	static void LightOverWall()
 	{
 		LevelWall(0f, -3f, 0.4f, 8f);
-		DraggableLight(-6f, -3f, GameLight.NG.White);
+		DraggableLight(-6f, -3f, GameLight.LightColour.White);
 		LevelTarget(LightTarget.TargetType.Target, 7f, -3f);
 		LevelStar(9f, -5f)();
 		LevelStar(2f, -5f)();
@@ -76,7 +76,7 @@ public static partial class Scenes
 	}
 
 	// A light the player drags; a mob that runs into it wins.
-	static Light2D DraggableLight(float x, float y, GameLight.NG colour)
+	static Light2D DraggableLight(float x, float y, GameLight.LightColour colour)
 	{
 		Light2D light = LevelLight(x, y, colour);
 		light.gameObject.AddComponent<DraggableScript>().dragRadius = 1.5f;
@@ -88,7 +88,7 @@ public static partial class Scenes
 	{
 		FollowingMob mob = LevelPiece(type.ToString(), x, y, triggerLayer, typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(Animator), typeof(FollowingMob)).GetComponent<FollowingMob>();
 		mob.type = type;
-		mob.desiredColour = GameLight.NG.Any;
+		mob.desiredColour = GameLight.LightColour.Any;
 		mob.collisionLayers = 1 << shadowLayer;
 		return mob;
 	}

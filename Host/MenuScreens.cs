@@ -177,7 +177,7 @@ public static partial class Scenes
 		whatsNew.line2 = Label(whatsNew.gameObject, "Line2");
 		whatsNew.line3 = Label(whatsNew.gameObject, "Line3");
 		whatsNew.shareLabel = Label(whatsNew.gameObject, "Share");
-		ServiceShareButtons(whatsNew.gameObject, FacebookButton.RI.WHATS_NEW);
+		ServiceShareButtons(whatsNew.gameObject, FacebookButton.MessageType.WHATS_NEW);
 		Object(whatsNew.gameObject, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));
 		switcher.displayWhatsNew = newInstall;
 	}

@@ -25,7 +25,7 @@ public static partial class Scenes
 		// The services' buttons on the menu screens: the achievements list from theme select, sharing from
 		// the pack screen.
 		Button(switcher.themeSelectPanel, "AchievementsButton", switcher.achievementsMenuPanel.GetComponent<AchievementMenu>().Display, typeof(PlayUISound));
-		ServiceShareButtons(switcher.packSelectPanel, FacebookButton.RI.PACK_SCREEN);
+		ServiceShareButtons(switcher.packSelectPanel, FacebookButton.MessageType.PACK_SCREEN);
 	}
 
 	// The services' part of a level scene (Levels.cs calls it): the tutorial objects (LevelsMobs.cs); in the
@@ -162,7 +162,7 @@ public static partial class Scenes
 		levels.levelLabel = Label(levels.gameObject, "Levels");
 		levels.starsLabel = Label(levels.gameObject, "Stars");
 		levels.shareLabel = Label(levels.gameObject, "Share");
-		ServiceCongratulationsButtons(levels.gameObject, FacebookButton.RI.WIN_LEVELS_SCREEN);
+		ServiceCongratulationsButtons(levels.gameObject, FacebookButton.MessageType.WIN_LEVELS_SCREEN);
 
 		CongratulationsUnlockPanel unlock = switcher.congratulationsUnlockPanel.GetComponent<CongratulationsUnlockPanel>();
 		unlock.challengePack = ServiceChallengePack(unlock.gameObject);
@@ -170,7 +170,7 @@ public static partial class Scenes
 		unlock.unlockLabel = Label(unlock.gameObject, "Unlock");
 		unlock.challengeLabel = Label(unlock.gameObject, "Challenge");
 		unlock.shareLabel = Label(unlock.gameObject, "Share");
-		ServiceCongratulationsButtons(unlock.gameObject, FacebookButton.RI.WIN_UNLOCK_SCREEN);
+		ServiceCongratulationsButtons(unlock.gameObject, FacebookButton.MessageType.WIN_UNLOCK_SCREEN);
 
 		CongratulationsChampionPanel champion = switcher.congratulationsChampionPanel.GetComponent<CongratulationsChampionPanel>();
 		champion.amazingLabel = Label(champion.gameObject, "Amazing");
@@ -179,7 +179,7 @@ public static partial class Scenes
 		champion.threeStarLabel = Label(champion.gameObject, "ThreeStar");
 		champion.closingLineLabel = Label(champion.gameObject, "ClosingLine");
 		champion.shareLabel = Label(champion.gameObject, "Share");
-		ServiceCongratulationsButtons(champion.gameObject, FacebookButton.RI.WIN_CHAMPION_SCREEN);
+		ServiceCongratulationsButtons(champion.gameObject, FacebookButton.MessageType.WIN_CHAMPION_SCREEN);
 
 		CongratulationsLitePanel lite = switcher.congratulationsLitePanel.GetComponent<CongratulationsLitePanel>();
 		lite.congratsLabel = Label(lite.gameObject, "Congrats");
@@ -188,7 +188,7 @@ public static partial class Scenes
 		lite.buyLabel = Label(lite.gameObject, "Buy");
 		lite.starsLabel = Label(lite.gameObject, "Stars");
 		lite.shareLabel = Label(lite.gameObject, "Share");
-		ServiceCongratulationsButtons(lite.gameObject, FacebookButton.RI.WIN_LITE);
+		ServiceCongratulationsButtons(lite.gameObject, FacebookButton.MessageType.WIN_LITE);
 	}
 
 	static ChallengePackImage ServiceChallengePack(GameObject panel)
@@ -203,14 +203,14 @@ public static partial class Scenes
 		return image;
 	}
 
-	static void ServiceShareButtons(GameObject panel, FacebookButton.RI message)
+	static void ServiceShareButtons(GameObject panel, FacebookButton.MessageType message)
 	{
 		Object(panel, "Facebook", typeof(UIButton), typeof(PlayUISound), typeof(FacebookButton)).GetComponent<FacebookButton>().messageType = message;
 		Object(panel, "Twitter", typeof(UIButton), typeof(PlayUISound), typeof(TwitterButton)).GetComponent<TwitterButton>().messageType = message;
 	}
 
 	// The share buttons, back, and the fireworks of a congratulations screen.
-	static void ServiceCongratulationsButtons(GameObject panel, FacebookButton.RI message)
+	static void ServiceCongratulationsButtons(GameObject panel, FacebookButton.MessageType message)
 	{
 		ServiceShareButtons(panel, message);
 		Object(panel, "Back", typeof(UIButton), typeof(PlayUISound), typeof(BackButton));

@@ -7,8 +7,8 @@ public class AchievementTrigger : MonoBehaviour {
 	void Update() {
 		#region Touch
 		if (UISwitchManager.instance.currentScene != UISwitchManager.Scene.PlayingLevel) return;
-		foreach (A.CI.AI touch in A.CI.E()) {
-			if (!touch.E())
+		foreach (A.TouchInput.TouchInfo touch in A.TouchInput.GetTouches()) {
+			if (!touch.IsValid())
 				continue;
 			
 			if (Camera.main == null) break;

@@ -5,11 +5,11 @@ using System.Collections.Generic;
 public class Balloon : MonoBehaviour {
 	List<KeyValuePair<Light2D,Light2D.LightDataClass>> lights = new List<KeyValuePair<Light2D, Light2D.LightDataClass>>();
 
-	public enum GG{
+	public enum ScaleMode{
 		GROW,SHRINK
 	}
 
-	public GG scaleMode = GG.GROW;
+	public ScaleMode scaleMode = ScaleMode.GROW;
 	bool isIlluminated;
 	float localTime;
 
@@ -84,14 +84,14 @@ public class Balloon : MonoBehaviour {
 			return;
 		}
 		switch(scaleMode) {
-		case GG.GROW:
+		case ScaleMode.GROW:
 			if(isIlluminated) {
 				Grow();
 			}else{
 				InflateOrDeflate(-1);
 			}
 			break;
-		case GG.SHRINK:
+		case ScaleMode.SHRINK:
 			if(isIlluminated) {
 				Shrink();
 			}else{
@@ -155,7 +155,7 @@ public class Balloon : MonoBehaviour {
 	
 	void CheckLightState() {
 		var state = ReturnLightPolarities();
-		if(state != GameLight.NG.None && !IsColoured(state)) {
+		if(state != GameLight.LightColour.None && !IsColoured(state)) {
 			if(!isIlluminated) {
 				growTimer = delay;
 			}
@@ -168,9 +168,9 @@ public class Balloon : MonoBehaviour {
 		}
 	}
 
-	bool IsColoured(GameLight.NG state) {
-		bool showcolour = (state & GameLight.NG.Ghost) == GameLight.NG.Ghost;
-		bool showposcolour = (state & GameLight.NG.Absorber) == GameLight.NG.Absorber;
+	bool IsColoured(GameLight.LightColour state) {
+		bool showcolour = (state & GameLight.LightColour.Ghost) == GameLight.LightColour.Ghost;
+		bool showposcolour = (state & GameLight.LightColour.Absorber) == GameLight.LightColour.Absorber;
 		return showcolour || showposcolour;
 	}
 	
@@ -182,14 +182,14 @@ public class Balloon : MonoBehaviour {
 		bool kek = lights.Remove(new KeyValuePair<Light2D, Light2D.LightDataClass>(light, le));
 	}
 	
-	GameLight.NG ReturnLightPolarities()
+	GameLight.LightColour ReturnLightPolarities()
 	{		
-		int colour = (int)GameLight.NG.None;
+		int colour = (int)GameLight.LightColour.None;
 		foreach(KeyValuePair<Light2D, Light2D.LightDataClass> sl in lights) {
 			if(sl.Key == null || sl.Value.colourProjectingLight == null) {
 				continue;
 			}
-			GameLight.NG col = GameLight.NG.None;
+			GameLight.LightColour col = GameLight.LightColour.None;
 			
 			Lens lens = sl.Value.colourProjectingLight.GetComponent<Lens>();
 			GameLight gl = (sl.Value.colourProjectingLight.GetComponent<GameLight>());
@@ -203,12 +203,12 @@ public class Balloon : MonoBehaviour {
 				col = lens.overrideColour;
 			}
 
-			if((!GameParameters.instance.GhostDeactivatesTargets) && (col == GameLight.NG.Absorber || col == GameLight.NG.Ghost)) {
+			if((!GameParameters.instance.GhostDeactivatesTargets) && (col == GameLight.LightColour.Absorber || col == GameLight.LightColour.Ghost)) {
 				continue; //we safely ignore these.
 			}
 			colour |= (int)col;
 
 		}
-		return (GameLight.NG)colour;
+		return (GameLight.LightColour)colour;
 	}	
 }

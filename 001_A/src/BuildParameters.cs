@@ -147,7 +147,7 @@ public class BuildParameters : ScriptableObject {
 		return 0;
 	}
 
-	public Material getLevelLightMat( GameLight.NG light ) {
+	public Material getLevelLightMat( GameLight.LightColour light ) {
 		int l = (int)light;
 		if ( (l & 32 ) == 32 ) l = 10;
 		if ( l == 16 ) l = 9;
@@ -155,29 +155,29 @@ public class BuildParameters : ScriptableObject {
 	}
 
 	// We snap 16 to 9 bound by the array ThemeSet.targetMaterials and ThemeSet.lightParticles
-	public Material getLightCavityMat( GameLight.NG light ) {
+	public Material getLightCavityMat( GameLight.LightColour light ) {
 		int l = (int)light;
 		if ( (l & 32 ) == 32 ) l = 10;
 		if ( l == 16 ) l = 9;
 		return ThemeSelect.GetColourMode().lightParticles[l];
 	}
-	public Material getTintLensMat( GameLight.NG light ) {
+	public Material getTintLensMat( GameLight.LightColour light ) {
 		switch ( light ) {
-		case GameLight.NG.Ghost:
+		case GameLight.LightColour.Ghost:
 			return ThemeSelect.GetColourMode().tintLensGhost;
-		case GameLight.NG.Red:
+		case GameLight.LightColour.Red:
 			return ThemeSelect.GetColourMode().tintLensRed;
-		case GameLight.NG.Green:
+		case GameLight.LightColour.Green:
 			return ThemeSelect.GetColourMode().tintLensGreen;
-		case GameLight.NG.Blue:
+		case GameLight.LightColour.Blue:
 			return ThemeSelect.GetColourMode().tintLensBlue;
-		case GameLight.NG.Absorber:
+		case GameLight.LightColour.Absorber:
 			return ThemeSelect.GetColourMode().tintLensAbsorber;
 		}
 		return null;
 	}
 
-	public Material getLevelTotemMat( GameLight.NG light ) {
+	public Material getLevelTotemMat( GameLight.LightColour light ) {
 
 		// Convert out of range light parameter handles
 		int l = (int)light;

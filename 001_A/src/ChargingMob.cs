@@ -5,9 +5,9 @@ public class ChargingMob : LightTarget {
 
 	static float lastThudSize;
 
-	public enum IG { SLEEPING, WAKING, ACTIVATING, CHARGING, STUNNED }
-	public IG chargeState = IG.SLEEPING;
-	IG previousState = IG.SLEEPING;
+	public enum ChargeState { SLEEPING, WAKING, ACTIVATING, CHARGING, STUNNED }
+	public ChargeState chargeState = ChargeState.SLEEPING;
+	ChargeState previousState = ChargeState.SLEEPING;
 
 	public ParticleSystem stunned;
 	public ParticleSystem wakingUp;
@@ -39,7 +39,7 @@ public class ChargingMob : LightTarget {
 		base.Start();
 
 		type = TargetType.ChargingMob;
-		chargeState = IG.SLEEPING;
+		chargeState = ChargeState.SLEEPING;
 		previousState = chargeState;
 
 		BoxCollider2D bc2 = GetComponent<BoxCollider2D>();
@@ -59,12 +59,12 @@ public class ChargingMob : LightTarget {
 		if(LevelManager.instance.levelEndedCompletely) {
 			rigidbody2D.velocity = Vector2.zero;
 			
-			if(state == QG.FinalWin) {
+			if(state == ObjectState.FinalWin) {
 				animator.SetTrigger("Win");
-			}else if (state == QG.Lose) {
+			}else if (state == ObjectState.Lose) {
 				animator.SetTrigger("Lose");
 			}
-			state = QG.NoAction;
+			state = ObjectState.NoAction;
 			
 			waitingOn.gameObject.SetActive(false);
 			stunned.gameObject.SetActive(false);
@@ -73,10 +73,10 @@ public class ChargingMob : LightTarget {
 			return;
 		}
 
-		if(chargeState == IG.WAKING) {
+		if(chargeState == ChargeState.WAKING) {
 			if(Time.time-wakeupTimer>0) {
 				wakeupTimer = Time.time + transition.length;
-				chargeState = IG.ACTIVATING;
+				chargeState = ChargeState.ACTIVATING;
 				LevelManager.instance.chargersWoke++;
 				
 				int lightSelect = Random.Range(0, illuminatedTriggers.Count);
@@ -92,10 +92,10 @@ public class ChargingMob : LightTarget {
 			}
 		}
 
-		if(chargeState == IG.ACTIVATING) {
+		if(chargeState == ChargeState.ACTIVATING) {
 			if(Time.time-wakeupTimer>0) {
 				lastPos = Vector3.zero;
-				chargeState = IG.CHARGING;
+				chargeState = ChargeState.CHARGING;
 				wakeupTimer = -1;
 				LevelManager.instance.chargersCharged++;
 
@@ -105,10 +105,10 @@ public class ChargingMob : LightTarget {
 		}
 
 		bool wakingAfterStun = false;
-		if(chargeState == IG.STUNNED) {
+		if(chargeState == ChargeState.STUNNED) {
 			if(Time.time-stunnedTimer>0) {
 				stunnedTimer = -1;
-				chargeState = IG.SLEEPING;
+				chargeState = ChargeState.SLEEPING;
 				stunnedSlide.gameObject.SetActive(false);
 				if(CheckTimer()) {
 					GetWokenUp();
@@ -119,8 +119,8 @@ public class ChargingMob : LightTarget {
 		}
 
 		animator.SetBool("illuminated", CheckTimer());
-		animator.SetBool("stunned", chargeState==IG.STUNNED);
-		animator.SetBool("charging", chargeState == IG.CHARGING || chargeState == IG.ACTIVATING);
+		animator.SetBool("stunned", chargeState==ChargeState.STUNNED);
+		animator.SetBool("charging", chargeState == ChargeState.CHARGING || chargeState == ChargeState.ACTIVATING);
 		animator.SetBool("hasGhostLight", hasGhostLight);
 		
 
@@ -132,12 +132,12 @@ public class ChargingMob : LightTarget {
 		}
 
 		if(previousState != chargeState) {
-			moveToTargetSound.SetActive(CheckTimer () && chargeState == IG.WAKING);
-			moveToTargetParticle.SetActive(CheckTimer () && chargeState == IG.WAKING);
-			waitingOn.gameObject.SetActive(chargeState==IG.SLEEPING);
-			stunned.gameObject.SetActive(chargeState==IG.STUNNED);
-			wakingUp.gameObject.SetActive(chargeState==IG.WAKING && !wakingAfterStun);
-			activeLoop.gameObject.SetActive(chargeState == IG.CHARGING);
+			moveToTargetSound.SetActive(CheckTimer () && chargeState == ChargeState.WAKING);
+			moveToTargetParticle.SetActive(CheckTimer () && chargeState == ChargeState.WAKING);
+			waitingOn.gameObject.SetActive(chargeState==ChargeState.SLEEPING);
+			stunned.gameObject.SetActive(chargeState==ChargeState.STUNNED);
+			wakingUp.gameObject.SetActive(chargeState==ChargeState.WAKING && !wakingAfterStun);
+			activeLoop.gameObject.SetActive(chargeState == ChargeState.CHARGING);
 		}
 		previousState = chargeState;
 	}
@@ -153,14 +153,14 @@ public class ChargingMob : LightTarget {
 			return;
 		}
 
-		if(chargeState == IG.CHARGING) {
+		if(chargeState == ChargeState.CHARGING) {
 			rigidbody2D.isKinematic = false;
 			
 			IncrementalMove();
 
 			rigidbody2D.velocity = moveVector*6;
 			rigidbody2D.AddForce(refResult*100000000);
-		}else if(chargeState == IG.ACTIVATING) {
+		}else if(chargeState == ChargeState.ACTIVATING) {
 			rigidbody2D.isKinematic = false;
 			rigidbody2D.velocity = Vector2.zero;
 		}else{
@@ -210,8 +210,8 @@ public class ChargingMob : LightTarget {
 	}
 
 	public void GetWokenUp() {
-		if(chargeState == IG.SLEEPING) { 
-			chargeState = IG.WAKING;
+		if(chargeState == ChargeState.SLEEPING) { 
+			chargeState = ChargeState.WAKING;
 			audio_wakeup = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.chargerWake);
 			
 			if(wakeupTimer == -1) {
@@ -221,8 +221,8 @@ public class ChargingMob : LightTarget {
 	}
 
 	public void Ungetwokenup() {
-		if(chargeState == IG.WAKING) {
-			chargeState = IG.SLEEPING;
+		if(chargeState == ChargeState.WAKING) {
+			chargeState = ChargeState.SLEEPING;
 			wakeupTimer = -1;
 			AudioClipFade fade = gameObject.AddComponent<AudioClipFade>();
 			fade.clipSound = audio_wakeup;
@@ -233,7 +233,7 @@ public class ChargingMob : LightTarget {
 
 	Vector3 lastPos;
 	void OnCollisionEnter2D(Collision2D coll){
-		bool wasCharging = chargeState == IG.CHARGING;
+		bool wasCharging = chargeState == ChargeState.CHARGING;
 		bool isHeadon = true;
 		foreach(ContactPoint2D cp in coll.contacts) {
 			float angle = Vector2.Dot(cp.normal,  -coll.relativeVelocity.normalized);
@@ -263,7 +263,7 @@ public class ChargingMob : LightTarget {
 		}
 	}
 	void OnCollisionStay2D(Collision2D coll){
-		bool wasCharging = chargeState == IG.CHARGING;
+		bool wasCharging = chargeState == ChargeState.CHARGING;
 		bool isHeadon = true;
 		foreach(ContactPoint2D cp in coll.contacts) {
 			float angle = Vector2.Dot(cp.normal,  -coll.relativeVelocity.normalized);
@@ -281,7 +281,7 @@ public class ChargingMob : LightTarget {
 				rigidbody2D.AddForce(rV*9999999);
 			}
 
-			chargeState = IG.STUNNED;
+			chargeState = ChargeState.STUNNED;
 			stunnedTimer = Time.time + GameParameters.instance.ChargingMobStunDelay;
 
 			AudioManager.instance.RemoveAudioSource(audio_move);
@@ -302,29 +302,29 @@ public class ChargingMob : LightTarget {
 			GameLight gl = go.GetComponent<GameLight>();
 
 			if(gl != null) {
-				if(gl.colour == GameLight.NG.Ghost) {
-					if(chargeState == IG.CHARGING) {
+				if(gl.colour == GameLight.LightColour.Ghost) {
+					if(chargeState == ChargeState.CHARGING) {
 						AchievementManager.Unlock("charger_ghost_collide");
 					}
 				}
 			}
 
 			if(l2 != null) {
-				if(!hasGhostLight || chargeState == IG.CHARGING) {
+				if(!hasGhostLight || chargeState == ChargeState.CHARGING) {
 					LevelManager.instance.ChargingWin(gameObject);
 					AudioManager.instance.RemoveAudioSource(audio_move);
-					chargeState = IG.STUNNED;
+					chargeState = ChargeState.STUNNED;
 					stunnedTimer = Time.time + GameParameters.instance.ChargingMobStunDelay;
 				}
 			}
 			if(ds != null) {
-				if(chargeState == IG.CHARGING) {
+				if(chargeState == ChargeState.CHARGING) {
 					ds.MobPushed();
 					absorbedCharge = ds.moveable;
 				}
 			}
 			if(b != null) {
-				if(chargeState == IG.CHARGING) {
+				if(chargeState == ChargeState.CHARGING) {
 					b.Break();
 					absorbedCharge = b.breakThrough;
 					breakThroughCharge = b.breakThrough;
@@ -339,8 +339,8 @@ public class ChargingMob : LightTarget {
 			}
 		}
 
-		if(chargeState == IG.CHARGING && !breakThroughCharge && !isHeadon) {
-			chargeState = IG.STUNNED;
+		if(chargeState == ChargeState.CHARGING && !breakThroughCharge && !isHeadon) {
+			chargeState = ChargeState.STUNNED;
 			stunnedTimer = Time.time + GameParameters.instance.ChargingMobStunDelay;
 
 			AudioManager.instance.RemoveAudioSource(audio_move);

@@ -20,9 +20,9 @@ public class CutsceneEvent : MonoBehaviour
 
 						
         //If the user touches the screen, skip the cutscene
-        if (A.CI.E().Length > 0)
+        if (A.TouchInput.GetTouches().Length > 0)
         {
-            if (A.CI.E()[0].phase != TouchPhase.Canceled)
+            if (A.TouchInput.GetTouches()[0].phase != TouchPhase.Canceled)
             {
                 LoadLevel();
             }

@@ -74,8 +74,8 @@ public class DragManager:MonoBehaviour{
 		bool playDragSound = false;
 		bool playRotateSound = false;
 		int lightsMoved = 0;
-		foreach(A.CI.AI touch in A.CI.E()){
-			if(!touch.E()){
+		foreach(A.TouchInput.TouchInfo touch in A.TouchInput.GetTouches()){
+			if(!touch.IsValid()){
 				continue;
 			}
 			if(Camera.main==null){
@@ -87,7 +87,7 @@ public class DragManager:MonoBehaviour{
 				soundPlayed = false;
 				if(drags.ContainsKey(touch.fingerId)){
 					if(drags[touch.fingerId].dragging!=null){
-						drags[touch.fingerId].dragging.E();
+						drags[touch.fingerId].dragging.ResetTargetPosition();
 					}
 					drags.Remove(touch.fingerId);
 				}
@@ -96,7 +96,7 @@ public class DragManager:MonoBehaviour{
 			if(touch.phase==TouchPhase.Began){
 				if(drags.ContainsKey(touch.fingerId)){
 					if(drags[touch.fingerId].dragging!=null){
-						drags[touch.fingerId].dragging.E();
+						drags[touch.fingerId].dragging.ResetTargetPosition();
 					}
 					drags.Remove(touch.fingerId);
 				}
@@ -172,7 +172,7 @@ public class DragManager:MonoBehaviour{
 							playRotateSound = true;
 						}
 					}
-					dragged.E(target,canPlace);
+					dragged.MoveTo(target,canPlace);
 					GameLight gameLight = dragged.GetComponent<GameLight>();
 					if(gameLight!=null){
 						lightsMoved++;
@@ -222,7 +222,7 @@ public class DragManager:MonoBehaviour{
 				}else{
 					Vector3 center = (rotateArrowLeft.transform.position+rotateArrowRight.transform.position) * 0.5f;
 					center.z = rotatingTransform.position.z;
-					rotating.E(center,true);
+					rotating.MoveTo(center,true);
 				}
 			}
 		}
@@ -262,8 +262,8 @@ public class DragManager:MonoBehaviour{
 				rotateArrowDistance = arrowDistance;
 				Vector3 leftPosition = selectedTransform.position + selectedTransform.TransformDirection(Vector3.left) * arrowDistance;
 				Vector3 rightPosition = selectedTransform.position + selectedTransform.TransformDirection(Vector3.right) * arrowDistance;
-				rotateArrowLeft.GetComponent<DraggableScript>().E(new Vector3(leftPosition.x,leftPosition.y,arrowOffset.z),true);
-				rotateArrowRight.GetComponent<DraggableScript>().E(new Vector3(rightPosition.x,rightPosition.y,arrowOffset.z),true);
+				rotateArrowLeft.GetComponent<DraggableScript>().MoveTo(new Vector3(leftPosition.x,leftPosition.y,arrowOffset.z),true);
+				rotateArrowRight.GetComponent<DraggableScript>().MoveTo(new Vector3(rightPosition.x,rightPosition.y,arrowOffset.z),true);
 				rotateArrowLeft.transform.rotation = selectedTransform.rotation;
 				rotateArrowLeft.transform.Rotate(Vector3.back,-90);
 				rotateArrowRight.transform.rotation = selectedTransform.rotation;

@@ -20,13 +20,13 @@ public class DraggableScript : MonoBehaviour{
 			childRenderer.material = childRenderer.material;
 		}
 	}
-	public void E(){
+	public void ResetTargetPosition(){
 		targetPosition = base.transform.position;
 	}
 	private Vector3 targetPosition;
 	public Rigidbody2D _rigidBody2D;
 	public HintScript hint;
-	public void E(Vector3 position,bool canPlace){
+	public void MoveTo(Vector3 position,bool canPlace){
 		if(!moveable||LevelManager.instance.levelEndedCompletely){
 			return;
 		}
@@ -37,7 +37,7 @@ public class DraggableScript : MonoBehaviour{
 		}
 	}
 	private bool validPlacement = true;
-	public void F(){
+	public void Rotate(){
 		if(!rotateable){
 			return;
 		}

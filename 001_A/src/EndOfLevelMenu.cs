@@ -215,7 +215,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		babyAnimator.gameObject.SetActive(!isTrialLevel);
 		pharaohAnimator.gameObject.SetActive(isTrialLevel);
 		
-		UniRate.Instance.E(true);
+		UniRate.Instance.LogEvent(true);
 		
 		for (int i = 0; i < starTrails.Length; i++)
 		{
@@ -228,7 +228,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		
 		for (int i = 0; i < stars.Length; i++)
 		{
-			stars[i].E();
+			stars[i].Hide();
 		}
 		
 		// Perform main BG scaling and trigger next subscene tween
@@ -248,7 +248,7 @@ public class EndOfLevelMenu : MonoBehaviour
         MusicController.instance.musicState = isPlayingEndMusic ? MusicController.MusicState.MUSIC_ENDOFLEVEL : MusicController.MusicState.MUSIC_MENU;
 
         // Screen touched
-        var touches = A.CI.E();
+        var touches = A.TouchInput.GetTouches();
         if (!shouldSkipAnimation && touches.Length > 0 && touches[0].phase == TouchPhase.Began)
         {
             shouldSkipAnimation = true;
@@ -260,7 +260,7 @@ public class EndOfLevelMenu : MonoBehaviour
         }
     }
 	
-	public IEnumerator E(int starCount, int trailCount)
+	public IEnumerator PlayStarTrails(int starCount, int trailCount)
 	{
 		// Star data
 		GameObject starTrail;
@@ -352,7 +352,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		int jLoop = LevelManager.instance.StarsEarned();
 		for (; iLoop < jLoop; iLoop++)
 		{
-			StartCoroutine(stars[iLoop].E(iLoop, iLoop * 0.5f));
+			StartCoroutine(stars[iLoop].Appear(iLoop, iLoop * 0.5f));
 		}
 		
 		middleTweener.enabled = true;

@@ -24,18 +24,18 @@ public class EndOfLevelStar : MonoBehaviour
         this.endOfLevelMenu = NGUITools.FindInParents<EndOfLevelMenu>(this.gameObject);
     }
 
-    public void E()
+    public void Hide()
     {
         this.star.gameObject.SetActive(false);
         this.glow.gameObject.SetActive(false);
         this.starParticles.SetActive(false);
     }
 
-    public System.Collections.IEnumerator E(int starIndex, float delay)
+    public System.Collections.IEnumerator Appear(int starIndex, float delay)
     {
         // Kept for StarLanded, which uses it to pick the sound and to decide whether to hand off.
         this._starIndex = starIndex;
-        this.E();
+        this.Hide();
         yield return new WaitForSeconds(delay);
         this.star.gameObject.SetActive(true);
         UITweener[] tweeners = this.star.gameObject.GetComponents<UITweener>();
@@ -60,7 +60,7 @@ public class EndOfLevelStar : MonoBehaviour
         // only while starsToNextChallengeLevel is under 100.
         if (this._starIndex == num - 1 && instance.starsToNextChallengeLevel < 100)
         {
-            Coroutine coroutine = this.endOfLevelMenu.StartCoroutine(this.endOfLevelMenu.E(num, instance.newStars));
+            Coroutine coroutine = this.endOfLevelMenu.StartCoroutine(this.endOfLevelMenu.PlayStarTrails(num, instance.newStars));
         }
     }
 

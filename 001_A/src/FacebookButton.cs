@@ -16,7 +16,7 @@ public class FacebookButton : MonoBehaviour
     /// Allows one retry: it is set by OnClick and cleared before the repost or on a login error.
     /// </summary>
     private bool postAfterLogin;
-    public FacebookButton.RI messageType;
+    public FacebookButton.MessageType messageType;
 
     public FacebookButton()
     {
@@ -134,24 +134,24 @@ public class FacebookButton : MonoBehaviour
         // followed by that id; a type matching no case posts empty text.
         switch (this.messageType)
         {
-            case FacebookButton.RI.PACK_SCREEN:
+            case FacebookButton.MessageType.PACK_SCREEN:
                 text = LocalizationSettings.GetText("Facebook_message_" + id);
                 // STAR_COUNT is replaced by the number that playerProfile.GetEarnedStarsTotal() returned.
                 text = text.Replace("STAR_COUNT", currentStars.ToString());
                 break;
-            case FacebookButton.RI.WIN_LEVELS_SCREEN:
+            case FacebookButton.MessageType.WIN_LEVELS_SCREEN:
                 text = LocalizationSettings.GetText("Facebook_message_win_" + id);
                 break;
-            case FacebookButton.RI.WIN_UNLOCK_SCREEN:
+            case FacebookButton.MessageType.WIN_UNLOCK_SCREEN:
                 text = LocalizationSettings.GetText("Facebook_message_unlock_" + id);
                 break;
-            case FacebookButton.RI.WIN_CHAMPION_SCREEN:
+            case FacebookButton.MessageType.WIN_CHAMPION_SCREEN:
                 text = LocalizationSettings.GetText("Facebook_message_champion_" + id);
                 break;
-            case FacebookButton.RI.WHATS_NEW:
+            case FacebookButton.MessageType.WHATS_NEW:
                 text = LocalizationSettings.GetText("Facebook_whats_new");
                 break;
-            case FacebookButton.RI.SHARE_UNLOCK:
+            case FacebookButton.MessageType.SHARE_UNLOCK:
                 if (ProfileManager.instance.playerProfile.shareLevelsUnlocked)
                 {
                     text = LocalizationSettings.GetText("Facebook_share_unlocked");
@@ -161,7 +161,7 @@ public class FacebookButton : MonoBehaviour
                     text = LocalizationSettings.GetText("Facebook_share_unlock");
                 }
                 break;
-            case FacebookButton.RI.WIN_LITE:
+            case FacebookButton.MessageType.WIN_LITE:
                 text = LocalizationSettings.GetText("Facebook_win_lite");
                 break;
         }
@@ -173,7 +173,7 @@ public class FacebookButton : MonoBehaviour
     /// Unity stores messageType as the enum's integer, so reordering or inserting members changes
     /// what existing buttons post.
     /// </summary>
-    public enum RI
+    public enum MessageType
     {
         PACK_SCREEN,
         WIN_LEVELS_SCREEN,

@@ -60,7 +60,7 @@ public class FollowingMob : LightTarget{
 		}
 		if(state==FollowingMob.MobState.MOVING){
 			base.rigidbody2D.isKinematic = false;
-			O();
+			Steer();
 		}else if(state==FollowingMob.MobState.WAKING){
 			base.rigidbody2D.isKinematic = false;
 			base.rigidbody2D.velocity = Vector2.zero;
@@ -78,7 +78,7 @@ public class FollowingMob : LightTarget{
 			}
 		}
 	}
-	private void O(){
+	private void Steer(){
 		Vector2 v;
 		if(useStoredTarget){
 			v = targetPosition;
@@ -129,7 +129,7 @@ public class FollowingMob : LightTarget{
 		state = FollowingMob.MobState.SLEEPING;
 		wakeTime = -1;
 	}
-	private void R(){
+	private void Retarget(){
 		if(!targetNearestLight){
 			return;
 		}
@@ -151,13 +151,13 @@ public class FollowingMob : LightTarget{
 			targetPosition = (Vector2)target.position;
 		}
 	}
-	protected override GameLight.NG OnEnter(Light2D light,Light2D.LightDataClass info){
-		GameLight.NG result = base.OnEnter(light,info);
-		R();
+	protected override GameLight.LightColour OnEnter(Light2D light,Light2D.LightDataClass info){
+		GameLight.LightColour result = base.OnEnter(light,info);
+		Retarget();
 		return result;
 	}
-	protected override GameLight.NG OnExit(Light2D light,Light2D.LightDataClass info){
-		GameLight.NG result = base.OnExit(light,info);
+	protected override GameLight.LightColour OnExit(Light2D light,Light2D.LightDataClass info){
+		GameLight.LightColour result = base.OnExit(light,info);
 		if(!targetNearestLight){
 			if(info.objectProjectingLight!=null){
 				target = info.objectProjectingLight.transform;
@@ -166,7 +166,7 @@ public class FollowingMob : LightTarget{
 			}
 			targetPosition = (Vector2)target.position;
 		}else{
-			R();
+			Retarget();
 		}
 		return result;
 	}

@@ -1,13 +1,13 @@
 using UnityEngine;
 
 public class GameLight : LevelObject{
-	public GameLight.NG colour = GameLight.NG.None;
+	public GameLight.LightColour colour = GameLight.LightColour.None;
 	public Vector2 snoringOffset = new Vector2(0,0.7f);
-	public enum OG{
+	public enum LightState{
 		Idle,
 		Sleep,
 	}
-	public enum NG{
+	public enum LightColour{
 		None,
 		Red,
 		Green,
@@ -24,7 +24,7 @@ public class GameLight : LevelObject{
 	protected override void Start(){
 		base.Start();
 		nextIdleBreakTime = Time.time + Random.Range(20f, 40f);
-		if(colour == GameLight.NG.Ghost){
+		if(colour == GameLight.LightColour.Ghost){
 			lightParticle = Extensions.SpawnParticleEffect(base.transform,GameParameters.instance.lightGhostParticle,Vector3.zero);
 		}else{
 			lightParticle = Extensions.SpawnParticleEffect(base.transform,GameParameters.instance.lightParticle,Vector3.zero);
@@ -35,15 +35,15 @@ public class GameLight : LevelObject{
 	}
 	void Update(){
 		if(animator!=null){
-			if(state==LevelObject.QG.Lose){
+			if(state==LevelObject.ObjectState.Lose){
 				animator.SetTrigger("Lose");
-			}else if(state==LevelObject.QG.Win){
+			}else if(state==LevelObject.ObjectState.Win){
 				animator.SetTrigger("Win");
-			}else if(state==LevelObject.QG.FinishBreak){
+			}else if(state==LevelObject.ObjectState.FinishBreak){
 				animator.SetTrigger("FinishBreak");
 			}
 		}
-		if(state==default(LevelObject.QG)){
+		if(state==default(LevelObject.ObjectState)){
 			if(Time.time >= nextIdleBreakTime){
 				if(animator.GetCurrentAnimatorStateInfo(0).nameHash == Animator.StringToHash("Base Layer.idol_idle")){
 					animator.SetTrigger("IdleBreak1");
@@ -51,15 +51,15 @@ public class GameLight : LevelObject{
 				}
 			}
 		}
-		state = LevelObject.QG.NoAction;
+		state = LevelObject.ObjectState.NoAction;
 	}
-	public void O(){
+	public void TurnOn(){
 		GetComponent<Light2D>().enabled = true;
 		lightParticle.gameObject.SetActive(true);
 		snoringParticle.gameObject.SetActive(false);
 		animator.SetInteger("State",0);
 	}
-	public void P(){
+	public void TurnOff(){
 		GetComponent<Light2D>().enabled = false;
 		lightParticle.gameObject.SetActive(false);
 		snoringParticle.gameObject.SetActive(true);
@@ -69,13 +69,13 @@ public class GameLight : LevelObject{
 		if(IsActivated()){
 			return;
 		}
-		O();
+		TurnOn();
 	}
 	public override void Deactivate(){
 		if(!IsActivated()){
 			return;
 		}
-		P();
+		TurnOff();
 	}
 	public override bool IsActivated(){
 		return animator.GetInteger("State") != 1;
@@ -84,7 +84,7 @@ public class GameLight : LevelObject{
 	private ParticleSystem snoringParticle;
 	public void UpdateColour(){
 		if(lightParticle!=null){
-			if(colour==GameLight.NG.None){
+			if(colour==GameLight.LightColour.None){
 				lightParticle.Stop();
 			}else{
 				lightParticle.Play();

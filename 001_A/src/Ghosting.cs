@@ -6,12 +6,12 @@ public class GhostObject : MonoBehaviour
 {
 	//-----Variables-----
 	//Types of ghost object
-	public enum PG
+	public enum GhostType
 	{
 		FadeIn = 0,
 		FadeOut,
 	}
-	public PG ghostType;
+	public GhostType ghostType;
 	
 	//Collider for the blocker
 	public Collider2D[] blockers;
@@ -123,11 +123,11 @@ public class GhostObject : MonoBehaviour
 		lastTimer = timer;
 		switch(ghostType)
 		{
-		case PG.FadeIn:
+		case GhostType.FadeIn:
 			UpdateTimerPhasingIn();
 			break;
 		
-		case PG.FadeOut:
+		case GhostType.FadeOut:
 			UpdateTimerPhasingOut();
 			break;
 		}
@@ -280,7 +280,7 @@ public class GhostObject : MonoBehaviour
 	
 	public void UpdateIllumination()
 	{
-		lastIlluminated = ((lightDetect.IlluminatedColour & GameLight.NG.Ghost) == GameLight.NG.Ghost);
+		lastIlluminated = ((lightDetect.IlluminatedColour & GameLight.LightColour.Ghost) == GameLight.LightColour.Ghost);
 	}
 	
 	public virtual void PostUpdate(){}

@@ -4,7 +4,7 @@ public class Lens : MonoBehaviour
 {
     #region Public accessors
 
-    public GameLight.NG overrideColour;
+    public GameLight.LightColour overrideColour;
 
     [HideInInspector]
     public Color colour
@@ -13,15 +13,15 @@ public class Lens : MonoBehaviour
         {
             switch (overrideColour)
             {
-                case GameLight.NG.Red:
+                case GameLight.LightColour.Red:
                     {
                         return Color.red;
                     }
-                case GameLight.NG.Green:
+                case GameLight.LightColour.Green:
                     {
                         return Color.green;
                     }
-                case GameLight.NG.Blue:
+                case GameLight.LightColour.Blue:
                     {
                         return Color.blue;
                     }

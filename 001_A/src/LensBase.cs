@@ -14,7 +14,7 @@ public class LensBase : MonoBehaviour
     public GameObject lensA;
     public GameObject lensB;
 
-    public GameLight.NG overrideColour;
+    public GameLight.LightColour overrideColour;
 
     #endregion
 

@@ -4,7 +4,7 @@ using UnityEngine;
 public class LevelObject : MonoBehaviour
 {
 	//State of the level object
-	public enum QG
+	public enum ObjectState
 	{
 		NoAction = 0,
 		Lose,
@@ -15,7 +15,7 @@ public class LevelObject : MonoBehaviour
 	
 	protected Animator animator;
 	protected GameObject finishGlow;
-	protected QG state;
+	protected ObjectState state;
 	
 	protected virtual void Start()
 	{
@@ -36,7 +36,7 @@ public class LevelObject : MonoBehaviour
 	//Win
 	public virtual void Win()
 	{
-		state = QG.Win;
+		state = ObjectState.Win;
 		if(finishGlow != null)
 		{
 			finishGlow.SetActive(true);
@@ -46,7 +46,7 @@ public class LevelObject : MonoBehaviour
 	//Lose
 	public virtual void Lose()
 	{
-		state = QG.Lose;
+		state = ObjectState.Lose;
 		if(finishGlow != null)
 		{
 			finishGlow.SetActive(false);
@@ -55,7 +55,7 @@ public class LevelObject : MonoBehaviour
 	
 	public virtual void MarkFinish()
 	{
-		state = QG.FinishBreak;
+		state = ObjectState.FinishBreak;
 		
 		if(finishGlow != null)
 		{
@@ -67,7 +67,7 @@ public class LevelObject : MonoBehaviour
 	{
 		if(LevelManager.instance.mainGoalsUnchecked())
 		{
-			state = QG.FinalWin;
+			state = ObjectState.FinalWin;
 		}
 	}
 	

@@ -121,7 +121,7 @@ public class Light2D : MonoBehaviour
 	public sealed class StartLight
 	{
 		public GameObject hitObject;
-		public GameLight.NG outputColour = GameLight.NG.Red;
+		public GameLight.LightColour outputColour = GameLight.LightColour.Red;
 		/// <summary>
 		/// The push sites set at most one of these; all four false means the root light.
 		/// </summary>
@@ -1023,7 +1023,7 @@ public class Light2D : MonoBehaviour
 	{
 		// An absorbing light is one whose colour carries the Absorber flag; it uses the absorber
 		// mesh prefab and is not blocked by absorber layers.
-		bool isAbsorber = (spawner.outputColour & GameLight.NG.Absorber) == GameLight.NG.Absorber;
+		bool isAbsorber = (spawner.outputColour & GameLight.LightColour.Absorber) == GameLight.LightColour.Absorber;
 		if (!Application.isPlaying) {
 			return isAbsorber;
 		}
@@ -1168,7 +1168,7 @@ public class Light2D : MonoBehaviour
 		hitObjectsBuffer.Clear();
 		
 		//Return if its black light aka NoLight
-		if (spawner.outputColour == GameLight.NG.None) {
+		if (spawner.outputColour == GameLight.LightColour.None) {
 			// Black light draws nothing and lights nothing; its mesh stays active but empty.
 			return;
 		}

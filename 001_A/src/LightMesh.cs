@@ -129,7 +129,7 @@ public class LightMesh : MonoBehaviour {
 		}
 	}
 	
-	void GetColourFromType (GameLight.NG type) {
+	void GetColourFromType (GameLight.LightColour type) {
 		int t = (int)type;
 		// Values with bit 32 set are moved down by 24 before indexing colourLookup; for example,
 		// 40 becomes 16.
@@ -143,7 +143,7 @@ public class LightMesh : MonoBehaviour {
 		_colour = GameParameters.instance.colourLookup[t];
 	}
 	
-	public void UpdateColors(GameLight.NG type) {
+	public void UpdateColors(GameLight.LightColour type) {
 		// Every Update method returns early when there is no mesh, and each one sizes its array by
 		// verts.Count, so verts must be filled first.
 		if (_mesh == null) {return;}

@@ -39,8 +39,8 @@ public class LightTarget : LevelObject
 
     [SerializeField]
 	[HideInInspector]
-	protected GameLight.NG _desiredColour;
-	public GameLight.NG desiredColour
+	protected GameLight.LightColour _desiredColour;
+	public GameLight.LightColour desiredColour
 	{
 		get { return _desiredColour; }
 		set
@@ -68,7 +68,7 @@ public class LightTarget : LevelObject
     bool illuminated = false;
     bool wasIlluminated = false;
     protected bool hasGhostLight = false;
-    protected GameLight.NG illuminatedColour = GameLight.NG.None;
+    protected GameLight.LightColour illuminatedColour = GameLight.LightColour.None;
     Switch _switch;
     ChargingMob mob;
     Sponge sponge;
@@ -91,7 +91,7 @@ public class LightTarget : LevelObject
 
         if (IsTarget())
         {
-            if (desiredColour == GameLight.NG.Ghost)
+            if (desiredColour == GameLight.LightColour.Ghost)
             {
                 target_part = Extensions.SpawnParticleEffect(transform, GameParameters.instance.lightGhostParticle, Vector3.zero);
             }
@@ -169,7 +169,7 @@ public class LightTarget : LevelObject
         Light2D.removeEvent(eventStayExit.OnExit, IlluminateUp);
     }
 
-    public GameLight.NG IlluminatedColour { get { return illuminatedColour; } }
+    public GameLight.LightColour IlluminatedColour { get { return illuminatedColour; } }
 
 	// Update is called once per frame
 	void Update ()
@@ -182,7 +182,7 @@ public class LightTarget : LevelObject
             if (animator.IsInTransition(0))
                 return;
 
-            if (state == LevelObject.QG.Lose && !IsStar())
+            if (state == LevelObject.ObjectState.Lose && !IsStar())
             {
                 //Antitarget Thriller animation
                 if (IsAntiTarget())
@@ -204,17 +204,17 @@ public class LightTarget : LevelObject
                     animator.SetTrigger("Lose");
                 }
             }
-            else if (state == LevelObject.QG.Win && !IsAntiTarget() && !IsStar())
+            else if (state == LevelObject.ObjectState.Win && !IsAntiTarget() && !IsStar())
             {
                 animator.SetTrigger("Win");
                 outcome = Outcome.Win;
             }
-            else if (state == LevelObject.QG.FinishBreak && !IsStar())
+            else if (state == LevelObject.ObjectState.FinishBreak && !IsStar())
             {
                 animator.SetTrigger("FinishBreak");
                 nowIlluminated = false;
             }
-            else if (state == LevelObject.QG.FinalWin && IsAntiTarget())
+            else if (state == LevelObject.ObjectState.FinalWin && IsAntiTarget())
             {
                 animator.SetTrigger("FinalWin");
                 outcome = Outcome.Win;
@@ -264,7 +264,7 @@ public class LightTarget : LevelObject
         }
 
 		illuminated = nowIlluminated;
-		state = LevelObject.QG.NoAction;
+		state = LevelObject.ObjectState.NoAction;
 
 		// We don't change things straight away, only after a delay - so we keep track of it here
 		if (activationDelay >= 0)
@@ -402,7 +402,7 @@ public class LightTarget : LevelObject
         return false;
     }
 
-    protected virtual GameLight.NG OnEnter(Light2D source, Light2D.LightDataClass eventData)
+    protected virtual GameLight.LightColour OnEnter(Light2D source, Light2D.LightDataClass eventData)
     {
 		if (source.gameObject.tag != "MistLight")
 		{
@@ -411,13 +411,13 @@ public class LightTarget : LevelObject
         return RecalculateLight();
     }
 
-    protected virtual GameLight.NG OnExit(Light2D source, Light2D.LightDataClass eventData)
+    protected virtual GameLight.LightColour OnExit(Light2D source, Light2D.LightDataClass eventData)
     {
         bool value = illuminatedTriggers.Remove(new KeyValuePair<Light2D, Light2D.LightDataClass>(source, eventData));
         return RecalculateLight();
     }
 
-    protected GameLight.NG RecalculateLight()
+    protected GameLight.LightColour RecalculateLight()
     {
         int combo = 0;
 
@@ -429,7 +429,7 @@ public class LightTarget : LevelObject
             if (kvp.Value.colourProjectingLight == null)
                 continue;
 
-            GameLight.NG colour = GameLight.NG.None;
+            GameLight.LightColour colour = GameLight.LightColour.None;
             Lens lens = kvp.Value.colourProjectingLight.GetComponent<Lens>();
             GameLight light = kvp.Value.colourProjectingLight.GetComponent<GameLight>();
             if (light == null)
@@ -444,7 +444,7 @@ public class LightTarget : LevelObject
 			combo |= (int)colour;
         }
 
-        return (GameLight.NG)combo;
+        return (GameLight.LightColour)combo;
     }
 
 
@@ -479,15 +479,15 @@ public class LightTarget : LevelObject
         bool isSet = CheckTimer();
         bool wasInactive = hasGhostLight;
 
-        hasGhostLight = ((illuminatedColour & GameLight.NG.Ghost) == GameLight.NG.Ghost) || 
-                        ((illuminatedColour & GameLight.NG.Absorber) == GameLight.NG.Absorber);
-        if((desiredColour == GameLight.NG.Ghost) &&
-            ((illuminatedColour & GameLight.NG.Ghost) == GameLight.NG.Ghost))
+        hasGhostLight = ((illuminatedColour & GameLight.LightColour.Ghost) == GameLight.LightColour.Ghost) || 
+                        ((illuminatedColour & GameLight.LightColour.Absorber) == GameLight.LightColour.Absorber);
+        if((desiredColour == GameLight.LightColour.Ghost) &&
+            ((illuminatedColour & GameLight.LightColour.Ghost) == GameLight.LightColour.Ghost))
         {
             //can't mix light but ghost still counts
-            illuminatedColour = GameLight.NG.Ghost;
+            illuminatedColour = GameLight.LightColour.Ghost;
         }
-        if ((desiredColour == GameLight.NG.Any && illuminatedColour != GameLight.NG.None && illuminatedColour <= GameLight.NG.White) ||
+        if ((desiredColour == GameLight.LightColour.Any && illuminatedColour != GameLight.LightColour.None && illuminatedColour <= GameLight.LightColour.White) ||
             illuminatedColour == desiredColour)
         {
 			if (!isSet)

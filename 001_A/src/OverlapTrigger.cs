@@ -62,7 +62,7 @@ public class OverlapTrigger : MonoBehaviour
         GameLight light = goInTrigger.GetComponent<GameLight>();
         if(light != null)
         {
-            if(light.colour == GameLight.NG.Ghost)
+            if(light.colour == GameLight.LightColour.Ghost)
             {
                 AchievementManager.Unlock("ghost_light_through_object");
             }

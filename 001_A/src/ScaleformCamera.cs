@@ -113,7 +113,7 @@ public class ScaleformCamera : SFCamera
 		if ( Time.realtimeSinceStartup - _lockOut < 1f ) return;
 
 		// If we have any touches, skip the cutscene
-		A.CI.AI[] touches = A.CI.E();
+		A.TouchInput.TouchInfo[] touches = A.TouchInput.GetTouches();
 		if ( touches.Length > 0 && touches[0].phase == TouchPhase.Began ) 
 		{
 			if ( CutscenePanel.activeSelf )

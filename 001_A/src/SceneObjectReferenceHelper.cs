@@ -27,7 +27,7 @@ public class SceneObjectReferenceHelper : MonoBehaviour
 		}
 	}
 	
-	public GameObject E(string referenceName)
+	public GameObject GetReference(string referenceName)
 	{
 	    GameObject found;
 		if (referenceMap.TryGetValue(referenceName, out found))

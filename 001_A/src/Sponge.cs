@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class Sponge : LightTarget
 {
-    List<GameLight.NG> spectrum = new List<GameLight.NG>();
-	GameLight.NG possibleColour;
+    List<GameLight.LightColour> spectrum = new List<GameLight.LightColour>();
+	GameLight.LightColour possibleColour;
 	GameLight machanics;
 	Light2D reactionLight;
     SpongeAnimationCallback reaction;
@@ -31,9 +31,9 @@ public class Sponge : LightTarget
     void Update()
     {
 		animator.SetBool("isIlluminated", (illuminatedTriggers.Count > 0) && (!hasGhostLight));
-		animator.SetBool("isActivated", (machanics.colour != GameLight.NG.None));
-		animator.SetBool("isLosing", state == LevelObject.QG.Lose);
-		animator.SetBool("isWinning", state == LevelObject.QG.Win);
+		animator.SetBool("isActivated", (machanics.colour != GameLight.LightColour.None));
+		animator.SetBool("isLosing", state == LevelObject.ObjectState.Lose);
+		animator.SetBool("isWinning", state == LevelObject.ObjectState.Win);
 
         if (LevelManager.instance.levelEndedCompletely)
         {
@@ -65,13 +65,13 @@ public class Sponge : LightTarget
         }
     }
 
-    void Reaction(GameLight.NG withColour)
+    void Reaction(GameLight.LightColour withColour)
     {
 		reaction.colour = BuildParameters.instance.getLightCavityMat(withColour).color;
 		reaction.UpdateColour();
     }
 
-    void ChangeColour(GameLight.NG toColour)
+    void ChangeColour(GameLight.LightColour toColour)
     {
         machanics.colour = toColour;
 		machanics.UpdateColour();
@@ -81,7 +81,7 @@ public class Sponge : LightTarget
 
 		if (!this.spectrum.Contains(toColour))
         {
-            if(toColour != GameLight.NG.None)
+            if(toColour != GameLight.LightColour.None)
                 this.spectrum.Add(toColour);
         }
 
@@ -114,9 +114,9 @@ public class Sponge : LightTarget
 
     void UpdateReaction()
     {
-        GameLight.NG combined = machanics.colour | illuminatedColour;
-        bool hasColour = machanics.colour != GameLight.NG.None;
-        bool expectingColour = possibleColour != GameLight.NG.None;
+        GameLight.LightColour combined = machanics.colour | illuminatedColour;
+        bool hasColour = machanics.colour != GameLight.LightColour.None;
+        bool expectingColour = possibleColour != GameLight.LightColour.None;
 
         if (hasColour && expectingColour)
         {
@@ -169,18 +169,18 @@ public class Sponge : LightTarget
         LevelManager level = LevelManager.instance;
         level.ReportSpongeClear();
         deactivationTime = -1;
-        possibleColour = GameLight.NG.None;
+        possibleColour = GameLight.LightColour.None;
         ChangeColour(possibleColour);
         BreatheOut();
     }
 
     void BallCheck()
     {
-        if (machanics.colour == GameLight.NG.None && star_glow.activeSelf)
+        if (machanics.colour == GameLight.LightColour.None && star_glow.activeSelf)
         {
             star_glow.SetActive(false);
         }
-        else if (machanics.colour != GameLight.NG.None)
+        else if (machanics.colour != GameLight.LightColour.None)
         {
             if (star_glow.activeSelf != hasGhostLight)
             {
@@ -194,23 +194,23 @@ public class Sponge : LightTarget
 		//1. if our colour has changed, start timer
 		//2. if our colour hasn't changed but we illuminated, start timer
 		//else, stop timer and save the colour
-		if (possibleColour != GameLight.NG.None)
+		if (possibleColour != GameLight.LightColour.None)
 		{
-			if (machanics.colour == GameLight.NG.None)
+			if (machanics.colour == GameLight.LightColour.None)
 			{
 				if (illuminatedTriggers.Count == 0 || hasGhostLight)
 				{
-					possibleColour = GameLight.NG.None;
+					possibleColour = GameLight.LightColour.None;
 					BreatheOut();
 				}
 			}
 		}
-		if ((machanics.colour != GameLight.NG.None) && hasGhostLight)
+		if ((machanics.colour != GameLight.LightColour.None) && hasGhostLight)
 		{
 			StopSustain();
 			return false;
 		}
-		if ((illuminatedColour != GameLight.NG.None) && (!hasGhostLight))
+		if ((illuminatedColour != GameLight.LightColour.None) && (!hasGhostLight))
 		{
 			UpdateReaction();
 			return true;

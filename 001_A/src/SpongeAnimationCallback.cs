@@ -23,7 +23,7 @@ public class SpongeAnimationCallback : MonoBehaviour {
   }
 
   public void ResetColour() {
-    colour = BuildParameters.instance.getLightCavityMat( GameLight.NG.None ).color;
+    colour = BuildParameters.instance.getLightCavityMat( GameLight.LightColour.None ).color;
     UpdateColour();
   }
 }

@@ -9,15 +9,15 @@ public class TextureScroller : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		E();
+		Restart();
 	}
 	
 	private void OnPoolCreate()
 	{
-		E();
+		Restart();
 	}
 	
-	private void E()
+	private void Restart()
 	{
 		startTime = Time.time;
 		if (material == null)

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class TwitterButton : MonoBehaviour
 {
-    public FacebookButton.RI messageType;
+    public FacebookButton.MessageType messageType;
 
 	
 	// Subscribe to manager's events
@@ -62,29 +62,29 @@ public class TwitterButton : MonoBehaviour
 
         switch (messageType)
         {
-            case FacebookButton.RI.PACK_SCREEN:
+            case FacebookButton.MessageType.PACK_SCREEN:
                 message = LocalizationSettings.GetText("Twitter_message_" + themeString + platform);
                 message = message.Replace("STAR_COUNT", starCount.ToString());
                 break;
-            case FacebookButton.RI.WIN_LEVELS_SCREEN:
+            case FacebookButton.MessageType.WIN_LEVELS_SCREEN:
                 message = LocalizationSettings.GetText("Twitter_message_win_" + themeString + platform);
                 break;
-            case FacebookButton.RI.WIN_UNLOCK_SCREEN:
+            case FacebookButton.MessageType.WIN_UNLOCK_SCREEN:
                 message = LocalizationSettings.GetText("Twitter_message_unlock_" + themeString + platform);
                 break;
-            case FacebookButton.RI.WIN_CHAMPION_SCREEN:
+            case FacebookButton.MessageType.WIN_CHAMPION_SCREEN:
                 message = LocalizationSettings.GetText("Twitter_message_champion_" + themeString + platform);
                 break;
-            case FacebookButton.RI.WHATS_NEW:
+            case FacebookButton.MessageType.WHATS_NEW:
                 message = LocalizationSettings.GetText("Twitter_message_whats_new" + platform);
                 break;
-            case FacebookButton.RI.SHARE_UNLOCK:
+            case FacebookButton.MessageType.SHARE_UNLOCK:
                 if (profile.shareLevelsUnlocked)
                     message = LocalizationSettings.GetText("Twitter_share_unlocked" + platform);
                 else
                     message = LocalizationSettings.GetText("Twitter_share_unlock" + platform);
                 break;
-            case FacebookButton.RI.WIN_LITE:
+            case FacebookButton.MessageType.WIN_LITE:
                 message = LocalizationSettings.GetText("Twitter_message_win_lite" + platform);
 			break;
 		}

@@ -21,12 +21,12 @@ public class LightTests
 	{
 		GameplayTests.Play("Egypt_06");
 		LightTarget red = TargetAt(6f, -3f), blue = TargetAt(6f, 3f);
-		Assert.Equal(GameLight.NG.Blue, red.IlluminatedColour);
+		Assert.Equal(GameLight.LightColour.Blue, red.IlluminatedColour);
 		Assert.False(red.CheckTimer());
 		Assert.True(blue.CheckTimer());
 
 		GameplayTests.Drag(new Vector2(-8f, 4f), new Vector2(0f, -3f));
-		Assert.Equal(GameLight.NG.Red, red.IlluminatedColour);
+		Assert.Equal(GameLight.LightColour.Red, red.IlluminatedColour);
 		Assert.True(red.CheckTimer());
 		Assert.Equal(GameObject.Find("Lens/LensA"), Light.getLenses()[0]);
 		GameplayTests.WinWithThreeStars();
@@ -80,11 +80,11 @@ public class LightTests
 		ChargingMob mob = Object.FindObjectOfType<ChargingMob>();
 		Breakable pot = Object.FindObjectOfType<Breakable>();
 		GameplayTests.PlaceMirror(new Vector2(0f, 4f), 200f);
-		Assert.Equal(ChargingMob.IG.WAKING, mob.chargeState);
+		Assert.Equal(ChargingMob.ChargeState.WAKING, mob.chargeState);
 
 		// Head-on into the pot: it breaks, and the mob charges on.
 		World.FramesUntil(() => !pot.collider2D.enabled);
-		Assert.Equal(ChargingMob.IG.CHARGING, mob.chargeState);
+		Assert.Equal(ChargingMob.ChargeState.CHARGING, mob.chargeState);
 		Assert.Equal(1, Level.chargersCharged);
 		World.FramesUntil(() => pot == null);
 	}

@@ -97,15 +97,15 @@ public class MechanismsTests
 		GameLight sponge = GameObject.Find("SpongeLight").GetComponent<GameLight>();
 		GameplayTests.PlaceMirror(overTheWall, 180f);
 		Assert.True(Lit("Sponge", 7f));
-		Assert.Equal(GameLight.NG.None, sponge.colour);
+		Assert.Equal(GameLight.LightColour.None, sponge.colour);
 		GameplayTests.Seconds(GameParameters.instance.SpongeChargeDelay + 0.3f);
-		Assert.Equal(GameLight.NG.White, sponge.colour);
+		Assert.Equal(GameLight.LightColour.White, sponge.colour);
 		GameplayTests.Seconds(0.5f);
 		Assert.True(Lit("Target", 7f));
 
 		GameplayTests.Drag(overTheWall, start);
 		GameplayTests.Seconds(1f);
-		Assert.Equal(GameLight.NG.White, sponge.colour);
+		Assert.Equal(GameLight.LightColour.White, sponge.colour);
 		Assert.True(Lit("Target", 7f));
 		GameplayTests.WinWithThreeStars();
 	}

@@ -32,8 +32,8 @@ public class MobsTests
 		ChargingMob mob = Find<ChargingMob>();
 		Vector3 start = mob.transform.position;
 		GameplayTests.Drag(lightStart, overTheShelf);
-		Assert.Equal(ChargingMob.IG.WAKING, mob.chargeState);
-		World.FramesUntil(() => mob.chargeState == ChargingMob.IG.CHARGING);
+		Assert.Equal(ChargingMob.ChargeState.WAKING, mob.chargeState);
+		World.FramesUntil(() => mob.chargeState == ChargingMob.ChargeState.CHARGING);
 		Assert.Equal(1, Level.chargersCharged);
 		World.FramesUntil(() => Level.levelEndedCompletely);
 		Assert.True(mob.transform.position.x > start.x + 1f);

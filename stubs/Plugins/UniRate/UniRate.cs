@@ -1,5 +1,5 @@
 // Stand-in for UniRate (the app-rating prompt); not the library. No prompt is shown: what the game asks is
-// written to the log. E(bool) is the name the game calls for logging a rating event.
+// written to the log.
 using UnityEngine;
 
 public class UniRate
@@ -11,7 +11,7 @@ public class UniRate
 		get { return _instance; }
 	}
 
-	public void E(bool canPromptForRating)
+	public void LogEvent(bool canPromptForRating)
 	{
 		Debug.Log("UniRate (stand-in): event, may prompt: " + canPromptForRating);
 	}

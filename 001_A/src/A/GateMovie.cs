@@ -8,13 +8,13 @@ using A;
 
 namespace A
 {
-	public sealed class XF : Movie
+	public sealed class GateMovie : Movie
 	{
 		protected Value sf = null;
 		
-		public static  XF instance;
+		public static  GateMovie instance;
 		
-		public XF(SFManager man, SFMovieCreationParams param) : base(man, param)
+		public GateMovie(SFManager man, SFMovieCreationParams param) : base(man, param)
 		{			
 			SFMgr = man;
 			SetFocus(true);

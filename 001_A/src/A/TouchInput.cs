@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace A
 {
-    public sealed class CI
+    public sealed class TouchInput
     {
         private static Dictionary<int, float> startTimes = new Dictionary<int, float>();
         private static Dictionary<int, Vector2> startPositions = new Dictionary<int, Vector2>();
@@ -12,14 +12,14 @@ namespace A
         private static float lastMouseTime = -1f;
         private static int lastFingerId = -1000;
 
-        public static AI[] E()
+        public static TouchInfo[] GetTouches()
         {
             if (Input.multiTouchEnabled && (!UnityEngine.Application.isEditor)) 
             {
-                AI[] aiArray = new AI[Input.touchCount];
+                TouchInfo[] aiArray = new TouchInfo[Input.touchCount];
                 for (int num = 0; num < Input.touchCount; num++)
                 {
-                    aiArray[num] = new AI(Input.touches[num]);
+                    aiArray[num] = new TouchInfo(Input.touches[num]);
                     TouchPhase phase = aiArray[num].phase;
                     if ((phase == TouchPhase.Began) || (!startPositions.ContainsKey(aiArray[num].fingerId)))
                     {
@@ -36,7 +36,7 @@ namespace A
                 }
                 return aiArray;
             }
-            AI ai = new AI();
+            TouchInfo ai = new TouchInfo();
             ai.position = Input.mousePosition;
             ai.deltaPosition = (Vector2)((lastMouseTime >= 0f) ? (Input.mousePosition - lastMousePosition) : Vector3.zero);
             ai.deltaTime = Time.deltaTime;
@@ -73,10 +73,10 @@ namespace A
                 lastMousePosition = Input.mousePosition;
                 lastMouseTime = Time.time;
             }
-            return new AI[] { ai };
+            return new TouchInfo[] { ai };
         }
 
-        public static Vector3 E(Vector3 screenPosition, float height)
+        public static Vector3 ScreenPointAtHeight(Vector3 screenPosition, float height)
         {
             Ray ray = Camera.main.ScreenPointToRay(screenPosition);
             if (ray.direction.y == 0f)
@@ -90,7 +90,7 @@ namespace A
             }
         }
 
-        public sealed class AI
+        public sealed class TouchInfo
         {
             public Vector2 position;
             public Vector2 deltaPosition;
@@ -101,7 +101,7 @@ namespace A
             public int fingerId;
             public int tapCount;
 
-            public AI(Touch touch)
+            public TouchInfo(Touch touch)
             {
                 position = touch.position;
                 deltaPosition = touch.deltaPosition;
@@ -111,7 +111,7 @@ namespace A
                 tapCount = touch.tapCount;
             }
 
-            public AI() { }
+            public TouchInfo() { }
 
             public override string ToString()
             {
@@ -119,7 +119,7 @@ namespace A
                 return string.Format("[Touch: position {0}, deltaPosition {1}, initialPosition {2}, realStartTime {3}, deltaTime {4}, phase {5}, fingerId {6}, tapCount {7}]", args);
             }
             
-            public bool E()
+            public bool IsValid()
             {
                 return (deltaTime > 0f) || (phase == TouchPhase.Began);
             }
