@@ -197,7 +197,7 @@ static public class Extensions {
         ParticleSystem b = UnityEngine.Object.Instantiate(burstPF) as ParticleSystem;
         b.transform.parent = parent;
         b.transform.localPosition = pos;
-        return b as ParticleSystem;
+        return b;
     }
 	
 	static private int pauseCalls = 0;

@@ -29,7 +29,7 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
     IEnumerator TriggerGraphAfterDelay(float delay) {
         var waitTime = delay;
         yield return new WaitForSeconds(waitTime);
-        var fpsGraph = gameObject.GetComponent<FPSGraphC>() as FPSGraphC;
+        var fpsGraph = gameObject.GetComponent<FPSGraphC>();
         fpsGraph.K();
     }
 }

@@ -197,7 +197,7 @@ public class HintMenu : MonoBehaviour
 		System.TimeSpan timeUsedTimeSpan = System.TimeSpan.FromSeconds (LevelManager.instance.levelEndedTime - Time.time);
 		
 		Analytics.LogDesignEvent("hintUsed:purchased:time", (float)timeUsedTimeSpan.TotalSeconds);
-		Analytics.LogDesignEvent("hintUsed:purchased:moves", (float)LevelManager.instance.movesTaken);
+		Analytics.LogDesignEvent("hintUsed:purchased:moves", LevelManager.instance.movesTaken);
 		
 		// A first-time use is judged by whether the selected level has been played before.
 		if (!playerProfileRef.LevelCompleted(LevelSelect.levelSelected))
@@ -246,7 +246,7 @@ public class HintMenu : MonoBehaviour
 		System.TimeSpan timeInTimeSpanFormat = System.TimeSpan.FromSeconds (LevelManager.instance.levelEndedTime - Time.time);
 		
 		Analytics.LogDesignEvent("hintUsed:video:time", (float)timeInTimeSpanFormat.TotalSeconds);
-		Analytics.LogDesignEvent("hintUsed:video:moves", (float)LevelManager.instance.movesTaken);
+		Analytics.LogDesignEvent("hintUsed:video:moves", LevelManager.instance.movesTaken);
 	}
 	
 	public void OnThree()

@@ -291,9 +291,9 @@ public class LevelManager : MonoBehaviour
                     //record failure information
                     TimeSpan failureTime = TimeSinceLevelStart();
                     Analytics.LogDesignEvent("failure:time", (float)failureTime.TotalSeconds);
-                    Analytics.LogDesignEvent("failure:moves", (float)movesTaken);
-                    Analytics.LogDesignEvent("failure:hintsUsed:video", (float)videoHintsUsed);
-                    Analytics.LogDesignEvent("failure:hintsUsed:purchased", (float)purchasedHintsUsed);
+                    Analytics.LogDesignEvent("failure:moves", movesTaken);
+                    Analytics.LogDesignEvent("failure:hintsUsed:video", videoHintsUsed);
+                    Analytics.LogDesignEvent("failure:hintsUsed:purchased", purchasedHintsUsed);
 
                     StartCoroutine(FailedLevelCoroutine());
                 }
@@ -366,16 +366,16 @@ public class LevelManager : MonoBehaviour
         System.TimeSpan ts = TimeSinceLevelStart();
         int starsEarned = StarsEarned();
         Analytics.LogDesignEvent("quit:time", (float)ts.TotalSeconds);
-        Analytics.LogDesignEvent("quit:moves", (float)movesTaken);
-        Analytics.LogDesignEvent("quit:restarts", (float)restartsInCurrentLevel);
-        Analytics.LogDesignEvent("quit:hintsUsed:video", (float)videoHintsUsed);
-        Analytics.LogDesignEvent("quit:hintsUsed:purchased", (float)purchasedHintsUsed);
+        Analytics.LogDesignEvent("quit:moves", movesTaken);
+        Analytics.LogDesignEvent("quit:restarts", restartsInCurrentLevel);
+        Analytics.LogDesignEvent("quit:hintsUsed:video", videoHintsUsed);
+        Analytics.LogDesignEvent("quit:hintsUsed:purchased", purchasedHintsUsed);
         Analytics.LogDesignEvent("quit:" + starsEarned + "stars:time", (float)TimeSinceLevelStart().TotalSeconds);
-        Analytics.LogDesignEvent("quit:" + starsEarned + "stars:restarts", (float)restartsInCurrentLevel);
+        Analytics.LogDesignEvent("quit:" + starsEarned + "stars:restarts", restartsInCurrentLevel);
         if (starsEarned < 3)
         {
             Analytics.LogDesignEvent("quit:lessThan3Stars:time", (float)TimeSinceLevelStart().TotalSeconds);
-            Analytics.LogDesignEvent("quit:lessThan3Stars:restarts", (float)restartsInCurrentLevel);
+            Analytics.LogDesignEvent("quit:lessThan3Stars:restarts", restartsInCurrentLevel);
         }
     }
 
@@ -397,7 +397,7 @@ public class LevelManager : MonoBehaviour
     //records the player's hint stock when leaving a level
     public void PopulateHintsRemainingInAnalytics()
     {
-        Analytics.LogDesignEvent("hintsRemaining", (float)ProfileManager.instance.playerProfile.availableHints);
+        Analytics.LogDesignEvent("hintsRemaining", ProfileManager.instance.playerProfile.availableHints);
     }
 
     public void ShowPauseMenu()
@@ -952,18 +952,18 @@ public class LevelManager : MonoBehaviour
         //time is the same as levelEndedTime - levelStartedTime
         System.TimeSpan ts = TimeSinceLevelStart();
         Analytics.LogDesignEvent("success:time", (float)ts.TotalSeconds);
-        Analytics.LogDesignEvent("success:moves", (float)movesTaken);
-        Analytics.LogDesignEvent("success:stars", (float)starsEarned);
-        Analytics.LogDesignEvent("success:totalStars", (float)totalStars);
-        Analytics.LogDesignEvent("success:restarts", (float)restartsInCurrentLevel);
-        Analytics.LogDesignEvent("success:hintsUsed:video", (float)videoHintsUsed);
-        Analytics.LogDesignEvent("success:hintsUsed:purchased", (float)purchasedHintsUsed);
+        Analytics.LogDesignEvent("success:moves", movesTaken);
+        Analytics.LogDesignEvent("success:stars", starsEarned);
+        Analytics.LogDesignEvent("success:totalStars", totalStars);
+        Analytics.LogDesignEvent("success:restarts", restartsInCurrentLevel);
+        Analytics.LogDesignEvent("success:hintsUsed:video", videoHintsUsed);
+        Analytics.LogDesignEvent("success:hintsUsed:purchased", purchasedHintsUsed);
         Analytics.LogDesignEvent("success:" + starsEarned + "stars:time", (float)TimeSinceLevelStart().TotalSeconds);
-        Analytics.LogDesignEvent("success:" + starsEarned + "stars:restarts", (float)restartsInCurrentLevel);
+        Analytics.LogDesignEvent("success:" + starsEarned + "stars:restarts", restartsInCurrentLevel);
         if (starsEarned < 3)
         {
             Analytics.LogDesignEvent("success:lessThan3Stars:time", (float)TimeSinceLevelStart().TotalSeconds);
-            Analytics.LogDesignEvent("success:lessThan3Stars:restarts", (float)restartsInCurrentLevel);
+            Analytics.LogDesignEvent("success:lessThan3Stars:restarts", restartsInCurrentLevel);
         }
         if (ProfileManager.instance.isFirstSession)
         {
@@ -973,10 +973,10 @@ public class LevelManager : MonoBehaviour
         {
             Analytics.LogDesignEvent("success:firstTime:" + Bootstrap.globalGetThemeName());
             Analytics.LogDesignEvent("success:firstTimeTime:", (float)TimeSinceLevelStart().TotalSeconds);
-            Analytics.LogDesignEvent("success:firstTimeStars", (float)starsEarned);
-            Analytics.LogDesignEvent("success:firstTimeTotalStars", (float)totalStars);
-            Analytics.LogDesignEvent("success:firstTimeRestarts", (float)restartsInCurrentLevel);
-            Analytics.LogDesignEvent("success:firstTimeHintsUsed", (float)(videoHintsUsed + purchasedHintsUsed));
+            Analytics.LogDesignEvent("success:firstTimeStars", starsEarned);
+            Analytics.LogDesignEvent("success:firstTimeTotalStars", totalStars);
+            Analytics.LogDesignEvent("success:firstTimeRestarts", restartsInCurrentLevel);
+            Analytics.LogDesignEvent("success:firstTimeHintsUsed", videoHintsUsed + purchasedHintsUsed);
         }
         if (Globals.instance.colourMode != GameParameters.ColourMode.MODE_NORMAL)
         {

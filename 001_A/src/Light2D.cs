@@ -1889,7 +1889,7 @@ public class Light2D : MonoBehaviour
 		Light.transform.position = Position;
 		// AddComponent has already run Awake and OnEnable, so the values set below replace
 		// OnEnable's defaults, the radius included.
-		Light2D light2D = Light.AddComponent<Light2D>() as Light2D;
+		Light2D light2D = Light.AddComponent<Light2D>();
 		light2D.LightMaterial = lightMat;
 		light2D.LightColor = lightcolor;
 		light2D.LightDetail = detail;

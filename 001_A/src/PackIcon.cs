@@ -138,8 +138,8 @@ public class PackIcon : MonoBehaviour
 			string unlockTitle = LocalizationSettings.GetText("Unlock_Title");
 			string unlockSubTitle = LocalizationSettings.GetText("Unlock_SubTitle");
 			string unlockPrompt = LocalizationSettings.GetText("Unlock_Prompt");
-			int packCost = (int)PlayerProfile.GetPackCost(packNumber);
-			int totalStars = (int)playerProfile.GetEarnedStarsTotal();
+			int packCost = PlayerProfile.GetPackCost(packNumber);
+			int totalStars = playerProfile.GetEarnedStarsTotal();
 			int starsNeeded = packCost - totalStars;
 
 			if (earlyPackItem != null && !string.IsNullOrEmpty(earlyPackItem.localizedPriceString))

@@ -65,13 +65,13 @@ public class ScoreDB : ScriptableObject, A.ISaveRecord
 	
 	public void UnlockPack(int pack)
 	{
-		unlockedPacks.Add((long)pack);
+		unlockedPacks.Add(pack);
 		UnlockLevel(pack, 1);
 	}
 	
 	public bool IsPackUnlocked(int pack)
 	{
-		return unlockedPacks.Contains((long)pack);
+		return unlockedPacks.Contains(pack);
 	}
 	
 	public bool IsLevelCompleted(int pack, int level)

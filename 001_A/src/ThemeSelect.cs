@@ -35,7 +35,7 @@ public class ThemeSelect : MonoBehaviour
 
         if (ProfileManager.ActiveProfileIsFirstGameLaunch() == false)
         {
-            themeSelected = (ThemeId)PlayerPrefs.GetInt("themeSelected", (int)0);  // default to first theme
+            themeSelected = (ThemeId)PlayerPrefs.GetInt("themeSelected", 0);  // default to first theme
 
             centerOnChild = clippedArea.GetComponent<UICenterOnChild>();
             centerOnChild.onCenter += OnScrollViewCentered;

@@ -393,7 +393,7 @@ public partial class UISwitchManager : MonoBehaviour
 		
 		Scene currentScene = Scene.ThemeSelect;
 		if (sceneStack.Count > 0)
-			currentScene = (Scene)(sceneStack.Peek());
+			currentScene = sceneStack.Peek();
 		
 		sceneStack.Push(scene);
 		
@@ -405,7 +405,7 @@ public partial class UISwitchManager : MonoBehaviour
 		Camera cam = currentCamera;
 		if (cam != null)
 		{
-			SceneTransition[] transitions = cam.GetComponents<SceneTransition>() as SceneTransition[];
+			SceneTransition[] transitions = cam.GetComponents<SceneTransition>();
 			foreach(SceneTransition transition in transitions)
 			{
 			    transitionTime = Mathf.Max(transitionTime, transition.TimeIn());
@@ -447,7 +447,7 @@ public partial class UISwitchManager : MonoBehaviour
 		Camera cameraForScene = CameraForScene(currentScene);
 		if (cameraForScene != null)
 		{
-			SceneTransition[] transitions = cameraForScene.GetComponents<SceneTransition>() as SceneTransition[];
+			SceneTransition[] transitions = cameraForScene.GetComponents<SceneTransition>();
 			foreach(SceneTransition transition in transitions)
 			{
 			    transitionTime = Mathf.Max(transitionTime, transition.TimeOut());
@@ -469,13 +469,13 @@ public partial class UISwitchManager : MonoBehaviour
 		if (newScene == Scene.None)
 		{
 			if (sceneStack.Count > 0)
-				newScene = (Scene)(sceneStack.Peek());
+				newScene = sceneStack.Peek();
 		}
 		
 		Coroutine sceneObjectToggleCoroutine = StartCoroutine(ToggleObjectStateForTransition(currentScene, newScene, transitionTime, true));
 
 		// Only the scene the pop uncovers; a scene switched to is activated as it is pushed.
-		if (newScene != Scene.None && sceneStack.Count > 0 && (Scene)(sceneStack.Peek()) == newScene)
+		if (newScene != Scene.None && sceneStack.Count > 0 && sceneStack.Peek() == newScene)
 		{
 			SceneActivated(newScene);
 		}
@@ -493,7 +493,7 @@ public partial class UISwitchManager : MonoBehaviour
 	{
 		if (sceneStack.Count > 0)
 		{
-			Scene currentScene = (Scene)(sceneStack.Peek());
+			Scene currentScene = sceneStack.Peek();
 			DisableScene(currentScene);
 		}
 		while (sceneStack.Count > 0)
@@ -530,7 +530,7 @@ public partial class UISwitchManager : MonoBehaviour
 		    cam.GetComponent<AudioListener>().enabled = enable;
 		}
 
-		SceneTransition[] transitions = cam.GetComponents<SceneTransition>() as SceneTransition[];
+		SceneTransition[] transitions = cam.GetComponents<SceneTransition>();
 		foreach (SceneTransition transition in transitions)
 		{
 			transition.enabled = enable;
