@@ -39,7 +39,7 @@ public class AudioManager : MonoBehaviour
 
 		foreach ( var i in delete ) {
 			// Coroutines destroy the audio source objects, if we don't pre-empt them then we can get dead objects in audiomroot
-			bool removed = audiomroot.Remove( i );
+			audiomroot.Remove( i );
 		}
 	}
 

@@ -179,7 +179,7 @@ public class Balloon : MonoBehaviour {
 	}
 	
 	void EnlightenedExit(Light2D light, Light2D.LightDataClass le) {			
-		bool kek = lights.Remove(new KeyValuePair<Light2D, Light2D.LightDataClass>(light, le));
+		lights.Remove(new KeyValuePair<Light2D, Light2D.LightDataClass>(light, le));
 	}
 	
 	GameLight.LightColour ReturnLightPolarities()

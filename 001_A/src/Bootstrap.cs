@@ -33,7 +33,7 @@ public class Bootstrap : MonoBehaviour {
 		
 		internalNameStatic = internalName;
 		internalThemeStatic = internalTheme;
-		string themeName = GetThemeName();
+		GetThemeName();
 		hintPromptDelayStatic = hintPromptDelay;
 		
 		// We create a bootstrap scene instance of the GameObject "Theme" to reference the main scene prefab of Theme. This is so we

@@ -12,9 +12,9 @@ public class CongratulationsParticleController : MonoBehaviour
 	
     void OnEnable()
     {
-		Coroutine co0 = StartCoroutine(RocketCoRoutine(babyFirework));
-		Coroutine co1 = StartCoroutine(RocketCoRoutine(blueFirework1));
-		Coroutine co2 = StartCoroutine(RocketCoRoutine(blueFirework2));
+		StartCoroutine(RocketCoRoutine(babyFirework));
+		StartCoroutine(RocketCoRoutine(blueFirework1));
+		StartCoroutine(RocketCoRoutine(blueFirework2));
     }
 	
 	IEnumerator RocketCoRoutine(ParticleSystem _fireworkRocket)
@@ -26,7 +26,7 @@ public class CongratulationsParticleController : MonoBehaviour
 							
 			// wait until just before explosion to play sound				
 			yield return new WaitForSeconds(_fireworkRocket.startDelay);			
-			AudioSource audioRocket = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.fireworkLaunch);										
+			AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.fireworkLaunch);										
 		}			
 		
 		//Wait until the firework has exploded
@@ -36,7 +36,7 @@ public class CongratulationsParticleController : MonoBehaviour
 		}while(_fireworkRocket.IsAlive(false));
 		
 		// play the sound of firework exploding
-		AudioSource audio = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.fireworkExplode);
+		AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.fireworkExplode);
 		
 		//Wait until all of the stars have expired
 		do

@@ -279,13 +279,13 @@ public class DragManager:MonoBehaviour{
 		}
 		if(selected!=null){
 			if(playDragSound&&!soundPlayed){
-				AudioSource dragSource = AudioManager.instance.PlayOneShot(selected.gameObject,GameParameters.instance.objectDragging);
+				AudioManager.instance.PlayOneShot(selected.gameObject,GameParameters.instance.objectDragging);
 				soundPlayed = true;
 			}
 		}
 		if(selected!=null){
 			if(playRotateSound&&!soundPlayed){
-				AudioSource rotateSource = AudioManager.instance.PlayOneShot(selected.gameObject,GameParameters.instance.objectRotate);
+				AudioManager.instance.PlayOneShot(selected.gameObject,GameParameters.instance.objectRotate);
 				soundPlayed = true;
 			}
 		}
@@ -308,7 +308,7 @@ public class DragManager:MonoBehaviour{
 		}
 	}
 	public void FocusObject(DraggableScript draggable){
-		bool removed = draggables.Remove(draggable);
+		draggables.Remove(draggable);
 	}
 	private sealed class Drag{
 		public DraggableScript dragging = null;

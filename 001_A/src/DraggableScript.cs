@@ -57,7 +57,7 @@ public class DraggableScript : MonoBehaviour{
 		if(_rigidBody2D!=null){
 			_rigidBody2D.isKinematic = false;
 		}
-		Coroutine scatterRoutine = StartCoroutine(EndScatter());
+		StartCoroutine(EndScatter());
 	}
 	private IEnumerator EndScatter(){
 		yield return new WaitForSeconds(0.6f);

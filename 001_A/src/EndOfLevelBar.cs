@@ -74,7 +74,7 @@ public class EndOfLevelBar : MonoBehaviour
                 sound0 = null;
                 AudioManager.instance.RemoveAudioSource(sound1);
                 sound1 = null;
-             	AudioSource cutSound = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.endOfLevelCut);
+             	AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.endOfLevelCut);
             }
         }
         else 

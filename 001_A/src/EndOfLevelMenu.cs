@@ -280,7 +280,7 @@ public class EndOfLevelMenu : MonoBehaviour
 			starTween.ResetToBeginning();
 			starTween.PlayForward();
 			
-			AudioSource audioSource = AudioManager.instance.PlayOneShot(null, GameParameters.instance.starTrailStart);
+			AudioManager.instance.PlayOneShot(null, GameParameters.instance.starTrailStart);
 			
 			if (!shouldSkipAnimation)
 			{
@@ -384,7 +384,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		
 		gotoLevelTransitioned = true;
 
-		AudioSource source = AudioManager.instance.PlayOneShot(null, GameParameters.instance.targetActivate);
+		AudioManager.instance.PlayOneShot(null, GameParameters.instance.targetActivate);
 
 		if (LevelManager.instance.starsToNextChallengeLevel < 100)
 		{

@@ -51,16 +51,16 @@ public class EndOfLevelStar : MonoBehaviour
     public void StarLanded()
     {
         UnityEngine.GameObject gameObject = null;
-        AudioSource audioSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.starsUI[this._starIndex]);
+        AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.starsUI[this._starIndex]);
         this.starParticles.SetActive(true);
         this.glow.gameObject.SetActive(true);
         LevelManager instance = LevelManager.instance;
-        int num = instance.StarsEarned();
+        int starsEarned = instance.StarsEarned();
         // Fires only for the index one below StarsEarned's result (a result of 3 triggers on index 2), and
         // only while starsToNextChallengeLevel is under 100.
-        if (this._starIndex == num - 1 && instance.starsToNextChallengeLevel < 100)
+        if (this._starIndex == starsEarned - 1 && instance.starsToNextChallengeLevel < 100)
         {
-            Coroutine coroutine = this.endOfLevelMenu.StartCoroutine(this.endOfLevelMenu.PlayStarTrails(num, instance.newStars));
+            this.endOfLevelMenu.StartCoroutine(this.endOfLevelMenu.PlayStarTrails(starsEarned, instance.newStars));
         }
     }
 

@@ -6,7 +6,7 @@ public class FPSExamplePerformanceBreakdown : MonoBehaviour {
     private int cubeCount = 6000;
     // Use this for initialization
     void Awake() {
-        Coroutine c = StartCoroutine(TriggerGraphAfterDelay(4));
+        StartCoroutine(TriggerGraphAfterDelay(4));
     }
 
     void Start() {

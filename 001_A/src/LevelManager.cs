@@ -126,7 +126,7 @@ public class LevelManager : MonoBehaviour
         objects = GameObject.FindObjectsOfType(typeof(LevelObject)) as LevelObject[];
 
         wipeCircles = GameObject.FindObjectsOfType(typeof(Wipe)) as Wipe[];
-        AudioSource wipeSound = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeOpen);
+        AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeOpen);
         for (int i = 0; i < wipeCircles.Length; ++i)
         {
             wipeCircles[i].Reset(new Vector4(0.5f, 0.5f, 1.0f, 1.0f), 1.5f, 0.0f, 2);
@@ -253,7 +253,7 @@ public class LevelManager : MonoBehaviour
                         //play end of level ha-ha! laugh on charger win
                         if (chargerWinObj != null)
                         {
-                            AudioSource chargerTrigger = AudioManager.instance.PlayOneShot(null, ThemeSelect.GetThemeSet().musicSet.chargerWinGiggle);
+                            AudioManager.instance.PlayOneShot(null, ThemeSelect.GetThemeSet().musicSet.chargerWinGiggle);
                         }
 
                         //play end of level music
@@ -455,9 +455,9 @@ public class LevelManager : MonoBehaviour
 
             switch (listTargetsLit.Count)
             {
-                case (3): { AudioSource s1 = AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star3); } break;
-                case (2): { AudioSource s2 = AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star2); } break;
-                default: { AudioSource s3 = AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star1); } break;
+                case (3): { AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star3); } break;
+                case (2): { AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star2); } break;
+                default: { AudioManager.instance.PlayOneShot(target.gameObject, ThemeSelect.GetThemeSet().sfxSet.star1); } break;
             }
         }
     }
@@ -472,7 +472,7 @@ public class LevelManager : MonoBehaviour
 
     public void LightTargetUnlit(LightTarget target)
     {
-        bool result = listTargetsLit.Remove(target);
+        listTargetsLit.Remove(target);
         TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.StarUnlit, listTargetsLit.Count);
     }
 
@@ -542,7 +542,7 @@ public class LevelManager : MonoBehaviour
         if (mainGoalsUnchecked())
         { NegativeSuccess = true; }
 
-        bool result = listTargetsActivated.Remove(target);
+        listTargetsActivated.Remove(target);
         TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.TargetUnlit, listTargetsActivated.Count);
 
         mainCamera.UpdateIntensityCurve(false);
@@ -624,7 +624,7 @@ public class LevelManager : MonoBehaviour
     //            ///////////////////////////////////////////////////////////
     public void AntiTargetDeactivated(LightTarget target)
     {
-        bool NegativeSuccess = listAntiTargetsActivated.Remove(target);
+        listAntiTargetsActivated.Remove(target);
         TutorialManager.instance.TutorialNotifier(TutorialEvent.Type.AntiTargetUnlit, listAntiTargetsActivated.Count);
 
         if (!levelEndedCompletely)
@@ -670,7 +670,7 @@ public class LevelManager : MonoBehaviour
     //            ///////////////////////////////////////////////////////////
     public void RemoveChargingMob(ChargingMob ch)
     {
-        bool NegativeSuccess = listWalkersActive.Remove(ch);
+        listWalkersActive.Remove(ch);
 
         if (!levelEndedCompletely)
         {
@@ -698,7 +698,7 @@ public class LevelManager : MonoBehaviour
 
     public void RemoveFollowingMob(FollowingMob ch)
     {
-        bool NegativeSuccess = listFollowersActive.Remove(ch);
+        listFollowersActive.Remove(ch);
 
         if (!levelEndedCompletely)
         {
@@ -839,7 +839,7 @@ public class LevelManager : MonoBehaviour
     {
         Vector3 contactPos = mainCamera.camera.WorldToScreenPoint(GetChargerWinObj().transform.position);
         Vector4 screenPos = new Vector4(contactPos.x / Screen.width, contactPos.y / Screen.height, 1.0f, 1.0f);
-        AudioSource wipeCloseSound = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseLoseStart);
+        AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseLoseStart);
 
         for (int i = 0; i < wipeCircles.Length; ++i)
         {
@@ -852,7 +852,7 @@ public class LevelManager : MonoBehaviour
         {
             wipeCircles[i].Reset(screenPos, 0.0f, 0.015f, 0.5f);
         }
-        AudioSource wipeCloseLoseEndSound = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseLoseEnd);
+        AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseLoseEnd);
 
         yield return new WaitForSeconds(0.5f);
         
@@ -1007,7 +1007,7 @@ public class LevelManager : MonoBehaviour
         {
             wipeCircles[i].Reset(screenPos, 0.0f, 1.5f, 1.5f); //1.5 is normal speed
         }
-        AudioSource wipeClose = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseReload);
+        AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseReload);
 
         //start closing the wipe before loading!
         yield return new WaitForSeconds(1.5f);
@@ -1094,7 +1094,7 @@ public class LevelManager : MonoBehaviour
         {
             wipeCircles[i].Reset(screenPos, 0.0f, 1.5f, 1.5f);
         }
-        AudioSource wipeClose = AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseReload);
+        AudioManager.instance.PlayOneShot(null, GameParameters.instance.wipeCloseReload);
 
         yield return new WaitForSeconds(1.5f);
         LevelDatabase.LoadMainMenu();

@@ -616,7 +616,7 @@ public class Light2D : MonoBehaviour
 				if (OnLightExit != null) {
 					OnLightExit (this, currentLightedObjects [0]);
 				}
-				bool removed = currentLightedObjects.Remove (currentLightedObjects [0]);
+				currentLightedObjects.Remove (currentLightedObjects [0]);
 			}
 		}
 
@@ -635,7 +635,7 @@ public class Light2D : MonoBehaviour
 					if (OnLightExit != null) {
 						OnLightExit (this, currentLightedObjects [0]);
 					}
-					bool removed = currentLightedObjects.Remove (currentLightedObjects [0]);
+					currentLightedObjects.Remove (currentLightedObjects [0]);
 				}
 			}
 		}
@@ -1005,7 +1005,7 @@ public class Light2D : MonoBehaviour
 						OnLightExit (this, currentLightedObjects [j]);
 					}
 
-					bool removed = currentLightedObjects.Remove (currentLightedObjects [j]);
+					currentLightedObjects.Remove (currentLightedObjects [j]);
 
 				} else {
 					j++;

@@ -413,7 +413,7 @@ public class LightTarget : LevelObject
 
     protected virtual GameLight.LightColour OnExit(Light2D source, Light2D.LightDataClass eventData)
     {
-        bool value = illuminatedTriggers.Remove(new KeyValuePair<Light2D, Light2D.LightDataClass>(source, eventData));
+        illuminatedTriggers.Remove(new KeyValuePair<Light2D, Light2D.LightDataClass>(source, eventData));
         return RecalculateLight();
     }
 
@@ -547,7 +547,7 @@ public class LightTarget : LevelObject
                 {
                     level.LightingTargetDeactivated(this);
                     AudioManager.instance.RemoveAudioSource(refreshSource);
-                    AudioSource source = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.targetDeactivate);
+                    AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.targetDeactivate);
                 }
                 else if (IsAntiTarget())
                 {

@@ -18,7 +18,7 @@ public class OptionsMenuLanguage : MonoBehaviour {
 
 		//languages
 		languages = LocalizationSettings.GetLanguageNames();
-		bool found = LocalizationSettings.SetCurrentLanguage(Globals.instance.languageCode);
+		LocalizationSettings.SetCurrentLanguage(Globals.instance.languageCode);
 		
 		titleLabel.SetText(LocalizationSettings.GetText("Options_Title_Language"));	
 	}
@@ -48,7 +48,7 @@ public class OptionsMenuLanguage : MonoBehaviour {
 		
 		//set current language
 		Globals.instance.languageCode = LocalizationSettings.GetLanguageCode(languages[selLang]).ToString();
-		bool found = LocalizationSettings.SetCurrentLanguage(languages[selLang]);
+		LocalizationSettings.SetCurrentLanguage(languages[selLang]);
 		PlayerPrefs.SetString("languageCode", Globals.instance.languageCode);
 		PlayerPrefs.Save();
 
@@ -68,7 +68,7 @@ public class OptionsMenuLanguage : MonoBehaviour {
 		
 		//set current language
 		Globals.instance.languageCode = LocalizationSettings.GetLanguageCode(languages[selLang]).ToString();
-		bool found = LocalizationSettings.SetCurrentLanguage(languages[selLang]);
+		LocalizationSettings.SetCurrentLanguage(languages[selLang]);
 		PlayerPrefs.SetString("languageCode", Globals.instance.languageCode);
 		PlayerPrefs.Save();
 		

@@ -53,7 +53,7 @@ public class OverlapTrigger : MonoBehaviour
 	{
 		if (_overlapping.Contains(goInTrigger))
 		{
-			bool removed = _overlapping.Remove(goInTrigger);
+			_overlapping.Remove(goInTrigger);
 		}
 	}
 

@@ -177,7 +177,7 @@ public class PackIcon : MonoBehaviour
 	{
 		if(delay>0)
 			yield return new WaitForSeconds(delay);
-		AudioSource unlockSound = AudioManager.instance.PlayOneShot(gameObject,GameParameters.instance.packUnlocked);
+		AudioManager.instance.PlayOneShot(gameObject,GameParameters.instance.packUnlocked);
 
 		UITweener pauseMenuTweenerComponent = greyedOut.GetComponent<UITweener>();
 		pauseMenuTweenerComponent.enabled = true;

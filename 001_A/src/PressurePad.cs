@@ -59,11 +59,11 @@ public class PressurePad : MonoBehaviour
 
         if( activated && wasActive)
         {
-            AudioSource onSource = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.pressurePadDown);
+            AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.pressurePadDown);
         }
         else if(wasActive)
         {
-            AudioSource offSource = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.pressurePadUp);
+            AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.pressurePadUp);
         }
     }
 

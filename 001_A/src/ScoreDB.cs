@@ -15,17 +15,17 @@ public class ScoreDB : ScriptableObject, A.ISaveRecord
 	
 	public static ScoreDB Create(int count)
 	{
-		ScoreDB obj = ScriptableObject.CreateInstance<ScoreDB>();
-        obj.stars = A.IntArray.Create(count);
+		ScoreDB db = ScriptableObject.CreateInstance<ScoreDB>();
+        db.stars = A.IntArray.Create(count);
         
-		for (int num = 0; num < obj.stars.Length; num++)
+		for (int i = 0; i < db.stars.Length; i++)
 		{
-			obj.stars[num] = (num % BuildParameters.instance.levelsPerPack != 0) ? -2 : -1;
+			db.stars[i] = (i % BuildParameters.instance.levelsPerPack != 0) ? -2 : -1;
 		}
 		
-		obj.unlockedPacks = new List<long>();
-		obj.seenStarCount = 0;
-		return obj;
+		db.unlockedPacks = new List<long>();
+		db.seenStarCount = 0;
+		return db;
 	}
 	
 	public void Serialize(A.Serializer serializer)

@@ -91,19 +91,19 @@ public class Sponge : LightTarget
 
     void BreatheIn()
     {
-        AudioSource breathInSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathIn);
+        AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathIn);
     }
 
     void BreatheInShallow()
     {
         animator.SetTrigger("BreathInShallow");
-        AudioSource breathInSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathInShallow);
+        AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathInShallow);
     }
 
     void BreatheOut()
     {
         animator.SetTrigger("BreathOut");
-        AudioSource breathOutSource = AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathOut);
+        AudioManager.instance.PlayOneShot(gameObject, ThemeSelect.GetThemeSet().sfxSet.spongeBreathOut);
     }
 
     void StartReaction()

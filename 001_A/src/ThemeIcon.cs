@@ -108,7 +108,7 @@ public class ThemeIcon : MonoBehaviour
 	
 	IEnumerator DelayUnlock()
 	{
-		AudioSource unlockSound = AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.packUnlocked);
+		AudioManager.instance.PlayOneShot(gameObject, GameParameters.instance.packUnlocked);
 
 		chainParticle.SetActive(true);
 		chain.SetActive(false);

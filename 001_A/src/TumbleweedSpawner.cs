@@ -12,7 +12,7 @@ public class TumbleweedSpawner : MonoBehaviour {
 		spawnTimeout -= Time.deltaTime;
 		if(spawnTimeout <= 0) {
 			spawnTimeout = Random.value*5;
-			var obj = (GameObject)Instantiate(tumbleweedPrefab,
+			Instantiate(tumbleweedPrefab,
 				transform.position, 
 				Quaternion.identity);
 		}

@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [AddComponentMenu("NGUI/UI/Localize"), ExecuteInEditMode, RequireComponent(typeof(UIWidget))]
@@ -6,8 +5,7 @@ public class UILocalize : MonoBehaviour
 {
     private void OnEnable()
     {
-        bool flag = this.mStarted;
-        if (flag)
+        if (this.mStarted)
         {
             this.OnLocalize();
         }
@@ -21,18 +19,15 @@ public class UILocalize : MonoBehaviour
 
     private void OnLocalize()
     {
-        bool flag = string.IsNullOrEmpty(this.key);
-        if (flag)
+        if (string.IsNullOrEmpty(this.key))
         {
             UILabel component = base.GetComponent<UILabel>();
-            bool flag2 = component != null;
-            if (flag2)
+            if (component != null)
             {
                 this.key = component.text;
             }
         }
-        bool flag3 = !string.IsNullOrEmpty(this.key);
-        if (flag3)
+        if (!string.IsNullOrEmpty(this.key))
         {
             this.value = Localization.Get(this.key);
         }
@@ -42,18 +37,15 @@ public class UILocalize : MonoBehaviour
     {
         set
         {
-            bool flag = !string.IsNullOrEmpty(value);
-            if (flag)
+            if (!string.IsNullOrEmpty(value))
             {
                 UIWidget component = base.GetComponent<UIWidget>();
                 UILabel uilabel = component as UILabel;
                 UISprite uisprite = component as UISprite;
-                bool flag2 = uilabel != null;
-                if (flag2)
+                if (uilabel != null)
                 {
                     UIInput uiinput = NGUITools.FindInParents<UIInput>(uilabel.gameObject);
-                    bool flag3 = uiinput != null && uiinput.label == uilabel;
-                    if (flag3)
+                    if (uiinput != null && uiinput.label == uilabel)
                     {
                         uiinput.defaultText = value;
                     }
@@ -64,8 +56,7 @@ public class UILocalize : MonoBehaviour
                 }
                 else
                 {
-                    bool flag4 = uisprite != null;
-                    if (flag4)
+                    if (uisprite != null)
                     {
                         uisprite.spriteName = value;
                         uisprite.MakePixelPerfect();

@@ -13,13 +13,12 @@ public class UIOrthoCamera : MonoBehaviour
 
     private void Update()
     {
-        float num = this.mCam.rect.yMin * (float)Screen.height;
-        float num2 = this.mCam.rect.yMax * (float)Screen.height;
-        float num3 = (num2 - num) * 0.5f * this.mTrans.lossyScale.y;
-        bool flag = !Mathf.Approximately(this.mCam.orthographicSize, num3);
-        if (flag)
+        float yMin = this.mCam.rect.yMin * Screen.height;
+        float yMax = this.mCam.rect.yMax * Screen.height;
+        float size = (yMax - yMin) * 0.5f * this.mTrans.lossyScale.y;
+        if (!Mathf.Approximately(this.mCam.orthographicSize, size))
         {
-            this.mCam.orthographicSize = num3;
+            this.mCam.orthographicSize = size;
         }
     }
 

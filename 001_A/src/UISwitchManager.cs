@@ -424,7 +424,7 @@ public partial class UISwitchManager : MonoBehaviour
 				NGUITools.SetActive(currentPanel, false);
 		}
 		
-		Coroutine sceneObjectToggleCoroutine = StartCoroutine(ToggleObjectStateForTransition(currentScene, scene, transitionTime, false));
+		StartCoroutine(ToggleObjectStateForTransition(currentScene, scene, transitionTime, false));
 
 		ScenePushed(scene);
 		SceneActivated(scene);
@@ -472,7 +472,7 @@ public partial class UISwitchManager : MonoBehaviour
 				newScene = sceneStack.Peek();
 		}
 		
-		Coroutine sceneObjectToggleCoroutine = StartCoroutine(ToggleObjectStateForTransition(currentScene, newScene, transitionTime, true));
+		StartCoroutine(ToggleObjectStateForTransition(currentScene, newScene, transitionTime, true));
 
 		// Only the scene the pop uncovers; a scene switched to is activated as it is pushed.
 		if (newScene != Scene.None && sceneStack.Count > 0 && sceneStack.Peek() == newScene)

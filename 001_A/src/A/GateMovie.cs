@@ -32,12 +32,12 @@ namespace A
 		/// </summary>
 		public void MethodToInvoke()
 		{
-			Value actRet = sf.Invoke("openGate",new Value(0));
+			sf.Invoke("openGate",new Value(0));
 		}
 
 		public void CloseGate()
 		{
-			Value actRet = sf.Invoke("closeGate",new Value(0));
+			sf.Invoke("closeGate",new Value(0));
 		}
 	}
 }

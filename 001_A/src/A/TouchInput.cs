@@ -16,64 +16,64 @@ namespace A
         {
             if (Input.multiTouchEnabled && (!UnityEngine.Application.isEditor)) 
             {
-                TouchInfo[] aiArray = new TouchInfo[Input.touchCount];
-                for (int num = 0; num < Input.touchCount; num++)
+                TouchInfo[] touches = new TouchInfo[Input.touchCount];
+                for (int i = 0; i < Input.touchCount; i++)
                 {
-                    aiArray[num] = new TouchInfo(Input.touches[num]);
-                    TouchPhase phase = aiArray[num].phase;
-                    if ((phase == TouchPhase.Began) || (!startPositions.ContainsKey(aiArray[num].fingerId)))
+                    touches[i] = new TouchInfo(Input.touches[i]);
+                    TouchPhase phase = touches[i].phase;
+                    if ((phase == TouchPhase.Began) || (!startPositions.ContainsKey(touches[i].fingerId)))
                     {
-                        startPositions[aiArray[num].fingerId] = aiArray[num].position;
-                        startTimes[aiArray[num].fingerId] = Time.realtimeSinceStartup;
+                        startPositions[touches[i].fingerId] = touches[i].position;
+                        startTimes[touches[i].fingerId] = Time.realtimeSinceStartup;
                     }
-                    aiArray[num].initialPosition = startPositions[aiArray[num].fingerId];
-                    aiArray[num].realStartTime = startTimes[aiArray[num].fingerId];
+                    touches[i].initialPosition = startPositions[touches[i].fingerId];
+                    touches[i].realStartTime = startTimes[touches[i].fingerId];
                     if ((phase == TouchPhase.Ended) || (phase == TouchPhase.Canceled))
                     {
-                        startPositions.Remove(aiArray[num].fingerId);
-                        startTimes.Remove(aiArray[num].fingerId);
+                        startPositions.Remove(touches[i].fingerId);
+                        startTimes.Remove(touches[i].fingerId);
                     }
                 }
-                return aiArray;
+                return touches;
             }
-            TouchInfo ai = new TouchInfo();
-            ai.position = Input.mousePosition;
-            ai.deltaPosition = (Vector2)((lastMouseTime >= 0f) ? (Input.mousePosition - lastMousePosition) : Vector3.zero);
-            ai.deltaTime = Time.deltaTime;
+            TouchInfo touch = new TouchInfo();
+            touch.position = Input.mousePosition;
+            touch.deltaPosition = (Vector2)((lastMouseTime >= 0f) ? (Input.mousePosition - lastMousePosition) : Vector3.zero);
+            touch.deltaTime = Time.deltaTime;
             if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
             {
                 mouseDownPosition = Input.mousePosition;
-                ai.phase = TouchPhase.Began;
-                ai.fingerId = Input.GetMouseButtonDown(0) ? -1 : -2;
+                touch.phase = TouchPhase.Began;
+                touch.fingerId = Input.GetMouseButtonDown(0) ? -1 : -2;
             }
             else if (Input.GetMouseButtonUp(0) || Input.GetMouseButtonUp(1))
             {
-                ai.phase = TouchPhase.Ended;
-                ai.fingerId = Input.GetMouseButtonUp(0) ? -1 : -2;
+                touch.phase = TouchPhase.Ended;
+                touch.fingerId = Input.GetMouseButtonUp(0) ? -1 : -2;
             }
             else if (Input.GetMouseButton(0) || Input.GetMouseButton(1))
             {
-                ai.phase = TouchPhase.Moved;
+                touch.phase = TouchPhase.Moved;
                 if (Input.mousePosition == lastMousePosition)
                 {
-                    ai.phase = TouchPhase.Stationary;
+                    touch.phase = TouchPhase.Stationary;
                 }
-                ai.fingerId = Input.GetMouseButton(0) ? -1 : -2;
+                touch.fingerId = Input.GetMouseButton(0) ? -1 : -2;
             }
             else
             {
-                ai.phase = TouchPhase.Canceled;
-                ai.fingerId = lastFingerId;
+                touch.phase = TouchPhase.Canceled;
+                touch.fingerId = lastFingerId;
             }
-            ai.initialPosition = mouseDownPosition;
-            ai.tapCount = (ai.fingerId == -2) ? 2 : 1;
-            lastFingerId = ai.fingerId;
+            touch.initialPosition = mouseDownPosition;
+            touch.tapCount = (touch.fingerId == -2) ? 2 : 1;
+            lastFingerId = touch.fingerId;
             if (Time.time > lastMouseTime)
             {
                 lastMousePosition = Input.mousePosition;
                 lastMouseTime = Time.time;
             }
-            return new TouchInfo[] { ai };
+            return new TouchInfo[] { touch };
         }
 
         public static Vector3 ScreenPointAtHeight(Vector3 screenPosition, float height)
