@@ -149,16 +149,16 @@ public class BuildParameters : ScriptableObject {
 
 	public Material getLevelLightMat( GameLight.LightColour light ) {
 		int l = (int)light;
-		if ( (l & 32 ) == 32 ) l = 10;
-		if ( l == 16 ) l = 9;
+		if ( ( l & (int)GameLight.LightColour.Ghost ) == (int)GameLight.LightColour.Ghost ) l = 10;
+		if ( l == (int)GameLight.LightColour.Absorber ) l = 9;
 		return ThemeSelect.GetColourMode().targetMaterials[l];
 	}
 
 	// We snap 16 to 9 bound by the array ThemeSet.targetMaterials and ThemeSet.lightParticles
 	public Material getLightCavityMat( GameLight.LightColour light ) {
 		int l = (int)light;
-		if ( (l & 32 ) == 32 ) l = 10;
-		if ( l == 16 ) l = 9;
+		if ( ( l & (int)GameLight.LightColour.Ghost ) == (int)GameLight.LightColour.Ghost ) l = 10;
+		if ( l == (int)GameLight.LightColour.Absorber ) l = 9;
 		return ThemeSelect.GetColourMode().lightParticles[l];
 	}
 	public Material getTintLensMat( GameLight.LightColour light ) {
@@ -181,8 +181,8 @@ public class BuildParameters : ScriptableObject {
 
 		// Convert out of range light parameter handles
 		int l = (int)light;
-		if ( ( l & 32 ) == 32 ) l = 10;
-		if ( l == 16 ) l = 9;
+		if ( ( l & (int)GameLight.LightColour.Ghost ) == (int)GameLight.LightColour.Ghost ) l = 10;
+		if ( l == (int)GameLight.LightColour.Absorber ) l = 9;
 
 		return ThemeSelect.GetColourMode().totemMaterials[l];
 	}

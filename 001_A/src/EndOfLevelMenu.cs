@@ -352,7 +352,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		int jLoop = LevelManager.instance.StarsEarned();
 		for (; iLoop < jLoop; iLoop++)
 		{
-			StartCoroutine(stars[iLoop].Appear(iLoop, iLoop * 0.5f));
+			StartCoroutine(stars[iLoop].Appear(iLoop, iLoop * StarAnimationDelay));
 		}
 		
 		middleTweener.enabled = true;

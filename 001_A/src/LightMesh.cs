@@ -133,11 +133,11 @@ public class LightMesh : MonoBehaviour {
 		int t = (int)type;
 		// Values with bit 32 set are moved down by 24 before indexing colourLookup; for example,
 		// 40 becomes 16.
-		if ((t & 32) == 32) {
+		if ((t & (int)GameLight.LightColour.Ghost) == (int)GameLight.LightColour.Ghost) {
 			t = t - 24;
 		}
 		
-		if (t == 16) {
+		if (t == (int)GameLight.LightColour.Absorber) {
 			t = 16;
 		}
 		_colour = GameParameters.instance.colourLookup[t];
