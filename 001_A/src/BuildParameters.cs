@@ -71,7 +71,7 @@ public class BuildParameters : ScriptableObject {
 		return themes[(int)theme].totalPacks;
 	}
 	
-	public int totalChallengeLevels( bool includeNormalLevels = true ) {
+	public int totalPackStars( bool includeNormalLevels = true ) {
 		
 		if ( includeNormalLevels ) {
 			return 3 * levelsPerPack;
@@ -84,22 +84,22 @@ public class BuildParameters : ScriptableObject {
 		return packIndex == 5;
 	}
 
-	public bool levelInPack( int packIndex, int levelIndex ) {
+	public bool isChallengeLevel( int packIndex, int levelIndex ) {
 		return ( isChallengePack ( packIndex ) ) ? true : ( levelIndex > normalLevelsPerPack );
 	}
 
-	public bool IsPlayingLevel() {
+	public bool IsPlayingChallengeLevel() {
 
-		return ( levelInPack( PackSelect.GetSelectedPackNumber(), LevelSelect.GetSelectedLevel() ) && UISwitchManager.instance.IsPlayingLevel() );
+		return ( isChallengeLevel( PackSelect.GetSelectedPackNumber(), LevelSelect.GetSelectedLevel() ) && UISwitchManager.instance.IsPlayingLevel() );
 	}
 
-	public int levelIndexInCurrentPack( int packIndex, int levelIndex ) {
+	public int challengeLevelNumber( int packIndex, int levelIndex ) {
 
 		if ( !isChallengePack( packIndex ) ) return ( packIndex - 1 ) * challengeLevelsPerPack + levelIndex - normalLevelsPerPack;
 		else return 4 * challengeLevelsPerPack + levelIndex;
 	}
 
-	public int getHintsGranted( int packIndex, int levelIndex ) {
+	public int getStarsToUnlockChallengeLevel( int packIndex, int levelIndex ) {
 		if ( packIndex < 1 || isChallengePack( packIndex ) || levelIndex <= normalLevelsPerPack ) return 0;
 
 		return ( packIndex - 1 ) * challengeLevelsPerPack * 18 + ( levelIndex - normalLevelsPerPack ) * 18 - 3;
@@ -109,7 +109,7 @@ public class BuildParameters : ScriptableObject {
 	public bool isValidLevelSelection( int pack, int level ) {
 		ThemeSet set = ThemeSelect.GetThemeSet();
 		if ( set.totalNormalPacks == set.totalPacks ) {
-			if ( pack == set.totalPacks && !levelInPack( pack, level ) )
+			if ( pack == set.totalPacks && !isChallengeLevel( pack, level ) )
 				return level < normalLevelsPerPack;
 		}
 
@@ -121,7 +121,7 @@ public class BuildParameters : ScriptableObject {
 		
 		if ( !isValidLevelSelection( packIndex, levelIndex ) ) return -1;
 
-		if ( !levelInPack( packIndex, levelIndex ) || isChallengePack( packIndex ) ) {
+		if ( !isChallengeLevel( packIndex, levelIndex ) || isChallengePack( packIndex ) ) {
 			
 			// Overflow levelIndex onto packIndex
 			levelIndex++;

@@ -8,7 +8,7 @@ public class ChallengeVariation : MonoBehaviour
 	void OnEnable()
 	{
 		//Determine whether should be using the trial sprite
-		bool trial = BuildParameters.instance.IsPlayingLevel();
+		bool trial = BuildParameters.instance.IsPlayingChallengeLevel();
 		
 		//Get the Sprite of this object
 		UISprite sprite = GetComponent<UISprite>();

@@ -42,7 +42,7 @@ public class EndOfLevelBar : MonoBehaviour
 	    pharaohAnimator.gameObject.SetActive(false);
 	
 	    //Set the active character
-	    bool pharaohActive = BuildParameters.instance.IsPlayingLevel();
+	    bool pharaohActive = BuildParameters.instance.IsPlayingChallengeLevel();
 	    animator = (pharaohActive) ? pharaohAnimator : babyAnimator;
     }
 

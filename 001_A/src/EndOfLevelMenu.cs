@@ -207,7 +207,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		gotoLevelButton.gameObject.SetActive(isChallengeLevel);
 		gotoLevelButton.SetLevel(pack, level);
 
-		bool isTrialLevel = buildParameters.levelInPack(packDifficulty, levelIndex);
+		bool isTrialLevel = buildParameters.isChallengeLevel(packDifficulty, levelIndex);
 				
 		leftBorder.gameObject.SetActive(isTrialLevel);
 		rightBorder.gameObject.SetActive(isTrialLevel);
@@ -513,7 +513,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		bool isBonusPack = buildParameters.isChallengePack(packDifficulty);
 		if (!isBonusPack)
 		{
-			if (profile.GetPackStars(packDifficulty, false) == buildParameters.totalChallengeLevels(false))
+			if (profile.GetPackStars(packDifficulty, false) == buildParameters.totalPackStars(false))
 			{
 				StringBuilder achievementID = new StringBuilder();
 				achievementID.Append(ThemeSelect.GetTheme().ToString().ToLowerInvariant());
@@ -526,7 +526,7 @@ public class EndOfLevelMenu : MonoBehaviour
 		}
 
 		// Master stars on a pack
-		if (profile.GetPackStars(packDifficulty, true) == buildParameters.totalChallengeLevels(true))
+		if (profile.GetPackStars(packDifficulty, true) == buildParameters.totalPackStars(true))
 		{
 			// Get the appropriate achievement
 			StringBuilder achievementID = new StringBuilder();

@@ -115,8 +115,8 @@ public class GameParameters : ScriptableObject {
 	}
 
 	public string GetLevelNumberString( int pack, int lvl ) { 
-		if( BuildParameters.instance.levelInPack(pack, lvl) )
-			return string.Format( "{0} {1}", LocalizationSettings.GetText( "Challenge_level_name" ), BuildParameters.instance.levelIndexInCurrentPack(pack, lvl));
+		if( BuildParameters.instance.isChallengeLevel(pack, lvl) )
+			return string.Format( "{0} {1}", LocalizationSettings.GetText( "Challenge_level_name" ), BuildParameters.instance.challengeLevelNumber(pack, lvl));
 		return string.Format("{0} - {1}", pack, lvl);
 	}
 

@@ -70,7 +70,7 @@ public class GotoLevelButton : MonoBehaviour
 		string playText = LocalizationSettings.GetText("Menu_Play") + "\n" + LocalizationSettings.GetText("Challenge_level_name");
 		tap2PlayLabel.SetText(playText);
 		
-		levelNumberLabel.SetText(BuildParameters.instance.levelIndexInCurrentPack(packNumber, levelNumber).ToString());
+		levelNumberLabel.SetText(BuildParameters.instance.challengeLevelNumber(packNumber, levelNumber).ToString());
 		
 		GetComponent<UISprite>().spriteName = "button_trial_inactive";
 		GetComponent<UIButton>().normalSprite = "button_trial_inactive";

@@ -42,15 +42,15 @@ public class LevelIcon : MonoBehaviour
 		
 		int packNumber = PackSelect.GetSelectedPackNumber();
 		
-		int challengeStarsNeeded = buildParametersRef.getHintsGranted(packNumber, levelNumber);
+		int challengeStarsNeeded = buildParametersRef.getStarsToUnlockChallengeLevel(packNumber, levelNumber);
 		
-		bool challenge = buildParametersRef.levelInPack(packNumber, levelNumber);
+		bool challenge = buildParametersRef.isChallengeLevel(packNumber, levelNumber);
 		
 		// A challenge level counts as unlockable only when it has a positive star requirement.
 		bool challengeUnlockable = challenge && challengeStarsNeeded > 0;
 		
 		// Challenge levels show their challenge number instead of levelNumber.
-		levelLabel.SetText((challenge ? buildParametersRef.levelIndexInCurrentPack(packNumber, levelNumber) : levelNumber).ToString());
+		levelLabel.SetText((challenge ? buildParametersRef.challengeLevelNumber(packNumber, levelNumber) : levelNumber).ToString());
 		
 		int starIndex;
 		

@@ -29,7 +29,7 @@ public class ShadowLabel : MonoBehaviour
 			challengeColours = ThemeSelect.GetThemeSet().colourSets[(int)challengeSetIndex];
 		}
 		
-		ColourSet set = BuildParameters.instance.IsPlayingLevel()
+		ColourSet set = BuildParameters.instance.IsPlayingChallengeLevel()
 			&& challengeColours != null ? challengeColours : normalColours;
 		
 		ApplyLabelColours(set);

@@ -23,7 +23,7 @@ public class Stars : MonoBehaviour
 	
 	void OnEnable()
 	{
-		unlitSprite = nonIlluminated + (BuildParameters.instance.IsPlayingLevel() ? "_trial" : string.Empty);
+		unlitSprite = nonIlluminated + (BuildParameters.instance.IsPlayingChallengeLevel() ? "_trial" : string.Empty);
 	}
 	
 	/// <summary>
