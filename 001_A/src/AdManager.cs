@@ -61,7 +61,7 @@ public class AdManager : MonoBehaviour
 	/// <summary>
 	/// Reports availability only; the flag stays set until ClearInterstitialAdAvailable is called.
 	/// </summary>
-	public bool ShowInterstitialAd()
+	public bool IsInterstitialAdAvailable()
 	{
 		return interstitialAdAvailable;
 	}

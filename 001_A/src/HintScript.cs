@@ -6,7 +6,7 @@ public class HintScript : MonoBehaviour
 	public GameObject[] hintObjects;
 	private GameObject hintsInstance;
 	
-	private bool isHidden;
+	private bool hintsShown;
 	
 	void Start()
 	{
@@ -32,13 +32,13 @@ public class HintScript : MonoBehaviour
 	
 	public bool Hidden()
 	{
-		return !isHidden;
+		return !hintsShown;
 	}
 	
 	//Enable hints
 	public void ShowHints()
 	{
-		isHidden = true;
+		hintsShown = true;
 		
 		//Set hints to active
 		foreach(GameObject hintObject in hintObjects)

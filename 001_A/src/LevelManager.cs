@@ -160,7 +160,7 @@ public class LevelManager : MonoBehaviour
             //reset camera overlays
             mainCamera.transform.position = originalPosition;
             mainCamera.camera.orthographicSize = originalCameraSize;
-            mainCamera.ActivateIntensityCurve();
+            mainCamera.DeactivateIntensityCurve();
 
             blendCamera.transform.position = originalPosition;
             blendCamera.camera.orthographicSize = originalCameraSize;
@@ -1013,7 +1013,7 @@ public class LevelManager : MonoBehaviour
         yield return new WaitForSeconds(1.5f);
 
         Globals global = Globals.instance;
-        if (!global.bDisableAds && global.levelsCompletedThisSession == 0 && AdManager.instance.ShowInterstitialAd())
+        if (!global.bDisableAds && global.levelsCompletedThisSession == 0 && AdManager.instance.IsInterstitialAdAvailable())
         {
             // show the interstitial ad
             AdManager.instance.ShowVideoAd();

@@ -73,7 +73,7 @@ public class ScreenOverlayLighting : PostEffectsBaseC
 		return isSupported;
 	}
 	
-	public void ActivateIntensityCurve() {
+	public void DeactivateIntensityCurve() {
 		intensityCurveActive = false;
 	}
 	
