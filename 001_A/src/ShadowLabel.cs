@@ -8,8 +8,8 @@ public class ShadowLabel : MonoBehaviour
 {
 	#region Class members.
 	
-	public A.TPNames normalSetIndex = A.TPNames.Null;
-	public A.TPNames challengeSetIndex = A.TPNames.Null;
+	public A.ColourSetName normalSetIndex = A.ColourSetName.Null;
+	public A.ColourSetName challengeSetIndex = A.ColourSetName.Null;
 	
 	private ColourSet normalColours;
 	private ColourSet challengeColours;
@@ -20,11 +20,11 @@ public class ShadowLabel : MonoBehaviour
 	
 	void OnEnable()
 	{
-		if(normalSetIndex != A.TPNames.Null)
+		if(normalSetIndex != A.ColourSetName.Null)
 		{
 			normalColours = ThemeSelect.GetThemeSet().colourSets[(int)normalSetIndex];
 		}
-		if(challengeSetIndex != A.TPNames.Null)
+		if(challengeSetIndex != A.ColourSetName.Null)
 		{
 			challengeColours = ThemeSelect.GetThemeSet().colourSets[(int)challengeSetIndex];
 		}

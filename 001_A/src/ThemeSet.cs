@@ -3,7 +3,7 @@ using UnityEngine;
 
 [Serializable]
 public class ColourSet {
-	public A.TPNames setName;
+	public A.ColourSetName setName;
 	public Color labelColour;
 	public Color labelOutline;
 	public Color shadowColour;

@@ -1,7 +1,7 @@
 namespace A
 {
 	// Names a theme's label colour set; the value indexes ThemeSet.colourSets. Null: no colour set.
-	public enum TPNames
+	public enum ColourSetName
 	{
 		Null = -1,
 	}
